@@ -1,0 +1,75 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+public partial class CenterViewPanel : MonoBehaviour
+{
+	/// <summary>
+	/// Both click handlers assume Start has already set _centerView; an earlier click would throw.
+	/// </summary>
+	private void OnClickLeft()
+	{
+		if (this._centerView.bbm())
+		{
+			this._centerView.bbo();
+		}
+	}
+
+	private void OnClickRight()
+	{
+		if (this._centerView.bbl())
+		{
+			this._centerView.bbn();
+		}
+	}
+
+	private IEnumerator Start()
+	{
+		// Waits until the end of the first frame before finding and setting up the child carousel.
+		yield return new WaitForEndOfFrame();
+		this._centerView = base.GetComponentInChildren<UnityEngine.UI.CenterView>();
+		this._centerView.Init();
+		this._centerView.bbp(this.initPageIndex, true);
+		yield break;
+	}
+
+	public void OnSelectItem()
+	{
+		LMMonoSingleton<SoundManager>.GetInstance().cbb(global::mt.xs);
+		// The selected item's GameObject name picks which lobby screen opens; a name not listed
+		// here only plays the click sound.
+		if (this._centerView.bbi().name == "4")
+		{
+			// Each branch skips the call when no lobby instance exists.
+			if (UILobby.lya() != null)
+			{
+				UILobby.lya().lyr(-10);
+			}
+		}
+		else if (this._centerView.bbi().name == "5")
+		{
+			if (UILobby.lya() != null)
+			{
+				UILobby.lya().lys(-10);
+			}
+		}
+		else if (this._centerView.bbi().name == "100")
+		{
+			if (UILobby.lya() != null)
+			{
+				UILobby.lya().lym();
+			}
+		}
+		else if (this._centerView.bbi().name == "6")
+		{
+			if (UILobby.lya() != null)
+			{
+				UILobby.lya().lyt(-10);
+			}
+		}
+		else if (this._centerView.bbi().name == "7" && UILobby.lya() != null)
+		{
+			UILobby.lya().lyu(-10);
+		}
+	}
+}

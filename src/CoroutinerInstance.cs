@@ -1,0 +1,53 @@
+using UnityEngine;
+using System.Collections;
+using v;
+
+public class CoroutinerInstance : MonoBehaviour
+{
+
+    /// <summary>
+    /// Hides MonoBehaviour.StartCoroutine, so every coroutine started through the class gets
+    /// wrapped.
+    /// </summary>
+    public new Coroutine StartCoroutine(IEnumerator _coroutine)
+    {
+        return base.StartCoroutine(CoroutineWrapper(_coroutine));
+    }
+
+    public void StartEX(IEnumerator _coroutine)
+    {
+        base.StopCoroutine(_coroutine);
+    }
+
+    public IEnumerator CoroutineWrapper(IEnumerator c)
+    {
+        // Waits on the inner coroutine, so the returned Coroutine completes only once the inner
+        // one does.
+        yield return base.StartCoroutine(c);
+    }
+
+    void OnDisable()
+    {
+
+    }
+
+    void OnDestroy()
+    {
+
+    }
+
+    public IEnumerator CoroutineWrapperEx(IEnumerator c)
+    {
+        yield return base.StartCoroutine(c);
+    }
+
+    public Coroutine Call(IEnumerator _coroutine)
+    {
+        return base.StartCoroutine(CoroutineWrapperEx(_coroutine));
+    }
+
+    public void StopCallEx(IEnumerator _coroutine)
+    {
+        base.StopCoroutine(_coroutine);
+    }
+}

@@ -1,0 +1,104 @@
+using UnityEngine;
+using DG.Tweening;
+
+namespace Game6
+{
+    /// <summary>
+    /// Ugui dialog.
+    /// 
+    /// 弹框基类需要处理 横竖屏 时的翻转，
+    /// 横竖屏 只需要调用此类中提供的接口
+    /// 横屏模式：竖屏旋转 90度显示
+    /// 竖屏模式：横屏旋转 90度显示
+    /// </summary>
+    public class UIGame6DialogBase : MonoBehaviour
+    {
+        DG.Tweening.Tween mRotateTweenBase;
+        protected void SwapView(bool isTween)
+        {
+            StopTween();
+            // Unity's overloaded null check: it is true after the object is destroyed, so a late
+            // call does nothing.
+            if (this == null)
+                return;
+
+            GameObject root = transform.Find("Root").gameObject;
+
+            // Bottom position means no rotation; any other position turns the root 90 degrees.
+            float rotation = LMMonoSingleton<UIGame6PositionChange>.GetInstance().CurPositionType == PositionType.PositionTypeBottom ? 0 : 90;
+
+            if (isTween)
+            {
+                mRotateTweenBase = root.transform.DOLocalRotate(new Vector3(0, 0, rotation), LMMonoSingleton<UIGame6PositionChange>.GetInstance().DotweenTime, RotateMode.Fast);
+            }
+            else
+            {
+                root.GetComponent<RectTransform>().localRotation = Quaternion.Euler(0, 0, rotation);
+            }
+        }
+
+        void StopRotateTween()
+        {
+            if (mRotateTweenBase != null)
+            {
+                // Kill(true) completes the running tween before killing it, so the root lands on
+                // its target angle rather than stopping midway.
+                mRotateTweenBase.Kill(true);
+                mRotateTweenBase = null;
+            }
+        }
+
+        /// <summary>
+        /// 更新方向的入口 loding 或者播放过场动画
+        /// </summary>
+        protected void StartTween()
+        {
+            StopTween();
+        }
+
+		void CallDotween()
+		{
+			WhirlRoot (true);
+		}
+
+		protected void Start()
+		{   
+			WhirlRoot(false); 
+			// Start subscribes to onWhirlEvent, so later orientation changes animate, while the
+			// first layout is applied at once.
+			LMMonoSingleton<UIGame6PositionChange>.GetInstance().onWhirlEvent += CallDotween;  
+		}
+
+		protected void WhirlRoot(bool isTween)
+		{ 
+			// A running rotation is stopped before a new one starts so two tweens never drive the
+			// root together.
+			StopTween(); 
+			if(this == null)
+				return; 
+			GameObject root = transform.Find("Root").gameObject; 
+			float rotation = LMMonoSingleton<UIGame6PositionChange>.GetInstance().CurPositionType == PositionType.PositionTypeBottom ? 0 : 90; 
+			if(isTween == false){ 
+				root.GetComponent<RectTransform>().localRotation = Quaternion.Euler(0, 0, rotation); 
+			}
+			else{ 
+				mRotateTweenBase = root.transform.DOLocalRotate(new Vector3(0, 0, rotation), LMMonoSingleton<UIGame6PositionChange>.GetInstance().DotweenTime); 
+			}
+		
+		}
+
+        /// <summary>
+        /// Only the tween is stopped here; the onWhirlEvent handler added in Start stays
+        /// subscribed.
+        /// </summary>
+        protected void OnDestroy()
+        {
+            StopTween();
+        }
+
+        void StopTween()
+        {
+            StopRotateTween();
+        }
+    }
+}

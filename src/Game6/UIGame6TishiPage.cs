@@ -1,0 +1,121 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Game6
+{
+    /// <summary>
+    /// Message box whose visible buttons depend on the MessageBoxType; the player's choice is
+    /// reported through mCallback.
+    /// </summary>
+    public class UIGame6TishiPage : UIGame6DialogBase
+	{
+		[SerializeField] private Button mCloseButton;             // 关闭页面按钮
+		[SerializeField] private Button mOkButton;                // 确定按钮
+		[SerializeField] public Button mSingleOkButton;           // 单按钮
+		[SerializeField] private Button mCancelButton;            // 取消按钮
+		[SerializeField] private Text mTitleText;                 // 标题
+		[SerializeField] private Text mContentText;               // 正文
+		
+		public MessageBoxCallback mCallback = null;
+		
+		protected override void OnDestroy()
+		{
+			base.OnDestroy();
+			mCloseButton = null;
+			mOkButton = null;
+			mSingleOkButton = null;
+			mCancelButton = null;
+			mTitleText = null;
+			mContentText = null;
+			mCallback = null;
+		}
+
+		protected override void Start()
+		{
+			base.Start();
+		}
+		
+		void OnDisable()
+		{
+			mCloseButton.onClick.RemoveListener(HandleCloseEvent);
+			mOkButton.onClick.RemoveListener(HandleOkEvent);
+			mSingleOkButton.onClick.RemoveListener(HandleSingleOkEvent);
+			mCancelButton.onClick.RemoveListener(HandleCancelEvent);
+		}
+		
+		void OnEnable()
+		{
+			// Listeners follow OnEnable and OnDisable, so re-enabling the box does not stack
+			// duplicate handlers.
+			mCloseButton.onClick.AddListener(HandleCloseEvent);
+			mOkButton.onClick.AddListener(HandleOkEvent);
+			mSingleOkButton.onClick.AddListener(HandleSingleOkEvent);
+			mCancelButton.onClick.AddListener(HandleCancelEvent);
+		}
+		
+		// 打开公共消息框1.
+		public void OpenMessageBox(MessageBoxType enMessageBoxType, string strTitle, string strTxt, MessageBoxCallback messageBoxcb)
+		{
+			// Each call replaces the previous callback. Null is allowed, and the handlers then
+			// only play the sound.
+			mCallback = messageBoxcb;	// 注册按钮回调
+			mTitleText.text   = strTitle;		// 标题设置
+			mContentText.text = strTxt;			// 正文设置
+			if (enMessageBoxType == MessageBoxType.enMessageBoxType_OK)
+			{
+				mOkButton.gameObject.SetActive(false);
+				mCancelButton.gameObject.SetActive(false);
+				mSingleOkButton.gameObject.SetActive(true);
+			}
+			else if(enMessageBoxType == MessageBoxType.enMessageBoxType_OK_CANCLE)
+			{
+				mOkButton.gameObject.SetActive(true);
+				mCancelButton.gameObject.SetActive(true);
+				mSingleOkButton.gameObject.SetActive(false);
+			}
+			else if(enMessageBoxType == MessageBoxType.enMessageBoxType_OK_NO_CLOSE)
+			{
+				// No branch sets the close button active again, so once this type hides it, it
+				// stays hidden on this instance.
+				mOkButton.gameObject.SetActive(false);
+				mCancelButton.gameObject.SetActive(false);
+				mSingleOkButton.gameObject.SetActive(true);
+				mCloseButton.gameObject.SetActive(false);
+			}
+		}
+
+		/// <summary>
+		/// The close button hides the box without invoking the callback, so the caller gets no
+		/// result.
+		/// </summary>
+		private void HandleCloseEvent()
+		{
+			SoundManager.GetInstance().PlayBtnClickSound(Game6Sounds.Click);
+			UIGame6LobbyMgr.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_TISHIPAGE);
+		}
+
+		private void HandleSingleOkEvent()
+		{
+			// The OK and cancel handlers only report the choice and do not close the box; the
+			// callback decides that.
+			SoundManager.GetInstance().PlayBtnClickSound(Game6Sounds.Click);
+			if (mCallback != null)
+				mCallback(MessageBoxRetValue.OK);		// 回调
+		}
+
+		private void HandleOkEvent()
+		{
+			SoundManager.GetInstance().PlayBtnClickSound(Game6Sounds.Click);
+			if (mCallback != null)
+				mCallback(MessageBoxRetValue.OK);		// 回调
+		}
+
+		private void HandleCancelEvent()
+		{
+			SoundManager.GetInstance().PlayBtnClickSound(Game6Sounds.Click);
+			if (mCallback != null)
+				mCallback(MessageBoxRetValue.CANCEL);	// 回调
+		}
+	}
+}

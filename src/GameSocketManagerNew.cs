@@ -1,0 +1,654 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using System.Text;
+using Random = UnityEngine.Random;
+
+/// <summary>
+/// websockets 在非网页平台上的WebSocket实现
+/// </summary>
+public static partial class GameSocketManager
+{
+    public delegate void SocketSuccess(bool a);
+    public delegate void GameSocketError(string jss);
+    public delegate void JsonTextStringMsg(JsonTextMessage a);
+
+    public static void Init()
+    {
+        if (!isInited)
+        {
+            isInited = true;
+            if (_msgOpenHandler == null)
+                _msgOpenHandler = OnWebSocketOpen;
+            NewWebSocket.AddListenerMsg_Open(_msgOpenHandler);
+
+            if (_msgErrorHandler == null)
+                _msgErrorHandler = OnWebSocketError;
+            NewWebSocket.AddListenerMsg_Error(_msgErrorHandler);
+
+            if (_msgRecvBytesHandler == null)
+                _msgRecvBytesHandler = OnWebSocketRecvBytesMsg;
+            NewWebSocket.AddListenerMsg_RecvBytes(_msgRecvBytesHandler);
+
+            if (_msgRecvStringHandler == null)
+                _msgRecvStringHandler = OnWebSocketRcvStringMsg;
+            NewWebSocket.AddListenerMsg_RecvString(_msgRecvStringHandler);
+        }
+    }
+    private static bool isInited = false;
+    private static NewWebSocket.DelegateOpen _msgOpenHandler;
+    private static NewWebSocket.DelegateError _msgErrorHandler;
+    private static NewWebSocket.DelegateRecvBytes _msgRecvBytesHandler;
+    private static NewWebSocket.DelegateRecvString _msgRecvStringHandler;
+
+
+    /// <summary>
+    /// 连接socket.
+    /// </summary>
+    public static void Connect(string strServerIP, int iPort)
+    {
+        // A server address set earlier wins over the arguments. Arguments are used only when none
+        // is stored, and an empty argument with no stored address restarts the client through
+        // Close.
+        if (ServerIP == null || ServerIP == string.Empty)
+        {
+            if (strServerIP == null || strServerIP == string.Empty)
+            {
+                GameSocketManager.Close();
+                return;
+            }
+            ServerIP = strServerIP;
+            ServerPort = iPort;
+        }
+        // Set to disconnected first, so a callback raised during NewWebSocket.Connect sees no
+        // connected state. The later assignment to connecting overwrites any result such a
+        // callback set.
+        _socketConnectStatus = enConnectStatus.enConnectStatus_DisConnected;
+
+        isReconnect = false;
+        string strUrl = "ws://" + ServerIP + ":" + ServerPort;
+        Debug.LogError("strUrl:" + strUrl);
+        NewWebSocket.Connect(strUrl, false);
+        _socketConnectStatus = enConnectStatus.enConnectStatus_Connecting;
+    }
+
+    public static enConnectStatus GetConnectStatus()
+    {
+        return _socketConnectStatus;
+    }
+
+    public static void StartReconnect(bool reconnect)
+    {
+        Debug.LogError("StartReconnect:" + reconnect);
+        // Reconnecting clears the message-drop flag and closes the current socket before arming
+        // the retry state.
+        GameSocketManager.isReConnecting = false;
+        GameSocketManager.CloseSocket();
+        GameSocketManager.isReconnect = true;
+
+        // true tries at once and counts that as attempt 1. false only arms the timer, and
+        // UpdateSocketMessage makes the first try about 3s later.
+        if (reconnect)
+        {
+            GameSocketManager.reconnectCount = 1;
+            GameSocketManager.reconnectTime = Time.realtimeSinceStartup + reconnectTimeout;
+            GameSocketManager.ReconnectSvr();
+        }
+        else
+        {
+            GameSocketManager.reconnectCount = 0;
+            GameSocketManager.reconnectTime = Time.realtimeSinceStartup + reconnectTimeout;
+        }
+    }
+
+    public static void CloseSocket()
+    {
+        _socketConnectStatus = enConnectStatus.enConnectStatus_DisConnected;
+        NewWebSocket.Close();
+    }
+
+    public static void Close()
+    {
+        // This restarts the whole client through Boot rather than closing only the socket.
+        Boot.GetInstance().Restart();
+    }
+
+    /// <summary>
+    /// 添加登录响应处理
+    /// </summary>
+    public static void AddListenerJsonTextMessageHandle(matchid cmdType, JsonTextStringMsg msgDelegate)
+    {
+        if (_dict_jt_handle != null && msgDelegate != null)
+        {
+            // Only one handler per command. A new one replaces the old.
+            _dict_jt_handle[cmdType] = msgDelegate;
+        }
+    }
+
+    /// <summary>
+    /// 添加登录响应处理
+    /// </summary>
+    public static void RemoveListenerJsonTextMessageHandle(matchid cmdType, JsonTextStringMsg msgDelegate)
+    {
+        if (_dict_jt_handle != null && msgDelegate != null)
+        {
+            // Removal stores null instead of deleting, so the key remains; the argument is only
+            // checked for null and is not compared to the stored handler.
+            _dict_jt_handle[cmdType] = null;
+        }
+    }
+
+    /// <summary>
+    /// 消息接收回调
+    /// </summary>
+    public static void AddMessageHandle(string jst, int jstgc, JsonTextStringMsg msgDelegate)
+    {
+        if (_dict_msg_handle != null && msgDelegate != null)
+        {
+            if (!_dict_msg_handle.ContainsKey(jst))
+            {
+                _dict_msg_handle[jst] = new Dictionary<int, JsonTextStringMsg>();
+            }
+            // Handlers are keyed first by jst, then by jstgc; a later registration replaces an
+            // earlier one.
+            _dict_msg_handle[jst][jstgc] = msgDelegate;
+        }
+    }
+
+    public static void RemoveMessageHandle(string jst, int jstgc, JsonTextStringMsg msgDelegate)
+    {
+        if (_dict_msg_handle != null && msgDelegate != null && _dict_msg_handle.ContainsKey(jst))
+        {
+            // Assumes the inner key may be absent: the indexer setter adds it with a null value.
+            _dict_msg_handle[jst][jstgc] = null;
+        }
+    }
+
+    public static void AddHeartBeatLogicSeqGetter(Func<int> getter)
+    {
+        // Delegates are combined, so with several getters the call returns only the last one's
+        // value.
+        getHeartBeatLogicSeq += getter;
+    }
+
+    public static void RemoveHeartBeatLogicSeqGetter(Func<int> getter)
+    {
+        getHeartBeatLogicSeq -= getter;
+    }
+
+    /// <summary>
+    /// 重连状态变化
+    /// </summary>
+    public static event SocketSuccess OnReconnectStatus;
+
+    /// <summary>
+    /// socket错误消息
+    /// </summary>
+    public static event GameSocketError OnSocketError;
+
+    static Queue<string> _receiveMessageQueue = new Queue<string>();
+
+    static enConnectStatus _socketConnectStatus = enConnectStatus.enConnectStatus_DisConnected;
+    static Dictionary<matchid, JsonTextStringMsg> _dict_jt_handle = new Dictionary<matchid, JsonTextStringMsg>();
+    static Dictionary<string, Dictionary<int, JsonTextStringMsg>> _dict_msg_handle = new Dictionary<string, Dictionary<int, JsonTextStringMsg>>();
+
+    public static bool isReconnect = false;
+    public static string ServerIP = string.Empty;
+    public static int ServerPort = 0;
+    static float lastGetHeartBeatTime = -1;
+    static float lastHeartBeatTimeRecord = -1;
+    static int reconnectCount = 0;
+    static float reconnectTime = -1;
+    static bool isReConnecting = false;
+
+
+    static bool bNeedReConnect = false;
+    static float goToLogin = 0;
+
+    public const float reconnectTimeout = 3f;
+    public const float heartbeatTime = 2.5f;
+    public const float heartbeatTimeout = 5f;
+    static Func<int> getHeartBeatLogicSeq;
+
+
+    /// <summary>
+    ///  socket连接打开处理
+    /// </summary>
+    static void OnWebSocketOpen(string jst)
+    {
+        // With no reconnect listener, only the login page shows a connect error, and the status is
+        // left unchanged.
+        if (OnReconnectStatus != null)
+        {
+            // An empty or null open payload means success; any other text means the open failed.
+            bool bSuccess = (jst == null || jst.Length == 0);
+            if (bSuccess)
+            {
+                Debug.LogError("bSuccess:" + lastGetHeartBeatTime);
+                lastGetHeartBeatTime = Time.realtimeSinceStartup;
+                reconnectTime = -1f;
+                reconnectCount = 0;
+                _socketConnectStatus = enConnectStatus.enConnectStatus_Connected;
+                // The reconnect login is sent only when the socket reopened during a reconnect and
+                // the game or home state is active.
+                if (GameApplication.GetCurrentGameState() == "CStateGame" 
+                    || GameApplication.GetCurrentGameState() == "CStateHome")
+                {
+                    if (isReconnect)
+                    {
+                        SendReconnectLogin();
+                    }
+                    if (GameApplication.GetCurrentGameState() == "CStateHome")
+                    {
+                        UILoaderManager.ChangeUIPage(UILoaderManager.MainRoot);
+                    }
+                }
+                isReconnect = false;
+            }
+            else
+            {
+                _socketConnectStatus = enConnectStatus.enConnectStatus_DisConnected;
+            }
+            // Listeners learn the result after the status and counters are updated.
+            OnReconnectStatus(bSuccess);
+        }
+        else
+        {
+            if (GameApplication.GetCurrentGameState() == "CStateLogin")
+            {
+                GameObject obj = UILoaderManager.ChangeUIPageToLoaderUI(UILoaderManager.GetMainRoot(), false);
+                if (obj != null)
+                {
+                    UITipsPage page = obj.GetComponent<UITipsPage>();
+                    if (page != null)
+                    {
+                        page.ShowUITips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocManagerKeys.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
+                    }
+                }
+            }
+        }
+    }
+
+    public static void SendReconnectLogin()
+    {
+        Debug.LogError("SendReconnectLogin" + Time.realtimeSinceStartup);
+        ClientProto.CS_CMD_RECONNECT_LOGIN msg = new ClientProto.CS_CMD_RECONNECT_LOGIN();
+        msg.cmd = 0x34;
+        msg.body = new ClientProto.CS_CMD_RECONNECT_LOGIN_body();
+        msg.body.gameid = "4";
+        msg.body.playerId = LMMonoSingleton<LoginManager>.GetInstance().GetAccount().id;
+        msg.body.token = LMMonoSingleton<LoginManager>.GetInstance().GetAccount().token;
+        string sendstr = JsonUtility.ToJson(msg);
+        // Arms the 3-second wait in UpdateSocketMessage. Resetting the heartbeat record delays the
+        // next heartbeat.
+        bNeedReConnect = true;
+        lastHeartBeatTimeRecord = Time.realtimeSinceStartup;
+        goToLogin = Time.realtimeSinceStartup + 3f;
+        // Sent without logging the content, which holds the account token.
+        GameSocketManager.SendInternal(sendstr, false, false);
+    }
+
+    /// <summary>
+    ///  socket收到消息
+    /// </summary>
+    static void OnWebSocketRcvStringMsg(string jst)
+    {
+        // While isReConnecting is set, incoming messages are dropped and do not refresh the
+        // heartbeat clock, so the silence timeout keeps running.
+        if (isReConnecting)
+        {
+            return;
+        }
+        // Any string message, even empty, counts as proof the link is alive.
+        lastGetHeartBeatTime = Time.realtimeSinceStartup;
+        if (jst != null && jst.Length > 0)
+        {
+            WebSocketOnMessage(jst);
+        }
+        else
+        {
+            Debug.LogError("OnWebSocketRcvStringMsg rev null msg !!!!");
+        }
+    }
+
+    static void OnWebSocketError(string data)
+    {
+        if (GameApplication.GetCurrentGameState() == "CStateLogin")
+        {
+            GameObject obj = UILoaderManager.ChangeUIPageToLoaderUI(UILoaderManager.GetMainRoot(), false);
+            if (obj != null)
+            {
+                UITipsPage page = obj.GetComponent<UITipsPage>();
+                if (page != null)
+                {
+                    page.ShowUITips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocManagerKeys.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
+                }
+            }
+        }
+        if (OnSocketError != null)
+        {
+            _socketConnectStatus = enConnectStatus.enConnectStatus_DisConnected;
+            OnSocketError(data);
+        }
+    }
+
+    static void OnWebSocketRecvBytesMsg(byte[] data)
+    {
+
+    }
+
+    /// <summary>
+    /// 处理发送心跳包
+    /// </summary>
+    public static void SendHeartBeat()
+    {
+        ClientProto.CS_HEARTBEAT msg = new ClientProto.CS_HEARTBEAT();
+        msg.cmd = 0x32;
+        // Sequence priority: login state sends -1000; otherwise the first live game root found in
+        // this fixed order, then any registered getter, else -1.
+        int logicSeq = -1;
+
+        if (GameApplication.GetCurrentGameState() == "CStateLogin")
+        {
+            logicSeq = -1000;
+        }
+        else if (UIGame4Root.Get() != null)
+        {
+            logicSeq = UIGame4Root.Get().GetLogicSeq();
+        }
+        else if (UIGame5Root.Get() != null)
+        {
+            logicSeq = UIGame5Root.Get().getLogicSeq();
+        }
+        else if (UIGame6Root.Get() != null)
+        {
+            logicSeq = UIGame6Root.Get().GetLogicSeq();
+        }
+        else if (Game7.UIGame7Root.Instance != null)
+        {
+            logicSeq = Game7.UIGame7Root.Instance.LogicSeq;
+        }
+        else if (UIGame8Root.Get() != null)
+        {
+            logicSeq = UIGame8Root.Get().getLogicSeq();
+        }
+        else if (UIGame9Root.Get() != null)
+        {
+            logicSeq = UIGame9Root.Get().GetLogicSeq();
+        }
+        else if (UIGame10Root.Get() != null)
+        {
+            logicSeq = UIGame10Root.Get().GetLogicSeq();
+        }
+        else if (UIGame11Root.Get() != null)
+        {
+            logicSeq = UIGame11Root.Get().GetLogicSeq();
+        }
+        else if (Game12.UIGame12Root.Get() != null)
+        {
+            logicSeq = Game12.UIGame12Root.Get().GetLogicSeq();
+        }
+        else if (Game13.UIGame13Root.Get() != null)
+        {
+            logicSeq = Game13.UIGame13Root.Get().GetLogicSeq();
+        }
+        else if (UIGame14Root.Get() != null)
+        {
+            logicSeq = UIGame14Root.Get().getLogicSeq();
+        }
+        else if (Game17.UIGame17Root.Get() != null)
+        {
+            logicSeq = Game17.UIGame17Root.Get().getLogicSeq();
+        }
+        else if (Game18.UIGame18Root.Get() != null)
+        {
+            logicSeq = Game18.UIGame18Root.Get().getLogicSeq();
+        }
+        else if (Game19.UIGame19Root.Get() != null)
+        {
+            logicSeq = Game19.UIGame19Root.Get().GetLogicSeq();
+        }
+        else if (Game20.UIGame20Root.Get() != null)
+        {
+            logicSeq = Game20.UIGame20Root.Get().GetLogicSeq();
+        }
+        else if (Game21.UIGame21Root.Get() != null)
+        {
+            logicSeq = Game21.UIGame21Root.Get().getLogicSeq();
+        }
+        else if (UIGame25Root.Get() != null)
+        {
+            logicSeq = UIGame25Root.Get().GetLogicSeq();
+        }
+        else if (UIGame30Root.Get() != null)
+        {
+            logicSeq = UIGame30Root.Get().GetLogicSeq();
+        }
+        else if (UIGame40Root.Get() != null)
+        {
+            logicSeq = UIGame40Root.Get().GetLogicSeq();
+        }
+        else if (RootForIxlaRio.Get() != null)
+        {
+            logicSeq = RootForIxlaRio.Get().GetLogicSeq();
+        }
+        else if (getHeartBeatLogicSeq != null)
+        {
+            logicSeq = getHeartBeatLogicSeq();
+        }
+        else
+        {
+            logicSeq = -1;
+        }
+        msg.logicSeq = logicSeq;
+        // isInRoom is 1 only in the game state.
+        msg.isInRoom = GameApplication.GetCurrentGameState() == "CStateGame" ? 1 : 0;
+        Debug.LogError("heartBeatLogicSeq:" + msg.logicSeq + UIGame4Root.Get());
+
+        string sendstr = JsonUtility.ToJson(msg);
+        GameSocketManager.Send(sendstr);
+    }
+
+    public static void SendLogoutLogin()
+    {
+        ClientProto.CS_CMD_REVERT_GAME msg = new ClientProto.CS_CMD_REVERT_GAME();
+        msg.cmd = 0x33;
+        string sendstr = JsonUtility.ToJson(msg);
+        GameSocketManager.Send(sendstr);
+    }
+
+    public static void Send(string jst, bool mark = false)
+    {
+        SendInternal(jst, mark, true);
+    }
+
+    private static void SendInternal(string jst, bool mark, bool logContent)
+    {
+        if (logContent)
+        {
+            Debug.Log("Send : " + jst);
+        }
+        try
+        {
+            if (mark)
+            {
+                // mark sends the text as bytes in the platform's default encoding instead of as a
+                // text frame.
+                byte[] bre = System.Text.Encoding.Default.GetBytes(jst);
+                NewWebSocket.Send(bre);
+            }
+            else
+            {
+                NewWebSocket.Send(jst);
+            }
+        }
+        catch (Exception e)
+        {
+            Debug.LogError("Send Fail|" + e);
+        }
+    }
+
+    /// <summary>
+    /// Returns an empty string on bad base64 or a decode error instead of throwing.
+    /// </summary>
+    public static string DecodeBase64(Encoding encoding, string base64)
+    {
+        string result = string.Empty;
+        try
+        {
+            byte[] bytes = Convert.FromBase64String(base64);
+            result = encoding.GetString(bytes);
+        }
+        catch
+        {
+        }
+        return result;
+    }
+
+    public static void ToggleReConnecting()
+    {
+        isReConnecting = !isReConnecting;
+    }
+
+    public static void ClearNeedReConnect()
+    {
+        bNeedReConnect = false;
+    }
+
+    public static void SetLastHeartBeatTimeRecord(float time)
+    {
+        lastHeartBeatTimeRecord = time;
+    }
+
+    public static void UpdateLastGetHeartBeatTime()
+    {
+        lastGetHeartBeatTime = Time.realtimeSinceStartup;
+    }
+
+    public static void ReconnectSvr()
+    {
+        // Without a stored address there is nothing to reconnect to. The status stays unchanged
+        // and the retry timer keeps running.
+        if (ServerIP == null || string.Empty.Equals(ServerIP))
+        {
+            return;
+        }
+        CloseSocket();
+
+        string strUrl = "ws://" + ServerIP + ":" + ServerPort;
+        NewWebSocket.Connect(strUrl, false);
+        _socketConnectStatus = enConnectStatus.enConnectStatus_Connecting;
+    }
+
+    public static void UpdateSocketMessage()
+    {
+        // Queued socket events are dispatched first, so the callbacks update timers and status
+        // before the checks below.
+        NewWebSocket.Dispatch_Message();
+        // After SendReconnectLogin the reply has 3 seconds (goToLogin). Until ClearNeedReConnect
+        // is called, the heartbeat clock is pinned to now and the rest of the update is skipped,
+        // so neither heartbeats nor reconnect checks run meanwhile.
+        if (bNeedReConnect)
+        {
+            lastHeartBeatTimeRecord = Time.realtimeSinceStartup;
+            // If the login state is reached, the pending reconnect login is dropped.
+            if (GameApplication.GetCurrentGameState() != "CStateLogin")
+            {
+                if (Time.realtimeSinceStartup > goToLogin)
+                {
+                    Debug.LogError("goToLogin:" + goToLogin + ":" + Time.realtimeSinceStartup);
+                    bNeedReConnect = false;
+                    UILoaderManager.ChangeUIPage(UILoaderManager.MainRoot);
+                    GameApplication.ChangeGameState("CStateLogin", false);
+                }
+                return;
+            }
+            else
+            {
+                bNeedReConnect = false;
+            }
+        }
+        // Reconnect mode: retry every reconnectTimeout seconds (3s). reconnectCount starts at 1
+        // from StartReconnect(true), so attempts run at counts 2 and 3; once it exceeds 2 the
+        // player is sent to the login page. The timer is still pushed forward then, so the check
+        // repeats every 3s until the state changes.
+        if (isReconnect)
+        {
+            if (GetConnectStatus() != enConnectStatus.enConnectStatus_Connected)
+            {
+                if (Time.realtimeSinceStartup > reconnectTime)
+                {
+                    reconnectTime = Time.realtimeSinceStartup + reconnectTimeout;
+                    if (reconnectCount > 2)
+                    {
+                        if ("CStateLogin" != GameApplication.GetCurrentGameState())
+                        {
+                            UILoaderManager.ChangeUIPage(UILoaderManager.MainRoot);
+                            LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = LMMonoSingleton<LocManager>.GetInstance().GetText(LocManagerKeys.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE);
+
+                            GameApplication.ChangeGameState("CStateLogin", false);
+                        }
+                    }
+                    else
+                    {
+                        reconnectCount++;
+
+                        GameSocketManager.ReconnectSvr();
+                        return;
+                    }
+                }
+            }
+        }
+        else
+        {
+            // Silence detection: no string message for more than heartbeatTimeout (5s) outside the
+            // login state starts a full reconnect. lastGetHeartBeatTime stays -1 until the first
+            // successful open, so nothing fires before then.
+            if (lastGetHeartBeatTime > 0 && Time.realtimeSinceStartup > lastGetHeartBeatTime + heartbeatTimeout
+                && GameApplication.GetCurrentGameState() != "CStateLogin")
+            {
+                // Return to the main page while reconnecting.
+                if (UILoaderManager.GetCurrentUIPage() != UILoaderManager.MainRoot)
+                {
+                    UILoaderManager.ChangeUIPageToLoaderUI(UILoaderManager.MainRoot, false);
+                }
+                Debug.Log("lastGetHeartBeatTime" + lastGetHeartBeatTime + ":" + Time.realtimeSinceStartup);
+                StartReconnect(true);
+                return;
+            }
+
+            if (GetConnectStatus() == enConnectStatus.enConnectStatus_Connected)
+            {
+                // Heartbeats go out every heartbeatTime (2.5s), only while connected. With a 5s
+                // timeout, about two heartbeats can pass unanswered before a reconnect.
+                if (Time.realtimeSinceStartup > lastHeartBeatTimeRecord + heartbeatTime)
+                {
+                    lastHeartBeatTimeRecord = Time.realtimeSinceStartup;
+                    SendHeartBeat();
+                }
+            }
+        }
+    }
+
+}
+
+public class JsonTextMessage
+{
+    public matchid Command;
+    public string Json;
+
+    public JsonTextMessage()
+    {
+
+    }
+
+    /// <summary>
+    /// Deserializes the stored Json with JsonUtility; Command is not used.
+    /// </summary>
+    public T Parse<T>()
+    {
+        return JsonUtility.FromJson<T>(Json);
+    }
+}

@@ -1,0 +1,17 @@
+abstract class LocManagerBase
+{
+    ~LocManagerBase()
+    {
+    }
+    abstract internal void Init();
+
+    /// <summary>
+    /// Each language provider supplies these members; the label component reads text through
+    /// LocManager rather than this base.
+    /// </summary>
+    abstract internal mr.a GetGameName();
+
+    abstract internal string GetText(int id, t type);
+
+    abstract internal string GetSoundName(int id);
+}

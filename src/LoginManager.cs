@@ -1,0 +1,1019 @@
+using ClientProto;
+using UnityEngine;
+
+public sealed class LoginManager : LMMonoSingleton<LoginManager>
+{
+    internal bool bei;
+    private string registerAccount;
+    private string registerPassword;
+    private AudioClip firstClip;
+    private AudioClip secondClip;
+    public AccountBaseInfo mAccountBaseInfo;
+    public SC_CMD_GAMELIST_body mGameListBody;
+    public SC_CMD_SERVERLIST_body mServerListBody;
+    private bool showCashier = true;
+    private bool showChat;
+    private bool showChatGame5;
+    private bool extraOption;
+    private string gameDownloadUrlBase;
+    private int[] gameIds;
+    private int[] newIconGameIds;
+    private int centerGameId;
+    private bool isChips;
+    private bool isExtendedSkin;
+    public string mBackLoginReason = string.Empty;
+    public float focusTime = -1f;
+    private string updateUrl = string.Empty;
+    private static System.Predicate<string> identifierMatcher;
+    public static bool IsSkin5 = false;
+    public static bool IsSkin6  = false;
+    public static bool IsVerticalMode = false; //直式
+    public static bool IsSkin12 = false;
+    public static bool IsSkin11 = false;
+    public static bool IsBankRequireRule = true;
+    public static bool IsOpenDomino = false;
+    public static bool IsOpen7Poker = false;
+    public static bool isGetAdUrl = false;
+    public static bool isDuoMiNo = false;
+    public static int version = 218;
+    public static bool isDownLoadFromWebSite = true;
+    public static string[] NORMAL_APP_ID = new string[1]
+    {
+      "com.psnwer.nsp"
+    };
+    public static string NORMAL_APP_LIVE_ID = "com.CalriTia.THGameLive";
+    private static string[] skinAppIds = new string[25]
+    {
+      "com.spi.soer,com.qlxq.lxgk,com.fixbig.fix,com.fixbig.fix2",
+      "com.cjscm.bcwo,com.hunsan.pr,com.erskin.er,com.erskin.er2",
+      "com.acpae.oer,com.haixing.bucuo,com.haixing.bucuo2",
+      "com.mamin.sgcba,com.puset.bli,com.shangpin.hong,com.shangpin.hong2",
+      "com.tangkas.eig,com.tangkas.eig2",
+      "com.kuafen.ideb,com.fengkuang.bbb,com.fengkuang.bbb2",
+      "com.sqq.be4,com.verydd.nnn,com.verydd.nnn2",
+      "com.eighter.eiger,com.eighter.eiger2",
+      "com.giu.lakg,com.ggg.hong,com.ggg.hong2",
+      "com.chidouzi.chi,com.chidouzi.chi2",
+      "com.huifeng.sss",
+      "com.sonyoutu.bbd2222",
+      "com.pabu.dsfz,com.sgp.swd,com.sgp.swd2",
+      "com.willfine.fun,com.willfine.fun2",
+      "com.roul.ette,com.roul.tte",
+      "com.sixten.spl,com.sixten.spl2",
+      "com.sonyoutu.bbd",
+      "com.svtm.fegw,com.svtm.fegw2",
+      "com.edwcs.fced,com.edwcs.fced2",
+      "net.hawkeagle.game,com.ndcb.fgcw,com.ndcb.fgcw2",
+      "com.ttneg.fxg,com.ttneg.fxg2",
+      "net.games.mkv,com.dssg.cceg,com.dssg.cceg2",
+      "com.wtgtc.hgtc,com.wttc.hghs,com.wttc.hghs2",
+      "com.ecwt.begc,com.ecwt.begc2",
+      "com.wtca.gctw,com.wtca.gctw2"
+    };
+    private static string skinAppId = string.Empty;
+    private static SkinType currentSkin = SkinType.None;
+
+    private static SkinType GetSkin()
+    {
+      if (currentSkin == SkinType.None)
+      {
+        currentSkin = DetectSkin();
+      }
+      return currentSkin;
+    }
+
+    public bool vxo()
+    {
+      return showChatGame5;
+    }
+
+    public SC_CMD_SERVERLIST_body bxm()
+    {
+      return mServerListBody;
+    }
+
+    internal string bwe()
+    {
+      return updateUrl;
+    }
+
+    internal void bwg(string url)
+    {
+      gameDownloadUrlBase = url;
+    }
+
+    private void OnLogin(mx message)
+    {
+      if (message != null)
+      {
+        SC_CMD_LOGIN response = JsonUtility.FromJson<SC_CMD_LOGIN>(message.bfc);
+        bwg(response.body.gameDownloadUrlBase);
+        if (response.body.result)
+        {
+          mAccountBaseInfo = response.body.data;
+          showCashier = response.body.isShowCashier;
+          showChat = response.body.isShowChat;
+          showChatGame5 = response.body.isShowChat_game5;
+          SetGameIds(response.body.gameId);
+          SetIsChips(response.body.isChips);
+          SetNewIconGameIds(response.body.newIconGameId);
+          SetCenterGameId(response.body.centerGameId);
+          PlayerPrefs.SetString(mr.wy, response.body.logoUrl);
+          PlayerPrefs.SetInt(mr.wz, bws() ? mr.xa : mr.xb);
+        }
+        else
+        {
+          mn.bas(mn.sn);
+          GameObject boxObject = mn.bax(mn.zt(), false);
+          if (boxObject != null)
+          {
+            UIMessageBoxPage box = boxObject.GetComponent<UIMessageBoxPage>();
+            if (box != null)
+            {
+              if (response.body.errmsg == "329")
+              {
+                Debug.LogError("loginRes.body.updateUrl:" + response.body.updateUrl);
+                updateUrl = response.body.updateUrl;
+                box.ccp(nf.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_VERSION_IS_OLD), new nh(OnUpdateConfirmed));
+              }
+              else
+              {
+                mn.bas(mn.zt());
+                GameManager.bga(response.body.errmsg, GameManager.a.enType_Box, string.Empty);
+              }
+            }
+          }
+          Debug.LogError("Login Account Failed !!! Error Msg : " + response.body.errmsg);
+        }
+      }
+    }
+
+    internal bool vxk()
+    {
+      return isExtendedSkin;
+    }
+
+    public AccountBaseInfo bxj()
+    {
+      return mAccountBaseInfo;
+    }
+
+    private static bool MatchesIdentifier(string ids)
+    {
+      string[] parts = ids.Split(',');
+      if (parts == null)
+      {
+        return false;
+      }
+      for (int i = 0; i < parts.Length; i++)
+      {
+        if (parts[i].CompareTo(UnityEngine.Application.identifier) == 0)
+        {
+          return true;
+        }
+      }
+      return false;
+    }
+
+    public string bwi()
+    {
+      if (GetSkin() != SkinType.None)
+      {
+        return skinAppId;
+      }
+      return string.Empty;
+    }
+
+    private static SkinType DetectSkin()
+    {
+      SkinType skin = SkinType.None;
+      string identifier = UnityEngine.Application.identifier;
+      for (int i = 0; i < NORMAL_APP_ID.Length; i++)
+      {
+        if (identifier.CompareTo(NORMAL_APP_ID[i]) == 0)
+        {
+          skin = SkinType.Normal;
+          skinAppId = NORMAL_APP_ID[i];
+          break;
+        }
+      }
+      if (skin == SkinType.None && identifier.CompareTo(NORMAL_APP_LIVE_ID) == 0)
+      {
+        skin = SkinType.Normal_Live;
+        skinAppId = NORMAL_APP_LIVE_ID;
+      }
+      if (skin == SkinType.None && skinAppIds != null)
+      {
+        string[] ids = skinAppIds;
+        if ((object)identifierMatcher == null)
+        {
+          identifierMatcher = new System.Predicate<string>(MatchesIdentifier);
+        }
+        int index = System.Array.FindIndex<string>(ids, identifierMatcher);
+        if (0 <= index && index < skinAppIds.Length)
+        {
+          skin = (SkinType)(1 + index);
+          skinAppId = skinAppIds[index].Split(',')[0];
+        }
+      }
+      if (skin == SkinType.None)
+      {
+        skin = SkinType.Normal;
+        skinAppId = NORMAL_APP_ID[0];
+      }
+      Debug.Log("------get huanpi name is :::::  " + (int)skin + " " + skin.ToString());
+      return skin;
+    }
+
+    public void bxk(long coin)
+    {
+      Debug.LogError("SetAllCoin:" + coin);
+      mAccountBaseInfo.coin = coin;
+    }
+
+    public void vyl(string gameId)
+    {
+      mn.bax(mn.sn, false);
+      CS_CMD_QUERY_CURRENTFIXROOM request = new CS_CMD_QUERY_CURRENTFIXROOM();
+      request.cmd = 46;
+      request.body = new CS_CMD_QUERY_CURRENTFIXROOM_body();
+      request.body.gameid = gameId;
+      string json = JsonUtility.ToJson(request);
+      mz.byu(json, false);
+    }
+
+    public void vyi(string account, string password, bool loginTwice = false)
+    {
+      Debug.LogError("APPiD:" + UnityEngine.Application.identifier);
+      LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
+      mn.bax(mn.sn, false);
+      CS_CMD_LOGIN request = new CS_CMD_LOGIN();
+      request.cmd = 1;
+      request.body = new CS_CMD_LOGIN_body();
+      request.body.account = account;
+      request.body.password = password;
+      request.body.version = version;
+      request.body.isLoginTwice = loginTwice;
+      request.body.deviceToken = Boot.sb().rz();
+      request.body.appId = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
+      request.body.website = isDownLoadFromWebSite;
+      request.body.media = "android";
+      request.body.language = UIDropDown.cce();
+      Debug.LogError("loginReq.body.deviceToken:" + request.body.deviceToken);
+      string json = JsonUtility.ToJson(request);
+      mz.byu(json, false);
+    }
+
+    internal int[] vxe()
+    {
+      return newIconGameIds;
+    }
+
+    private void SetExtendedSkin(bool value)
+    {
+      isExtendedSkin = value;
+    }
+
+    private static bool IsHuanpi12()
+    {
+      return GetSkin() == SkinType.Huanpi_12;
+    }
+
+    public AccountBaseInfo vyd()
+    {
+      return mAccountBaseInfo;
+    }
+
+    public SC_CMD_GAMELIST_body vyf()
+    {
+      return mGameListBody;
+    }
+
+    public SC_CMD_GAMELIST_body bxl()
+    {
+      return mGameListBody;
+    }
+
+    private void OnDestroy()
+    {
+      UnregisterHandlers();
+    }
+
+    private static bool IsHuanpi11Copy()
+    {
+      return GetSkin() == SkinType.Huanpi_11_COPY;
+    }
+
+    private static bool IsHuanpi15()
+    {
+      return GetSkin() == SkinType.Huanpi_15;
+    }
+
+    private static bool IsHuanpi6()
+    {
+      return GetSkin() == SkinType.Huanpi_6;
+    }
+
+    internal int bwq()
+    {
+      return centerGameId;
+    }
+
+    public void vyj()
+    {
+      LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
+      mn.bax(mn.sm, false);
+      CS_GET_URL_AD cs_GET_URL_AD = new CS_GET_URL_AD();
+      cs_GET_URL_AD.appId = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
+      cs_GET_URL_AD.cmd = 83;
+      string json = JsonUtility.ToJson(cs_GET_URL_AD);
+      mz.byu(json, false);
+    }
+
+    public void vyh(AudioClip first, AudioClip second)
+    {
+      SetFirstClip(first);
+      SetSecondClip(second);
+    }
+
+    private void OnApplicationFocus(bool hasFocus)
+    {
+      Debug.LogError("applicationFocus:" + hasFocus + ":" + focusTime + ":" + Time.realtimeSinceStartup);
+      if (hasFocus && focusTime > 0f && Time.realtimeSinceStartup - focusTime > 200f && mm.yw() != "CStateLogin")
+      {
+        mn.bax(mn.sm, false);
+      }
+    }
+
+    private void RegisterHandlers()
+    {
+      mz.byv(il.CMD_REGISTER, new mz.c(OnRegister));
+      mz.byv(il.CMD_LOGIN, new mz.c(OnLogin));
+      mz.byv(il.CMD_GAMELIST, new mz.c(OnGameList));
+      mz.byv(il.CMD_SERVERLIST, new mz.c(OnServerList));
+      mz.byv(il.CMD_QUERY_CURRENTFIXROOM, new mz.c(OnQueryCurrentFixRoom));
+      mz.byv(il.CMD_ASSET_CHG, new mz.c(OnAssetChanged));
+      mz.byv(il.CMD_GET_URL_AD, new mz.c(OnGetUrlAd));
+    }
+
+    public void bxs()
+    {
+      CS_LANGUAGE_CHOOSE cS_LANGUAGE_CHOOSE = new CS_LANGUAGE_CHOOSE();
+      cS_LANGUAGE_CHOOSE.cmd = 102;
+      cS_LANGUAGE_CHOOSE.language = UIDropDown.cce();
+      string json = JsonUtility.ToJson(cS_LANGUAGE_CHOOSE);
+      mz.byu(json, false);
+    }
+
+    public void Init()
+    {
+      registerAccount = null;
+      registerPassword = null;
+      mAccountBaseInfo = null;
+      mGameListBody = null;
+      mServerListBody = null;
+      RegisterHandlers();
+      IsSkin5 = IsHuanpi5();
+      IsSkin6 = IsHuanpi6();
+      if (IsHuanpi5() || IsHuanpi6() || IsHuanpi12() || IsHuanpi15() || IsHuanpi16())
+      {
+        IsVerticalMode = true;
+      }
+      else
+      {
+        IsVerticalMode = false;
+      }
+
+      //設定固定 直式
+      IsVerticalMode = true;
+
+
+      if (IsHuanpi12())
+      {
+        IsSkin12 = true;
+      }
+      else
+      {
+        IsSkin12 = false;
+      }
+      if (IsHuanpi11())
+      {
+        IsSkin11 = true;
+      }
+      else
+      {
+        IsSkin11 = false;
+      }
+
+      IsBankRequireRule = true;
+      if (18 <= (int)(GetSkin()) && (int)(GetSkin()) <= 25)
+      {
+        SetExtendedSkin(true);
+      }
+      else
+      {
+        SetExtendedSkin(false);
+      }
+
+    }
+
+    public void bxo(string account, string password, bool loginTwice = false)
+    {
+      Debug.LogError("APPiD:" + UnityEngine.Application.identifier);
+      LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
+      mn.bax(mn.sn, false);
+      CS_CMD_LOGIN request = new CS_CMD_LOGIN();
+      request.cmd = 1;
+      request.body = new CS_CMD_LOGIN_body();
+      request.body.account = account;
+      request.body.password = password;
+      request.body.version = version;
+      request.body.isLoginTwice = loginTwice;
+      request.body.deviceToken = Boot.sb().rz();
+      request.body.appId = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
+      request.body.website = isDownLoadFromWebSite;
+      request.body.media = "android";
+      request.body.language = UIDropDown.cce();
+      Debug.LogError("loginReq.body.deviceToken:" + request.body.deviceToken);
+      string json = JsonUtility.ToJson(request);
+      mz.byu(json, false);
+    }
+
+    public bool vwz()
+    {
+        if(1 <= (int)(GetSkin()) && (int)(GetSkin()) < 26)
+        {
+                return true;
+        }
+        else
+        {
+                return false;
+        }
+    }
+
+    public int[] bwm()
+    {
+      return gameIds;
+    }
+
+    public bool bwj()
+    {
+        if (1 <= (int)(GetSkin()) && (int)(GetSkin()) < 26)
+        {
+            return true;
+        }
+
+        return false;
+    }
+
+    internal int vxg()
+    {
+      return centerGameId;
+    }
+
+    internal bool vwt()
+    {
+      return extraOption;
+    }
+
+    private void SetGameIds(int[] ids)
+    {
+      gameIds = ids;
+    }
+
+    public void bxp()
+    {
+      LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
+      mn.bax(mn.sm, false);
+      CS_GET_URL_AD cs_GET_URL_AD = new CS_GET_URL_AD();
+      cs_GET_URL_AD.appId = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
+      cs_GET_URL_AD.cmd = 83;
+      string json = JsonUtility.ToJson(cs_GET_URL_AD);
+      mz.byu(json, false);
+    }
+
+    public string vwy()
+    {
+      if (GetSkin() != SkinType.None)
+      {
+        return skinAppId;
+      }
+      return string.Empty;
+    }
+
+    private void OnAssetChanged(mx message)
+    {
+    }
+
+    public bool vxm()
+    {
+      if (showCashier && bwk())
+      {
+        return true;
+      }
+      return showCashier;
+    }
+
+    private static bool IsHuanpi16()
+    {
+      return GetSkin() == SkinType.Huanpi_16;
+    }
+
+    public void vys()
+    {
+      LMMonoSingleton<GameManager>.GetInstance().bfk(true);
+      LMMonoSingleton<GameManager>.GetInstance().bfo(mw.enFunc_Default);
+      mm.yn("CStateHome", false);
+      LMMonoSingleton<LoginManager>.GetInstance().bxr("4");
+    }
+
+    public bool bwy()
+    {
+      return showChatGame5;
+    }
+
+    public bool vxi()
+    {
+      return isChips;
+    }
+
+    public SC_CMD_SERVERLIST_body vyg()
+    {
+      return mServerListBody;
+    }
+
+    public AudioClip bwa()
+    {
+      return secondClip;
+    }
+
+    public void vxx()
+    {
+      registerAccount = null;
+      registerPassword = null;
+      mAccountBaseInfo = null;
+      mGameListBody = null;
+      mServerListBody = null;
+      RegisterHandlers();
+      IsSkin5 = IsHuanpi5();
+      IsSkin6 = IsHuanpi6();
+      if (IsHuanpi5() || IsHuanpi6() || IsHuanpi12() || IsHuanpi15() || IsHuanpi16())
+      {
+        IsVerticalMode = true;
+      }
+      else
+      {
+        IsVerticalMode = false;
+      }
+
+      //設定固定 直式
+      IsVerticalMode = true;
+
+      if (IsHuanpi12())
+      {
+        IsSkin12 = true;
+      }
+      else
+      {
+        IsSkin12 = false;
+      }
+      if (IsHuanpi11())
+      {
+        IsSkin11 = true;
+      }
+      else
+      {
+        IsSkin11 = false;
+      }
+      IsBankRequireRule = true;
+      if (18 <= (int)(GetSkin()) && (int)(GetSkin()) <= 25)
+      {
+        SetExtendedSkin(true);
+      }
+      else
+      {
+        SetExtendedSkin(false);
+      }
+    }
+
+    public void vym()
+    {
+      CS_LANGUAGE_CHOOSE cS_LANGUAGE_CHOOSE = new CS_LANGUAGE_CHOOSE();
+      cS_LANGUAGE_CHOOSE.cmd = 102;
+      cS_LANGUAGE_CHOOSE.language = UIDropDown.cce();
+      string json = JsonUtility.ToJson(cS_LANGUAGE_CHOOSE);
+      mz.byu(json, false);
+    }
+
+    private void Update()
+    {
+      focusTime = Time.realtimeSinceStartup;
+    }
+
+    internal string vwv()
+    {
+      return gameDownloadUrlBase;
+    }
+
+    public void bxq(string account, string password, string email, string phone)
+    {
+      mn.bax(mn.sn, false);
+      registerAccount = account;
+      registerPassword = password;
+      CS_CMD_REGISTER request = new CS_CMD_REGISTER();
+      request.cmd = 2;
+      request.body = new CS_CMD_REGISTER_body();
+      request.body.account = account;
+      request.body.password = password;
+      request.body.email = email;
+      request.body.phone = phone;
+      request.body.website = isDownLoadFromWebSite;
+      request.body.appid = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
+      request.body.version = version;
+      request.body.media = "android";
+      request.body.language = UIDropDown.cce();
+      string json = JsonUtility.ToJson(request);
+      mz.byu(json, false);
+    }
+
+    public void bxn(AudioClip first, AudioClip second)
+    {
+      SetFirstClip(first);
+      SetSecondClip(second);
+    }
+
+    public bool bwk()
+    {
+      return IsHuanpi11Copy();
+    }
+
+    public bool vxl()
+    {
+      return showCashier;
+    }
+
+    private void SetNewIconGameIds(int[] ids)
+    {
+      newIconGameIds = ids;
+    }
+
+    public static bool bxg()
+    {
+      return GetSkin() == SkinType.Huanpi_22;
+    }
+
+    private void UnregisterHandlers()
+    {
+      mz.byw(il.CMD_REGISTER, new mz.c(OnRegister));
+      mz.byw(il.CMD_LOGIN, new mz.c(OnLogin));
+      mz.byw(il.CMD_GAMELIST, new mz.c(OnGameList));
+      mz.byw(il.CMD_SERVERLIST, new mz.c(OnServerList));
+      mz.byw(il.CMD_QUERY_CURRENTFIXROOM, new mz.c(OnQueryCurrentFixRoom));
+      mz.byw(il.CMD_ASSET_CHG, new mz.c(OnAssetChanged));
+      mz.byw(il.CMD_GET_URL_AD, new mz.c(OnGetUrlAd));
+    }
+
+    private void SetSecondClip(AudioClip clip)
+    {
+      secondClip = clip;
+    }
+
+    public bool vxn()
+    {
+      return showChat;
+    }
+
+    private static bool IsHuanpi5()
+    {
+      return GetSkin() == SkinType.Huanpi_5;
+    }
+
+    public bool bwv()
+    {
+      return showCashier;
+    }
+
+    public void vyk(string account, string password, string email, string phone)
+    {
+      mn.bax(mn.sn, false);
+      registerAccount = account;
+      registerPassword = password;
+      CS_CMD_REGISTER request = new CS_CMD_REGISTER();
+      request.cmd = 2;
+      request.body = new CS_CMD_REGISTER_body();
+      request.body.account = account;
+      request.body.password = password;
+      request.body.email = email;
+      request.body.phone = phone;
+      request.body.website = isDownLoadFromWebSite;
+      request.body.appid = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
+      request.body.version = version;
+      request.body.media = "android";
+      request.body.language = UIDropDown.cce();
+      string json = JsonUtility.ToJson(request);
+      mz.byu(json, false);
+    }
+
+    private void SetIsChips(bool value)
+    {
+      isChips = value;
+    }
+
+    public bool bwx()
+    {
+      return showChat;
+    }
+
+    public void bxr(string gameId)
+    {
+      mn.bax(mn.sn, false);
+      CS_CMD_QUERY_CURRENTFIXROOM request = new CS_CMD_QUERY_CURRENTFIXROOM();
+      request.cmd = 46;
+      request.body = new CS_CMD_QUERY_CURRENTFIXROOM_body();
+      request.body.gameid = gameId;
+      string json = JsonUtility.ToJson(request);
+      mz.byu(json, false);
+    }
+
+    private static bool IsHuanpi11()
+    {
+      return GetSkin() == SkinType.Huanpi_11;
+    }
+
+    internal string bwf()
+    {
+      return gameDownloadUrlBase;
+    }
+
+    private void SetCenterGameId(int id)
+    {
+      centerGameId = id;
+    }
+
+    internal bool bwd()
+    {
+      return extraOption;
+    }
+
+    private void OnUpdateConfirmed(ng result)
+    {
+      mn.bas(mn.zt());
+      UnityEngine.Application.OpenURL(updateUrl);
+    }
+
+    public bool bws()
+    {
+      return isChips;
+    }
+
+    public void bxy()
+    {
+      LMMonoSingleton<GameManager>.GetInstance().bfk(true);
+      LMMonoSingleton<GameManager>.GetInstance().bfo(mw.enFunc_Default);
+      mm.yn("CStateHome", false);
+      LMMonoSingleton<LoginManager>.GetInstance().bxr("4");
+    }
+
+    private void ShowAnnouncement(string text)
+    {
+      GameObject pageObject = mn.bax(mn.sq, false);
+      if (pageObject != null)
+      {
+        UIAnnouncementPage page = pageObject.GetComponent<UIAnnouncementPage>();
+        if (page != null)
+        {
+          page.meo(text);
+        }
+      }
+    }
+
+    internal bool bwu()
+    {
+      return isExtendedSkin;
+    }
+
+    public bool bww()
+    {
+      if (showCashier && bwk())
+      {
+        return true;
+      }
+      return showCashier;
+    }
+
+    private void OnGetUrlAd(mx message)
+    {
+      mn.bas(mn.sm);
+      if (message != null)
+      {
+        SC_GET_URL_AD response = JsonUtility.FromJson<SC_GET_URL_AD>(message.bfc);
+        isGetAdUrl = true;
+        if (response.isShow && response.url != null && response.url != string.Empty)
+        {
+          GameObject adObject = mn.bax(mn.sy, false);
+          if (adObject != null)
+          {
+            adObject.GetComponent<UIUrlAds>().mfv(response.url);
+          }
+        }
+      }
+    }
+
+    internal int[] bwo()
+    {
+      return newIconGameIds;
+    }
+
+    private void OnRegister(mx message)
+    {
+      mn.bas(mn.sn);
+      if (message != null)
+      {
+        SC_CMD_REGISTER response = message.Parse<SC_CMD_REGISTER>();
+        if (response.body.result)
+        {
+          GameObject tipsObject = mn.bax(mn.zx(), false);
+          if (tipsObject != null)
+          {
+            UITipsPage tips = tipsObject.GetComponent<UITipsPage>();
+            if (tips != null)
+            {
+              tips.ceo(LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_REGISTER_SUCCESS), 1f);
+            }
+          }
+          mn.bas(mn.si);
+          PlayerPrefs.SetString(mr.wv, registerAccount);
+          PlayerPrefs.SetString(mr.ww, registerPassword);
+          UILoginPage.mew().mey(registerAccount, registerPassword);
+          UILoginPage.mew().mex();
+        }
+        else
+        {
+          GameManager.bga(response.body.errmsg, GameManager.a.enType_Box, string.Empty);
+        }
+      }
+    }
+
+    internal void vww(string url)
+    {
+      gameDownloadUrlBase = url;
+    }
+
+    private void SetFirstClip(AudioClip clip)
+    {
+      firstClip = clip;
+    }
+
+    private void OnGameList(mx message)
+    {
+      mn.bas(mn.sm);
+      if (message != null)
+      {
+        SC_CMD_GAMELIST response = JsonUtility.FromJson<SC_CMD_GAMELIST>(message.bfc);
+        if (response != null)
+        {
+          mn.bas(mn.sn);
+          mGameListBody = response.body;
+          if (!bwv())
+          {
+            if (LMMonoSingleton<LobbyManager>.GetInstance().bjy() != null)
+            {
+              mm.yn("CStateGame", false);
+            }
+            else
+            {
+              LMMonoSingleton<LoginManager>.GetInstance().bxy();
+            }
+          }
+          else if (UnityEngine.Application.identifier == NORMAL_APP_LIVE_ID && UnityEngine.Application.platform != RuntimePlatform.WindowsPlayer)
+          {
+            if (LMMonoSingleton<LobbyManager>.GetInstance().bjy() != null)
+            {
+              mm.yn("CStateGame", false);
+            }
+            else
+            {
+              LMMonoSingleton<LoginManager>.GetInstance().bxy();
+            }
+          }
+          else if (bws() || IsHuanpi12() || IsHuanpi11() || IsHuanpi5() || IsHuanpi6() || IsHuanpi15() || IsHuanpi16())
+          {
+            LMMonoSingleton<LoginManager>.GetInstance().bxy();
+          }
+          else
+          {
+            ShowAnnouncement(null);
+          }
+        }
+        else
+        {
+          Debug.LogError("Actor is not create !!!");
+        }
+      }
+    }
+
+    internal string vwu()
+    {
+      return updateUrl;
+    }
+
+    private void OnQueryCurrentFixRoom(mx message)
+    {
+      mn.bas(mn.sm);
+      if (message != null)
+      {
+        SC_CMD_QUERY_CURRENTFIXROOM response = JsonUtility.FromJson<SC_CMD_QUERY_CURRENTFIXROOM>(message.bfc);
+        if (response != null && response.body != null && response.body.isInRoom)
+        {
+          string gameId = response.body.gameid;
+          string roomId = response.body.roomid;
+          LMMonoSingleton<LobbyManager>.GetInstance().bpm(gameId, roomId, -1L);
+        }
+      }
+    }
+
+    public static bool vxw()
+    {
+      return GetSkin() == SkinType.Huanpi_22;
+    }
+
+    public AudioClip bvy()
+    {
+      return firstClip;
+    }
+
+    public AudioClip vwq()
+    {
+      return secondClip;
+    }
+
+    public int[] vxc()
+    {
+      return gameIds;
+    }
+
+    public AudioClip vwo()
+    {
+      return firstClip;
+    }
+
+    public bool vxa()
+    {
+      return IsHuanpi11Copy();
+    }
+
+    private void OnServerList(mx message)
+    {
+      if (message != null)
+      {
+        SC_CMD_SERVERLIST response = JsonUtility.FromJson<SC_CMD_SERVERLIST>(message.bfc);
+        if (response != null)
+        {
+          mServerListBody = response.body;
+        }
+        else
+        {
+          Debug.LogError("Actor is not create !!!");
+        }
+      }
+    }
+
+    public void vye(long coin)
+    {
+      Debug.LogError("SetAllCoin:" + coin);
+      mAccountBaseInfo.coin = coin;
+    }
+
+    private enum SkinType
+    {
+      None = int.MinValue,
+      Normal_Live = -1,
+      Normal = 0,
+      Huanpi_1 = 1,
+      Huanpi_2 = 2,
+      Huanpi_3 = 3,
+      Huanpi_4 = 4,
+      Huanpi_5 = 5,
+      Huanpi_6 = 6,
+      Huanpi_7 = 7,
+      Huanpi_8 = 8,
+      Huanpi_9 = 9,
+      Huanpi_10 = 10,
+      Huanpi_11 = 11,
+      Huanpi_12 = 12,
+      Huanpi_13 = 13,
+      Huanpi_14 = 14,
+      Huanpi_15 = 15,
+      Huanpi_16 = 16,
+      Huanpi_11_COPY = 17,
+      Huanpi_17 = 18,
+      Huanpi_18 = 19,
+      Huanpi_19 = 20,
+      Huanpi_20 = 21,
+      Huanpi_21 = 22,
+      Huanpi_22 = 23,
+      Huanpi_23 = 24,
+      Huanpi_24 = 25,
+      End = 26
+    }
+  }

@@ -1,0 +1,240 @@
+using System;
+
+/// <summary>
+/// Static hub that drains one socket and raises text, binary or error events; every member shares
+/// the single static socket field.
+/// </summary>
+public static class MessageSocket
+{
+	/// <summary>
+	/// Subscription uses a compare-exchange retry loop so concurrent add and remove calls never
+	/// lose a handler; the loop repeats until no other thread changed the list in between.
+	/// </summary>
+	public static event MessageSocket.NotifyHandler Notified
+	{
+		add
+		{
+			MessageSocket.NotifyHandler a = MessageSocket.notified;
+			MessageSocket.NotifyHandler a2;
+			do
+			{
+				a2 = a;
+				a = System.Threading.Interlocked.CompareExchange<MessageSocket.NotifyHandler>(ref MessageSocket.notified, (MessageSocket.NotifyHandler)Delegate.Combine(a2, value), a);
+			}
+			while (a != a2);
+		}
+		remove
+		{
+			MessageSocket.NotifyHandler a = MessageSocket.notified;
+			MessageSocket.NotifyHandler a2;
+			do
+			{
+				a2 = a;
+				a = System.Threading.Interlocked.CompareExchange<MessageSocket.NotifyHandler>(ref MessageSocket.notified, (MessageSocket.NotifyHandler)Delegate.Remove(a2, value), a);
+			}
+			while (a != a2);
+		}
+	}
+
+	public static event MessageSocket.BinaryHandler BinaryReceived
+	{
+		add
+		{
+			MessageSocket.BinaryHandler a = MessageSocket.binaryReceived;
+			MessageSocket.BinaryHandler a2;
+			do
+			{
+				a2 = a;
+				a = System.Threading.Interlocked.CompareExchange<MessageSocket.BinaryHandler>(ref MessageSocket.binaryReceived, (MessageSocket.BinaryHandler)Delegate.Combine(a2, value), a);
+			}
+			while (a != a2);
+		}
+		remove
+		{
+			MessageSocket.BinaryHandler a = MessageSocket.binaryReceived;
+			MessageSocket.BinaryHandler a2;
+			do
+			{
+				a2 = a;
+				a = System.Threading.Interlocked.CompareExchange<MessageSocket.BinaryHandler>(ref MessageSocket.binaryReceived, (MessageSocket.BinaryHandler)Delegate.Remove(a2, value), a);
+			}
+			while (a != a2);
+		}
+	}
+
+	public static event MessageSocket.TextHandler TextReceived
+	{
+		add
+		{
+			MessageSocket.TextHandler c = MessageSocket.textReceived;
+			MessageSocket.TextHandler c2;
+			do
+			{
+				c2 = c;
+				c = System.Threading.Interlocked.CompareExchange<MessageSocket.TextHandler>(ref MessageSocket.textReceived, (MessageSocket.TextHandler)Delegate.Combine(c2, value), c);
+			}
+			while (c != c2);
+		}
+		remove
+		{
+			MessageSocket.TextHandler c = MessageSocket.textReceived;
+			MessageSocket.TextHandler c2;
+			do
+			{
+				c2 = c;
+				c = System.Threading.Interlocked.CompareExchange<MessageSocket.TextHandler>(ref MessageSocket.textReceived, (MessageSocket.TextHandler)Delegate.Remove(c2, value), c);
+			}
+			while (c != c2);
+		}
+	}
+
+	public static event MessageSocket.ErrorHandler ErrorOccurred
+	{
+		add
+		{
+			MessageSocket.ErrorHandler d = MessageSocket.errorOccurred;
+			MessageSocket.ErrorHandler d2;
+			do
+			{
+				d2 = d;
+				d = System.Threading.Interlocked.CompareExchange<MessageSocket.ErrorHandler>(ref MessageSocket.errorOccurred, (MessageSocket.ErrorHandler)Delegate.Combine(d2, value), d);
+			}
+			while (d != d2);
+		}
+		remove
+		{
+			MessageSocket.ErrorHandler d = MessageSocket.errorOccurred;
+			MessageSocket.ErrorHandler d2;
+			do
+			{
+				d2 = d;
+				d = System.Threading.Interlocked.CompareExchange<MessageSocket.ErrorHandler>(ref MessageSocket.errorOccurred, (MessageSocket.ErrorHandler)Delegate.Remove(d2, value), d);
+			}
+			while (d != d2);
+		}
+	}
+
+	/// <summary>
+	/// Delivers every queued message in one call, so handlers run on the caller's thread; nothing
+	/// is read once the socket reports an error.
+	/// </summary>
+	public static void Poll()
+	{
+		if (MessageSocket.socket == null)
+		{
+			return;
+		}
+		// An error closes and drops the socket before listeners hear of it, so a handler that
+		// reconnects sees the field already null.
+		if (MessageSocket.socket.error != null && MessageSocket.socket.error.Length > 0)
+		{
+			string text = MessageSocket.socket.error;
+			MessageSocket.socket.pct();
+			MessageSocket.socket = null;
+			if (MessageSocket.errorOccurred != null)
+			{
+				MessageSocket.errorOccurred(text);
+			}
+			return;
+		}
+		// Keeps reading until the socket returns null; messages still arrive and are discarded
+		// when no handler is subscribed.
+		for (;;)
+		{
+			// The mode flag picks binary or text reads for the whole drain; the other queue is not
+			// read in this call.
+			if (MessageSocket.useBinary)
+			{
+				byte[] array = MessageSocket.socket.pcs();
+				if (array == null)
+				{
+					break;
+				}
+				if (MessageSocket.binaryReceived != null)
+				{
+					MessageSocket.binaryReceived(array);
+				}
+			}
+			else
+			{
+				string text2 = MessageSocket.socket.pcp();
+				if (text2 == null)
+				{
+					break;
+				}
+				if (MessageSocket.textReceived != null)
+				{
+					MessageSocket.textReceived(text2);
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Safe to call repeatedly; the field always ends null.
+	/// </summary>
+	public static void Close()
+	{
+		if (MessageSocket.socket != null)
+		{
+			MessageSocket.socket.pct();
+		}
+		MessageSocket.socket = null;
+	}
+
+	/// <summary>
+	/// Unlike Poll, this does not check for a null socket, so sending after Close or after an error
+	/// throws.
+	/// </summary>
+	public static void Send(string message)
+	{
+		if (MessageSocket.socket.error != null && MessageSocket.socket.error.Length > 0)
+		{
+			string text = MessageSocket.socket.error;
+			MessageSocket.socket.pct();
+			MessageSocket.socket = null;
+			if (MessageSocket.errorOccurred != null)
+			{
+				MessageSocket.errorOccurred(text);
+			}
+			return;
+		}
+		MessageSocket.socket.pco(message);
+	}
+
+	public static void Send(byte[] data)
+	{
+		if (MessageSocket.socket.error != null && MessageSocket.socket.error.Length > 0)
+		{
+			string text = MessageSocket.socket.error;
+			MessageSocket.socket.pct();
+			MessageSocket.socket = null;
+			if (MessageSocket.errorOccurred != null)
+			{
+				MessageSocket.errorOccurred(text);
+			}
+			return;
+		}
+		MessageSocket.socket.pcr(data);
+	}
+
+	private static MessageSocket.BinaryHandler binaryReceived;
+
+	private static MessageSocket.TextHandler textReceived;
+
+	private static MessageSocket.ErrorHandler errorOccurred;
+
+	private static vv socket;
+
+	private static bool useBinary;
+
+	private static MessageSocket.NotifyHandler notified = null;
+
+	public delegate void NotifyHandler(string value);
+
+	public delegate void BinaryHandler(byte[] data);
+
+	public delegate void TextHandler(string data);
+
+	public delegate void ErrorHandler(string error);
+}

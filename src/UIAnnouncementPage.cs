@@ -1,0 +1,135 @@
+using UnityEngine;
+using UnityEngine.UI;
+using ClientProto;
+
+public class UIAnnouncementPage : MonoBehaviour
+{
+    [SerializeField]
+    Button mCloseButton;
+    [SerializeField]
+    Button mYesButton;
+    [SerializeField]
+    Text mContentText;
+
+    float showCloseButtonTime = -1f;
+
+    private void Start()
+    {
+
+    }
+    private void OnDestroy()
+    {
+        NetworkService.UnRegister(NetworkCommands.CMD_QUERY_RULES_NEWS, OnRulesNewsReceived);
+        mYesButton = null;
+        mCloseButton = null;
+        mContentText = null;
+    }
+    private void OnClickClose()
+    {
+        Debug.Log("关闭公告");
+        LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(SoundIds.OPEN_MENU);
+
+        UiPanelManager.CloseUI(UiPanelManager.NAME_UI_ANNOUNCEMENT_PAGE);
+    }
+
+    private void OnEnable()
+    {
+        // This is paired with OnDisable, so re-enabling the page never adds a second listener.
+        mYesButton.onClick.AddListener(OnClickOK);
+        mCloseButton.onClick.AddListener(OnClickClose);
+    }
+
+    public void RequestRulesNews()
+    {
+        UiPanelManager.SetUI(UiPanelManager.NAME_UI_LOADING_PAGE, false);
+        CS_CMD_RULES_NEWS msg = new CS_CMD_RULES_NEWS();
+        msg.cmd = 66;
+        msg.body = new CS_CMD_RULES_NEWS_body();
+        msg.body.isRules = true;
+        string str = JsonUtility.ToJson(msg);
+
+        NetworkService.SendMsg(str, false);
+    }
+
+    private void OnDisable()
+    {
+        mYesButton.onClick.RemoveListener(OnClickOK);
+        mCloseButton.onClick.RemoveListener(OnClickClose);
+    }
+
+    private void HandleCloseButton()
+    {
+        // A negative time means the timer is disarmed. While the Yes button is visible, the close
+        // button stays hidden.
+        if (showCloseButtonTime > 0f && !mYesButton.gameObject.activeSelf)
+        {
+            if (Time.time > showCloseButtonTime)
+            {
+                mCloseButton.gameObject.SetActive(true);
+                // Disarm the timer so the close button is only activated once per
+                // ShowAnnouncement.
+                showCloseButtonTime = -1f;
+            }
+        }
+    }
+
+    private void OnClickOK()
+    {
+        Debug.Log("关闭公告");
+        LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(SoundIds.OPEN_MENU);
+
+        UiPanelManager.CloseUI(UiPanelManager.NAME_UI_ANNOUNCEMENT_PAGE);
+        UiPanelManager.SetUI(UiPanelManager.NAME_UI_LOADING_PAGE, false);
+
+        // If lobby info is already loaded, go straight into the game. Otherwise request the player
+        // profile first.
+        if (LMMonoSingleton<LobbyManager>.GetInstance().GetLobbyInfo() != null)
+        {
+            GameStateManager.SwitchGameState("CStateGame",false);            
+        }
+        else
+        {
+            LMMonoSingleton<LoginManager>.GetInstance().getPlayerInfo();
+        }
+    }
+    public void ShowAnnouncement(string a)
+    {
+        // This handler is removed only in OnDestroy, not when the page closes.
+        NetworkService.Register(NetworkCommands.CMD_QUERY_RULES_NEWS, OnRulesNewsReceived);
+        mCloseButton.gameObject.SetActive(false);
+        mYesButton.gameObject.SetActive(false);
+        // The close button appears 5 seconds after this call (called at Time.time 12, it shows
+        // after 17), but only if no rules text has enabled the Yes button by then.
+        showCloseButtonTime = Time.time + 5f;
+        RequestRulesNews();
+    }
+
+    public void OnRulesNewsReceived(NetworkMessage rmsg)
+    {
+        // The loading page closes even when no message arrived.
+        UiPanelManager.CloseUI(UiPanelManager.NAME_UI_LOADING_PAGE);
+        if (rmsg != null)
+        {
+            SC_CMD_RULES_NEWS news = rmsg.Parse<SC_CMD_RULES_NEWS>();
+            // On failure, the close button shows at once. On success without isRules, both buttons
+            // stay hidden until the 5-second timer fires.
+            if (news.body.result)
+            {
+                if (news.body.isRules)
+                {
+                    mContentText.text = news.body.content;
+                    mYesButton.gameObject.SetActive(true);
+                }
+            }
+            else
+            {
+                mCloseButton.gameObject.SetActive(true);
+            }
+        }
+    }
+    // Update is called once per frame
+    void Update()
+    {
+        HandleCloseButton();
+    }
+}
