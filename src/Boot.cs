@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using System;
 using v;
+using System;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Net.Sockets;
@@ -108,7 +108,7 @@ public partial class Boot : LMMonoSingleton<Boot>
     public void ConnectToServer(string ip, int port)
     {
         UnityEngine.Debug.Log("Begin Connet : " + ip + ":" + port);
-        NetworkProcessing.IConnectServer(ip, port);
+        GameSocketManager.Connect(ip, port);
     }
 
     /// <summary>
@@ -133,11 +133,11 @@ public partial class Boot : LMMonoSingleton<Boot>
         // just logged.
         if (e.Message.Notification != null && e.Message.Notification.Body != null && e.Message.Notification.Body != string.Empty)
         {
-            GameObject page = UIPageManager.getInstance().getUIPage(UIPageName.ui_notification_top_tips, false);
+            GameObject page = mn.bax(mn.sz, false);
             if (page != null)
             {
                 NotificationTopTipsPage notificationJump = page.GetComponent<NotificationTopTipsPage>();
-                notificationJump.setInitData(e.Message.Notification.Body);
+                notificationJump.Show(e.Message.Notification.Body);
             }
         }
     }
@@ -168,9 +168,9 @@ public partial class Boot : LMMonoSingleton<Boot>
         // order.
         HotUpdate();
         
-        NetworkProcessing.Init();
-        NetworkProcessing.initConnectSuccessCB(OnConnectedSuccess);
-        NetworkProcessing.initConnectFailedCB(OnConnectFailed);
+        GameSocketManager.Init();
+        GameSocketManager.OnReconnectStatus += OnConnectedSuccess;
+        GameSocketManager.OnSocketError += OnConnectFailed;
 
         //添加推送事件回调函数
         FirebaseMessaging.TokenReceived += this.OnTokenReceived;
@@ -186,7 +186,7 @@ public partial class Boot : LMMonoSingleton<Boot>
     private void Update()
     {
         GlobalData.Update();
-        NetworkProcessing.Update();
+        GameSocketManager.UpdateSocketMessage();
         ProcessCanvasScaler();
     }
 
@@ -301,7 +301,7 @@ public partial class Boot : LMMonoSingleton<Boot>
     /// <summary>
     /// 退回桌面关闭程序
     /// </summary>
-    void appQuit(NotifyParam param)
+    void appQuit(object param)
     {
         Debug.Log("关闭应用程序");
         Application.Quit();
@@ -311,7 +311,7 @@ public partial class Boot : LMMonoSingleton<Boot>
     {
         // While on the login screen, a failure is ignored, so no waiting page is shown and
         // auto-reconnect is not turned on.
-        if (UIPageManager.getCurrentRoot() == "CStateLogin")
+        if (ClientStateMachine.GetCurrentGameState() == "CStateLogin")
         {
             return;
         }
@@ -319,33 +319,33 @@ public partial class Boot : LMMonoSingleton<Boot>
         Debug.Log("Connected Failed : " + error);
         // The waiting page and the reconnect flag are set only once per failure streak; later
         // failures are ignored while reconnecting.
-        if (!NetworkProcessing.getIsAutoReconnting())
+        if (!GameSocketManager.isReconnect)
         {
             // Opens the waiting page only if it is not cached already, so two copies are never
             // stacked.
-            if (UIPageManager.getInstance().getUIPageFromCache(UIPageName.ui_waitting_input) != UIPageName.ui_waitting_input)
+            if (!mn.bat(System.IO.Path.GetFileName(mn.sn)))
             {
-                UIPageManager.getInstance().getUIPage(UIPageName.ui_waitting_input, false);
+                mn.bax(mn.sn, false);
             }
-            NetworkProcessing.setIsAutoReconnting(true);
+            GameSocketManager.isReconnect = true;
         }
     }
 
     void OnConnectedSuccess(bool success)
     {
         // On the login screen the waiting page is removed whether or not the connection succeeded.
-        if (UIPageManager.getCurrentRoot() == "CStateLogin")
+        if (ClientStateMachine.GetCurrentGameState() == "CStateLogin")
         {
-            UIPageManager.getInstance().popPanel(UIPageName.ui_waitting_input);
+            mn.bas(mn.sn);
         }
 
         if (success)
         {
             Debug.Log("Connected Success");
             // The ad URL is fetched at most once, and only from the login screen.
-            if (UIPageManager.getCurrentRoot() == "CStateLogin" && !LoginManager.isGetAdUrl)//非登录状态下 不需要在登录 
+            if (ClientStateMachine.GetCurrentGameState() == "CStateLogin" && !LoginManager.isGetAdUrl)//非登录状态下 不需要在登录 
             {
-                LoginManager.GetInstance().getAdUrl();
+                LoginManager.GetInstance().vyj();
             }
         }
     }
@@ -378,13 +378,13 @@ public partial class Boot : LMMonoSingleton<Boot>
     //http请求回调
     private void OnPostData(string data)
     {
-        GameObject page = UIPageManager.getInstance().getUIPage(UIPageName.ui_announcement_page, false);
+        GameObject page = mn.bax(mn.sq, false);
         if (page != null)
         {
             UIAnnouncementPage accountPage = page.GetComponent<UIAnnouncementPage>();
             if (accountPage != null)
             {
-                accountPage.setNoticeTxt(data);
+                accountPage.ShowAnnouncement(data);
             }
         }
     }

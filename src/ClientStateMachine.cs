@@ -43,15 +43,15 @@ public class ClientStateMachine {
             ClientProto.SC_CMD_ROOM_ENTER_body enterbody = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
             if (enterbody != null) {
                 string gameid = enterbody.gameid;
-                if (!LMMonoSingleton<GameManager>.GetInstance().bgb(gameid)) {
+                if (!LMMonoSingleton<GameManager>.GetInstance().IsHaveGame(gameid)) {
                     mn.bas(mn.sn);
-                    string text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_LOAD_SCENE_ERROR);
+                    string text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_LOAD_SCENE_ERROR);
                     text = text.Replace("{GAMENAME}", mr.bee(gameid));
                     text = text.Replace("{HC}", "\n");
                     // The error is shown at once only when the last applied state was login.
                     // Otherwise it is stored as the reason for returning to login.
                     if (lastState == "CStateLogin") {
-                        GameManager.bga(text, GameManager.a.enType_Box, string.Empty);
+                        GameManager.ShowInfoBox(text, GameManager.ENMESSAGETYPE.enType_Box, string.Empty);
                     } else {
                         LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = text;
                     }
@@ -73,13 +73,13 @@ public class ClientStateMachine {
             ClientProto.SC_CMD_ROOM_ENTER_body enterbody = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
             if (enterbody != null) {
                 string gameid = enterbody.gameid;
-                if (!LMMonoSingleton<GameManager>.GetInstance().bgb(gameid)) {
+                if (!LMMonoSingleton<GameManager>.GetInstance().IsHaveGame(gameid)) {
                     mn.bas(mn.sn);
-                    string text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_LOAD_SCENE_ERROR);
+                    string text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_LOAD_SCENE_ERROR);
                     text = text.Replace("{GAMENAME}", mr.bee(gameid));
                     text = text.Replace("{HC}", "\n");
                     if (lastState == "CStateLogin") {
-                        GameManager.bga(text, GameManager.a.enType_Box, string.Empty);
+                        GameManager.ShowInfoBox(text, GameManager.ENMESSAGETYPE.enType_Box, string.Empty);
                     } else {
                         LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = text;
                     }
@@ -134,6 +134,18 @@ public class ClientStateMachine {
         }
     }
     
+    /// <summary>The name of the running state, or null before the first state is entered.</summary>
+    public static string GetCurrentGameState()
+    {
+        ml cs = GetCurrentState();
+        foreach (KeyValuePair<string, ml> pair in states) {
+            if (ReferenceEquals(pair.Value, cs)) {
+                return pair.Key;
+            }
+        }
+        return null;
+    }
+
     private static ml GetCurrentState() {
         if (stateStack.Count > 0) {
             return stateStack.Peek();
@@ -155,7 +167,7 @@ public class ClientStateMachine {
         }
     }
     
-    private static void AddState(string stateName, ml state) {
+    internal static void AddState(string stateName, ml state) {
         if (stateName == null || state == null) {
             return;
         }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LMHeart;
 
 public partial class GameManager : LMMonoSingleton<GameManager>
 {
@@ -92,7 +91,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
             UIMessageBoxPage uiMsgBox = gameObject.GetComponent<UIMessageBoxPage>();
             if (uiMsgBox != null)
             {
-                uiMsgBox.ccp(nf.enType_OK, strTitle, strMessage, new nh(OnMessageCallBack));
+                uiMsgBox.SetMsgBoxParam(MESSAGE_BOX_TYPE.enMessageBoxType_OK, strTitle, strMessage, new GameCallback(OnMessageCallBack));
             }
         }
     }
@@ -100,7 +99,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
     /// <summary>
     /// Pressing OK only closes the box; no other action follows from it.
     /// </summary>
-    private static void OnMessageCallBack(ng msgBox)
+    private static void OnMessageCallBack(GAME_MSGBOX_BTN_TYPE msgBox)
     {
         mn.bas(mn.zt());
     }
@@ -114,7 +113,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
             if (uiTip != null)
             {
                 // The tip is shown with a value of 1 second.
-                uiTip.ceo(keyValue, 1f);
+                uiTip.ShowUITips(keyValue, 1f);
             }
         }
     }

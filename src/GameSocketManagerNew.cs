@@ -233,16 +233,16 @@ public static partial class GameSocketManager
                 _socketConnectStatus = enConnectStatus.enConnectStatus_Connected;
                 // The reconnect login is sent only when the socket reopened during a reconnect and
                 // the game or home state is active.
-                if (GameApplication.GetCurrentGameState() == "CStateGame" 
-                    || GameApplication.GetCurrentGameState() == "CStateHome")
+                if (ClientStateMachine.GetCurrentGameState() == "CStateGame" 
+                    || ClientStateMachine.GetCurrentGameState() == "CStateHome")
                 {
                     if (isReconnect)
                     {
                         SendReconnectLogin();
                     }
-                    if (GameApplication.GetCurrentGameState() == "CStateHome")
+                    if (ClientStateMachine.GetCurrentGameState() == "CStateHome")
                     {
-                        UILoaderManager.ChangeUIPage(UILoaderManager.MainRoot);
+                        mn.bas(mn.sn);
                     }
                 }
                 isReconnect = false;
@@ -256,15 +256,15 @@ public static partial class GameSocketManager
         }
         else
         {
-            if (GameApplication.GetCurrentGameState() == "CStateLogin")
+            if (ClientStateMachine.GetCurrentGameState() == "CStateLogin")
             {
-                GameObject obj = UILoaderManager.ChangeUIPageToLoaderUI(UILoaderManager.GetMainRoot(), false);
+                GameObject obj = mn.bax(mn.zx(), false);
                 if (obj != null)
                 {
                     UITipsPage page = obj.GetComponent<UITipsPage>();
                     if (page != null)
                     {
-                        page.ShowUITips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocManagerKeys.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
+                        page.ShowUITips(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
                     }
                 }
             }
@@ -278,8 +278,8 @@ public static partial class GameSocketManager
         msg.cmd = 0x34;
         msg.body = new ClientProto.CS_CMD_RECONNECT_LOGIN_body();
         msg.body.gameid = "4";
-        msg.body.playerId = LMMonoSingleton<LoginManager>.GetInstance().GetAccount().id;
-        msg.body.token = LMMonoSingleton<LoginManager>.GetInstance().GetAccount().token;
+        msg.body.playerId = LMMonoSingleton<LoginManager>.GetInstance().bxj().id;
+        msg.body.token = LMMonoSingleton<LoginManager>.GetInstance().bxj().token;
         string sendstr = JsonUtility.ToJson(msg);
         // Arms the 3-second wait in UpdateSocketMessage. Resetting the heartbeat record delays the
         // next heartbeat.
@@ -315,15 +315,15 @@ public static partial class GameSocketManager
 
     static void OnWebSocketError(string data)
     {
-        if (GameApplication.GetCurrentGameState() == "CStateLogin")
+        if (ClientStateMachine.GetCurrentGameState() == "CStateLogin")
         {
-            GameObject obj = UILoaderManager.ChangeUIPageToLoaderUI(UILoaderManager.GetMainRoot(), false);
+            GameObject obj = mn.bax(mn.zx(), false);
             if (obj != null)
             {
                 UITipsPage page = obj.GetComponent<UITipsPage>();
                 if (page != null)
                 {
-                    page.ShowUITips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocManagerKeys.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
+                    page.ShowUITips(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
                 }
             }
         }
@@ -350,7 +350,7 @@ public static partial class GameSocketManager
         // this fixed order, then any registered getter, else -1.
         int logicSeq = -1;
 
-        if (GameApplication.GetCurrentGameState() == "CStateLogin")
+        if (ClientStateMachine.GetCurrentGameState() == "CStateLogin")
         {
             logicSeq = -1000;
         }
@@ -444,7 +444,7 @@ public static partial class GameSocketManager
         }
         msg.logicSeq = logicSeq;
         // isInRoom is 1 only in the game state.
-        msg.isInRoom = GameApplication.GetCurrentGameState() == "CStateGame" ? 1 : 0;
+        msg.isInRoom = ClientStateMachine.GetCurrentGameState() == "CStateGame" ? 1 : 0;
         Debug.LogError("heartBeatLogicSeq:" + msg.logicSeq + UIGame4Root.Get());
 
         string sendstr = JsonUtility.ToJson(msg);
@@ -554,14 +554,14 @@ public static partial class GameSocketManager
         {
             lastHeartBeatTimeRecord = Time.realtimeSinceStartup;
             // If the login state is reached, the pending reconnect login is dropped.
-            if (GameApplication.GetCurrentGameState() != "CStateLogin")
+            if (ClientStateMachine.GetCurrentGameState() != "CStateLogin")
             {
                 if (Time.realtimeSinceStartup > goToLogin)
                 {
                     Debug.LogError("goToLogin:" + goToLogin + ":" + Time.realtimeSinceStartup);
                     bNeedReConnect = false;
-                    UILoaderManager.ChangeUIPage(UILoaderManager.MainRoot);
-                    GameApplication.ChangeGameState("CStateLogin", false);
+                    mn.bas(mn.sn);
+                    ClientStateMachine.ChangeState("CStateLogin", false);
                 }
                 return;
             }
@@ -583,12 +583,12 @@ public static partial class GameSocketManager
                     reconnectTime = Time.realtimeSinceStartup + reconnectTimeout;
                     if (reconnectCount > 2)
                     {
-                        if ("CStateLogin" != GameApplication.GetCurrentGameState())
+                        if ("CStateLogin" != ClientStateMachine.GetCurrentGameState())
                         {
-                            UILoaderManager.ChangeUIPage(UILoaderManager.MainRoot);
-                            LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = LMMonoSingleton<LocManager>.GetInstance().GetText(LocManagerKeys.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE);
+                            mn.bas(mn.sn);
+                            LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE);
 
-                            GameApplication.ChangeGameState("CStateLogin", false);
+                            ClientStateMachine.ChangeState("CStateLogin", false);
                         }
                     }
                     else
@@ -607,12 +607,12 @@ public static partial class GameSocketManager
             // login state starts a full reconnect. lastGetHeartBeatTime stays -1 until the first
             // successful open, so nothing fires before then.
             if (lastGetHeartBeatTime > 0 && Time.realtimeSinceStartup > lastGetHeartBeatTime + heartbeatTimeout
-                && GameApplication.GetCurrentGameState() != "CStateLogin")
+                && ClientStateMachine.GetCurrentGameState() != "CStateLogin")
             {
                 // Return to the main page while reconnecting.
-                if (UILoaderManager.GetCurrentUIPage() != UILoaderManager.MainRoot)
+                if (!mn.bat(System.IO.Path.GetFileName(mn.sn)))
                 {
-                    UILoaderManager.ChangeUIPageToLoaderUI(UILoaderManager.MainRoot, false);
+                    mn.bax(mn.sn, false);
                 }
                 Debug.Log("lastGetHeartBeatTime" + lastGetHeartBeatTime + ":" + Time.realtimeSinceStartup);
                 StartReconnect(true);

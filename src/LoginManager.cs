@@ -102,11 +102,11 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       gameDownloadUrlBase = url;
     }
 
-    private void OnLogin(mx message)
+    private void OnLogin(JsonTextMessage message)
     {
       if (message != null)
       {
-        SC_CMD_LOGIN response = JsonUtility.FromJson<SC_CMD_LOGIN>(message.bfc);
+        SC_CMD_LOGIN response = JsonUtility.FromJson<SC_CMD_LOGIN>(message.Json);
         bwg(response.body.gameDownloadUrlBase);
         if (response.body.result)
         {
@@ -134,12 +134,12 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
               {
                 Debug.LogError("loginRes.body.updateUrl:" + response.body.updateUrl);
                 updateUrl = response.body.updateUrl;
-                box.ccp(nf.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_VERSION_IS_OLD), new nh(OnUpdateConfirmed));
+                box.SetMsgBoxParam(MESSAGE_BOX_TYPE.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_VERSION_IS_OLD), new GameCallback(OnUpdateConfirmed));
               }
               else
               {
                 mn.bas(mn.zt());
-                GameManager.bga(response.body.errmsg, GameManager.a.enType_Box, string.Empty);
+                GameManager.ShowInfoBox(response.body.errmsg, GameManager.ENMESSAGETYPE.enType_Box, string.Empty);
               }
             }
           }
@@ -239,7 +239,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       request.body = new CS_CMD_QUERY_CURRENTFIXROOM_body();
       request.body.gameid = gameId;
       string json = JsonUtility.ToJson(request);
-      mz.byu(json, false);
+      GameSocketManager.Send(json, false);
     }
 
     public void vyi(string account, string password, bool loginTwice = false)
@@ -254,14 +254,14 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       request.body.password = password;
       request.body.version = version;
       request.body.isLoginTwice = loginTwice;
-      request.body.deviceToken = Boot.sb().rz();
+      request.body.deviceToken = Boot.getInstance().DeviceToken;
       request.body.appId = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
       request.body.website = isDownLoadFromWebSite;
       request.body.media = "android";
-      request.body.language = UIDropDown.cce();
+      request.body.language = UIDropDown.GetLanguage();
       Debug.LogError("loginReq.body.deviceToken:" + request.body.deviceToken);
       string json = JsonUtility.ToJson(request);
-      mz.byu(json, false);
+      GameSocketManager.Send(json, false);
     }
 
     internal int[] vxe()
@@ -327,7 +327,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       cs_GET_URL_AD.appId = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
       cs_GET_URL_AD.cmd = 83;
       string json = JsonUtility.ToJson(cs_GET_URL_AD);
-      mz.byu(json, false);
+      GameSocketManager.Send(json, false);
     }
 
     public void vyh(AudioClip first, AudioClip second)
@@ -339,7 +339,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     private void OnApplicationFocus(bool hasFocus)
     {
       Debug.LogError("applicationFocus:" + hasFocus + ":" + focusTime + ":" + Time.realtimeSinceStartup);
-      if (hasFocus && focusTime > 0f && Time.realtimeSinceStartup - focusTime > 200f && mm.yw() != "CStateLogin")
+      if (hasFocus && focusTime > 0f && Time.realtimeSinceStartup - focusTime > 200f && ClientStateMachine.GetCurrentGameState() != "CStateLogin")
       {
         mn.bax(mn.sm, false);
       }
@@ -347,22 +347,22 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
     private void RegisterHandlers()
     {
-      mz.byv(il.CMD_REGISTER, new mz.c(OnRegister));
-      mz.byv(il.CMD_LOGIN, new mz.c(OnLogin));
-      mz.byv(il.CMD_GAMELIST, new mz.c(OnGameList));
-      mz.byv(il.CMD_SERVERLIST, new mz.c(OnServerList));
-      mz.byv(il.CMD_QUERY_CURRENTFIXROOM, new mz.c(OnQueryCurrentFixRoom));
-      mz.byv(il.CMD_ASSET_CHG, new mz.c(OnAssetChanged));
-      mz.byv(il.CMD_GET_URL_AD, new mz.c(OnGetUrlAd));
+      GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_REGISTER, new GameSocketManager.JsonTextStringMsg(OnRegister));
+      GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_LOGIN, new GameSocketManager.JsonTextStringMsg(OnLogin));
+      GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_GAMELIST, new GameSocketManager.JsonTextStringMsg(OnGameList));
+      GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_SERVERLIST, new GameSocketManager.JsonTextStringMsg(OnServerList));
+      GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_QUERY_CURRENTFIXROOM, new GameSocketManager.JsonTextStringMsg(OnQueryCurrentFixRoom));
+      GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_ASSET_CHG, new GameSocketManager.JsonTextStringMsg(OnAssetChanged));
+      GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_GET_URL_AD, new GameSocketManager.JsonTextStringMsg(OnGetUrlAd));
     }
 
     public void bxs()
     {
       CS_LANGUAGE_CHOOSE cS_LANGUAGE_CHOOSE = new CS_LANGUAGE_CHOOSE();
       cS_LANGUAGE_CHOOSE.cmd = 102;
-      cS_LANGUAGE_CHOOSE.language = UIDropDown.cce();
+      cS_LANGUAGE_CHOOSE.language = UIDropDown.GetLanguage();
       string json = JsonUtility.ToJson(cS_LANGUAGE_CHOOSE);
-      mz.byu(json, false);
+      GameSocketManager.Send(json, false);
     }
 
     public void Init()
@@ -429,14 +429,14 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       request.body.password = password;
       request.body.version = version;
       request.body.isLoginTwice = loginTwice;
-      request.body.deviceToken = Boot.sb().rz();
+      request.body.deviceToken = Boot.getInstance().DeviceToken;
       request.body.appId = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
       request.body.website = isDownLoadFromWebSite;
       request.body.media = "android";
-      request.body.language = UIDropDown.cce();
+      request.body.language = UIDropDown.GetLanguage();
       Debug.LogError("loginReq.body.deviceToken:" + request.body.deviceToken);
       string json = JsonUtility.ToJson(request);
-      mz.byu(json, false);
+      GameSocketManager.Send(json, false);
     }
 
     public bool vwz()
@@ -489,7 +489,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       cs_GET_URL_AD.appId = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
       cs_GET_URL_AD.cmd = 83;
       string json = JsonUtility.ToJson(cs_GET_URL_AD);
-      mz.byu(json, false);
+      GameSocketManager.Send(json, false);
     }
 
     public string vwy()
@@ -501,7 +501,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       return string.Empty;
     }
 
-    private void OnAssetChanged(mx message)
+    private void OnAssetChanged(JsonTextMessage message)
     {
     }
 
@@ -521,9 +521,9 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
     public void vys()
     {
-      LMMonoSingleton<GameManager>.GetInstance().bfk(true);
-      LMMonoSingleton<GameManager>.GetInstance().bfo(mw.enFunc_Default);
-      mm.yn("CStateHome", false);
+      LMMonoSingleton<GameManager>.GetInstance().FirstLogin = true;
+      LMMonoSingleton<GameManager>.GetInstance().playerData = mw.enFunc_Default;
+      ClientStateMachine.ChangeState("CStateHome", false);
       LMMonoSingleton<LoginManager>.GetInstance().bxr("4");
     }
 
@@ -600,9 +600,9 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     {
       CS_LANGUAGE_CHOOSE cS_LANGUAGE_CHOOSE = new CS_LANGUAGE_CHOOSE();
       cS_LANGUAGE_CHOOSE.cmd = 102;
-      cS_LANGUAGE_CHOOSE.language = UIDropDown.cce();
+      cS_LANGUAGE_CHOOSE.language = UIDropDown.GetLanguage();
       string json = JsonUtility.ToJson(cS_LANGUAGE_CHOOSE);
-      mz.byu(json, false);
+      GameSocketManager.Send(json, false);
     }
 
     private void Update()
@@ -631,9 +631,9 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       request.body.appid = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
       request.body.version = version;
       request.body.media = "android";
-      request.body.language = UIDropDown.cce();
+      request.body.language = UIDropDown.GetLanguage();
       string json = JsonUtility.ToJson(request);
-      mz.byu(json, false);
+      GameSocketManager.Send(json, false);
     }
 
     public void bxn(AudioClip first, AudioClip second)
@@ -664,13 +664,13 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
     private void UnregisterHandlers()
     {
-      mz.byw(il.CMD_REGISTER, new mz.c(OnRegister));
-      mz.byw(il.CMD_LOGIN, new mz.c(OnLogin));
-      mz.byw(il.CMD_GAMELIST, new mz.c(OnGameList));
-      mz.byw(il.CMD_SERVERLIST, new mz.c(OnServerList));
-      mz.byw(il.CMD_QUERY_CURRENTFIXROOM, new mz.c(OnQueryCurrentFixRoom));
-      mz.byw(il.CMD_ASSET_CHG, new mz.c(OnAssetChanged));
-      mz.byw(il.CMD_GET_URL_AD, new mz.c(OnGetUrlAd));
+      GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_REGISTER, new GameSocketManager.JsonTextStringMsg(OnRegister));
+      GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_LOGIN, new GameSocketManager.JsonTextStringMsg(OnLogin));
+      GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_GAMELIST, new GameSocketManager.JsonTextStringMsg(OnGameList));
+      GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_SERVERLIST, new GameSocketManager.JsonTextStringMsg(OnServerList));
+      GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_QUERY_CURRENTFIXROOM, new GameSocketManager.JsonTextStringMsg(OnQueryCurrentFixRoom));
+      GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_ASSET_CHG, new GameSocketManager.JsonTextStringMsg(OnAssetChanged));
+      GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_GET_URL_AD, new GameSocketManager.JsonTextStringMsg(OnGetUrlAd));
     }
 
     private void SetSecondClip(AudioClip clip)
@@ -709,9 +709,9 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       request.body.appid = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
       request.body.version = version;
       request.body.media = "android";
-      request.body.language = UIDropDown.cce();
+      request.body.language = UIDropDown.GetLanguage();
       string json = JsonUtility.ToJson(request);
-      mz.byu(json, false);
+      GameSocketManager.Send(json, false);
     }
 
     private void SetIsChips(bool value)
@@ -732,7 +732,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       request.body = new CS_CMD_QUERY_CURRENTFIXROOM_body();
       request.body.gameid = gameId;
       string json = JsonUtility.ToJson(request);
-      mz.byu(json, false);
+      GameSocketManager.Send(json, false);
     }
 
     private static bool IsHuanpi11()
@@ -755,7 +755,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       return extraOption;
     }
 
-    private void OnUpdateConfirmed(ng result)
+    private void OnUpdateConfirmed(GAME_MSGBOX_BTN_TYPE result)
     {
       mn.bas(mn.zt());
       UnityEngine.Application.OpenURL(updateUrl);
@@ -768,9 +768,9 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
     public void bxy()
     {
-      LMMonoSingleton<GameManager>.GetInstance().bfk(true);
-      LMMonoSingleton<GameManager>.GetInstance().bfo(mw.enFunc_Default);
-      mm.yn("CStateHome", false);
+      LMMonoSingleton<GameManager>.GetInstance().FirstLogin = true;
+      LMMonoSingleton<GameManager>.GetInstance().playerData = mw.enFunc_Default;
+      ClientStateMachine.ChangeState("CStateHome", false);
       LMMonoSingleton<LoginManager>.GetInstance().bxr("4");
     }
 
@@ -782,7 +782,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
         UIAnnouncementPage page = pageObject.GetComponent<UIAnnouncementPage>();
         if (page != null)
         {
-          page.meo(text);
+          page.ShowAnnouncement(text);
         }
       }
     }
@@ -801,19 +801,19 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       return showCashier;
     }
 
-    private void OnGetUrlAd(mx message)
+    private void OnGetUrlAd(JsonTextMessage message)
     {
       mn.bas(mn.sm);
       if (message != null)
       {
-        SC_GET_URL_AD response = JsonUtility.FromJson<SC_GET_URL_AD>(message.bfc);
+        SC_GET_URL_AD response = JsonUtility.FromJson<SC_GET_URL_AD>(message.Json);
         isGetAdUrl = true;
         if (response.isShow && response.url != null && response.url != string.Empty)
         {
           GameObject adObject = mn.bax(mn.sy, false);
           if (adObject != null)
           {
-            adObject.GetComponent<UIUrlAds>().mfv(response.url);
+            adObject.GetComponent<UIUrlAds>().LoadUrl(response.url);
           }
         }
       }
@@ -824,7 +824,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       return newIconGameIds;
     }
 
-    private void OnRegister(mx message)
+    private void OnRegister(JsonTextMessage message)
     {
       mn.bas(mn.sn);
       if (message != null)
@@ -838,18 +838,18 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
             UITipsPage tips = tipsObject.GetComponent<UITipsPage>();
             if (tips != null)
             {
-              tips.ceo(LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_REGISTER_SUCCESS), 1f);
+              tips.ShowUITips(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_REGISTER_SUCCESS), 1f);
             }
           }
           mn.bas(mn.si);
           PlayerPrefs.SetString(mr.wv, registerAccount);
           PlayerPrefs.SetString(mr.ww, registerPassword);
-          UILoginPage.mew().mey(registerAccount, registerPassword);
-          UILoginPage.mew().mex();
+          UILoginPage.GetInstance().OnLoginError(registerAccount, registerPassword);
+          UILoginPage.GetInstance().DisableRegisterPage();
         }
         else
         {
-          GameManager.bga(response.body.errmsg, GameManager.a.enType_Box, string.Empty);
+          GameManager.ShowInfoBox(response.body.errmsg, GameManager.ENMESSAGETYPE.enType_Box, string.Empty);
         }
       }
     }
@@ -864,12 +864,12 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       firstClip = clip;
     }
 
-    private void OnGameList(mx message)
+    private void OnGameList(JsonTextMessage message)
     {
       mn.bas(mn.sm);
       if (message != null)
       {
-        SC_CMD_GAMELIST response = JsonUtility.FromJson<SC_CMD_GAMELIST>(message.bfc);
+        SC_CMD_GAMELIST response = JsonUtility.FromJson<SC_CMD_GAMELIST>(message.Json);
         if (response != null)
         {
           mn.bas(mn.sn);
@@ -878,7 +878,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
           {
             if (LMMonoSingleton<LobbyManager>.GetInstance().bjy() != null)
             {
-              mm.yn("CStateGame", false);
+              ClientStateMachine.ChangeState("CStateGame", false);
             }
             else
             {
@@ -889,7 +889,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
           {
             if (LMMonoSingleton<LobbyManager>.GetInstance().bjy() != null)
             {
-              mm.yn("CStateGame", false);
+              ClientStateMachine.ChangeState("CStateGame", false);
             }
             else
             {
@@ -917,17 +917,17 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       return updateUrl;
     }
 
-    private void OnQueryCurrentFixRoom(mx message)
+    private void OnQueryCurrentFixRoom(JsonTextMessage message)
     {
       mn.bas(mn.sm);
       if (message != null)
       {
-        SC_CMD_QUERY_CURRENTFIXROOM response = JsonUtility.FromJson<SC_CMD_QUERY_CURRENTFIXROOM>(message.bfc);
+        SC_CMD_QUERY_CURRENTFIXROOM response = JsonUtility.FromJson<SC_CMD_QUERY_CURRENTFIXROOM>(message.Json);
         if (response != null && response.body != null && response.body.isInRoom)
         {
           string gameId = response.body.gameid;
           string roomId = response.body.roomid;
-          LMMonoSingleton<LobbyManager>.GetInstance().bpm(gameId, roomId, -1L);
+          LMMonoSingleton<LobbyManager>.GetInstance().EnterRoomRequest(gameId, roomId, -1L);
         }
       }
     }
@@ -962,11 +962,11 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       return IsHuanpi11Copy();
     }
 
-    private void OnServerList(mx message)
+    private void OnServerList(JsonTextMessage message)
     {
       if (message != null)
       {
-        SC_CMD_SERVERLIST response = JsonUtility.FromJson<SC_CMD_SERVERLIST>(message.bfc);
+        SC_CMD_SERVERLIST response = JsonUtility.FromJson<SC_CMD_SERVERLIST>(message.Json);
         if (response != null)
         {
           mServerListBody = response.body;

@@ -46,7 +46,7 @@ public class NotificationTopTipsPage : MonoBehaviour {
     }
 
     void OnButtonCloseClick() {
-        SoundManager.GetInstance().PlaySFX(SoundManager.BET_CLICK);
+        SoundManager.GetInstance().PlaySound(SoundManager.BET_CLICK);
         var tweener = mRootImage.rectTransform.DOAnchorPosY(0, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad);
         tweener.OnComplete(() => {
             mn.bas(mn.sz);

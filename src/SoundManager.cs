@@ -365,7 +365,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 	/// </summary>
 	private bool IsIgnoredSound(string a)
 	{
-		string[] array = LMMonoSingleton<GameManager>.GetInstance().bfy();
+		string[] array = LMMonoSingleton<GameManager>.GetInstance().strListOtherGame;
 		bool result = false;
 		if (array != null)
 		{

@@ -3,7 +3,7 @@ using UnityEngine;
 public class UGUILocText : MonoBehaviour
 {
     public int locID;
-    public LocManager.a locType;
+    public KEY locType;
     private void OnEnable()
     {
         UpdateText();
@@ -15,7 +15,7 @@ public class UGUILocText : MonoBehaviour
         // serialized enum key.
         if (locID > 0)
         {
-            text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocManager.a)locID);
+            text = LMMonoSingleton<LocManager>.GetInstance().GetText((KEY)locID);
         }
         else
         {
@@ -57,7 +57,7 @@ public class UGUILocText : MonoBehaviour
     /// <summary>
     /// Storing the key in locID means a zero-valued key falls through to locType.
     /// </summary>
-    public void Set(LocManager.a key)
+    public void Set(KEY key)
     {
         locID = (int)key;
         UpdateText();
@@ -67,7 +67,7 @@ public class UGUILocText : MonoBehaviour
         string text = string.Empty;
         if (locID > 0)
         {
-            text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocManager.a)locID);
+            text = LMMonoSingleton<LocManager>.GetInstance().GetText((KEY)locID);
         }
         else
         {
@@ -82,7 +82,7 @@ public class UGUILocText : MonoBehaviour
             GetComponent<Text>().text = string.Empty;
         }
     }
-    public void SetLocIDType(LocManager.a _id)
+    public void SetLocIDType(KEY _id)
     {
         locID = (int)_id;
         UpdateText();

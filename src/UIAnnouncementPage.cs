@@ -19,7 +19,7 @@ public class UIAnnouncementPage : MonoBehaviour
     }
     private void OnDestroy()
     {
-        NetworkService.UnRegister(NetworkCommands.CMD_QUERY_RULES_NEWS, OnRulesNewsReceived);
+        GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_QUERY_RULES_NEWS, OnRulesNewsReceived);
         mYesButton = null;
         mCloseButton = null;
         mContentText = null;
@@ -27,9 +27,9 @@ public class UIAnnouncementPage : MonoBehaviour
     private void OnClickClose()
     {
         Debug.Log("关闭公告");
-        LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(SoundIds.OPEN_MENU);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.GameAudioType.HALL_OK);
 
-        UiPanelManager.CloseUI(UiPanelManager.NAME_UI_ANNOUNCEMENT_PAGE);
+        mn.bas(mn.sq);
     }
 
     private void OnEnable()
@@ -41,14 +41,14 @@ public class UIAnnouncementPage : MonoBehaviour
 
     public void RequestRulesNews()
     {
-        UiPanelManager.SetUI(UiPanelManager.NAME_UI_LOADING_PAGE, false);
+        mn.bax(mn.sn, false);
         CS_CMD_RULES_NEWS msg = new CS_CMD_RULES_NEWS();
         msg.cmd = 66;
         msg.body = new CS_CMD_RULES_NEWS_body();
         msg.body.isRules = true;
         string str = JsonUtility.ToJson(msg);
 
-        NetworkService.SendMsg(str, false);
+        GameSocketManager.Send(str, false);
     }
 
     private void OnDisable()
@@ -76,26 +76,26 @@ public class UIAnnouncementPage : MonoBehaviour
     private void OnClickOK()
     {
         Debug.Log("关闭公告");
-        LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(SoundIds.OPEN_MENU);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.GameAudioType.HALL_OK);
 
-        UiPanelManager.CloseUI(UiPanelManager.NAME_UI_ANNOUNCEMENT_PAGE);
-        UiPanelManager.SetUI(UiPanelManager.NAME_UI_LOADING_PAGE, false);
+        mn.bas(mn.sq);
+        mn.bax(mn.sn, false);
 
         // If lobby info is already loaded, go straight into the game. Otherwise request the player
         // profile first.
-        if (LMMonoSingleton<LobbyManager>.GetInstance().GetLobbyInfo() != null)
+        if (LMMonoSingleton<LobbyManager>.GetInstance().bjy() != null)
         {
-            GameStateManager.SwitchGameState("CStateGame",false);            
+            ClientStateMachine.ChangeState("CStateGame",false);            
         }
         else
         {
-            LMMonoSingleton<LoginManager>.GetInstance().getPlayerInfo();
+            LMMonoSingleton<LoginManager>.GetInstance().bxy();
         }
     }
     public void ShowAnnouncement(string a)
     {
         // This handler is removed only in OnDestroy, not when the page closes.
-        NetworkService.Register(NetworkCommands.CMD_QUERY_RULES_NEWS, OnRulesNewsReceived);
+        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_QUERY_RULES_NEWS, OnRulesNewsReceived);
         mCloseButton.gameObject.SetActive(false);
         mYesButton.gameObject.SetActive(false);
         // The close button appears 5 seconds after this call (called at Time.time 12, it shows
@@ -104,10 +104,10 @@ public class UIAnnouncementPage : MonoBehaviour
         RequestRulesNews();
     }
 
-    public void OnRulesNewsReceived(NetworkMessage rmsg)
+    public void OnRulesNewsReceived(JsonTextMessage rmsg)
     {
         // The loading page closes even when no message arrived.
-        UiPanelManager.CloseUI(UiPanelManager.NAME_UI_LOADING_PAGE);
+        mn.bas(mn.sn);
         if (rmsg != null)
         {
             SC_CMD_RULES_NEWS news = rmsg.Parse<SC_CMD_RULES_NEWS>();

@@ -34,7 +34,7 @@ public class UIDropDown : MonoBehaviour
     {
         // A saved language always wins over the device language; only an empty or missing saved
         // value falls through.
-        string language = PlayerPrefs.GetString(Key.KEY_LAG, string.Empty);
+        string language = PlayerPrefs.GetString(mr.KEY_LAG, string.Empty);
         if (string.IsNullOrEmpty(language))
         {
             if (Application.systemLanguage == SystemLanguage.Indonesian)
@@ -68,7 +68,7 @@ public class UIDropDown : MonoBehaviour
     }
     public static string GetCurLanguage()
     {
-        string language = PlayerPrefs.GetString(Key.KEY_LAG, string.Empty);
+        string language = PlayerPrefs.GetString(mr.KEY_LAG, string.Empty);
         if (string.IsNullOrEmpty(language))
         {
             if (Application.systemLanguage == SystemLanguage.Indonesian)
@@ -81,29 +81,29 @@ public class UIDropDown : MonoBehaviour
 
         return language;
     }
-    public static LanguageType GetLanguageType()
+    public static t GetLanguageType()
     {
         string language = GetLanguage();
         // Starts as Indonesian, so a saved string that is none of "EN", "TH" or "IN" yields the
         // Indonesian type, not English.
-        LanguageType type = LanguageType.enLanguage_IN;
+        t type = t.KEY_IN;
         switch (language)
         {
-            case "EN": type = LanguageType.enLanguage_EN; break;
-            case "TH": type = LanguageType.enLanguage_TH; break;
-            case "IN": type = LanguageType.enLanguage_IN; break;
+            case "EN": type = t.KEY_EN; break;
+            case "TH": type = t.KEY_TH; break;
+            case "IN": type = t.KEY_IN; break;
         }
         return type;
     }
-    public static LanguageType GetCurLanguageType()
+    public static t GetCurLanguageType()
     {
         string language = GetLanguage();
-        LanguageType type = LanguageType.enLanguage_IN;
+        t type = t.KEY_IN;
         switch (language)
         {
-            case "EN": type = LanguageType.enLanguage_EN; break;
-            case "TH": type = LanguageType.enLanguage_TH; break;
-            case "IN": type = LanguageType.enLanguage_IN; break;
+            case "EN": type = t.KEY_EN; break;
+            case "TH": type = t.KEY_TH; break;
+            case "IN": type = t.KEY_IN; break;
         }
         return type;
     }

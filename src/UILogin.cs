@@ -13,7 +13,7 @@ public class UILogin : MonoBehaviour
 
     void ReadJson()
     {
-        JosnConfigData JosnConfigData = LMMonoSingleton<GameManager>.GetInstance().GetJosnConfigData();
+        JosnConfigData JosnConfigData = LMMonoSingleton<GameManager>.GetInstance().josnConfigData;
         if (JosnConfigData != null)
         {
             List<IPData> lstIPData = JosnConfigData.ip_data;
@@ -30,15 +30,15 @@ public class UILogin : MonoBehaviour
                     showTestWord.text = string.Empty;
                 }
 
-                UiPanelManager.SetUI(UiPanelManager.NAME_UI_LOGIN, false);
+                mn.bax(mn.NAME_UI_LOGIN, false);
 
                 // A null or empty ip means offline play, and no server connection is made.
                 if (ipData.ip == null || ipData.ip == string.Empty)
                 {
-                    NetworkService.ToOfflineConnect();
+                    GameSocketManager.ToOfflineConnect();
                     return;
                 }
-                LMMonoSingleton<Boot>.GetInstance().Init(ipData.ip, ipData.port);
+                LMMonoSingleton<Boot>.GetInstance().ConnectToServer(ipData.ip, ipData.port);
             }
         }
     }
@@ -47,13 +47,13 @@ public class UILogin : MonoBehaviour
     void Start()
     {
         LoginManager loginManager = LMMonoSingleton<LoginManager>.GetInstance();
-        loginManager.SetBG(mLobbyBGMClip, mGameBGMClip);
+        loginManager.vyh(mLobbyBGMClip, mGameBGMClip);
         // A missing key reads as 0, so sound starts muted until the preference is set to a nonzero
         // value.
-        int value = PlayerPrefs.GetInt(PlayerPrefKeys.PlayerPrefsKey_SoundEnable, 0);
+        int value = PlayerPrefs.GetInt(mr.PlayerPrefsKey_SoundEnable, 0);
         if (value == 0)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().SetGlobalVolume(SoundIds.MIN_VOLUME, false);
+            LMMonoSingleton<SoundManager>.GetInstance().SetGlobalVolume(SoundManager.MIN_VOLUME, false);
         }
 
         ReadJson();

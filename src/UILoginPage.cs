@@ -1,20 +1,11 @@
 using System.Collections;
-using ClientCommon;
-using Framework.BinaryReader;
-using Google.Protobuf;
-using LevelsInfo;
-using FenbeNex;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using ElsanorLog;
 using DG.Tweening;
 using DG.Tweening.Core;
 using System;
 using System.Collections.Generic;
-using System.Security.Cryptography;
-using DG.Tweening.Plugins.Core.PathCore;
-using SkilluDungeons;
 
 public class UILoginPage : MonoBehaviour
 {
@@ -45,7 +36,7 @@ public class UILoginPage : MonoBehaviour
     //打开MessageBox
     private void openMessageBox(MESSAGE_BOX_TYPE _messageBoxType, string _title, string _messageText, GameCallback _closeCallback = null)
     {
-        GameObject obj = UI3DManager.showPopupGameObject(UI3DManager.GetMessageBoxPath(), false);
+        GameObject obj = mn.bax(mn.zt(), false);
         if (obj != null)
         {
             UIMessageBoxPage uIMessageBoxPage = obj.GetComponent<UIMessageBoxPage>();
@@ -67,21 +58,21 @@ public class UILoginPage : MonoBehaviour
         mUserNameInputField.onValueChanged.AddListener(onInputNameChange);
         if (mRemembermeToggle.isOn)
         {
-            mUserNameInputField.text    = PlayerPrefs.GetString(LOGIN_PREF_KEY.USER_NAME, string.Empty);
-            mPasswordInputField.text    = PlayerPrefs.GetString(LOGIN_PREF_KEY.USER_PASSWORD, string.Empty);
+            mUserNameInputField.text    = PlayerPrefs.GetString(mr.wv, string.Empty);
+            mPasswordInputField.text    = PlayerPrefs.GetString(mr.ww, string.Empty);
         }
 
 
         
         if (LoginManager.GetInstance().mBackLoginReason != string.Empty && LoginManager.GetInstance().mBackLoginReason != null)
         {
-            GameObject obj = UI3DManager.showPopupGameObject(UI3DManager.GetMessageBoxPath(), false);
+            GameObject obj = mn.bax(mn.zt(), false);
             if (obj != null)
             {
                 UIMessageBoxPage uIMessageBoxPage = obj.GetComponent<UIMessageBoxPage>();
                 if (uIMessageBoxPage != null)
                 {
-                    uIMessageBoxPage.SetMsgBoxParam(MESSAGE_BOX_TYPE.enMessageBoxType_OK, LocManager.GetInstance().GetString(LocKey.KEY_NOTICE_TITLE),LoginManager.GetInstance().mBackLoginReason, kick);
+                    uIMessageBoxPage.SetMsgBoxParam(MESSAGE_BOX_TYPE.enMessageBoxType_OK, LocManager.GetInstance().GetText(KEY.KEY_NOTICE_TITLE),LoginManager.GetInstance().mBackLoginReason, kick);
                 }
                 LoginManager.GetInstance().mBackLoginReason = string.Empty;
             }
@@ -143,7 +134,7 @@ public class UILoginPage : MonoBehaviour
         _install = this;
         mVersionText.text = "1.0." + LoginManager.version + (LoginManager.isDownLoadFromWebSite ? "p" : string.Empty);
 
-        if (LoginManager.IsSkin11 || LoginManager.IsSkin12 || LoginManager.GetInstance().EnableLocalLogin())
+        if (LoginManager.IsSkin11 || LoginManager.IsSkin12 || LoginManager.GetInstance().vwz())
         {
             mRegisterButton.gameObject.SetActive(false);
         }
@@ -174,23 +165,23 @@ public class UILoginPage : MonoBehaviour
     private void onLanguageItemSelected(int index)
     {
         var mCurLanguage = LocManager.GetInstance().GetLocalizationItemList()[index].mLanguage;
-        PlayerPrefs.SetString(LOGIN_PREF_KEY.LANGUAGE, mCurLanguage);
-        GlobalEventNotify.GetInstance().PushEvent(GlobalNotifyType.CUR_LANGUAGE_CHANGE, null);
+        PlayerPrefs.SetString(mr.KEY_LAG, mCurLanguage);
+        GlobalEventNotify.GetInstance().Notify((int)GlobalEvent.CUR_LANGUAGE_CHANGE, null);
         UGUILocText[] texts = FindObjectsOfType<UGUILocText>();
         foreach (var _text in texts)
         {
-            _text.SetText();
+            _text.UpdateText();
         }
-        LoginManager.GetInstance().RegetVersionDetail();
+        LoginManager.GetInstance().vym();
     }
 
     private void openEscapeMessage()
     {
-        mEscapeMessageBox = UI3DManager.showPopupGameObject(UI3DManager.GetMessageBoxPath(), false);
+        mEscapeMessageBox = mn.bax(mn.zt(), false);
         UIMessageBoxPage uIMessageBoxPage = mEscapeMessageBox.GetComponent<UIMessageBoxPage>();
         if (uIMessageBoxPage != null)
         {
-            uIMessageBoxPage.SetMsgBoxParam(MESSAGE_BOX_TYPE.enMessageBoxType_OK_CACNEL, LocManager.GetInstance().GetString(LocKey.KEY_NOTICE_TITLE), LocManager.GetInstance().GetString(LocKey.KEY_ESCAPE_GAME), onCloseEscapeMessage);
+            uIMessageBoxPage.SetMsgBoxParam(MESSAGE_BOX_TYPE.enMessageBoxType_OK_CACNEL, LocManager.GetInstance().GetText(KEY.KEY_NOTICE_TITLE), LocManager.GetInstance().GetText(KEY.KEY_ESCAPE_GAME), onCloseEscapeMessage);
         }
     }
 
@@ -198,9 +189,9 @@ public class UILoginPage : MonoBehaviour
     {
         yield return new WaitForSeconds(_delay);
 
-        UI3DManager.hideGameObjectToPool(UI3DManager.GameObject_WaitAnimation);
+        mn.bas(mn.sn);
 
-        LoginManager.GetInstance().ReqLogin(mUserNameInputField.text, mPasswordInputField.text, true);
+        LoginManager.GetInstance().vyi(mUserNameInputField.text, mPasswordInputField.text, true);
     }
 
     public void OnLoginError(string username, string password)
@@ -208,33 +199,33 @@ public class UILoginPage : MonoBehaviour
         mUserNameInputField.text = username;
         mPasswordInputField.text = password;
 
-        UI3DManager.showPopupGameObject(UI3DManager.GameObject_WaitAnimation, false);
+        mn.bax(mn.sn, false);
 
         StartCoroutine(  delayLogin(0f) );
     }
 
     void kick(GAME_MSGBOX_BTN_TYPE _msgBtnType)
     {
-        UI3DManager.hideGameObjectToPool(UI3DManager.GetMessageBoxPath());
+        mn.bas(mn.zt());
     }
 
     private void onLoginButtonClick()
     {
         ForceToLower();
-        if (NetWork.GetConnnectStatus() != ConnectStatus.enConnectStatus_Connected)
+        if (GameSocketManager.GetConnectStatus() != enConnectStatus.enConnectStatus_Connected)
         {
-            UI3DManager.showPopupGameObject(UI3DManager.GameObject_ConnectTip, false);
-            NetWork.OpenSocket();
+            mn.bax(mn.sm, false);
+            GameSocketManager.ReconnectSvr();
             return;
         }
 
-        SoundManager.GetInstance().PlayAudioEffect(AudiosGroup.SE_OTHERS_8); //播放音效
+        SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON); //播放音效
         string texttitle = "NOTICE";
         string textMessage = string.Empty;
         if (mUserNameInputField == null || mPasswordInputField == null)
             textMessage = "App is Error !!!";
         if (mUserNameInputField.text.Length <= 0 || mPasswordInputField.text.Length <= 0)
-            textMessage = LocManager.GetInstance().GetString(LocKey.KEY_LOGIN_USENAMENULL);
+            textMessage = LocManager.GetInstance().GetText(KEY.KEY_LOGIN_USENAMENULL);
 
         if (textMessage != null && textMessage.Length > 1)
         {
@@ -244,31 +235,31 @@ public class UILoginPage : MonoBehaviour
         {
             if (mRemembermeToggle.isOn)
             {
-                PlayerPrefs.SetString(LOGIN_PREF_KEY.USER_NAME, mUserNameInputField.text);
-                PlayerPrefs.SetString(LOGIN_PREF_KEY.USER_PASSWORD, mPasswordInputField.text);
+                PlayerPrefs.SetString(mr.wv, mUserNameInputField.text);
+                PlayerPrefs.SetString(mr.ww, mPasswordInputField.text);
             }
-            LoginManager.GetInstance().ReqLogin(mUserNameInputField.text, mPasswordInputField.text, false);
+            LoginManager.GetInstance().vyi(mUserNameInputField.text, mPasswordInputField.text, false);
         }
     }
 
     private void onRegisterButtonClick()
     {
-        if (NetWork.GetConnnectStatus() != ConnectStatus.enConnectStatus_Connected)
+        if (GameSocketManager.GetConnectStatus() != enConnectStatus.enConnectStatus_Connected)
         {
-            UI3DManager.showPopupGameObject(UI3DManager.GameObject_ConnectTip, false);
-            NetWork.OpenSocket();
+            mn.bax(mn.sm, false);
+            GameSocketManager.ReconnectSvr();
             return;
         }
-        SoundManager.GetInstance().PlayAudioEffect(AudiosGroup.SE_OTHERS_8); //播放音效
+        SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON); //播放音效
         if (!mRegisterPage)
         {
-            GameObject obj = UI3DManager.showPopupGameObject(UI3DManager.GameObject_Register, false);
+            GameObject obj = mn.bax(mn.si, false);
             if (obj != null)
             {
                 UIRegisterPage uIRegisterPage = obj.GetComponent<UIRegisterPage>();
                 if (uIRegisterPage != null)
                 {
-                    uIRegisterPage.Init(null);
+                    uIRegisterPage.loadEvent(null);
                 }
             }
         }
@@ -276,12 +267,12 @@ public class UILoginPage : MonoBehaviour
         {
             mRegisterPage.gameObject.SetActive(true);
             mRegisterPage.GetComponentInChildren<Animator>().Play("BoxShow", 0, 0);
-            mRegisterPage.Init(DisableRegisterPage);
+            mRegisterPage.loadEvent(DisableRegisterPage);
             if (mRegisterPageOtherFace)
             {
                 mRegisterPageOtherFace.gameObject.SetActive(true);
                 mRegisterPageOtherFace.GetComponentInChildren<Animator>().Play("BoxShow", 0, 0);
-                mRegisterPageOtherFace.Init(DisableRegisterPage);
+                mRegisterPageOtherFace.loadEvent(DisableRegisterPage);
             }
         }
     }
@@ -296,18 +287,18 @@ public class UILoginPage : MonoBehaviour
         }
         else
         {
-            var defaultOrientation = LoginManager.GetInstance().GetDefaultOrientation();
+            var defaultOrientation = Screen.orientation;
             if ( defaultOrientation == ScreenOrientation.LandscapeLeft || defaultOrientation == ScreenOrientation.LandscapeRight )
             {
-                url = LoginManager.GetInstance().GetSplashURL_Cancel() + "?v=1";
+                url = PlayerPrefs.GetString(mr.wy) + "?v=1";
             }
             else
             {
-                url = LoginManager.GetInstance().GetSplashURL_Cancel() + "?v=1";
+                url = PlayerPrefs.GetString(mr.wy) + "?v=1";
             }
         }
 
-        Log.LogError("GetLogoTexture:" + "\nurl: " + url + "\n");
+        Debug.LogError("GetLogoTexture:" + "\nurl: " + url + "\n");
 
         using (WWW www = new WWW(url))
         {
@@ -315,12 +306,12 @@ public class UILoginPage : MonoBehaviour
 
             if (!string.IsNullOrEmpty(www.error))
             {
-                Log.LogError("GetLogoTexture fail." + www.error);
+                Debug.LogError("GetLogoTexture fail." + www.error);
             }
             else
             {
                 
-                Log.LogError("GetLogoTexture succeed.");
+                Debug.LogError("GetLogoTexture succeed.");
 
                 float srcW = 0;
                 float srcH = 0;
@@ -331,7 +322,7 @@ public class UILoginPage : MonoBehaviour
                 }
                 else
                 {
-                    var defaultOrientation = LoginManager.GetInstance().GetDefaultOrientation();
+                    var defaultOrientation = Screen.orientation;
                     if ( defaultOrientation == ScreenOrientation.LandscapeLeft || defaultOrientation == ScreenOrientation.LandscapeRight )
                     {
                         srcW = 338;
@@ -360,15 +351,15 @@ public class UILoginPage : MonoBehaviour
     public void DisableRegisterPage()
     {
         if (mRegisterPage != null)
-            mRegisterPage.DestroyGameObject();
+            mRegisterPage.CloseRegisterPage();
 
         if (mRegisterPageOtherFace != null)
-            mRegisterPageOtherFace.DestroyGameObject();
+            mRegisterPageOtherFace.CloseRegisterPage();
     }
 
     void OnEnable()
     {
-        var originLanguage = UIDropDown.getCurrentLanguage();
+        var originLanguage = UIDropDown.GetCurLanguage();
         mSettingDropdown.mCurText.text = originLanguage;
         if (mRegisterButton != null)
             mRegisterButton.onClick.AddListener(onRegisterButtonClick);
@@ -391,13 +382,13 @@ public class UILoginPage : MonoBehaviour
 
     public void RegetLanguageDropdown()
     {
-        var originLanguage = UIDropDown.getCurrentLanguage();
+        var originLanguage = UIDropDown.GetCurLanguage();
 
         var mList = LocManager.GetInstance().GetLocalizationItemList();
         mSettingDropdown.onItemEvent = onLanguageItemSelected;
         for (int i = 0; i < mList.Count; i++)
         {
-            mSettingDropdown.RegisterDropItem(mList[i].mLanguageDes);
+            mSettingDropdown.AddValue(mList[i].mLanguageDes);
             if (originLanguage.Equals(mList[i].mLanguage))
             {
                 mSettingDropdown.mCurText.text = mList[i].mLanguageDes;
@@ -425,7 +416,7 @@ public class UILoginPage : MonoBehaviour
 
         if (_msgBtnType == GAME_MSGBOX_BTN_TYPE.CANCEL)
         {
-            UI3DManager.hideGameObjectToPool(UI3DManager.GetMessageBoxPath());
+            mn.bas(mn.zt());
         }
     }
 }

@@ -60,7 +60,7 @@ public class UILogo : MonoBehaviour {
             // The config is only accepted with at least one ip_data entry. Otherwise it is logged
             // as a parse error and not stored.
             if (mJosnConfigData != null && mJosnConfigData.ip_data.Count > 0) {
-                GameManager.GetInstance().SetConfigJosn(mJosnConfigData);
+                GameManager.GetInstance().josnConfigData = mJosnConfigData;
                 // The CStateDownload flag is cleared only after a config has been stored.
                 LocalSave.SetBool("CStateDownload", false);
             } else {

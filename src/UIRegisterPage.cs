@@ -68,8 +68,8 @@ public class UIRegisterPage : MonoBehaviour {
 		mCodeText.text = mSetCodeRandom.ToString();
 	}
 
-	private void callback(EventBoxChouseEnum rEnum) {
-		LoginController.SetComplete(LoginController.EnumBackCode.EventBoxReset_clickConfirm);
+	private void callback(GAME_MSGBOX_BTN_TYPE rEnum) {
+		mn.bas(mn.zt());
 	}
 
 	public void CloseRegisterPage() {
@@ -80,7 +80,6 @@ public class UIRegisterPage : MonoBehaviour {
 		mConfirmPasswordInputField.text = string.Empty;
 		mEnterTheCodeShowInputField.text = string.Empty;
 		gameObject.SetActive(false);
-		LoginController.SetComplete(LoginController.EnumBackCode.ContorInitComp);
 	}
 	//-------------事件----------
 
@@ -94,22 +93,22 @@ public class UIRegisterPage : MonoBehaviour {
 	}
 
 	private void OnClick_BtnClose() {
-		SoundManager.GetInstance().PlayEffect_2d(EnumEffectIndex.effect_close);
+		SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
 		CloseRegisterPage();
 		if (eventClose != null) eventClose();
 	}
 
 	private void OnClick_BtnCancel() {
-		SoundManager.GetInstance().PlayEffect_2d(EnumEffectIndex.effect_close);
+		SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
 		CloseRegisterPage();
 	}
 
 	private void OnClick_BtnCreate() {
 		// Lowercase the name before validating so the name checked and sent matches what is shown.
 		CheckUserName();
-		SoundManager.GetInstance().PlayEffect_2d(EnumEffectIndex.effect_general_btn_2);
+		SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
 		//----檢查4個欄位產生MessageBox訊息
-		string mNoticeTitle = LocManager.GetInstance().GetString(LocManager.LanguageKey.KEY_NOTICE_TITLE);
+		string mNoticeTitle = LocManager.GetInstance().GetText(KEY.KEY_NOTICE_TITLE);
 		string mNoticeString = string.Empty;
 		if(mUserNameInputField == null
 		    || mPasswordInputField ==null 
@@ -118,58 +117,58 @@ public class UIRegisterPage : MonoBehaviour {
 		    || mConfirmPasswordInputField ==null
 		    || mEnterTheCodeShowInputField ==null)
 		{
-			mNoticeString = LocManager.GetInstance().GetString(LocManager.LanguageKey.KEY_REGISTER_LOCAL_TIPS_0);
+			mNoticeString = LocManager.GetInstance().GetText(KEY.KEY_REGISTER_LOCAL_TIPS_0);
 		}
 		// The order of checks decides which single message shows. Empty fields are checked first,
 		// then the password mismatch, then the code, then the name length.
 		if (mUserNameInputField.text.Length <= 0) {
-			mNoticeString = LocManager.GetInstance().GetString(LocManager.LanguageKey.KEY_REGISTER_LOCAL_TIPS_1);
+			mNoticeString = LocManager.GetInstance().GetText(KEY.KEY_REGISTER_LOCAL_TIPS_1);
 		} else if (mPasswordInputField.text.Length <= 0) {
-			mNoticeString =  LocManager.GetInstance().GetString(LocManager.LanguageKey.KEY_REGISTER_LOCAL_TIPS_2);
+			mNoticeString =  LocManager.GetInstance().GetText(KEY.KEY_REGISTER_LOCAL_TIPS_2);
 		} else if (mEmailInputField.text.Length <= 0) {
-			mNoticeString = LocManager.GetInstance().GetString(LocManager.LanguageKey.KEY_REGISTER_LOCAL_TIPS_3);
+			mNoticeString = LocManager.GetInstance().GetText(KEY.KEY_REGISTER_LOCAL_TIPS_3);
 		} else if (mPhoneInputField.text.Length <= 0) {
-			mNoticeString = LocManager.GetInstance().GetString(LocManager.LanguageKey.KEY_REGISTER_LOCAL_TIPS_4);
+			mNoticeString = LocManager.GetInstance().GetText(KEY.KEY_REGISTER_LOCAL_TIPS_4);
 		} else if (mConfirmPasswordInputField.text.Length <= 0) {
-			mNoticeString = LocManager.GetInstance().GetString(LocManager.LanguageKey.KEY_REGISTER_LOCAL_TIPS_5);
+			mNoticeString = LocManager.GetInstance().GetText(KEY.KEY_REGISTER_LOCAL_TIPS_5);
 		} else if (mEnterTheCodeShowInputField.text.Length <= 0) {
-			mNoticeString = LocManager.GetInstance().GetString(LocManager.LanguageKey.KEY_REGISTER_LOCAL_TIPS_6);
+			mNoticeString = LocManager.GetInstance().GetText(KEY.KEY_REGISTER_LOCAL_TIPS_6);
 		}//check again 
 		else if(mConfirmPasswordInputField.text != mPasswordInputField.text)
 		{
-			mNoticeString = LocManager.GetInstance().GetString(LocManager.LanguageKey.KEY_REGISTER_LOCAL_TIPS_10);
+			mNoticeString = LocManager.GetInstance().GetText(KEY.KEY_REGISTER_LOCAL_TIPS_10);
 		}
 		else if (mEnterTheCodeShowInputField.text.Length > 0 &&
 		         !mEnterTheCodeShowInputField.text.Equals(mCodeText.text)) {
-			mNoticeString = LocManager.GetInstance().GetString(LocManager.LanguageKey.KEY_REGISTER_LOCAL_TIPS_8);
+			mNoticeString = LocManager.GetInstance().GetText(KEY.KEY_REGISTER_LOCAL_TIPS_8);
 		}else if (mUserNameInputField.text.Length < 5) {
-			mNoticeString = LocManager.GetInstance().GetString(LocManager.LanguageKey.KEY_REGISTER_LOCAL_TIPS_11);
+			mNoticeString = LocManager.GetInstance().GetText(KEY.KEY_REGISTER_LOCAL_TIPS_11);
 		}
 		// A message longer than one character blocks creation. An empty message means every check
 		// passed and the account request is sent.
 		if (mNoticeString != null && mNoticeString.Length > 1) {
 			//處理通用訊息盒子
 			ShowBoxMessageResetData(
-				EnumMessageBoxType.enMessageBoxType_OK,
+				MESSAGE_BOX_TYPE.enMessageBoxType_OK,
 				mNoticeTitle,
 				mNoticeString,
 				callback);
 		} else {
-			LoginManager.GetInstance().Register_CreateAccount(mUserNameInputField.text,
+			LoginManager.GetInstance().bxq(mUserNameInputField.text,
 				mPasswordInputField.text,
 				mEmailInputField.text,
 				mPhoneInputField.text);
 		}
 	}
 
-	private void ShowBoxMessageResetData(EnumMessageBoxType pType, string pTitle, string pMessage, EventBoxChouseCallback pCallback) {
+	private void ShowBoxMessageResetData(MESSAGE_BOX_TYPE pType, string pTitle, string pMessage, GameCallback pCallback) {
 		// If the message box view or its UIMessageBoxPage is not found, nothing is shown and no
 		// account request is sent.
-		GameObject mMessageBoxObject = LoginController.GetLoginView(LoginController.EnumBackCode.EventBoxReset_clickConfirm, false);
+		GameObject mMessageBoxObject = mn.bax(mn.zt(), false);
 		if (mMessageBoxObject != null) {
 			UIMessageBoxPage mMessageBoxPage = mMessageBoxObject.GetComponent<UIMessageBoxPage>();
 			if (mMessageBoxPage != null) {
-				mMessageBoxPage.ShowMessageBox(pType, pTitle, pMessage, pCallback);
+				mMessageBoxPage.SetMsgBoxParam(pType, pTitle, pMessage, pCallback);
 			}
 		}
 	}

@@ -38,6 +38,6 @@ public class UIUrlAds : MonoBehaviour {
 	}
 
 	private void CloseBtn() {
-		LoginController.SetComplete(LoginController.EnumBackCode.CloseLoginUrlAdsView);
+		mn.bas(mn.sy);
 	}
 }

@@ -408,7 +408,7 @@ public partial class mn
         return array;
     }
 
-    public static void uyx(il cmd, string gameId, int subCmd, string privateData)
+    public static void uyx(matchid cmd, string gameId, int subCmd, string privateData)
     {
         ClientProto.CS_CMD_GAME_MESSAGE cs_CMD_GAME_MESSAGE = new ClientProto.CS_CMD_GAME_MESSAGE();
         // The enum is sent as its numeric value.
@@ -420,10 +420,10 @@ public partial class mn
         // JsonUtility serializes only public or serializable fields, so the body object must be
         // set before this call or privatedata is not sent.
         string json = JsonUtility.ToJson(cs_CMD_GAME_MESSAGE);
-        mz.byu(json, false);
+        GameSocketManager.Send(json, false);
     }
 
-    public static void bbb(il cmd, string gameId, int subCmd, string privateData)
+    public static void bbb(matchid cmd, string gameId, int subCmd, string privateData)
     {
         ClientProto.CS_CMD_GAME_MESSAGE cs_CMD_GAME_MESSAGE = new ClientProto.CS_CMD_GAME_MESSAGE();
         cs_CMD_GAME_MESSAGE.cmd = (int)cmd;
@@ -432,7 +432,7 @@ public partial class mn
         cs_CMD_GAME_MESSAGE.body = new ClientProto.CS_CMD_GAME_MESSAGE_body();
         cs_CMD_GAME_MESSAGE.body.privatedata = privateData;
         string json = JsonUtility.ToJson(cs_CMD_GAME_MESSAGE);
-        mz.byu(json, false);
+        GameSocketManager.Send(json, false);
     }
 
     [SpecialName]

@@ -1,5 +1,3 @@
-using BedrockFramework;
-using BedrockFramework.Singleton;
 using UnityEngine;
 
 namespace IxlaRio
@@ -49,8 +47,8 @@ namespace IxlaRio
         /// <summary>
         /// 动态实例化
         /// </summary>
-        public static GameObject InstantiateObject(GameObject prefab) =>  BedrockFramework.Instantiate.InstantiateGameObject(prefab);
-        public static void SetActive(GameObject go) => go.name.Active();
+        public static GameObject InstantiateObject(GameObject prefab) =>  mn.bay(prefab);
+        public static void SetActive(GameObject go) => go.SetActive(true);
 
         #region 以前的代码
         /// <summary>

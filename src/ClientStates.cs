@@ -1,0 +1,60 @@
+using UnityEngine.SceneManagement;
+
+/// <summary>Start of the client: goes straight on to the logo.</summary>
+public class CStateLaunch : ml
+{
+    public override void OnStateEnter()
+    {
+        ClientStateMachine.ChangeState("CStateLogo");
+    }
+}
+
+/// <summary>The logo of the start scene reads the client config; once GameManager holds it the client goes on to login.</summary>
+public class CStateLogo : ml
+{
+    public override void OnStateEnter()
+    {
+    }
+
+    public override void yb()
+    {
+        if (GameManager.GetInstance().josnConfigData != null)
+        {
+            ClientStateMachine.ChangeState("CStateLogin");
+        }
+    }
+}
+
+/// <summary>Resources ship with the client, so there is nothing to download: on to login.</summary>
+public class CStateDownload : ml
+{
+    public override void OnStateEnter()
+    {
+        ClientStateMachine.ChangeState("CStateLogin");
+    }
+}
+
+public class CStateLogin : ml
+{
+    public override void OnStateEnter()
+    {
+        SceneManager.LoadScene(GameSetting.SCENE_LOGIN);
+    }
+}
+
+public class CStateHome : ml
+{
+    public override void OnStateEnter()
+    {
+        SceneManager.LoadScene(GameSetting.SCENE_LOBBY);
+    }
+}
+
+/// <summary>Loads the scene of the entered room's game, named by its game id.</summary>
+public class CStateGame : ml
+{
+    public override void OnStateEnter()
+    {
+        SceneManager.LoadScene(LMMonoSingleton<LobbyManager>.GetInstance().bjy().gameid);
+    }
+}

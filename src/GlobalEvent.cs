@@ -1,0 +1,8 @@
+/// <summary>The events GlobalEventNotify carries; each is a slot of its table.</summary>
+public enum GlobalEvent
+{
+    CUR_LANGUAGE_CHANGE,
+}
+
+/// <summary>A listener of a GlobalEventNotify event: the event's id and its payload.</summary>
+public delegate void go(int eventId, object param);

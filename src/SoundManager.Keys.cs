@@ -1,0 +1,78 @@
+using System;
+using UnityEngine;
+
+public partial class SoundManager
+{
+    /// <summary>The lowest global volume: silence.</summary>
+    public const float MIN_VOLUME = 0f;
+
+    /// <summary>The clip of a bet button.</summary>
+    public const string BET_CLICK = "BET_CLICK";
+
+    /// <summary>Sounds of the lobby's pages.</summary>
+    public enum GameAudioType
+    {
+        HALL_OK,
+        HALL_RETURN,
+    }
+
+    /// <summary>Sounds of the buttons every page has.</summary>
+    public enum SoundTact
+    {
+        COMMON_BUTTON,
+        COMMON_BUTTON_BACK,
+    }
+
+    /// <summary>The volume every source plays at; kept, when asked, as the sound-enable preference.</summary>
+    public void SetGlobalVolume(float volume, bool save)
+    {
+        AudioListener.volume = volume;
+        if (save)
+        {
+            PlayerPrefs.SetInt(mr.PlayerPrefsKey_SoundEnable, volume > MIN_VOLUME ? 1 : 0);
+        }
+    }
+
+    /// <summary>Each key of an enum plays the clip of its own name.</summary>
+    private void RegisterSounds(Type enumType)
+    {
+        foreach (object key in Enum.GetValues(enumType))
+        {
+            this.soundKeys[key.ToString()] = key.ToString();
+        }
+    }
+
+    private void cab()
+    {
+        RegisterSounds(typeof(GameAudioType));
+    }
+
+    private void cac()
+    {
+        RegisterSounds(typeof(SoundTact));
+    }
+
+    private void cad()
+    {
+    }
+
+    private void cae()
+    {
+    }
+
+    private void caf()
+    {
+    }
+
+    private void cag()
+    {
+    }
+
+    private void cah()
+    {
+    }
+
+    private void cao()
+    {
+    }
+}

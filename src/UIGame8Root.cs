@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>The root of the game's table scene, as the heartbeat asks it for its logic sequence.</summary>
+public class UIGame8Root : MonoBehaviour
+{
+    private int logicSeq;
+
+    public static UIGame8Root Get()
+    {
+        return FindObjectOfType<UIGame8Root>();
+    }
+
+    public int getLogicSeq()
+    {
+        return logicSeq;
+    }
+}

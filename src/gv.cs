@@ -1,0 +1,7 @@
+/// <summary>What CsvReader makes of an empty line: a row of no columns, nothing, or the end of the input.</summary>
+public enum gv
+{
+    NoColumns,
+    Ignore,
+    EndOfFile,
+}

@@ -1,0 +1,21 @@
+/// <summary>Command numbers of the client's messages, as the client sends them; a reply carries its request's number.</summary>
+public enum matchid
+{
+    CMD_LOGIN = 1,
+    CMD_REGISTER = 2,
+    CMD_GAMELIST = 3,
+    CMD_SERVERLIST = 4,
+    CMD_ASSET_CHG = 5,
+    CMD_ROOM_ENTER = 6,
+    CMD_GAME_MESSAGE = 40,
+    CMD_QUERY_CURRENTFIXROOM = 46,
+    CMD_QUERY_RULES_NEWS = 66,
+    CMD_GET_URL_AD = 83,
+}
+
+public enum enConnectStatus
+{
+    enConnectStatus_DisConnected,
+    enConnectStatus_Connecting,
+    enConnectStatus_Connected,
+}

@@ -1,0 +1,46 @@
+/// <summary>Game types and the PlayerPrefs keys the client keeps.</summary>
+public static class mr
+{
+    /// <summary>Game types by game id; the lottery, and games with a new layout, have ids of their own.</summary>
+    internal enum a
+    {
+        Texas = 4,
+        Domino = 5,
+        PellaFen = 6,
+        Roulette = 7,
+        Big2 = 14,
+        FiveDragon = 17,
+        BirdsParty = 21,
+        Lottery = 40,
+        FiveDragonNew = 1017,
+    }
+
+    /// <summary>Effects muted (1) or not (0).</summary>
+    public const string wt = "SoundEffectMute";
+    /// <summary>Music muted (1) or not (0).</summary>
+    public const string wu = "SoundMusicMute";
+    /// <summary>The account last registered or logged in with.</summary>
+    public const string wv = "LoginUserName";
+    public const string ww = "LoginPassword";
+    /// <summary>Whether sound was left on (1) or off (0).</summary>
+    public const string PlayerPrefsKey_SoundEnable = "SoundEnable";
+    /// <summary>The language chosen on the login page.</summary>
+    public const string KEY_LAG = "Language";
+    /// <summary>The logo address of the login answer.</summary>
+    public const string wy = "LogoUrl";
+    /// <summary>Whether the account plays with chips (xa) or coins (xb).</summary>
+    public const string wz = "CoinMode";
+    public const int xa = 1;
+    public const int xb = 0;
+
+    /// <summary>The name of a game by its id, or the id when the game is unknown.</summary>
+    public static string bee(string gameId)
+    {
+        int id;
+        if (int.TryParse(gameId, out id) && System.Enum.IsDefined(typeof(a), id))
+        {
+            return ((a)id).ToString();
+        }
+        return gameId;
+    }
+}

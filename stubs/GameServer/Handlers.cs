@@ -1,0 +1,68 @@
+// Part of the plain stand-in of the game server (not the real server).
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+
+namespace GameServer
+{
+    /// <summary>In-memory state shared by all sessions.</summary>
+    public class State
+    {
+        // Accounts, coins, mail, profile and rooms go here; handlers read and change them.
+    }
+
+    /// <summary>One client connection.</summary>
+    public class Session
+    {
+        private readonly Func<string, Task> send;
+
+        public Session(State state, string remote, Func<string, Task> send)
+        {
+            State = state;
+            Remote = remote;
+            this.send = send;
+        }
+
+        public State State { get; }
+        public string Remote { get; }
+
+        /// <summary>The logged-in account; null until login.</summary>
+        public string Account;
+
+        /// <summary>Sends a text message to this connection (logged as "send ...").</summary>
+        public Task Send(string json) => send(json);
+    }
+
+    /// <summary>Table from cmd to a handler that computes a reply (null: no reply).</summary>
+    public class Handlers
+    {
+        private readonly Dictionary<int, Func<JsonObject, Session, JsonObject>> table = new Dictionary<int, Func<JsonObject, Session, JsonObject>>();
+
+        public Handlers()
+        {
+            Register(50, Heartbeat);
+        }
+
+        public void Register(int cmd, Func<JsonObject, Session, JsonObject> handler)
+        {
+            table[cmd] = handler;
+        }
+
+        /// <summary>Reply for a request, or null when the cmd is unknown or needs no reply.</summary>
+        public JsonObject Handle(int cmd, JsonObject request, Session session)
+        {
+            return table.TryGetValue(cmd, out var handler) ? handler(request, session) : null;
+        }
+
+        private static JsonObject Heartbeat(JsonObject req, Session session)
+        {
+            return new JsonObject
+            {
+                ["cmd"] = 50,
+                ["logicSeq"] = req["logicSeq"]?.DeepClone() ?? (JsonNode)0,
+                ["isInRoom"] = req["isInRoom"]?.DeepClone() ?? (JsonNode)0,
+            };
+        }
+    }
+}

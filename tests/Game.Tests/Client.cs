@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The client as the host starts it, against the server stand-in run in the test on a free
+    /// port: the Resources are a copy whose client config names that port.
+    /// </summary>
+    public sealed class Client : IDisposable
+    {
+        public readonly GameServer.Server Server;
+        public readonly List<string> Received = new List<string>();
+        readonly string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+        public Client(bool startServer = true)
+        {
+            Debug.output = null;
+            Server = new GameServer.Server(0) { Log = TextWriter.Null };
+            Server.Received += text => { lock (Received) Received.Add(text); };
+            if (startServer) Server.Start();
+            Copy(Path.Combine(AppContext.BaseDirectory, "Resources"), Path.Combine(dir, "Resources"));
+            string config = Path.Combine(dir, "Resources", "Config", "JsonConfig.json");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("8600", Server.Port.ToString()));
+            Resources.root = Path.Combine(dir, "Resources");
+            Application.persistentDataPath = Path.Combine(dir, "prefs");
+            EngineLoop.Reset();
+            GameSocketManager.ServerIP = string.Empty;
+            GameSocketManager.isReconnect = false;
+            Host.SceneTable.Register();
+        }
+
+        static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string f in Directory.GetFiles(from)) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
+            foreach (string d in Directory.GetDirectories(from)) Copy(d, Path.Combine(to, Path.GetFileName(d)));
+        }
+
+        public void Start()
+        {
+            SceneManager.LoadNow("Boot");
+        }
+
+        /// <summary>Runs frames of the given game time, sleeping a little each so that the network has real time, until the condition holds.</summary>
+        public bool RunUntil(Func<bool> done, float step = 1f / 30f, int maxFrames = 600)
+        {
+            for (int i = 0; i < maxFrames; i++)
+            {
+                if (done()) return true;
+                EngineLoop.Frame(step);
+                Thread.Sleep(5);
+            }
+            return done();
+        }
+
+        public int CountReceived(string part)
+        {
+            lock (Received) return Received.FindAll(r => r.Contains(part)).Count;
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            GameSocketManager.CloseSocket();
+            Server.Stop();
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+        }
+    }
+}

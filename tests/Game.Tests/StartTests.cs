@@ -1,0 +1,147 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using ClientProto;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The start: Boot reads the config, connects through GameSocketManager and keeps the link alive.</summary>
+    public class StartTests
+    {
+        [Fact]
+        public void StartReadsConfigConnectsAndGetsTheHeartbeatAnswered()
+        {
+            using (Client c = new Client())
+            {
+                JsonTextMessage reply = null;
+                GameSocketManager.AddListenerJsonTextMessageHandle((matchid)0x32, m => reply = m);
+                c.Start();
+                Assert.True(c.RunUntil(() => reply != null));
+                GameSocketManager.RemoveListenerJsonTextMessageHandle((matchid)0x32, m => { });
+                Assert.Equal("CStateLogin", ClientStateMachine.GetCurrentGameState());
+                Assert.Equal(c.Server.Port, GameSocketManager.ServerPort);
+                Assert.Equal(1, c.CountReceived("\"cmd\":50,\"logicSeq\":-1000,\"isInRoom\":0"));
+                Assert.Contains("-1000", reply.Json);
+            }
+        }
+
+        [Fact]
+        public void HandlersAreFoundByCommandAndGameMessagesByGameAndSubCommand()
+        {
+            using (Client c = new Client())
+            {
+                c.Start();
+                Assert.True(c.RunUntil(() => GameSocketManager.GetConnectStatus() == enConnectStatus.enConnectStatus_Connected));
+                List<string> got = new List<string>();
+                GameSocketManager.AddListenerJsonTextMessageHandle((matchid)99, m => got.Add("first"));
+                GameSocketManager.AddListenerJsonTextMessageHandle((matchid)99, m => got.Add("second " + m.Command));
+                GameSocketManager.AddMessageHandle("6", 3, m => got.Add("game 6/3"));
+                GameSocketManager.AddMessageHandle("6", 4, m => got.Add("game 6/4"));
+                c.Server.Push("{\"cmd\":99}");
+                c.Server.Push("{\"cmd\":40,\"gameid\":\"7\",\"subcmd\":3}");
+                c.Server.Push("{\"cmd\":40,\"gameid\":\"6\",\"subcmd\":3,\"body\":{}}");
+                Assert.True(c.RunUntil(() => got.Count == 2));
+                Assert.Equal(new[] { "second 99", "game 6/3" }, got);
+
+                GameSocketManager.RemoveListenerJsonTextMessageHandle((matchid)99, m => { });
+                GameSocketManager.RemoveMessageHandle("6", 3, m => { });
+                c.Server.Push("{\"cmd\":99}");
+                c.Server.Push("{\"cmd\":40,\"gameid\":\"6\",\"subcmd\":3}");
+                c.Server.Push("{\"cmd\":40,\"gameid\":\"6\",\"subcmd\":4}");
+                Assert.True(c.RunUntil(() => got.Count == 3));
+                Assert.Equal("game 6/4", got[2]);
+            }
+        }
+
+        [Fact]
+        public void SilenceOutsideLoginReconnects()
+        {
+            StringWriter log = new StringWriter();
+            using (Client c = new Client())
+            {
+                c.Server.Log = log;
+                c.Server.Handlers.Register(50, (request, session) => null);
+                c.Start();
+                Assert.True(c.RunUntil(() => GameSocketManager.GetConnectStatus() == enConnectStatus.enConnectStatus_Connected));
+                ClientStateMachine.ChangeState("CStateHome", true);
+                // Heartbeats go unanswered: after 5 s without a message the client opens a new connection.
+                Assert.True(c.RunUntil(() => Regex.Matches(log.ToString(), "connect ").Count >= 2, 0.25f, 200));
+                Assert.Equal("CStateHome", ClientStateMachine.GetCurrentGameState());
+            }
+        }
+
+        [Fact]
+        public void ThreeFailedReconnectsGoBackToLoginWithTheReason()
+        {
+            using (Client c = new Client())
+            {
+                c.Start();
+                Assert.True(c.RunUntil(() => GameSocketManager.GetConnectStatus() == enConnectStatus.enConnectStatus_Connected));
+                ClientStateMachine.ChangeState("CStateHome", true);
+                int port = c.Server.Port;
+                c.Server.Stop();
+                // The port now answers each connection attempt with 404, so each attempt is counted and fails.
+                TcpListener refuse = new TcpListener(IPAddress.Loopback, port);
+                refuse.Start();
+                int attempts = 0;
+                try
+                {
+                    Assert.True(c.RunUntil(() =>
+                    {
+                        while (refuse.Pending()) { Refuse(refuse.AcceptTcpClient()); attempts++; }
+                        return ClientStateMachine.GetCurrentGameState() == "CStateLogin";
+                    }, 0.25f, 400));
+                }
+                finally
+                {
+                    refuse.Stop();
+                }
+                Assert.Equal(3, attempts);
+                Assert.Equal(LocManager.GetInstance().GetText(KEY.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE), LoginManager.GetInstance().mBackLoginReason);
+            }
+        }
+
+        static void Refuse(TcpClient client)
+        {
+            using (client)
+            {
+                NetworkStream stream = client.GetStream();
+                stream.ReadTimeout = 2000;
+                byte[] buffer = new byte[4096];
+                string head = string.Empty;
+                while (!head.Contains("\r\n\r\n")) head += System.Text.Encoding.ASCII.GetString(buffer, 0, stream.Read(buffer, 0, buffer.Length));
+                byte[] answer = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 404 Not Found\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                stream.Write(answer, 0, answer.Length);
+            }
+        }
+
+        [Fact]
+        public void StateChangesWaitForTheUpdateAndAGameThatCannotLoadGoesToLogin()
+        {
+            using (new Client(false))
+            {
+                GameManager.GetInstance().Init();
+                GlobalData.Init();
+                ClientStateMachine.Update();
+                ClientStateMachine.ChangeState("CStateHome");
+                Assert.NotEqual("CStateHome", ClientStateMachine.GetCurrentGameState());
+                ClientStateMachine.Update();
+                Assert.Equal("CStateHome", ClientStateMachine.GetCurrentGameState());
+
+                LobbyManager.GetInstance().bjz(new SC_CMD_ROOM_ENTER_body { gameid = "999" });
+                ClientStateMachine.ChangeState("CStateGame", true);
+                Assert.Equal("CStateHome", ClientStateMachine.GetCurrentGameState());
+                ClientStateMachine.Update();
+                Assert.Equal("CStateLogin", ClientStateMachine.GetCurrentGameState());
+                Assert.Contains("999", LoginManager.GetInstance().mBackLoginReason);
+
+                LobbyManager.GetInstance().bjz(new SC_CMD_ROOM_ENTER_body { gameid = "4" });
+                ClientStateMachine.ChangeState("CStateGame", true);
+                Assert.Equal("CStateGame", ClientStateMachine.GetCurrentGameState());
+            }
+        }
+    }
+}
