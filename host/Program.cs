@@ -15,7 +15,7 @@ namespace Host
     {
         const float Step = 1f / 30f;
 
-        /// <summary>Options: --identifier ID, --platform NAME (a RuntimePlatform), --log (the game's log on standard error).</summary>
+        /// <summary>Options: --identifier ID, --platform NAME (a RuntimePlatform), --seed N (UnityEngine.Random), --log (the game's log on standard error).</summary>
         public static int Main(string[] args)
         {
             Debug.output = null;
@@ -23,6 +23,7 @@ namespace Host
             {
                 if (args[i] == "--identifier") Application.identifier = args[++i];
                 else if (args[i] == "--platform") Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[++i]);
+                else if (args[i] == "--seed") UnityEngine.Random.InitState(int.Parse(args[++i]));
                 else if (args[i] == "--log") Debug.output = Console.Error;
             }
             SceneTable.Register();
@@ -50,7 +51,7 @@ namespace Host
         }
 
         /// <summary>Runs one command; false quits. wait is how long to run frames before the next one.</summary>
-        static bool Run(string line, out double wait)
+        public static bool Run(string line, out double wait)
         {
             wait = 0;
             string[] parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
@@ -74,12 +75,15 @@ namespace Host
                         else if (go != null) Console.WriteLine("no input field at " + parts[1]);
                         break;
                     }
-                default: Console.WriteLine("commands: show, click PATH, type PATH TEXT, wait SECONDS, quit"); break;
+                case "notify":
+                    Firebase.Messaging.FirebaseMessaging.Deliver("/topics/alluser", line.Substring(6).Trim());
+                    break;
+                default: Console.WriteLine("commands: show, click PATH, type PATH TEXT, wait SECONDS, notify TEXT, quit"); break;
             }
             return true;
         }
 
-        static GameObject Find(string path)
+        public static GameObject Find(string path)
         {
             foreach (GameObject go in EngineLoop.SceneObjects())
                 if (go.activeInHierarchy && Path(go.transform) == path) return go;

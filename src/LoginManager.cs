@@ -919,7 +919,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
     private void OnQueryCurrentFixRoom(JsonTextMessage message)
     {
-      mn.bas(mn.sm);
+      mn.bas(mn.sn);
       if (message != null)
       {
         SC_CMD_QUERY_CURRENTFIXROOM response = JsonUtility.FromJson<SC_CMD_QUERY_CURRENTFIXROOM>(message.Json);

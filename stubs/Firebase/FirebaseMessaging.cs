@@ -6,7 +6,6 @@ namespace Firebase.Messaging
 {
     public class FirebaseNotification
     {
-        public string Title { get; set; }
         public string Body { get; set; }
     }
 
@@ -14,7 +13,6 @@ namespace Firebase.Messaging
     {
         public string From { get; set; }
         public FirebaseNotification Notification { get; set; }
-        public IDictionary<string, string> Data { get; set; } = new Dictionary<string, string>();
     }
 
     public sealed class TokenReceivedEventArgs : EventArgs
@@ -36,17 +34,20 @@ namespace Firebase.Messaging
         /// <summary>The topics subscribed to, in order.</summary>
         public static readonly List<string> Topics = new List<string>();
 
-        public static void Subscribe(string topic) { if (!Topics.Contains(topic)) Topics.Add(topic); }
-        public static void Unsubscribe(string topic) { Topics.Remove(topic); }
+        /// <summary>The registration token the service gave this app, handed to the listeners with each subscription.</summary>
+        public static readonly string Token = Guid.NewGuid().ToString("N");
 
-        /// <summary>Hands a device token to the listeners, as the service does once it has one.</summary>
-        public static void DeliverToken(string token) { TokenReceived?.Invoke(null, new TokenReceivedEventArgs(token)); }
+        public static void Subscribe(string topic)
+        {
+            if (!Topics.Contains(topic)) Topics.Add(topic);
+            TokenReceived?.Invoke(null, new TokenReceivedEventArgs(Token));
+        }
 
         /// <summary>Delivers a message to the listeners if it was sent to a subscribed topic.</summary>
-        public static void Deliver(string topic, string title, string body)
+        public static void Deliver(string topic, string body)
         {
             if (!Topics.Contains(topic)) return;
-            FirebaseMessage m = new FirebaseMessage { From = topic, Notification = new FirebaseNotification { Title = title, Body = body } };
+            FirebaseMessage m = new FirebaseMessage { From = topic, Notification = new FirebaseNotification { Body = body } };
             MessageReceived?.Invoke(null, new MessageReceivedEventArgs(m));
         }
     }

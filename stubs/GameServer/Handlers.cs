@@ -9,7 +9,23 @@ namespace GameServer
     /// <summary>In-memory state shared by all sessions.</summary>
     public class State
     {
-        // Accounts, coins, mail, profile and rooms go here; handlers read and change them.
+        /// <summary>The server's own address for what the client downloads over plain HTTP.</summary>
+        public string BaseUrl = "http://127.0.0.1/";
+        /// <summary>Logins older than this version are told to update (errmsg "329").</summary>
+        public int MinVersion = 0;
+        public string UpdateUrl = "http://127.0.0.1/update";
+        public string RulesNews = "Welcome! Play fair and have fun.";
+        public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
+    }
+
+    public class Account
+    {
+        public string Id;
+        public string Name;
+        public string Password;
+        public long Coin;
+        public string Token;
+        public string Language;
     }
 
     /// <summary>One client connection.</summary>
@@ -42,6 +58,7 @@ namespace GameServer
         public Handlers()
         {
             Register(50, Heartbeat);
+            Lobby.Register(this);
         }
 
         public void Register(int cmd, Func<JsonObject, Session, JsonObject> handler)

@@ -43,6 +43,7 @@ namespace GameServer
             listener = new TcpListener(IPAddress.Loopback, Port);
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            State.BaseUrl = "http://127.0.0.1:" + Port + "/";
             Task.Run(AcceptLoop);
         }
 

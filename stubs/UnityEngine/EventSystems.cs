@@ -76,7 +76,12 @@ namespace UnityEngine.EventSystems
             {
                 bool handled = false;
                 foreach (Component c in t.gameObject.components.ToArray())
-                    if (c is T h && (!(c is Behaviour b) || b.isActiveAndEnabled)) { handler(h, data); handled = true; }
+                {
+                    if (!(c is T h) || c is Behaviour b && !b.isActiveAndEnabled) continue;
+                    handled = true;
+                    try { handler(h, data); }
+                    catch (Exception e) { Debug.LogException(e); }
+                }
                 if (handled) return t.gameObject;
             }
             return null;

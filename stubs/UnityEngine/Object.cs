@@ -166,7 +166,8 @@ namespace UnityEngine
         }
         static void CollectChildren<T>(GameObject go, bool includeInactive, List<T> l)
         {
-            if (!includeInactive && !go.activeInHierarchy && !go.isAsset) return;
+            // Inactive objects are skipped, not the inactive parents of where the search starts.
+            if (!includeInactive && !go.activeSelfValue && !go.isAsset) return;
             foreach (Component c in go.components) if (c is T t) l.Add(t);
             foreach (Transform child in go.transformValue.children.ToArray()) CollectChildren(child.gameObject, includeInactive, l);
         }

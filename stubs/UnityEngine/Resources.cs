@@ -178,7 +178,8 @@ namespace UnityEngine
         /// A GameObject with the scripts of a table line; asset true keeps it out of the scene (a prefab).
         /// Tokens: Script (on the root), child/path/Script (a named child carrying a script),
         /// field[n] (an array's length), field=Script+child/Script (a GameObject field holding a row
-        /// prefab), field!+Script (the field's child starts inactive and carries more scripts).
+        /// prefab), field!+Script (the field's child starts inactive and carries more scripts),
+        /// -field (the field stays unset), child/path.member=value (a value the prefab sets on a child's component).
         /// </summary>
         public static GameObject Build(string name, string[] spec, bool asset)
         {
@@ -187,7 +188,9 @@ namespace UnityEngine
             foreach (string token in spec)
             {
                 int eq = token.IndexOf('='), br = token.IndexOf('['), sl = token.IndexOf('/');
-                if (eq > 0) s.rows[token.Substring(0, eq)] = token.Substring(eq + 1).Split('+');
+                if (token.StartsWith("-")) s.unset.Add(token.Substring(1));
+                else if (eq > 0 && token.LastIndexOf('.', eq) > 0) s.values.Add(token);
+                else if (eq > 0) s.rows[token.Substring(0, eq)] = token.Substring(eq + 1).Split('+');
                 else if (br > 0) s.lengths[token.Substring(0, br)] = int.Parse(token.Substring(br + 1).TrimEnd(']'));
                 else if (sl > 0)
                 {
@@ -206,8 +209,29 @@ namespace UnityEngine
                 else go.AddComponent(FindType(token));
             }
             Fill(go, s, 0);
+            foreach (string v in s.values) SetValue(go, v);
             if (!asset) EngineLoop.Adopt(go);
             return go;
+        }
+
+        static void SetValue(GameObject root, string token)
+        {
+            int eq = token.IndexOf('='), dot = token.LastIndexOf('.', eq);
+            Transform t = root.transform.Find(token.Substring(0, dot));
+            string member = token.Substring(dot + 1, eq - dot - 1), value = token.Substring(eq + 1);
+            foreach (Component c in t.gameObject.components)
+            {
+                PropertyInfo p = c.GetType().GetProperty(member);
+                if (p != null && p.CanWrite) { p.SetValue(c, Parse(value, p.PropertyType)); return; }
+                FieldInfo f = c.GetType().GetField(member);
+                if (f != null) { f.SetValue(c, Parse(value, f.FieldType)); return; }
+            }
+            throw new ArgumentException("prefab table: no member " + token);
+        }
+
+        static object Parse(string value, Type type)
+        {
+            return type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         class Spec
@@ -216,6 +240,8 @@ namespace UnityEngine
             public readonly Dictionary<string, string[]> rows = new Dictionary<string, string[]>();
             public readonly Dictionary<string, string[]> extras = new Dictionary<string, string[]>();
             public readonly HashSet<string> inactive = new HashSet<string>();
+            public readonly HashSet<string> unset = new HashSet<string>();
+            public readonly List<string> values = new List<string>();
         }
 
         static readonly Type[] artTypes = { typeof(Sprite), typeof(Texture), typeof(AudioClip), typeof(Material), typeof(Font), typeof(U2D.SpriteAtlas), typeof(Shader) };
@@ -229,7 +255,7 @@ namespace UnityEngine
                 {
                     if (!Cloner.IsSerialized(f) || f.FieldType.Assembly == typeof(object).Assembly && f.FieldType != typeof(string) && !f.FieldType.IsArray && !IsList(f.FieldType)) continue;
                     object v = f.GetValue(c);
-                    if (v != null) continue;
+                    if (v != null || s.unset.Contains(f.Name)) continue;
                     f.SetValue(c, Blank(go, f.Name, f.FieldType, s, depth));
                 }
             }
@@ -279,7 +305,7 @@ namespace UnityEngine
                     if (have != null) return have;
                 }
             GameObject child = Child(owner, name);
-            Component made = child.AddComponent(t);
+            Component made = child.GetComponent(t) ?? child.AddComponent(t);
             Dress(child, name, s, depth);
             return made;
         }
@@ -301,8 +327,11 @@ namespace UnityEngine
             Fill(child, s, depth + 1);
         }
 
+        /// <summary>The named child, made when the table has not made it already.</summary>
         static GameObject Child(GameObject owner, string name)
         {
+            Transform have = owner.transform.Find(name);
+            if (have != null) return have.gameObject;
             GameObject child = new GameObject(name, true);
             child.transform.parentValue = owner.transform;
             owner.transform.children.Add(child.transform);
