@@ -61,13 +61,12 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in behaviours.ToArray()) if (!mb.destroyed && mb.isActiveAndEnabled) Call(mb, "OnApplicationFocus", focus);
         }
 
-        /// <summary>Destroys every object and clears every queue, as a new start of the player.</summary>
+        /// <summary>Destroys every object and clears every queue, as a new start of the player; time goes on.</summary>
         public static void Reset()
         {
             foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null && !go.destroyed) DestroyNow(go);
             objects.Clear(); behaviours.Clear(); pendingStart.Clear(); coroutines.Clear(); destroyQueue.Clear(); invokes.Clear();
             pendingSceneLoad = null;
-            Time.Reset();
         }
 
         internal static MethodInfo FindMethod(Type type, string name)
@@ -367,6 +366,5 @@ namespace UnityEngine
             time += deltaTime;
             realtimeSinceStartup += step;
         }
-        internal static void Reset() { time = 0; deltaTime = 0; realtimeSinceStartup = 0; frameCount = 0; timeScale = 1f; }
     }
 }

@@ -34,6 +34,7 @@ namespace Game.Tests
             EngineLoop.Reset();
             GameSocketManager.ServerIP = string.Empty;
             GameSocketManager.isReconnect = false;
+            LoginManager.isGetAdUrl = false;
             Host.SceneTable.Register();
         }
 
@@ -59,6 +60,23 @@ namespace Game.Tests
                 Thread.Sleep(5);
             }
             return done();
+        }
+
+        /// <summary>A host command (click PATH, type PATH TEXT, …) as the host runs it.</summary>
+        public void Do(string command)
+        {
+            double wait;
+            Host.Program.Run(command, out wait);
+        }
+
+        public string Text(string path)
+        {
+            return Host.Program.Find(path).GetComponent<UnityEngine.UI.Text>().text;
+        }
+
+        public bool Shows(string path)
+        {
+            return Host.Program.Show().Contains(path + "\n") || Host.Program.Show().Contains(path + " ");
         }
 
         public int CountReceived(string part)

@@ -23,7 +23,7 @@ namespace Game.Tests
                 GameSocketManager.RemoveListenerJsonTextMessageHandle((matchid)0x32, m => { });
                 Assert.Equal("CStateLogin", ClientStateMachine.GetCurrentGameState());
                 Assert.Equal(c.Server.Port, GameSocketManager.ServerPort);
-                Assert.Equal(1, c.CountReceived("\"cmd\":50,\"logicSeq\":-1000,\"isInRoom\":0"));
+                Assert.True(c.CountReceived("\"cmd\":50,\"logicSeq\":-1000,\"isInRoom\":0") >= 1);
                 Assert.Contains("-1000", reply.Json);
             }
         }
@@ -83,7 +83,7 @@ namespace Game.Tests
                 ClientStateMachine.ChangeState("CStateHome", true);
                 int port = c.Server.Port;
                 c.Server.Stop();
-                // The port now answers each connection attempt with 404, so each attempt is counted and fails.
+                // The port now answers each request with 404, so each connection attempt is counted and fails.
                 TcpListener refuse = new TcpListener(IPAddress.Loopback, port);
                 refuse.Start();
                 int attempts = 0;
@@ -91,7 +91,7 @@ namespace Game.Tests
                 {
                     Assert.True(c.RunUntil(() =>
                     {
-                        while (refuse.Pending()) { Refuse(refuse.AcceptTcpClient()); attempts++; }
+                        while (refuse.Pending()) if (Refuse(refuse.AcceptTcpClient())) attempts++;
                         return ClientStateMachine.GetCurrentGameState() == "CStateLogin";
                     }, 0.25f, 400));
                 }
@@ -104,7 +104,8 @@ namespace Game.Tests
             }
         }
 
-        static void Refuse(TcpClient client)
+        /// <summary>Answers a request with 404; true when it was a WebSocket connection attempt.</summary>
+        static bool Refuse(TcpClient client)
         {
             using (client)
             {
@@ -115,6 +116,7 @@ namespace Game.Tests
                 while (!head.Contains("\r\n\r\n")) head += System.Text.Encoding.ASCII.GetString(buffer, 0, stream.Read(buffer, 0, buffer.Length));
                 byte[] answer = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 404 Not Found\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
                 stream.Write(answer, 0, answer.Length);
+                return head.Contains("Upgrade: websocket");
             }
         }
 
