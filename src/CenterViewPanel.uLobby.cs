@@ -35,41 +35,41 @@ public partial class CenterViewPanel : MonoBehaviour
 
 	public void OnSelectItem()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(global::mt.xs);
+		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
 		// The selected item's GameObject name picks which lobby screen opens; a name not listed
 		// here only plays the click sound.
 		if (this._centerView.bbi().name == "4")
 		{
 			// Each branch skips the call when no lobby instance exists.
-			if (UILobby.lya() != null)
+			if (UILobby.Instance() != null)
 			{
-				UILobby.lya().lyr(-10);
+				UILobby.Instance().lyr(-10);
 			}
 		}
 		else if (this._centerView.bbi().name == "5")
 		{
-			if (UILobby.lya() != null)
+			if (UILobby.Instance() != null)
 			{
-				UILobby.lya().lys(-10);
+				UILobby.Instance().lys(-10);
 			}
 		}
 		else if (this._centerView.bbi().name == "100")
 		{
-			if (UILobby.lya() != null)
+			if (UILobby.Instance() != null)
 			{
-				UILobby.lya().lym();
+				UILobby.Instance().lym();
 			}
 		}
 		else if (this._centerView.bbi().name == "6")
 		{
-			if (UILobby.lya() != null)
+			if (UILobby.Instance() != null)
 			{
-				UILobby.lya().lyt(-10);
+				UILobby.Instance().lyt(-10);
 			}
 		}
-		else if (this._centerView.bbi().name == "7" && UILobby.lya() != null)
+		else if (this._centerView.bbi().name == "7" && UILobby.Instance() != null)
 		{
-			UILobby.lya().lyu(-10);
+			UILobby.Instance().lyu(-10);
 		}
 	}
 }

@@ -2,6 +2,9 @@
 public enum GlobalEvent
 {
     CUR_LANGUAGE_CHANGE,
+    SC_LOGINSUCC,
+    UpdataAccountCoin,
+    OnProfileChange,
 }
 
 /// <summary>A listener of a GlobalEventNotify event: the event's id and its payload.</summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using Server_Common;
 
 /// <summary>
 /// Change view when Swipe
@@ -128,25 +127,25 @@ internal class InfiniteLoopView : MonoBehaviour {
 		{
 			// Every item is re-enabled first so that only the entries in the current GetMongol
 			// list end up disabled.
-			item.SetDisable(false);
+			item.SetActiveForNewStatus(false);
 		});
 
 		//沒有Mongol資訊則不執行
-		if (LoginManager.GetInstance().GetMongol() != null)
+		if (LoginManager.GetInstance().vxe() != null)
 		{
-			for (int i = 0; i < LoginManager.GetInstance().GetMongol().Length; i++)
+			for (int i = 0; i < LoginManager.GetInstance().vxe().Length; i++)
 			{
-				string mongolName = LoginManager.GetInstance().GetMongol()[i].ToString();
+				string mongolName = LoginManager.GetInstance().vxe()[i].ToString();
 				InfiniteLoopViewItem InfiniteLoopViewItem = m_ItemLst.Find(hero => hero.gameObject.name.CompareTo(mongolName) == 0);
 				if (InfiniteLoopViewItem != null)
 				{
-					InfiniteLoopViewItem.SetDisable(true);
+					InfiniteLoopViewItem.SetActiveForNewStatus(true);
 				}
 			}
 		}
 
 		//Start
-		string startName = LoginManager.GetInstance().GetLastMongol().ToString();
+		string startName = LoginManager.GetInstance().bwq().ToString();
 		// FindIndex gives -1 when no item has that name. Init clamps the result to 0 afterwards.
 		m_iStartIndex = m_ItemLst.FindIndex(hero => hero.name.CompareTo(startName) == 0);		//尋找啟始Mongol
 	}
@@ -156,7 +155,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 	{
 
 		// With no list or an empty list, every item is kept.
-		if(LoginManager.GetInstance().GetMynMongol() == null || LoginManager.GetInstance().GetMynMongol().Length == 0)
+		if(LoginManager.GetInstance().bwm() == null || LoginManager.GetInstance().bwm().Length == 0)
 			return;
 
 		InfiniteLoopViewItem[] loops = GetComponentsInChildren<InfiniteLoopViewItem>();
@@ -171,10 +170,10 @@ internal class InfiniteLoopView : MonoBehaviour {
 				if(loops[i].gameObject.name == "17")
 				{
 					keepMongol = false;
-					for(int j = 0; j < LoginManager.GetInstance().GetMynMongol().Length; j++)
+					for(int j = 0; j < LoginManager.GetInstance().bwm().Length; j++)
 					{
-						if(LoginManager.GetInstance().GetMynMongol()[j] == 17 || LoginManager.GetInstance().GetMynMongol()[j] == 18 || 
-							LoginManager.GetInstance().GetMynMongol()[j] == 19 || LoginManager.GetInstance().GetMynMongol()[j] == 20 || LoginManager.GetInstance().GetMynMongol()[j] == 21)
+						if(LoginManager.GetInstance().bwm()[j] == 17 || LoginManager.GetInstance().bwm()[j] == 18 || 
+							LoginManager.GetInstance().bwm()[j] == 19 || LoginManager.GetInstance().bwm()[j] == 20 || LoginManager.GetInstance().bwm()[j] == 21)
 						{
 							keepMongol = true;
 							break;
@@ -185,9 +184,9 @@ internal class InfiniteLoopView : MonoBehaviour {
 					loops[i].gameObject.name != "7" && !loops[i].gameObject.name.EndsWith("_dontdestroy"))
 				{
 					keepMongol = false;
-					for(int j = 0; j < LoginManager.GetInstance().GetMynMongol().Length; j++)
+					for(int j = 0; j < LoginManager.GetInstance().bwm().Length; j++)
 					{
-						if(LoginManager.GetInstance().GetMynMongol()[j].ToString().Equals(loops[i].gameObject.name))
+						if(LoginManager.GetInstance().bwm()[j].ToString().Equals(loops[i].gameObject.name))
 						{
 							keepMongol = true;
 							break;
@@ -242,12 +241,12 @@ internal class InfiniteLoopView : MonoBehaviour {
 		// Init item index and position.
 		for (int i = curItemCnt - 1; i >= 0; --i)
 		{
-			m_ItemLst[i].SetItemIndex(i);
+			m_ItemLst[i].SetIndex(i);
 			// Items are walked from the last one, so the last item gets the largest offset. With 5
 			// items the offsets run from -0.4 for item 0 to 0.4 for item 4.
-			m_ItemLst[i].SetOffsetHorizontalValue(_fFactor * (_iCurIndex - countIndex));
-			m_ItemLst[i].SetIsCurrent(false);
-			m_ItemLst[i].SetOwnerView(this);
+			m_ItemLst[i].SetScrollBarValue(_fFactor * (_iCurIndex - countIndex));
+			m_ItemLst[i].SetActiveForOnlySelectElement(false);
+			m_ItemLst[i].SetInfiniteLoopView(this);
 			++countIndex;
 		}
 
@@ -267,7 +266,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 		_curItem = m_ItemLst[m_iStartIndex];
 		// The curve input is this value plus the item's offset, so the start item lands on 0.5.
 		// That is where the default scale and depth curves peak.
-		m_fCurHorizontalValue = 0.5f - _curItem.GetOffsetHorizontalValue();
+		m_fCurHorizontalValue = 0.5f - _curItem.GetScrollBarValue();
 		// Without a tween the items are placed at once, so the first frame already shows the final
 		// layout.
 		Swipeing(0f, m_fCurHorizontalValue);
@@ -321,7 +320,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 		for (int i = 0; i < m_ItemLst.Count; i++)
 		{
 			// pick the nearest item
-			float dis = Mathf.Abs(Mathf.Abs(xValueFloor) - Mathf.Abs(directionPosition - m_ItemLst[i].GetOffsetHorizontalValue()));
+			float dis = Mathf.Abs(Mathf.Abs(xValueFloor) - Mathf.Abs(directionPosition - m_ItemLst[i].GetScrollBarValue()));
 
 			if (dis < minDistance)
 			{
@@ -333,7 +332,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 		//calculate final value
 		m_fOriginHorizontalValue = m_fCurHorizontalValue;
 		float newHorizontalValue =
-			(int)m_fCurHorizontalValue + (directionPosition - m_ItemLst[neerestIndex].GetOffsetHorizontalValue());
+			(int)m_fCurHorizontalValue + (directionPosition - m_ItemLst[neerestIndex].GetScrollBarValue());
 
 		_preItem = _curItem;
 		_curItem = m_ItemLst[neerestIndex];
@@ -360,7 +359,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 
 		for (int i = 0; i < m_ItemSortedLst.Count; ++i)
 		{
-			m_ItemSortedLst[i].SetSiblingIndex(i);
+			m_ItemSortedLst[i].transform.SetSiblingIndex(i);
 		}
 	}
 
@@ -376,12 +375,12 @@ internal class InfiniteLoopView : MonoBehaviour {
 
 		for (int i = 0; i < m_ItemLst.Count; i++)
 		{
-			m_ItemLst[i].SetIsCurrent(false);
+			m_ItemLst[i].SetActiveForOnlySelectElement(false);
 		}
 
 		if (_curItem != null)
 		{
-			_curItem.SetIsCurrent(true);
+			_curItem.SetActiveForOnlySelectElement(true);
 		}
 	}
 
@@ -396,7 +395,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 		//Sort the items with hierarchy sorted from left right.
 		SortItems();
 		// Similar to layout， not actual changed and handle logic here for each item
-		var itemPosDistance = (Mathf.Abs(itemB.GetSiblingIndex()) - Mathf.Abs(itemA.GetSiblingIndex()));
+		var itemPosDistance = (Mathf.Abs(itemB.transform.GetSiblingIndex()) - Mathf.Abs(itemA.transform.GetSiblingIndex()));
 
 		return Mathf.Abs(itemPosDistance);
 	}
@@ -473,20 +472,20 @@ internal class InfiniteLoopView : MonoBehaviour {
 		for (int index = 0; index < m_ItemLst.Count; ++index)
 		{
 			// Position on x,y axis float pointing
-			float newOffsetPosition = GetItemPosition(valueX, m_ItemLst[index].GetOffsetHorizontalValue());
+			float newOffsetPosition = GetItemPosition(valueX, m_ItemLst[index].GetScrollBarValue());
 			//Scale value float pointing
-			float newScale = GetItemScaleRatio(valueX, m_ItemLst[index].GetOffsetHorizontalValue());
+			float newScale = GetItemScaleRatio(valueX, m_ItemLst[index].GetScrollBarValue());
 			//Depth value float pointing
-			float newDepth = GetItemDepthRatio(valueX, m_ItemLst[index].GetOffsetHorizontalValue());
+			float newDepth = GetItemDepthRatio(valueX, m_ItemLst[index].GetScrollBarValue());
 
 			if (m_enSliderFace == Direction.Horizontal)
 			{
 				// The item count is passed along with the position, scale and depth values.
-				m_ItemLst[index].SetItemPosition(newOffsetPosition, m_fYFixedValue, newScale, newDepth, m_ItemLst.Count);		// Horizontal
+				m_ItemLst[index].Move(newOffsetPosition, m_fYFixedValue, newScale, newDepth, m_ItemLst.Count);		// Horizontal
 			}
 			else
 			{
-				m_ItemLst[index].SetItemPosition(m_fXFixedValue, newOffsetPosition, newScale, newDepth, m_ItemLst.Count);		// Vertical
+				m_ItemLst[index].Move(m_fXFixedValue, newOffsetPosition, newScale, newDepth, m_ItemLst.Count);		// Vertical
 			}
 		}
 	}
@@ -500,7 +499,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 		{
 			return;
 		}
-		int nextIndex = _curItem.GetItemIndex() - 1;
+		int nextIndex = _curItem.GetIndex() - 1;
 		if (nextIndex < 0)
 		{
 			// Stepping past either end wraps around, which keeps the ring endless.
@@ -516,7 +515,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 		{
 			return;
 		}
-		int nextIndex = _curItem.GetItemIndex() + 1;
+		int nextIndex = _curItem.GetIndex() + 1;
 		if (nextIndex > m_ItemLst.Count - 1)
 		{
 			nextIndex = 0;
@@ -616,7 +615,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 		}
 
 		// The click sound plays even when entry is refused below.
-		SoundManager.GetInstance().PlayEffectAudio(COMMON_SOUND.CLICK_BUTTON);
+		SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
 		if (!CheckStillAtGame(heroId))
 		{
 			return;
@@ -626,9 +625,9 @@ internal class InfiniteLoopView : MonoBehaviour {
 		{
 			UILobby.Instance().DirectGame(heroId);
 		}
-		else if (UILobbyForVerticalReal.Instance() != null)
+		else if (UILobby.Instance() != null)
 		{
-			UILobbyForVerticalReal.Instance().DirectGame(heroId);
+			UILobby.Instance().DirectGame(heroId);
 		}
 	}
 
@@ -643,9 +642,9 @@ internal class InfiniteLoopView : MonoBehaviour {
 		if (!string.IsNullOrEmpty(LobbyManager.GetInstance().GetCurrentGameId()) &&
 			heroId.CompareTo(LobbyManager.GetInstance().GetCurrentGameId()) != 0)
 		{
-			string message = LocManager.GetInstance().GetString(LocKey.KEY_STILL_AT_GAME);
-			message = message.Replace("{GAMENAME}", GameNameUtil.GetGameName(LobbyManager.GetInstance().GetCurrentGameId()));
-			GameManager.ShowMessageBox(message, GameManager.MsgBoxType.enType_Box, string.Empty);
+			string message = LocManager.GetInstance().GetText(KEY.KEY_STILL_AT_GAME);
+			message = message.Replace("{GAMENAME}", mr.bee(LobbyManager.GetInstance().GetCurrentGameId()));
+			GameManager.ShowInfoBox(message, GameManager.ENMESSAGETYPE.enType_Box, string.Empty);
 			canEnter = false;
 		}
 		return canEnter;

@@ -72,13 +72,13 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         return index1;
     }
 
-    internal override void OnDrag(Vector2 delta)
+    internal override void SwipperMoveCallback(Vector2 delta)
     {
         if (!_bCanDrag)
         {
             return;
         }
-        base.OnDrag(delta);
+        base.SwipperMoveCallback(delta);
     }
 
     internal override void Init()
@@ -116,7 +116,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
                     float num2 = 0f;
                     _fYAxisValueForPerGroup = new float[m_iConstraintCount];
                     Vector2 sizeDelta = GetComponent<RectTransform>().sizeDelta;
-                    if (m_enSliderFace == EmSliderFace.BiggleY)
+                    if (m_enSliderFace == Direction.Horizontal)
                     {
                         // Rows sit half of an even share of the height apart, e.g. height 300 with
                         // 3 rows gives a step of 50 around the fixed value.
@@ -151,7 +151,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
                 m_ItemLst.AddRange(GetComponentsInChildren<InfiniteLoopViewItem>());
                 if (m_ItemLst.Count > 0)
                 {
-                    initAndSetFirstItemForCurrentVue();
+                    MongolListHandler();
                 }
                 int num6 = m_ItemLst.Count;
                 if (num6 > 0)
@@ -200,7 +200,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
                     }
                     m_iStartIndex = Mathf.Clamp(m_iStartIndex, 0, m_ItemLst.Count - 1);
                     m_ItemSortedLst = new List<InfiniteLoopViewItem>(m_ItemLst.ToArray());
-                    if (m_enSliderFace == EmSliderFace.BiggleY)
+                    if (m_enSliderFace == Direction.Horizontal)
                     {
                         _fTotalHorizontalWIdth = m_fXIntervalWidth * (float)num6 / (float)m_iConstraintCount;
                     }
@@ -211,7 +211,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
                     _curItem = m_ItemLst[m_iStartIndex];
                     // Scroll position that puts the start item at 0.5, the middle of the range.
                     m_fCurHorizontalValue = 0.5f - _curItem.GetScrollBarValue();
-                    moveVueAndToggleActiveStatus(0f, m_fCurHorizontalValue, false);
+                    Swipeing(0f, m_fCurHorizontalValue, false);
                     if (m_ItemLst.Count <= m_iConstraintCount)
                     {
                         if (m_LeftButton != null)
@@ -227,43 +227,43 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
                     {
                         if (m_LeftButton)
                         {
-                            m_LeftButton.onClick.AddListener(onSelectLeftElement);
+                            m_LeftButton.onClick.AddListener(ButtonLeftCallback);
                         }
                         if (m_RightButton)
                         {
-                            m_RightButton.onClick.AddListener(onSelectRightElement);
+                            m_RightButton.onClick.AddListener(ButtonRightCallback);
                         }
                     }
                     // Column IDs are taken from positions, so this must run after the first move
                     // has placed the items.
-                    sortForValue();
+                    SortItems();
                 }
             }
         }
     }
 
-    internal override void OnEndDrag()
+    internal override void SwipperStopCallback()
     {
         if (!_bCanDrag)
         {
             return;
         }
-        base.OnEndDrag();
+        base.SwipperStopCallback();
     }
 
-    internal override void OnItemClick(InfiniteLoopViewItem item)
+    internal override void ChangeItem(InfiniteLoopViewItem item)
     {
         // When dragging is locked any tap opens the item at once, without scrolling to it first.
         if (!_bCanDrag)
         {
             m_bIsTweenNow = false;
-            onSelectItemObjName(item.gameObject.name);
+            ShowDropLobbyAndDirectGame(item.gameObject.name);
             return;
         }
         if (m_bIsClickForOpen)
         {
             m_bIsTweenNow = false;
-            onSelectItemObjName(item.gameObject.name);
+            ShowDropLobbyAndDirectGame(item.gameObject.name);
             return;
         }
         if (!_bCanChangeItemStatus)
@@ -274,15 +274,15 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         // item only when no tween is running.
         if (_curItem.GetID() != item.GetID())
         {
-            base.OnItemClick(item);
+            base.ChangeItem(item);
         }
         else if (!m_bIsTweenNow)
         {
-            onSelectItemObjName(item.gameObject.name);
+            ShowDropLobbyAndDirectGame(item.gameObject.name);
         }
     }
 
-    protected override void onSelectLeftElement()
+    protected override void ButtonLeftCallback()
     {
         if (!_bCanChangeItemStatus)
         {
@@ -293,25 +293,25 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         {
             return;
         }
-        OnItemClick(m_ItemLst[otherIndex]);
+        ChangeItem(m_ItemLst[otherIndex]);
     }
 
-    internal override void moveScrollBar(float fValue)
+    internal override void UpdateItems(float fValue)
     {
         if (m_iConstraintCount == 1)
         {
-            base.moveScrollBar(fValue);
+            base.UpdateItems(fValue);
             return;
         }
         for (int i = 0; i < m_ItemLst.Count; i++)
         {
-            float fXAxisValue = onCaculationAbstractValue(fValue, m_ItemLst[i].GetScrollBarValue());
+            float fXAxisValue = GetItemPosition(fValue, m_ItemLst[i].GetScrollBarValue());
             // Row comes from the list index modulo the row count, matching the grouping set up in
             // Init.
             float fYAxisValue = caculationYAxisValueForPerGroup(i);
-            float fScale = caculationScale(fValue, m_ItemLst[i].GetScrollBarValue());
-            float fAlpha = caculationAlpha(fValue, m_ItemLst[i].GetScrollBarValue());
-            if (m_enSliderFace == EmSliderFace.BiggleY)
+            float fScale = GetItemScaleRatio(fValue, m_ItemLst[i].GetScrollBarValue());
+            float fAlpha = GetItemDepthRatio(fValue, m_ItemLst[i].GetScrollBarValue());
+            if (m_enSliderFace == Direction.Horizontal)
             {
                 m_ItemLst[i].Move(fXAxisValue, fYAxisValue, fScale, fAlpha, m_ItemLst.Count);
             }
@@ -327,7 +327,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         return _fYAxisValueForPerGroup[iIndex % m_iConstraintCount];
     }
 
-    protected override void onSelectRightElement()
+    protected override void ButtonRightCallback()
     {
         if (!_bCanChangeItemStatus)
         {
@@ -338,17 +338,17 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         {
             return;
         }
-        OnItemClick(m_ItemLst[otherIndex]);
+        ChangeItem(m_ItemLst[otherIndex]);
     }
 
-    protected override void sortForValue()
+    protected override void SortItems()
     {
         if (m_iConstraintCount == 1)
         {
-            base.sortForValue();
+            base.SortItems();
             return;
         }
-        if (m_enSliderFace == EmSliderFace.BiggleY)
+        if (m_enSliderFace == Direction.Horizontal)
         {
             m_ItemSortedLst.Sort((InfiniteLoopViewItem a, InfiniteLoopViewItem b) => a.transform.localPosition.x.CompareTo(b.transform.localPosition.x));
         }
@@ -371,20 +371,20 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
 
     private int compareItemPosition(InfiniteLoopViewItem a, InfiniteLoopViewItem b)
     {
-        if (m_enSliderFace == EmSliderFace.BiggleY)
+        if (m_enSliderFace == Direction.Horizontal)
         {
             return a.transform.localPosition.x.CompareTo(b.transform.localPosition.x);
         }
         return a.transform.localPosition.y.CompareTo(b.transform.localPosition.y);
     }
 
-    protected override int sortPerItem(InfiniteLoopViewItem a, InfiniteLoopViewItem b)
+    protected override int CalculateMovedGridCount(InfiniteLoopViewItem a, InfiniteLoopViewItem b)
     {
         if (m_iConstraintCount == 1)
         {
-            return base.sortPerItem(a, b);
+            return base.CalculateMovedGridCount(a, b);
         }
         // Doubles the base result; only its sign and size matter to the sort that uses it.
-        return base.sortPerItem(a, b) * 2;
+        return base.CalculateMovedGridCount(a, b) * 2;
     }
 }

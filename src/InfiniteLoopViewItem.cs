@@ -47,7 +47,7 @@ internal sealed class InfiniteLoopViewItem : MonoBehaviour, IPointerClickHandler
     {
         if(_infiniteLoopView != null)
         {
-            _infiniteLoopView.OnDrag(eventData.delta);
+            _infiniteLoopView.SwipperMoveCallback(eventData.delta);
         }
     }
 
@@ -127,7 +127,7 @@ internal sealed class InfiniteLoopViewItem : MonoBehaviour, IPointerClickHandler
         // what was a tap.
         if(Time.time - _fStartDragTime > _TOTAL_DRAG_VALID_TIME_ && _infiniteLoopView != null)
         {
-            _infiniteLoopView.OnEndDrag();
+            _infiniteLoopView.SwipperStopCallback();
         }
         // Reset to -1 so a later click is not taken for the end of a drag.
         _fStartDragTime = -1f;
@@ -185,6 +185,6 @@ internal sealed class InfiniteLoopViewItem : MonoBehaviour, IPointerClickHandler
         {
             return;
         }
-        _infiniteLoopView.OnItemClick(this);
+        _infiniteLoopView.ChangeItem(this);
     }
 }

@@ -10,6 +10,8 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     {
         mRoomEnter = null;
         GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_ROOM_ENTER, OnRoomEnter);
+        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_CHANGE_PROFILE, OnChangeProfile);
+        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_CHANGE_PASSWORD, OnChangePassword);
     }
 
     /// <summary>The body of the last room-enter answer, or null outside a room.</summary>
@@ -34,6 +36,77 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         request.body.roomid = roomId;
         request.body.takeCoin = takeCoin;
         GameSocketManager.Send(JsonUtility.ToJson(request), false);
+    }
+
+    /// <summary>The game of the room the player is in, or empty outside a room.</summary>
+    public string GetCurrentGameId()
+    {
+        return mRoomEnter != null ? mRoomEnter.gameid : string.Empty;
+    }
+
+    /// <summary>Asks for the rooms of a game (roomType -10: every type); the answer goes to the handler.</summary>
+    public void RequestRoomList(string gameId, int roomType, GameSocketManager.JsonTextStringMsg handler)
+    {
+        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_ROOM_LIST, handler);
+        CS_CMD_ROOM_LIST request = new CS_CMD_ROOM_LIST();
+        request.cmd = (int)matchid.CMD_ROOM_LIST;
+        request.body = new CS_CMD_ROOM_LIST_body();
+        request.body.gameid = gameId;
+        request.body.roomType = roomType;
+        GameSocketManager.Send(JsonUtility.ToJson(request), false);
+    }
+
+    /// <summary>Asks to rename the account, keeping its avatar.</summary>
+    public void RequestChangeProfile(string name)
+    {
+        SendProfile(name, LMMonoSingleton<LoginManager>.GetInstance().bxj().icon);
+    }
+
+    /// <summary>Asks to change the account's avatar, keeping its name.</summary>
+    public void RequestChangeProfileIndex(string icon)
+    {
+        SendProfile(LMMonoSingleton<LoginManager>.GetInstance().bxj().name, icon);
+    }
+
+    private void SendProfile(string name, string icon)
+    {
+        CS_CMD_CHANGE_PROFILE request = new CS_CMD_CHANGE_PROFILE();
+        request.cmd = (int)matchid.CMD_CHANGE_PROFILE;
+        request.body = new CS_CMD_CHANGE_PROFILE_body();
+        request.body.name = name;
+        request.body.icon = icon;
+        GameSocketManager.Send(JsonUtility.ToJson(request), false);
+    }
+
+    public void RequestChangePassword(string oldPassword, string newPassword)
+    {
+        CS_CMD_CHANGE_PASSWORD request = new CS_CMD_CHANGE_PASSWORD();
+        request.cmd = (int)matchid.CMD_CHANGE_PASSWORD;
+        request.body = new CS_CMD_CHANGE_PASSWORD_body();
+        request.body.oldPassword = oldPassword;
+        request.body.newPassword = newPassword;
+        GameSocketManager.Send(JsonUtility.ToJson(request), false);
+    }
+
+    /// <summary>The account takes the name and avatar the server kept, and the pages that show them are told.</summary>
+    private void OnChangeProfile(JsonTextMessage message)
+    {
+        SC_CMD_CHANGE_PROFILE_body body = message.Parse<SC_CMD_CHANGE_PROFILE>().body;
+        if (!body.result)
+        {
+            GameManager.ShowInfoBox(body.errmsg, GameManager.ENMESSAGETYPE.enType_Box, string.Empty);
+            return;
+        }
+        AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+        account.name = body.name;
+        account.icon = body.icon;
+        GlobalEventNotify.GetInstance().Notify((int)GlobalEvent.OnProfileChange, null);
+    }
+
+    private void OnChangePassword(JsonTextMessage message)
+    {
+        SC_CMD_CHANGE_PASSWORD_body body = message.Parse<SC_CMD_CHANGE_PASSWORD>().body;
+        GameManager.ShowInfoBox(body.result ? ((int)KEY.KEY_PROFILE_PASSWORD_CHANGED).ToString() : body.errmsg, GameManager.ENMESSAGETYPE.enType_Box, string.Empty);
     }
 
     /// <summary>An entered room is kept and its game's scene loaded; a refusal shows the server's error.</summary>

@@ -120,6 +120,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
           SetCenterGameId(response.body.centerGameId);
           PlayerPrefs.SetString(mr.wy, response.body.logoUrl);
           PlayerPrefs.SetInt(mr.wz, bws() ? mr.xa : mr.xb);
+          GlobalEventNotify.GetInstance().Notify((int)GlobalEvent.SC_LOGINSUCC, null);
         }
         else
         {
@@ -503,6 +504,8 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
     private void OnAssetChanged(JsonTextMessage message)
     {
+      bxk(message.Parse<SC_CMD_ASSET_CHG>().body.coin);
+      GlobalEventNotify.GetInstance().Notify((int)GlobalEvent.UpdataAccountCoin, null);
     }
 
     public bool vxm()

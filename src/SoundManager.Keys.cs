@@ -33,6 +33,15 @@ public partial class SoundManager
         }
     }
 
+    /// <summary>The sounds follow the game's speed.</summary>
+    public void UpdateGameSpeed()
+    {
+        for (int i = 0; i < this.audioSources.Length; i++)
+        {
+            this.audioSources[i].pitch = Time.timeScale;
+        }
+    }
+
     /// <summary>Each key of an enum plays the clip of its own name.</summary>
     private void RegisterSounds(Type enumType)
     {

@@ -44,15 +44,15 @@ public class UIBonusPage : MonoBehaviour
      /// </summary>
      void OnShareBtnClick()
     {
-        SoundManager.GetInstance().PlayEffect(SoundType.SOUND_TYPE_CLICKBTN);
+        SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
         Debug.Log("分享");
     }
 
      void OnBackBtnClick()
     {
         Debug.Log("关闭Bonus");
-        SoundManager.GetInstance().PlayEffect(SoundType.SOUND_TYPE_RETURNBTN);
+        SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
         // Closing goes through UiMgr rather than deactivating this object directly.
-        UiMgr.HideView(UiMgr.VIEW_Bonus);
+        mn.bas(mn.sp);
     }
 }

@@ -31,8 +31,8 @@ public class UIIxlaRioHallPageItem : MonoBehaviour
     {
         // The button sound plays first, then the join request is sent with the IDs stored by the
         // last SetRoomItemShow call.
-        SoundManager.GetInstance().PlayOtherSound(SoundName.SN_Button);
-        LobbyManager.GetInstance().JoinRoomReq(mGameID, mRoomID);
+        SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
+        LobbyManager.GetInstance().EnterRoomRequest(mGameID, mRoomID, -1L);
     }
 
     void Start()
@@ -83,11 +83,11 @@ public class UIIxlaRioHallPageItem : MonoBehaviour
 
         mTableMemberCountText.text = mFixRoomInfo.curPlayerCount + "/" + mFixRoomInfo.maxPlayerCount;
 
-        mBlindText.text = BedrockFramework.Utilitys.GetMoneyStringPer10000(mFixRoomInfo.smallBlind);
+        mBlindText.text = UtilityMethodCollection.ToMoneyString((double)mFixRoomInfo.smallBlind);
 
         long tempMin = mFixRoomInfo.minCoin;
         long tempMax = mFixRoomInfo.maxCoin;
-        mMinMaxText.text = BedrockFramework.Utilitys.GetMoneyStringPer10000(tempMin) + "/" + BedrockFramework.Utilitys.GetMoneyStringPer10000(tempMax);
+        mMinMaxText.text = UtilityMethodCollection.ToMoneyString((double)tempMin) + "/" + UtilityMethodCollection.ToMoneyString((double)tempMax);
         // The marker is set both ways because items can be reused for another table; it must not
         // keep a previous table's fast state.
         if (mFixRoomInfo.isFastTable)
@@ -146,11 +146,11 @@ public class UIIxlaRioHallPageItem : MonoBehaviour
 
         mTableMemberCountText.text = mFixRoomInfo.curPlayerCount + "/" + mFixRoomInfo.maxPlayerCount;
 
-        mBlindText.text = BedrockFramework.Utilitys.GetMoneyStringPer10000(mFixRoomInfo.smallBlind);
+        mBlindText.text = UtilityMethodCollection.ToMoneyString((double)mFixRoomInfo.smallBlind);
 
         long tempMin = mFixRoomInfo.minCoin;
         long tempMax = mFixRoomInfo.maxCoin;
-        mMinMaxText.text = BedrockFramework.Utilitys.GetMoneyStringPer10000(tempMin) + "/" + BedrockFramework.Utilitys.GetMoneyStringPer10000(tempMax);
+        mMinMaxText.text = UtilityMethodCollection.ToMoneyString((double)tempMin) + "/" + UtilityMethodCollection.ToMoneyString((double)tempMax);
         if (mFixRoomInfo.isFastTable)
         {
             mFastImg.gameObject.SetActive(true);

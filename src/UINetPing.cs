@@ -100,7 +100,7 @@ public class UINetPing : MonoBehaviour
 
     private void OnEnable()
     {
-        JosnConfigData josnConfig = GameManager.GetInstance().GetJosnConfigData();
+        JosnConfigData josnConfig = GameManager.GetInstance().josnConfigData;
         if (josnConfig != null)
         {
             var ipsList = josnConfig.ip_data;

@@ -38,7 +38,7 @@ public class UINetworkPage : MonoBehaviour
         if (Time.time - this.mCurTime > 3f)
         {
             Debug.LogError("abc");
-            UiManager.NetworkRequestFullScreenValue(UiManager.KeyS);
+            mn.bax(mn.sm, false);
         }
     }
 }

@@ -22,7 +22,7 @@ public class UIPlayerInfo : MonoBehaviour
 
     private void OnAccountCoinChangedHandler(int id, object data)
     {
-        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
+        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().bxj();
         if (accountBaseInfo != null)
         {
             long tempS = accountBaseInfo.coin;
@@ -32,13 +32,13 @@ public class UIPlayerInfo : MonoBehaviour
             {
                 tempS = tempS / 100;
             }
-            mChipsText.text = BaseTool.RestoreMoney(tempS);
+            mChipsText.text = UtilityMethodCollection.ToMoneyString((double)tempS);
         }
     }
 
     private void Start()
     {
-        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
+        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().bxj();
         if (accountBaseInfo != null)
         {
             string name = accountBaseInfo.name;//昵称
@@ -48,7 +48,7 @@ public class UIPlayerInfo : MonoBehaviour
             {
                 tempS = tempS / 100;
             }
-            mChipsText.text = BaseTool.RestoreMoney(tempS);
+            mChipsText.text = UtilityMethodCollection.ToMoneyString((double)tempS);
             int spriteIndex = 0;
             string icon = accountBaseInfo.icon;//图标索引
             // A null or empty icon falls back to sprite 0; a non-numeric icon makes int.Parse
@@ -61,7 +61,7 @@ public class UIPlayerInfo : MonoBehaviour
             {
                 spriteIndex = int.Parse(icon);
             }
-            var spriteBg = UiManager.GetHallHeadSprite(spriteIndex);
+            var spriteBg = mn.baz(spriteIndex);
             if (spriteBg != null)
             {
                 mHeadImage.sprite = spriteBg;
@@ -83,14 +83,14 @@ public class UIPlayerInfo : MonoBehaviour
     private void OnHeadBtn()
     {
         Debug.Log("弹出用户详情");
-        SoundManager.GetInstance().AudioFxPlay(Globle.FX_DI);
-        var mProfileObj = UiManager.GetPanel(UiManager.KeyUIProfilePage);
+        SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
+        var mProfileObj = mn.bax(mn.zw(), false);
         if (mProfileObj != null)
         {
             var panel = mProfileObj.GetComponent<UIProfilePage>();
             if (panel != null)
             {
-                panel.InitData();
+                panel.UpdateProfile();
             }
         }
     }
@@ -102,7 +102,7 @@ public class UIPlayerInfo : MonoBehaviour
     {
         //头像显示
         int spriteIndex = 0;
-        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
+        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().bxj();
         if (accountBaseInfo != null)
         {
             string icon = accountBaseInfo.icon;//图标索引
@@ -114,15 +114,15 @@ public class UIPlayerInfo : MonoBehaviour
             {
                 spriteIndex = int.Parse(icon);
             }
+            //昵称显示
+            mNameText.text = accountBaseInfo.name;
         }
         // Runs even when accountBaseInfo is null, falling back to sprite 0.
-        var spriteBg = UiManager.GetHallHeadSprite(spriteIndex);
+        var spriteBg = mn.baz(spriteIndex);
         if (spriteBg != null && mHeadImage != null)
         {
             mHeadImage.sprite = spriteBg;
         }
-        //昵称显示
-        mNameText.text = accountBaseInfo.name;
     }
 
     private void OnDisable()
@@ -131,8 +131,8 @@ public class UIPlayerInfo : MonoBehaviour
         // unregister.
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().CanceListenerEvent(EventTypeMy.SC_LOGINSUCC, OnLoginReturn);
-            GlobalEventNotify.GetInstanceWithoutCreate().CanceListenerEvent(EventTypeMy.UpdataAccountCoin, OnAccountCoinChangedHandler);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveListener((int)GlobalEvent.SC_LOGINSUCC, OnLoginReturn);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveListener((int)GlobalEvent.UpdataAccountCoin, OnAccountCoinChangedHandler);
         }
         // Runs after OnDestroy nulls mHeadButton only if disable comes later; the handler pairs
         // with the AddListener in OnEnable.
@@ -144,8 +144,8 @@ public class UIPlayerInfo : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        GlobalEventNotify.GetInstance().DoListenerEvent(EventTypeMy.SC_LOGINSUCC, OnLoginReturn);
-        GlobalEventNotify.GetInstance().DoListenerEvent(EventTypeMy.UpdataAccountCoin, OnAccountCoinChangedHandler);
+        GlobalEventNotify.GetInstance().AddListener((int)GlobalEvent.SC_LOGINSUCC, OnLoginReturn);
+        GlobalEventNotify.GetInstance().AddListener((int)GlobalEvent.UpdataAccountCoin, OnAccountCoinChangedHandler);
         mHeadButton.onClick.AddListener(OnHeadBtn);
     }
 }

@@ -54,10 +54,10 @@ public class UIProfilePage : MonoBehaviour
 	{
 		// Only OnBackButton removes this listener; closing the page any other way leaves it
 		// registered.
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent ((int)GlobalEvent.OnProfileChange, ProfileChangeEvent);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddListener ((int)GlobalEvent.OnProfileChange, ProfileChangeEvent);
 		UpdateHeadImage();
 
-		ClientProto.AccountBaseInfo m_AccountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountInfo();
+		ClientProto.AccountBaseInfo m_AccountInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
 		if(m_AccountInfo != null)
 		{
 			mNameInputField.text = m_AccountInfo.name;
@@ -72,7 +72,7 @@ public class UIProfilePage : MonoBehaviour
 	void ProfileChangeEvent(int eventtype,object arg)
 	{
 		int headindex = 0;//默认头像
-		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountInfo();
+		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
 		if(accountInfo != null)
 		{
 			string iconname =  accountInfo.icon;
@@ -89,7 +89,7 @@ public class UIProfilePage : MonoBehaviour
 		}
 
 
-		Sprite sprite = UIProfilePageHelper.GetProfileSprite(headindex);
+		Sprite sprite = mn.baz(headindex);
 
 		// mHeadImage is checked because this handler can run after OnDestroy has cleared the
 		// field.
@@ -100,18 +100,18 @@ public class UIProfilePage : MonoBehaviour
 
 	private void OnBackButton()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(SoundManager.GameAudioType.HALL_RETURN);
+		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.GameAudioType.HALL_RETURN);
 		 Debug.Log("关闭用户详情");
 		 // GetInstanceWithoutCreate avoids creating the notifier just to remove a listener during
 		 // shutdown.
 		 if(LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate()!=null)
-			LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEvent.OnProfileChange, ProfileChangeEvent);
-	    UIProfilePageHelper.UnLoadPage(UIProfilePageHelper.GetPageName());
+			LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener((int)GlobalEvent.OnProfileChange, ProfileChangeEvent);
+	    mn.bas(mn.zw());
 	}
 
 	private void OnEdit()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(SoundManager.GameAudioType.HALL_OK);
+		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.GameAudioType.HALL_OK);
 		 Debug.Log("编辑用户名");
 		// Editing stays off until Edit is pressed. OnNameInputField turns it off again when
 		// editing ends.
@@ -126,7 +126,7 @@ public class UIProfilePage : MonoBehaviour
 	/// </summary>
 	private void OnSubmit()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(SoundManager.GameAudioType.HALL_OK);
+		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.GameAudioType.HALL_OK);
 		 Debug.Log("提交密码修改");
 		 string password = string.Empty;
 
@@ -147,33 +147,33 @@ public class UIProfilePage : MonoBehaviour
 					}
 					else
 					{
-						password = LMMonoSingleton<LocManager>.GetInstance().GetValue(Res.KEY_PROFILE_CHECK_OLD_AND_NEW);
+						password = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_OLD_AND_NEW);
 					}
 				}
 				else
 				{
-					password = LMMonoSingleton<LocManager>.GetInstance().GetValue(Res.KEY_PROFILE_CHECK_CONFIRMPASS);
+					password = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_CONFIRMPASS);
 					//请确认新密码
 				}
 			}
 			else
 			{
-				password = LMMonoSingleton<LocManager>.GetInstance().GetValue(Res.KEY_PROFILE_CHECK_NEWPASS);
+				password = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_NEWPASS);
 				// 请输入新密码
 			}
 		}
 		else
 		{
-			password = LMMonoSingleton<LocManager>.GetInstance().GetValue(Res.KEY_PROFILE_CHECK_OLDPASS);
+			password = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_OLDPASS);
 			// 请输入旧密码
 		}
 
-		GameObject _object = UIProfilePageHelper.LoadPage(UIProfilePageHelper.GetTipsPageName(), false);
+		GameObject _object = mn.bax(mn.zx(), false);
 		if(_object != null)
 		{
 			UITipsPage toast = _object.GetComponent<UITipsPage>();
 			if(toast != null)
-				toast.ShowWarn(password,1.0f);
+				toast.ShowUITips(password,1.0f);
 		}
 	}
 
@@ -211,7 +211,7 @@ public class UIProfilePage : MonoBehaviour
 	private void  OnProfileChange(int eventType,object arg)
 	{
 		int headindex = 0;//默认头像
-		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountInfo();
+		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
 
 		if(accountInfo != null)
 		{
@@ -228,7 +228,7 @@ public class UIProfilePage : MonoBehaviour
 			mNameInputField.text = accountInfo.name;
 		}
 
-		Sprite sprite = UIProfilePageHelper.GetProfileSprite(headindex);
+		Sprite sprite = mn.baz(headindex);
 
 		if(sprite != null && mHeadImage != null)
 			mHeadImage.sprite = sprite;
@@ -273,7 +273,7 @@ public class UIProfilePage : MonoBehaviour
 	private void UpdateHeadImage()
 	{
 		int headindex = 0;//默认头像
-		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountInfo();
+		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
 		if(accountInfo != null)
 		{
 			string iconname =  accountInfo.icon;
@@ -287,7 +287,7 @@ public class UIProfilePage : MonoBehaviour
 			}
 		}
 
-		Sprite mHeadIcon = UIProfilePageHelper.GetProfileSprite(headindex);
+		Sprite mHeadIcon = mn.baz(headindex);
 
 		if(mHeadIcon != null)
 		{
@@ -299,7 +299,7 @@ public class UIProfilePage : MonoBehaviour
 		Debug.Log ("MyheadTexure:" + mHeadImage.sprite.texture);
 		Debug.Log ("MyheadTexure2:" + mHeadImage.sprite.texture.name);
 
-		Sprite[] mHeadIcons = UIProfilePageHelper.GetProfileSprites();
+		Sprite[] mHeadIcons = mn.bba();
 		for (int i = 0; i < mHeadIcons.Length; i++)
 		{
 			GameObject m_Object  = Instantiate(mHeadItemPrefab);

@@ -76,7 +76,7 @@ public class UIProfilePageItem : MonoBehaviour {
 
 	private void OnHeadItemButtonClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(SoundManager.GameAudioType.HALL_OK);
+		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.GameAudioType.HALL_OK);
 		if (onHeadItemEvent != null)
 		{
 			onHeadItemEvent(this);

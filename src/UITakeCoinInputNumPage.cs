@@ -1,4 +1,3 @@
-using DarkTonic.MasterAudio;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -39,11 +38,12 @@ public class UITakeCoinInputNumPage : MonoBehaviour
 
 	private void Start()
 	{
+		Init();
 	}
 
 	private void OnNumberClick(GameObject button, PointerEventData eventData)
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
 		// The cap is on the formatted text length, not the digit count, so separators added by
 		// formatting count toward it.
 		if (mNumText.text.Length < 18)
@@ -65,7 +65,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
 		}
 		else
 		{
-			mNumText.text = mp.bds(mNowNum);
+			mNumText.text = UtilityMethodCollection.ToMoneyString((double)mNowNum);
 		}
 	}
 
@@ -73,7 +73,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
 	{
 		for (int i = 0; i < mNumberButton.Length; i++)
 		{
-			EventTriggerListener.sx(mNumberButton[i].gameObject).onClick += new EventTriggerListener.a(OnNumberClick);
+			EventTriggerListener.GetListener(mNumberButton[i].gameObject).onClick += new EventTriggerListener.ClickHandler(OnNumberClick);
 		}
 		mCloseBtn.onClick.AddListener(OnCloseClick);
 		mOkBtn.onClick.AddListener(OnOkClick);
@@ -83,7 +83,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
 
 	private void OnOkClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
 		// The popup hides before the listener runs, so the listener can reopen or reset it.
 		base.gameObject.SetActive(false);
 		if (onInputOk != null)
@@ -98,7 +98,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
 
 	private void OnDeleteClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
 		// Integer division drops the last digit, for example 1234 becomes 123, and 0 stays 0.
 		mNowNum /= 10;
 		UpdateNumText();
@@ -106,7 +106,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
 
 	private void OnCloseClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
+		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
 		base.gameObject.SetActive(false);
 	}
 
@@ -120,7 +120,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
 	{
 		for (int i = 0; i < mNumberButton.Length; i++)
 		{
-			EventTriggerListener.sx(mNumberButton[i].gameObject).onClick += new EventTriggerListener.a(OnNumberClick);
+			EventTriggerListener.GetListener(mNumberButton[i].gameObject).onClick += new EventTriggerListener.ClickHandler(OnNumberClick);
 		}
 		mCloseBtn.onClick.AddListener(OnCloseClick);
 		mOkBtn.onClick.AddListener(OnOkClick);

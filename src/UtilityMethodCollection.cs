@@ -1,5 +1,4 @@
 using UnityEngine;
-using LMGame;
 using UnityEngine.UI;
 using DG.Tweening;
 using Game18;
@@ -10,7 +9,7 @@ static class UtilityMethodCollection
   internal static bool IsNormalSpeed()
 		{
 			//if 'gameFixSpeed' value is not exist
-			int gameFixSpeed = PlayerPrefs.GetInt(GameConst.GAME_FIX_SPEED_KEY, 0);
+			int gameFixSpeed = PlayerPrefs.GetInt(mr.GAME_FIX_SPEED_KEY, 0);
 			// A missing key reads as 0, so normal speed is the default; any positive stored value
 			// means fixed speed.
 			return gameFixSpeed <= 0;
@@ -23,7 +22,7 @@ static class UtilityMethodCollection
 			DG.Tweening.Tweener tweener =  DOTween.To(() => from, x => {
 				// DOTween passes interpolated long values, so every frame shows a whole formatted
 				// number.
-				target.text = StringUtils.FormatNum(x);
+				target.text = UtilityMethodCollection.ToMoneyString((double)x);
 			}, to, _time);
 
 			return tweener;
@@ -36,7 +35,7 @@ internal static void OpenBankPage(bool IsCashType)
     // use the Wlunix page.
     if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
     {
-        GameObject bank = GameObjectPoolManager.GetGameObjectFromPool(GameObjectPoolManager.GetBankVertical(), false);
+        GameObject bank = mn.bax(mn.ta, false);
         if (bank != null)
         {
             UIBankPageForVertical bankview = bank.GetComponent<UIBankPageForVertical>();
@@ -48,10 +47,10 @@ internal static void OpenBankPage(bool IsCashType)
     }
     else
     {
-        GameObject bank = GameObjectPoolManager.GetGameObjectFromPool(GameObjectPoolManager.GetBankWlunix(), false);
+        GameObject bank = mn.bax(mn.ta, false);
         if (bank != null)
         {
-            UIBankWlunixPage bankview = bank.GetComponent<UIBankWlunixPage>();
+            UIBankPageForVertical bankview = bank.GetComponent<UIBankPageForVertical>();
             if (bankview != null)
             {
                 bankview.OpenBankPage(IsCashType, true, string.Empty);
@@ -73,7 +72,7 @@ internal static void OpenBankPage(bool IsCashType)
 			//save local value
 			int gameFixSpeed =  0 ;
             if (isFixSpeed){ gameFixSpeed = 1; } else { gameFixSpeed = 0; }
-			PlayerPrefs.SetInt(GameConst.GAME_FIX_SPEED_KEY, gameFixSpeed);
+			PlayerPrefs.SetInt(mr.GAME_FIX_SPEED_KEY, gameFixSpeed);
             //change game speed
             LMMonoSingleton<SoundManager>.GetInstance().UpdateGameSpeed();
 		}
@@ -104,7 +103,7 @@ internal static void OpenBankPage(bool IsCashType)
 		}
 
 		
-	  internal static DG.Tweening.Tweener DoImageNumber(this Game18.UIGame18ImageNumberText target, long from, long to, float duration)
+	  internal static DG.Tweening.Tweener DoImageNumber(this Game17.UIGame17ImageNumberText target, long from, long to, float duration)
 		{
 			DG.Tweening.Tweener tweener =  DOTween.To(() => from, x => {
 				target.text = x.ToString();

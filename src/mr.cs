@@ -26,6 +26,8 @@ public static class mr
     public const string PlayerPrefsKey_SoundEnable = "SoundEnable";
     /// <summary>The language chosen on the login page.</summary>
     public const string KEY_LAG = "Language";
+    /// <summary>Whether the game runs at the fixed speed (1) or the normal one (0).</summary>
+    public const string GAME_FIX_SPEED_KEY = "GameFixSpeed";
     /// <summary>The logo address of the login answer.</summary>
     public const string wy = "LogoUrl";
     /// <summary>Whether the account plays with chips (xa) or coins (xb).</summary>

@@ -82,6 +82,92 @@ namespace ClientProto
         public string token;
         public string name;
         public long coin;
+        public string icon;
+    }
+
+    [Serializable]
+    public class SC_CMD_ASSET_CHG
+    {
+        public int cmd;
+        public SC_CMD_ASSET_CHG_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_ASSET_CHG_body
+    {
+        public long coin;
+    }
+
+    [Serializable]
+    public class CS_CMD_CHANGE_PROFILE
+    {
+        public int cmd;
+        public CS_CMD_CHANGE_PROFILE_body body;
+    }
+
+    [Serializable]
+    public class CS_CMD_CHANGE_PROFILE_body
+    {
+        public string name;
+        public string icon;
+    }
+
+    [Serializable]
+    public class SC_CMD_CHANGE_PROFILE
+    {
+        public int cmd;
+        public SC_CMD_CHANGE_PROFILE_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_CHANGE_PROFILE_body
+    {
+        public bool result;
+        public string errmsg;
+        public string name;
+        public string icon;
+    }
+
+    [Serializable]
+    public class CS_CMD_CHANGE_PASSWORD
+    {
+        public int cmd;
+        public CS_CMD_CHANGE_PASSWORD_body body;
+    }
+
+    [Serializable]
+    public class CS_CMD_CHANGE_PASSWORD_body
+    {
+        public string oldPassword;
+        public string newPassword;
+    }
+
+    [Serializable]
+    public class SC_CMD_CHANGE_PASSWORD
+    {
+        public int cmd;
+        public SC_CMD_CHANGE_PASSWORD_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_CHANGE_PASSWORD_body
+    {
+        public bool result;
+        public string errmsg;
+    }
+
+    [Serializable]
+    public class CS_CMD_ROOM_LIST
+    {
+        public int cmd;
+        public CS_CMD_ROOM_LIST_body body;
+    }
+
+    [Serializable]
+    public class CS_CMD_ROOM_LIST_body
+    {
+        public string gameid;
+        public int roomType;
     }
 
     [Serializable]

@@ -16,6 +16,19 @@ namespace GameServer
         public string UpdateUrl = "http://127.0.0.1/update";
         public string RulesNews = "Welcome! Play fair and have fun.";
         public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
+        public readonly List<Room> Rooms = new List<Room>();
+    }
+
+    public class Room
+    {
+        public string GameId;
+        public string Id;
+        public int Type;
+        public int Players;
+        public int MaxPlayers;
+        public long SmallBlind;
+        public long MinCoin;
+        public long MaxCoin;
     }
 
     public class Account
@@ -26,6 +39,9 @@ namespace GameServer
         public long Coin;
         public string Token;
         public string Language;
+        public string Nick;
+        public string Icon = "0";
+        public Room InRoom;
     }
 
     /// <summary>One client connection.</summary>

@@ -13,7 +13,11 @@ namespace GameServer
         public const string AccountNotExist = "102";
         public const string AccountExists = "103";
         public const string VersionTooOld = "329";
-        public static readonly int[] Games = { 4, 5, 6, 7, 14, 17, 21, 40 };
+        public const string CoinNotEnough = "115";
+        public const string RoomNotExist = "116";
+        // The games an account has, as the lobby names them ("100" is the lottery, game 40), and the games with rooms.
+        public static readonly int[] Games = { 4, 5, 6, 7, 14, 17, 21, 100 };
+        public static readonly int[] RoomGames = { 4, 5, 6, 7, 14, 17, 21, 40 };
 
         public static void Register(Handlers h)
         {
@@ -23,6 +27,75 @@ namespace GameServer
             h.Register(66, RulesNews);
             h.Register(83, UrlAd);
             h.Register(102, LanguageChoose);
+            h.Register(6, RoomEnter);
+            h.Register(7, RoomList);
+            h.Register(8, ChangeProfile);
+            h.Register(9, ChangePassword);
+        }
+
+        /// <summary>Three rooms a game, from the smallest stakes up.</summary>
+        public static void AddRooms(State st)
+        {
+            foreach (int g in RoomGames)
+                for (int i = 1; i <= 3; i++)
+                {
+                    long blind = (long)Math.Pow(10, i);
+                    st.Rooms.Add(new Room { GameId = g.ToString(), Id = i.ToString(), Type = i - 1, MaxPlayers = g == 5 ? 4 : 9, SmallBlind = blind, MinCoin = blind * 10, MaxCoin = blind * 1000 });
+                }
+        }
+
+        static Account Me(Session s)
+        {
+            Account a = null;
+            if (s.Account != null) s.State.Accounts.TryGetValue(s.Account, out a);
+            return a;
+        }
+
+        static JsonObject RoomList(JsonObject req, Session s)
+        {
+            JsonObject b = Body(req);
+            string game = Text(b, "gameid");
+            int type = b["roomType"]?.GetValue<int>() ?? -10;
+            JsonArray rooms = new JsonArray();
+            foreach (Room r in s.State.Rooms.Where(r => r.GameId == game && (type == -10 || r.Type == type)))
+            {
+                rooms.Add(new JsonObject
+                {
+                    ["roomId"] = r.Id, ["serverType"] = r.Type, ["curPlayerCount"] = r.Players, ["maxPlayerCount"] = r.MaxPlayers,
+                    ["smallBlind"] = r.SmallBlind, ["minCoin"] = r.MinCoin, ["maxCoin"] = r.MaxCoin, ["isFastTable"] = false,
+                });
+            }
+            return new JsonObject { ["cmd"] = 7, ["body"] = new JsonObject { ["gameid"] = game, ["rooms"] = rooms } };
+        }
+
+        static JsonObject RoomEnter(JsonObject req, Session s)
+        {
+            JsonObject b = Body(req);
+            Account a = Me(s);
+            Room room = s.State.Rooms.FirstOrDefault(r => r.GameId == Text(b, "gameid") && r.Id == Text(b, "roomid"));
+            string error = room == null ? RoomNotExist : a == null || a.Coin < room.MinCoin ? CoinNotEnough : null;
+            if (error != null) return new JsonObject { ["cmd"] = 6, ["body"] = new JsonObject { ["result"] = false, ["errmsg"] = error } };
+            if (a.InRoom != room) room.Players++;
+            a.InRoom = room;
+            return new JsonObject { ["cmd"] = 6, ["body"] = new JsonObject { ["result"] = true, ["gameid"] = room.GameId, ["roomid"] = room.Id } };
+        }
+
+        static JsonObject ChangeProfile(JsonObject req, Session s)
+        {
+            JsonObject b = Body(req);
+            Account a = Me(s);
+            a.Nick = Text(b, "name");
+            a.Icon = Text(b, "icon");
+            return new JsonObject { ["cmd"] = 8, ["body"] = new JsonObject { ["result"] = true, ["name"] = a.Nick, ["icon"] = a.Icon } };
+        }
+
+        static JsonObject ChangePassword(JsonObject req, Session s)
+        {
+            JsonObject b = Body(req);
+            Account a = Me(s);
+            bool ok = a.Password == Text(b, "oldPassword");
+            if (ok) a.Password = Text(b, "newPassword");
+            return new JsonObject { ["cmd"] = 9, ["body"] = new JsonObject { ["result"] = ok, ["errmsg"] = ok ? string.Empty : PasswordError } };
         }
 
         static JsonObject Body(JsonObject req) => req["body"] as JsonObject ?? new JsonObject();
@@ -51,14 +124,14 @@ namespace GameServer
                 ["body"] = new JsonObject
                 {
                     ["result"] = true,
-                    ["data"] = new JsonObject { ["id"] = a.Id, ["token"] = a.Token, ["name"] = a.Name, ["coin"] = a.Coin },
+                    ["data"] = new JsonObject { ["id"] = a.Id, ["token"] = a.Token, ["name"] = a.Nick ?? a.Name, ["coin"] = a.Coin, ["icon"] = a.Icon },
                     ["gameDownloadUrlBase"] = st.BaseUrl,
                     ["isShowCashier"] = true,
                     ["isShowChat"] = true,
                     ["isShowChat_game5"] = true,
                     ["gameId"] = new JsonArray(Games.Select(g => (JsonNode)g).ToArray()),
                     ["isChips"] = false,
-                    ["newIconGameId"] = new JsonArray((JsonNode)40),
+                    ["newIconGameId"] = new JsonArray((JsonNode)100),
                     ["centerGameId"] = 4,
                     ["logoUrl"] = st.BaseUrl + "logo.png",
                 },
@@ -81,9 +154,11 @@ namespace GameServer
             return new JsonObject { ["cmd"] = 2, ["body"] = new JsonObject { ["result"] = true } };
         }
 
+        /// <summary>The room the account is still in, so that the client enters it again.</summary>
         static JsonObject QueryCurrentFixRoom(JsonObject req, Session s)
         {
-            return new JsonObject { ["cmd"] = 46, ["body"] = new JsonObject { ["isInRoom"] = false, ["gameid"] = Text(Body(req), "gameid"), ["roomid"] = string.Empty } };
+            Room room = Me(s)?.InRoom;
+            return new JsonObject { ["cmd"] = 46, ["body"] = new JsonObject { ["isInRoom"] = room != null, ["gameid"] = room?.GameId ?? Text(Body(req), "gameid"), ["roomid"] = room?.Id ?? string.Empty } };
         }
 
         static JsonObject RulesNews(JsonObject req, Session s)

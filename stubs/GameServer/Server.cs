@@ -27,6 +27,7 @@ namespace GameServer
         public Server(int port)
         {
             Port = port;
+            Lobby.AddRooms(State);
         }
 
         public int Port { get; private set; }

@@ -210,6 +210,33 @@ namespace UnityEngine
         public bool Contains(Vector2 p) { return p.x >= x && p.x < xMax && p.y >= y && p.y < yMax; }
     }
 
+    [Serializable]
+    public struct Keyframe
+    {
+        public float time, value;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
+    }
+
+    /// <summary>Keys with flat tangents: each span eases from one key's value to the next; outside the keys the end values hold.</summary>
+    [Serializable]
+    public class AnimationCurve
+    {
+        public Keyframe[] keys;
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+        public float Evaluate(float t)
+        {
+            if (keys.Length == 0) return 0f;
+            if (t <= keys[0].time) return keys[0].value;
+            for (int i = 1; i < keys.Length; i++)
+                if (t <= keys[i].time)
+                {
+                    float s = (t - keys[i - 1].time) / (keys[i].time - keys[i - 1].time);
+                    return keys[i - 1].value + (keys[i].value - keys[i - 1].value) * s * s * (3f - 2f * s);
+                }
+            return keys[keys.Length - 1].value;
+        }
+    }
+
     public static class Mathf
     {
         public const float PI = (float)Math.PI;

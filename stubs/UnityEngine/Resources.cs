@@ -185,11 +185,12 @@ namespace UnityEngine
         {
             Spec s = new Spec();
             GameObject go = new GameObject(name, true);
+            List<GameObject> named = new List<GameObject>();
             foreach (string token in spec)
             {
                 int eq = token.IndexOf('='), br = token.IndexOf('['), sl = token.IndexOf('/');
                 if (token.StartsWith("-")) s.unset.Add(token.Substring(1));
-                else if (eq > 0 && token.LastIndexOf('.', eq) > 0) s.values.Add(token);
+                else if (eq > 0 && token.LastIndexOf('.', eq) >= 0) s.values.Add(token);
                 else if (eq > 0) s.rows[token.Substring(0, eq)] = token.Substring(eq + 1).Split('+');
                 else if (br > 0) s.lengths[token.Substring(0, br)] = int.Parse(token.Substring(br + 1).TrimEnd(']'));
                 else if (sl > 0)
@@ -198,6 +199,7 @@ namespace UnityEngine
                     string[] parts = token.Split('/');
                     for (int i = 0; i < parts.Length - 1; i++) t = t.Find(parts[i]) ?? Child(t.gameObject, parts[i]).transform;
                     t.gameObject.AddComponent(FindType(parts[parts.Length - 1]));
+                    named.Add(t.gameObject);
                 }
                 else if (token.Contains("!") || token.Contains("+"))
                 {
@@ -209,6 +211,7 @@ namespace UnityEngine
                 else go.AddComponent(FindType(token));
             }
             Fill(go, s, 0);
+            foreach (GameObject child in named) Fill(child, s, 1);
             foreach (string v in s.values) SetValue(go, v);
             if (!asset) EngineLoop.Adopt(go);
             return go;
@@ -217,7 +220,7 @@ namespace UnityEngine
         static void SetValue(GameObject root, string token)
         {
             int eq = token.IndexOf('='), dot = token.LastIndexOf('.', eq);
-            Transform t = root.transform.Find(token.Substring(0, dot));
+            Transform t = dot == 0 ? root.transform : root.transform.Find(token.Substring(0, dot));
             string member = token.Substring(dot + 1, eq - dot - 1), value = token.Substring(eq + 1);
             foreach (Component c in t.gameObject.components)
             {

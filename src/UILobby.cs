@@ -1,0 +1,81 @@
+using UnityEngine;
+
+/// <summary>
+/// The lobby scene's root: opens the room page of the game the carousel picks, or enters the
+/// lottery directly.
+/// </summary>
+public class UILobby : MonoBehaviour
+{
+    private static UILobby instance;
+
+    public static UILobby Instance()
+    {
+        return instance;
+    }
+
+    private void Awake()
+    {
+        instance = this;
+    }
+
+    private void OnDestroy()
+    {
+        if (instance == this)
+        {
+            instance = null;
+        }
+    }
+
+    /// <summary>Opens what the carousel's game id stands for: "4", "5", "6", "7" a room page, "100" the lottery.</summary>
+    public void DirectGame(string gameId)
+    {
+        switch (gameId)
+        {
+            case "4": lyr(-10); break;
+            case "5": lys(-10); break;
+            case "6": lyt(-10); break;
+            case "7": lyu(-10); break;
+            case "100": lym(); break;
+            default: Debug.LogError("no lobby entry for game " + gameId); break;
+        }
+    }
+
+    /// <summary>The room page of Texas hold'em; roomType -10 lists every type.</summary>
+    public void lyr(int roomType)
+    {
+        OpenRoomPage(mn.bam(), "4", roomType);
+    }
+
+    /// <summary>The room page of domino.</summary>
+    public void lys(int roomType)
+    {
+        OpenRoomPage(mn.bak(), "5", roomType);
+    }
+
+    /// <summary>The room page of game 6.</summary>
+    public void lyt(int roomType)
+    {
+        OpenRoomPage(mn.bal(), "6", roomType);
+    }
+
+    /// <summary>The room page of roulette.</summary>
+    public void lyu(int roomType)
+    {
+        OpenRoomPage(mn.bam(), "7", roomType);
+    }
+
+    /// <summary>The lottery has one room: it is entered at once.</summary>
+    public void lym()
+    {
+        LMMonoSingleton<LobbyManager>.GetInstance().EnterRoomRequest("40", "1", -1L);
+    }
+
+    private void OpenRoomPage(string path, string gameId, int roomType)
+    {
+        GameObject page = mn.bax(path, false);
+        if (page != null && page.GetComponent<UIIxlaRioHallPage>() != null)
+        {
+            page.GetComponent<UIIxlaRioHallPage>().Open(gameId, roomType);
+        }
+    }
+}
