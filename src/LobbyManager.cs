@@ -12,6 +12,7 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_ROOM_ENTER, OnRoomEnter);
         GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_CHANGE_PROFILE, OnChangeProfile);
         GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_CHANGE_PASSWORD, OnChangePassword);
+        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_RECONNECT_LOGIN, OnReconnectLogin);
     }
 
     /// <summary>The body of the last room-enter answer, or null outside a room.</summary>
@@ -107,6 +108,15 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     {
         SC_CMD_CHANGE_PASSWORD_body body = message.Parse<SC_CMD_CHANGE_PASSWORD>().body;
         GameManager.ShowInfoBox(body.result ? ((int)KEY.KEY_PROFILE_PASSWORD_CHANGED).ToString() : body.errmsg, GameManager.ENMESSAGETYPE.enType_Box, string.Empty);
+    }
+
+    /// <summary>A reconnect login the server took keeps the player where he is; otherwise the wait for it ends at login.</summary>
+    private void OnReconnectLogin(JsonTextMessage message)
+    {
+        if (message.Parse<SC_CMD_RECONNECT_LOGIN>().body.result)
+        {
+            GameSocketManager.ClearNeedReConnect();
+        }
     }
 
     /// <summary>An entered room is kept and its game's scene loaded; a refusal shows the server's error.</summary>

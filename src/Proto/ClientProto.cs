@@ -33,6 +33,19 @@ namespace ClientProto
     }
 
     [Serializable]
+    public class SC_CMD_RECONNECT_LOGIN
+    {
+        public int cmd;
+        public SC_CMD_RECONNECT_LOGIN_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_RECONNECT_LOGIN_body
+    {
+        public bool result;
+    }
+
+    [Serializable]
     public class CS_CMD_GAME_MESSAGE
     {
         public int cmd;

@@ -41,6 +41,7 @@ namespace GameServer
         public string Language;
         public string Nick;
         public string Icon = "0";
+        public int[] Games = Lobby.Games;
         public Room InRoom;
     }
 

@@ -31,6 +31,7 @@ namespace GameServer
             h.Register(7, RoomList);
             h.Register(8, ChangeProfile);
             h.Register(9, ChangePassword);
+            h.Register(0x34, ReconnectLogin);
         }
 
         /// <summary>Three rooms a game, from the smallest stakes up.</summary>
@@ -78,6 +79,15 @@ namespace GameServer
             if (a.InRoom != room) room.Players++;
             a.InRoom = room;
             return new JsonObject { ["cmd"] = 6, ["body"] = new JsonObject { ["result"] = true, ["gameid"] = room.GameId, ["roomid"] = room.Id } };
+        }
+
+        /// <summary>A connection that comes back with the token of its login is that account again.</summary>
+        static JsonObject ReconnectLogin(JsonObject req, Session s)
+        {
+            JsonObject b = Body(req);
+            Account a = s.State.Accounts.Values.FirstOrDefault(x => x.Id == Text(b, "playerId") && x.Token == Text(b, "token"));
+            if (a != null) s.Account = a.Name;
+            return new JsonObject { ["cmd"] = 0x34, ["body"] = new JsonObject { ["result"] = a != null } };
         }
 
         static JsonObject ChangeProfile(JsonObject req, Session s)
@@ -129,7 +139,7 @@ namespace GameServer
                     ["isShowCashier"] = true,
                     ["isShowChat"] = true,
                     ["isShowChat_game5"] = true,
-                    ["gameId"] = new JsonArray(Games.Select(g => (JsonNode)g).ToArray()),
+                    ["gameId"] = new JsonArray(a.Games.Select(g => (JsonNode)g).ToArray()),
                     ["isChips"] = false,
                     ["newIconGameId"] = new JsonArray((JsonNode)100),
                     ["centerGameId"] = 4,

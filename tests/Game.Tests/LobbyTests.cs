@@ -1,0 +1,134 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The lobby scene's jobs, from a login on the server stand-in.</summary>
+    public class LobbyTests
+    {
+        /// <summary>A client logged in as an account of the given games, through the announcement into the lobby.</summary>
+        static Client InLobby(params int[] games)
+        {
+            Client c = new Client();
+            c.Server.State.Accounts["frank01"] = new GameServer.Account { Id = "7", Name = "frank01", Password = "pw", Coin = 5000, Games = games };
+            c.Start();
+            Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/LoginPage/mLoginButton") && GameSocketManager.GetConnectStatus() == enConnectStatus.enConnectStatus_Connected));
+            c.Do("type DyUIRoot/LoginPage/mUserNameInputField frank01");
+            c.Do("type DyUIRoot/LoginPage/mPasswordInputField pw");
+            c.Do("click DyUIRoot/LoginPage/mLoginButton");
+            Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/AnnouncementPage/mYesButton")));
+            c.Do("click DyUIRoot/AnnouncementPage/mYesButton");
+            Assert.True(c.RunUntil(() => c.Shows("GameList/m_RightButton")));
+            c.RunUntil(() => false, 1f / 30f, 10);
+            return c;
+        }
+
+        static string[] Games()
+        {
+            return Host.Program.Show().Split('\n').Where(l => System.Text.RegularExpressions.Regex.IsMatch(l, "^GameList/[0-9]+$")).Select(l => l.Substring(9)).ToArray();
+        }
+
+        [Fact]
+        public void TheLobbyShowsTheAccountAndItsGamesAndARoomCanBeJoined()
+        {
+            using (Client c = InLobby(4, 5, 6, 7, 14, 100))
+            {
+                Assert.Equal("frank01", c.Text("PlayerInfo/mNameText"));
+                Assert.Equal(UtilityMethodCollection.ToMoneyString(5000.0), c.Text("PlayerInfo/mChipsText"));
+                Assert.Equal(new[] { "4", "5", "6", "7", "14", "100" }, Games());
+                Assert.True(c.Shows("GameList/4/m_OnlySelectShowGo[0]"));
+
+                c.Do("click GameList/m_RightButton");
+                Assert.True(c.RunUntil(() => c.Shows("GameList/5/m_OnlySelectShowGo[0]")));
+                c.Do("click GameList/5");
+                Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/DuominoRoomPageVertical/mContent/3/mRoomPageItemButton")));
+                Assert.Equal("0/4", c.Text("DyUIRoot/DuominoRoomPageVertical/mContent/3/mTableMemberCountText"));
+
+                c.Do("click DyUIRoot/DuominoRoomPageVertical/mContent/3/mRoomPageItemButton");
+                Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/MessageBoxPageVertical/mMessageText")));
+                Assert.Equal(LocManager.GetInstance().GetText(KEY.KEY_ROOM_COIN_NOT_ENOUGH), c.Text("DyUIRoot/MessageBoxPageVertical/mMessageText"));
+                c.Do("click DyUIRoot/MessageBoxPageVertical/mOkButton");
+
+                c.Do("click DyUIRoot/DuominoRoomPageVertical/mContent/2/mRoomPageItemButton");
+                Assert.True(c.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "5"));
+                Assert.Equal("CStateGame", ClientStateMachine.GetCurrentGameState());
+                Assert.Equal("2", LobbyManager.GetInstance().bjy().roomid);
+            }
+        }
+
+        [Fact]
+        public void TheCarouselKeepsOnlyTheAccountsGamesAndMarksTheNewOnes()
+        {
+            using (Client c = InLobby(5, 18, 100))
+            {
+                Assert.Equal(new[] { "4", "5", "6", "7", "17", "100" }, Games());
+                Assert.True(c.Shows("GameList/100/m_NewImageRT"));
+                Assert.False(c.Shows("GameList/5/m_NewImageRT"));
+            }
+        }
+
+        [Fact]
+        public void AGameStillRunningKeepsTheOtherGamesClosed()
+        {
+            using (Client c = InLobby(4, 5))
+            {
+                LobbyManager.GetInstance().bjz(new ClientProto.SC_CMD_ROOM_ENTER_body { gameid = "5" });
+                c.Do("click GameList/4");
+                Assert.Contains(mr.bee("5"), c.Text("DyUIRoot/MessageBoxPageVertical/mMessageText"));
+                Assert.False(c.Shows("DyUIRoot/RoomPageVertical"));
+            }
+        }
+
+        [Fact]
+        public void AServerBackWithinTheTriesTakesTheReconnectLogin()
+        {
+            using (Client c = InLobby(4))
+            {
+                int port = c.Server.Port;
+                c.Server.Stop();
+                GameServer.Server back = new GameServer.Server(port) { Log = System.IO.TextWriter.Null };
+                foreach (KeyValuePair<string, GameServer.Account> a in c.Server.State.Accounts) back.State.Accounts[a.Key] = a.Value;
+                List<string> got = new List<string>();
+                back.Received += t => { lock (got) got.Add(t); };
+                back.Start();
+                try
+                {
+                    Assert.True(c.RunUntil(() => { lock (got) return got.Exists(t => t.Contains("\"cmd\":52")); }, 0.25f, 200));
+                    c.RunUntil(() => false, 0.25f, 20);
+                    Assert.Equal("CStateHome", ClientStateMachine.GetCurrentGameState());
+                    Assert.Equal(enConnectStatus.enConnectStatus_Connected, GameSocketManager.GetConnectStatus());
+                }
+                finally
+                {
+                    back.Stop();
+                }
+            }
+        }
+
+        [Fact]
+        public void TheKeypadTakesDigitsUpToItsLimitAndHandsTheNumberOn()
+        {
+            using (Client c = new Client())
+            {
+                c.Start();
+                Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/LoginPage")));
+                GameObject pad = PrefabFactory.Build("Keypad", new[] { "UITakeCoinInputNumPage", "mNumberButton[10]" }, false);
+                EngineLoop.Frame(0.1f);
+                UITakeCoinInputNumPage page = pad.GetComponent<UITakeCoinInputNumPage>();
+                for (int i = 0; i < 10; i++) pad.transform.Find("mNumberButton[" + i + "]").name = i.ToString();
+                long handed = -1;
+                page.onInputOk = n => handed = n;
+                for (int i = 0; i < 30; i++) UnityEngine.EventSystems.Pointer.Click(pad.transform.Find("9").gameObject);
+                string shown = pad.transform.Find("mNumText").GetComponent<Text>().text;
+                Assert.True(shown.Length >= 18 && shown.Length < 22);
+                UnityEngine.EventSystems.Pointer.Click(pad.transform.Find("mDeleteBtn").gameObject);
+                UnityEngine.EventSystems.Pointer.Click(pad.transform.Find("mOkBtn").gameObject);
+                Assert.True(handed > 0 && handed.ToString().All(d => d == '9'));
+                Assert.False(pad.activeSelf);
+            }
+        }
+    }
+}
