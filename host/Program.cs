@@ -83,10 +83,13 @@ namespace Host
             return true;
         }
 
+        /// <summary>The active object at a path; PATH#N is the Nth (from 0) of same-named objects there.</summary>
         public static GameObject Find(string path)
         {
+            int hash = path.LastIndexOf('#'), n = 0;
+            if (hash > 0) { n = int.Parse(path.Substring(hash + 1)); path = path.Substring(0, hash); }
             foreach (GameObject go in EngineLoop.SceneObjects())
-                if (go.activeInHierarchy && Path(go.transform) == path) return go;
+                if (go.activeInHierarchy && Path(go.transform) == path && n-- == 0) return go;
             Console.WriteLine("nothing active at " + path);
             return null;
         }

@@ -102,6 +102,7 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         account.name = body.name;
         account.icon = body.icon;
         GlobalEventNotify.GetInstance().Notify((int)GlobalEvent.OnProfileChange, null);
+        GlobalEventNotify.GetInstance().Notify((int)GlobalEvent.SC_LOGINSUCC, null);
     }
 
     private void OnChangePassword(JsonTextMessage message)

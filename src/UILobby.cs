@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The lobby scene's root: opens the room page of the game the carousel picks, or enters the
@@ -6,6 +7,8 @@ using UnityEngine;
 /// </summary>
 public class UILobby : MonoBehaviour
 {
+    [SerializeField] private Button mMailButton;
+
     private static UILobby instance;
 
     public static UILobby Instance()
@@ -16,6 +19,13 @@ public class UILobby : MonoBehaviour
     private void Awake()
     {
         instance = this;
+        mMailButton.onClick.AddListener(OnMailClick);
+    }
+
+    private void OnMailClick()
+    {
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
+        mn.bax(mn.zz(), false);
     }
 
     private void OnDestroy()

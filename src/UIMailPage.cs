@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using cb;
 
 #pragma warning disable 0168
 #pragma warning disable 0219
@@ -46,7 +45,7 @@ public class UIMailPage : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
-
+        RefreshPage();
     }
 
     /// <summary>
@@ -92,9 +91,9 @@ public class UIMailPage : MonoBehaviour {
     /// </summary>
     void _AddReqCallbackListener() {
        //每当回调SC最终使用本类中方法
-        NetProtoHandle.AddCallback(NetCMD.CMD_QUERY_MAILBOX, new NetProtoHandle.Callback(OnCMD_QUERY_MAILBOX));//邮件，查询信箱
-        NetProtoHandle.AddCallback(NetCMD.CMD_READ_MAIL, new NetProtoHandle.Callback(OnCMD_READ_MAIL));//邮件，读取内容
-        NetProtoHandle.AddCallback(NetCMD.CMD_SEND_MAIL, new NetProtoHandle.Callback(OnCMD_SEND_MAIL));//邮件，发送
+        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_QUERY_MAILBOX, new GameSocketManager.JsonTextStringMsg(OnCMD_QUERY_MAILBOX));//邮件，查询信箱
+        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_READ_MAIL, new GameSocketManager.JsonTextStringMsg(OnCMD_READ_MAIL));//邮件，读取内容
+        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_SEND_MAIL, new GameSocketManager.JsonTextStringMsg(OnCMD_SEND_MAIL));//邮件，发送
 
 
     }
@@ -105,9 +104,9 @@ public class UIMailPage : MonoBehaviour {
     void _RemoveReqCallbackListener() {
         // Removal builds new delegates; this matches the added ones because delegates to the same
         // method on the same instance compare equal.
-        NetProtoHandle.RemoveCallback(NetCMD.CMD_QUERY_MAILBOX, new NetProtoHandle.Callback(OnCMD_QUERY_MAILBOX));
-        NetProtoHandle.RemoveCallback(NetCMD.CMD_READ_MAIL, new NetProtoHandle.Callback(OnCMD_READ_MAIL));
-        NetProtoHandle.RemoveCallback(NetCMD.CMD_SEND_MAIL, new NetProtoHandle.Callback(OnCMD_SEND_MAIL));
+        GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_QUERY_MAILBOX, new GameSocketManager.JsonTextStringMsg(OnCMD_QUERY_MAILBOX));
+        GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_READ_MAIL, new GameSocketManager.JsonTextStringMsg(OnCMD_READ_MAIL));
+        GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_SEND_MAIL, new GameSocketManager.JsonTextStringMsg(OnCMD_SEND_MAIL));
     }
 
     /// <summary>
@@ -142,10 +141,10 @@ public class UIMailPage : MonoBehaviour {
     /// <summary>
     /// 接收网络包
     /// </summary>
-    private void OnCMD_QUERY_MAILBOX(ClientProto.Packet tag) {
+    private void OnCMD_QUERY_MAILBOX(JsonTextMessage tag) {
         // Every reply closes the ReloadMails progress bar first, even when the packet is null, so
         // the bar never stays up after an answer.
-        Global.EndProgressBar(Global.EPROGRESSBAR_KEY.ReloadMails);
+        mn.bas(mn.sn);
         if (null != tag) {
 
             ClientProto.SC_CMD_QUERY_MAILBOX data = tag.Parse<ClientProto.SC_CMD_QUERY_MAILBOX>();
@@ -170,8 +169,8 @@ public class UIMailPage : MonoBehaviour {
 
         }
     }
-    private void OnCMD_READ_MAIL(ClientProto.Packet tag) {
-        Global.EndProgressBar(Global.EPROGRESSBAR_KEY.ReloadMails);
+    private void OnCMD_READ_MAIL(JsonTextMessage tag) {
+        mn.bas(mn.sn);
 
         if (null != tag) {
 
@@ -202,12 +201,12 @@ public class UIMailPage : MonoBehaviour {
                         }
                     }
 
-                    string readDelteOk = LMMonoSingleton<LocManager>.GetInstance().getString(Language.KEY_BANK_READ_DELETE_OK);
-                    GameObject tempObj = Global.ShowUIPage(Global.uiPageInfo[(int)Global.EUIPAGE.TipsPage], false);
+                    string readDelteOk = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_BANK_READ_DELETE_OK);
+                    GameObject tempObj = mn.bax(mn.zx(), false);
                     if (null != tempObj) {
                         UITipsPage tips = tempObj.GetComponent<UITipsPage>();
                         if (null != tips) {
-                            tips.ShowTips(readDelteOk, 1.0f);
+                            tips.ShowUITips(readDelteOk, 1.0f);
                         }
                     }
                 }
@@ -219,31 +218,31 @@ public class UIMailPage : MonoBehaviour {
                 // On failure, isRead again picks the read or the delete failure title for the
                 // server's error text.
                 if (data.body.isRead) {
-                    GameManager.ShowMessageTips(data.body.errmsg, GameManager.MessageBoxTipsType.enType_Box, LMMonoSingleton<LocManager>.GetInstance().getString(Language.KEY_BANK_READ_MAIL_FAIL));
+                    GameManager.ShowInfoBox(data.body.errmsg, GameManager.ENMESSAGETYPE.enType_Box, LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_BANK_READ_MAIL_FAIL));
                 } else {
-                    GameManager.ShowMessageTips(data.body.errmsg, GameManager.MessageBoxTipsType.enType_Box, LMMonoSingleton<LocManager>.GetInstance().getString(Language.KEY_BANK_READ_DELETE_FAIL));
+                    GameManager.ShowInfoBox(data.body.errmsg, GameManager.ENMESSAGETYPE.enType_Box, LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_BANK_READ_DELETE_FAIL));
                 }
             }
         }
     }
 
-    private void OnCMD_SEND_MAIL(ClientProto.Packet tag) {
+    private void OnCMD_SEND_MAIL(JsonTextMessage tag) {
         Debug.LogError("sendMail");
-        Global.EndProgressBar(Global.EPROGRESSBAR_KEY.ReloadMails);
+        mn.bas(mn.sn);
 
         if (null != tag) {
 
             ClientProto.SC_CMD_SEND_MAIL data = tag.Parse<ClientProto.SC_CMD_SEND_MAIL>();
             if (data.body.result) {
                 //关闭发送邮件界面
-                Global.EndUIPage(Global.EUIPAGE.SendMailPage);
+                mn.bas(mn.baa());
 
-                string sendSucText = LMMonoSingleton<LocManager>.GetInstance().getString(Language.KEY_BANK_SEND_MAIL_OK);
-                GameObject tempObj = Global.ShowUIPage(Global.uiPageInfo[(int)Global.EUIPAGE.TipsPage], false);
+                string sendSucText = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_BANK_SEND_MAIL_OK);
+                GameObject tempObj = mn.bax(mn.zx(), false);
                 if (null != tempObj) {
                     UITipsPage tips = tempObj.GetComponent<UITipsPage>();
                     if (null != tips) {
-                        tips.ShowTips(sendSucText, 1.0f);
+                        tips.ShowUITips(sendSucText, 1.0f);
                     }
                 }
 
@@ -253,13 +252,13 @@ public class UIMailPage : MonoBehaviour {
                 QueryMail(mSelectedInbox);
 
             } else {
-                GameManager.ShowMessageTips(data.body.errmsg, GameManager.MessageBoxTipsType.enType_Box, "");
+                GameManager.ShowInfoBox(data.body.errmsg, GameManager.ENMESSAGETYPE.enType_Box, "");
             }
         }
     }
 
-    private void _OnReceiveReq_Mail(BankManager.EmailEvent result) {
-        Global.EndUIPage(Global.EUIPAGE.ProgressBar);
+    private void _OnReceiveReq_Mail(object result) {
+        mn.bas(mn.sn);
     }
 
 
@@ -271,16 +270,16 @@ public class UIMailPage : MonoBehaviour {
     /// </summary>
     private void _OnClickBackButton() {
         Debug.Log("关闭邮件");
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundClip(SoundManager.SoundTact.COMMON_BUTTON_BACK);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
 
         //关闭邮件界面
-        Global.EndUIPage(Global.EUIPAGE.MailPage);
+        mn.bas(mn.zz());
     }
 
     private void _OnClickInboxButton() {
 
         Debug.Log("收信箱");
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundClip(SoundManager.SoundTact.COMMON_BUTTON);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
 
         // Flag and tab sprites change before the query so the tab looks selected while the list
         // reloads.
@@ -294,7 +293,7 @@ public class UIMailPage : MonoBehaviour {
 
     void _OnClickOutboxButton() {
 
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundClip(SoundManager.SoundTact.COMMON_BUTTON);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
 
         Debug.Log("发信箱");
 
@@ -318,7 +317,7 @@ public class UIMailPage : MonoBehaviour {
         ReadMail(mNowReadMail.mailid, false);
 
         // The bar starts after the request is sent; OnCMD_READ_MAIL ends it.
-        Global.BeginProgressBar(Global.EPROGRESSBAR_KEY.ReloadMails);
+        mn.bax(mn.sn, false);
 
     }
     /// <summary>
@@ -331,9 +330,9 @@ public class UIMailPage : MonoBehaviour {
     }
 
     void _OnClickSendButton() {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundClip(SoundManager.SoundTact.COMMON_BUTTON);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
         Debug.Log("发送");
-        GameObject tempObj = Global.ShowUIPage(Global.uiPageInfo[(int)Global.EUIPAGE.SendMailPage], false);
+        GameObject tempObj = mn.bax(mn.baa(), false);
         if (tempObj != null) {
             UISendMailPage sendPage = tempObj.GetComponent<UISendMailPage>();
             if (null != sendPage) {
@@ -349,6 +348,7 @@ public class UIMailPage : MonoBehaviour {
     /// 显示收件箱并刷新邮件列表
     /// </summary>
     public void RefreshPage() {
+        mSelectedInbox = true;
         mInboxImage.sprite = mSelectSprite;
         mOutboxImage.sprite = mUnSelectSprite;
         QueryMail(mSelectedInbox);
@@ -372,7 +372,7 @@ public class UIMailPage : MonoBehaviour {
 
         // The bar is ended by OnCMD_QUERY_MAILBOX, so each query must get a reply or the bar
         // stays.
-        Global.BeginProgressBar(Global.EPROGRESSBAR_KEY.ReloadMails);
+        mn.bax(mn.sn, false);
 
         ClientProto.CS_CMD_QUERY_MAILBOX mReq = new ClientProto.CS_CMD_QUERY_MAILBOX();
         // Command ids: 39 is the mailbox query here and 40 the read/delete command; they must
@@ -382,7 +382,7 @@ public class UIMailPage : MonoBehaviour {
         mReq.body.isInBox = isInBox;
 
         string jsonStr = JsonUtility.ToJson(mReq);
-        NetProtoHandle.SendCommand(jsonStr, false);
+        GameSocketManager.Send(jsonStr, false);
         //清空邮箱
         CleanUpPage();
     }
@@ -397,7 +397,7 @@ public class UIMailPage : MonoBehaviour {
         mReq.body.isRead = isRead;
         mReq.body.mailId = mailID;
         string jsonStr = JsonUtility.ToJson(mReq);
-        NetProtoHandle.SendCommand(jsonStr, false);
+        GameSocketManager.Send(jsonStr, false);
     }
 
 

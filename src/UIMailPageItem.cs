@@ -81,7 +81,7 @@ public class UIMailPageItem : MonoBehaviour {
 
         // Sends the same delete request as UIMailPage.ReadMail with isRead false; its reply
         // removes this row.
-        Global.BeginProgressBar(Global.EPROGRESSBAR_KEY.ReloadMails);
+        mn.bax(mn.sn, false);
 
         ClientProto.CS_CMD_READ_MAIL mReq = new ClientProto.CS_CMD_READ_MAIL();
         mReq.cmd = 40;
@@ -89,13 +89,13 @@ public class UIMailPageItem : MonoBehaviour {
         mReq.body.isRead = false;//删除邮件
         mReq.body.mailId = mMail.mailid;
         string jsonStr = JsonUtility.ToJson(mReq);
-        NetProtoHandle.SendCommand(jsonStr, false);
+        GameSocketManager.Send(jsonStr, false);
 
     }
 
     void _OnClickReadButton() {
 
-        Global.BeginProgressBar(Global.EPROGRESSBAR_KEY.ReloadMails);
+        mn.bax(mn.sn, false);
 
         ClientProto.CS_CMD_READ_MAIL mReq = new ClientProto.CS_CMD_READ_MAIL();
         mReq.cmd = 40;
@@ -103,7 +103,7 @@ public class UIMailPageItem : MonoBehaviour {
         mReq.body.isRead = true;//阅读邮件
         mReq.body.mailId = mMail.mailid;
         string jsonStr = JsonUtility.ToJson(mReq);
-        NetProtoHandle.SendCommand(jsonStr, false);
+        GameSocketManager.Send(jsonStr, false);
     }
 
 

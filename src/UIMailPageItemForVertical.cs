@@ -25,7 +25,7 @@ public class UIMailPageItemForVertical : MonoBehaviour
     [SerializeField]
     private Image mRedImage;
     // mail page
-    private UIMailPageForVertical mMailPage;
+    private UIMailPage mMailPage;
     // 邮件
     private ClientProto.MailItem mMail;
     // 是否是收件箱
@@ -51,7 +51,7 @@ public class UIMailPageItemForVertical : MonoBehaviour
     /// </summary>
     /// <param name="mail">Mail.</param>
     /// <param name="mailPage">Mail page.</param>
-    public void InitalMail(ClientProto.MailItem mail, UIMailPageForVertical mailPage, bool isInBox)
+    public void InitalMail(ClientProto.MailItem mail, UIMailPage mailPage, bool isInBox)
     {
         // The read button is always hidden on setup, so ReadMail is only reachable if something
         // else shows it again.
@@ -79,7 +79,7 @@ public class UIMailPageItemForVertical : MonoBehaviour
     {
         // The waiting indicator is shown before sending, so the reply to command 40 is what has to
         // clear it.
-        UISpecailEffect.ShowWaitingConnect(UISpecailEffect.ConnectReasonNormal, false);
+        mn.bax(mn.sn, false);
         ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
         cs.cmd = 40;
         cs.body = new ClientProto.CS_CMD_READ_MAIL_body();
@@ -88,7 +88,7 @@ public class UIMailPageItemForVertical : MonoBehaviour
         cs.body.isRead = false;
         cs.body.mailId = mMail.mailid;
         string msg = JsonUtility.ToJson(cs);
-        NetClientHelper.Send(msg, false);
+        GameSocketManager.Send(msg, false);
     }
 
     /// <summary>
@@ -96,14 +96,14 @@ public class UIMailPageItemForVertical : MonoBehaviour
     /// </summary>
     private void DeleteMail_PrivateName111()
     {
-        UISpecailEffect.ShowWaitingConnect(UISpecailEffect.ConnectReasonNormal, false);
+        mn.bax(mn.sn, false);
         ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
         cs.cmd = 40;
         cs.body = new ClientProto.CS_CMD_READ_MAIL_body();
         cs.body.isRead = false;
         cs.body.mailId = mMail.mailid;
         string msg = JsonUtility.ToJson(cs);
-        NetClientHelper.Send(msg, false);
+        GameSocketManager.Send(msg, false);
     }
 
     /// <summary>
@@ -113,7 +113,7 @@ public class UIMailPageItemForVertical : MonoBehaviour
     {
 		// The second argument is true only for unread inbox mail, for example false for any mail
 		// outside the inbox.
-		mMailPage.OpenMailPageItem(mMail, !mMail.isReaded && mIsInBox);
+		mMailPage.ReadMail(mMail, !mMail.isReaded && mIsInBox);
     }
 
 
@@ -140,14 +140,14 @@ public class UIMailPageItemForVertical : MonoBehaviour
     /// </summary>
     private void ReadMail()
     {
-        UISpecailEffect.ShowWaitingConnect(UISpecailEffect.ConnectReasonNormal, false);
+        mn.bax(mn.sn, false);
         ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
         cs.cmd = 40;
         cs.body = new ClientProto.CS_CMD_READ_MAIL_body();
         cs.body.isRead = true;
         cs.body.mailId = mMail.mailid;
         string msg = JsonUtility.ToJson(cs);
-        NetClientHelper.Send(msg, false);
+        GameSocketManager.Send(msg, false);
     }
 
     public string GetItemID()
@@ -167,7 +167,7 @@ public class UIMailPageItemForVertical : MonoBehaviour
 
     private void OnButton_Click_PrivateName111()
     {
-        mMailPage.OpenMailPageItem(mMail, !mMail.isReaded && mIsInBox);
+        mMailPage.ReadMail(mMail, !mMail.isReaded && mIsInBox);
     }
 
     /// <summary>
@@ -215,7 +215,7 @@ public class UIMailPageItemForVertical : MonoBehaviour
     /// <param name="mail">Mail.</param>
     /// <param name="mailPage">Mail page.</param>
     /// <param name="isInBox"></param>
-    public void InitalMail_PrivateName111(ClientProto.MailItem mail, UIMailPageForVertical mailPage, bool isInBox)
+    public void InitalMail_PrivateName111(ClientProto.MailItem mail, UIMailPage mailPage, bool isInBox)
     {
         mReadButton.gameObject.SetActive(false);
         mMail = mail;
@@ -248,13 +248,13 @@ public class UIMailPageItemForVertical : MonoBehaviour
 
     private void ReadMail_PrivateName111()
     {
-        UISpecailEffect.ShowWaitingConnect(UISpecailEffect.ConnectReasonNormal, false);
+        mn.bax(mn.sn, false);
         ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
         cs.cmd = 40;
         cs.body = new ClientProto.CS_CMD_READ_MAIL_body();
         cs.body.isRead = true;
         cs.body.mailId = mMail.mailid;
         string msg = JsonUtility.ToJson(cs);
-        NetClientHelper.Send(msg, false);
+        GameSocketManager.Send(msg, false);
     }
 } 

@@ -184,10 +184,9 @@ public partial class mn
         {
             if (mn.openedPages[i] != null)
             {
-                // A page matches when its name equals the path or ends the path, so
-                // "Prefabs/UI/TipsPage" closes the page named "TipsPage". Any page name that
-                // happens to be a suffix of the path matches too.
-                if (mn.openedPages[i].name.Equals(path) || path.EndsWith(mn.openedPages[i].name))
+                // A page matches when its name equals the path or is the path's last part, so
+                // "Prefabs/UI/TipsPage" closes the page named "TipsPage".
+                if (mn.openedPages[i].name.Equals(path) || path.EndsWith("/" + mn.openedPages[i].name))
                 {
                     num = i;
                     break;
@@ -242,7 +241,7 @@ public partial class mn
             {
                 // Same matching as uyo: an exact name, or a name that ends the prefab path, so a
                 // full resource path closes the instance named after its prefab.
-                if (mn.openedPages[i].name.Equals(path) || path.EndsWith(mn.openedPages[i].name))
+                if (mn.openedPages[i].name.Equals(path) || path.EndsWith("/" + mn.openedPages[i].name))
                 {
                     num = i;
                     break;

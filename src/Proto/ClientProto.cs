@@ -170,6 +170,102 @@ namespace ClientProto
     }
 
     [Serializable]
+    public class MailItem
+    {
+        public string mailid;
+        public string title;
+        public string date;
+        public string information;
+        public bool isReaded;
+    }
+
+    [Serializable]
+    public class CS_CMD_QUERY_MAILBOX
+    {
+        public int cmd;
+        public CS_CMD_QUERY_MAILBOX_body body;
+    }
+
+    [Serializable]
+    public class CS_CMD_QUERY_MAILBOX_body
+    {
+        public bool isInBox;
+    }
+
+    [Serializable]
+    public class SC_CMD_QUERY_MAILBOX
+    {
+        public int cmd;
+        public SC_CMD_QUERY_MAILBOX_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_QUERY_MAILBOX_body
+    {
+        public bool isInBox;
+        public MailItem[] mailList;
+    }
+
+    [Serializable]
+    public class CS_CMD_READ_MAIL
+    {
+        public int cmd;
+        public CS_CMD_READ_MAIL_body body;
+    }
+
+    [Serializable]
+    public class CS_CMD_READ_MAIL_body
+    {
+        public bool isRead;
+        public string mailId;
+    }
+
+    [Serializable]
+    public class SC_CMD_READ_MAIL
+    {
+        public int cmd;
+        public SC_CMD_READ_MAIL_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_READ_MAIL_body
+    {
+        public bool result;
+        public string errmsg;
+        public bool isRead;
+        public string mailId;
+    }
+
+    [Serializable]
+    public class CS_CMD_SEND_MAIL
+    {
+        public int cmd;
+        public CS_CMD_SEND_MAIL_body body;
+    }
+
+    [Serializable]
+    public class CS_CMD_SEND_MAIL_body
+    {
+        public string target;
+        public string title;
+        public string information;
+    }
+
+    [Serializable]
+    public class SC_CMD_SEND_MAIL
+    {
+        public int cmd;
+        public SC_CMD_SEND_MAIL_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_SEND_MAIL_body
+    {
+        public bool result;
+        public string errmsg;
+    }
+
+    [Serializable]
     public class CS_CMD_ROOM_LIST
     {
         public int cmd;

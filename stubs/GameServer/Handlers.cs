@@ -17,6 +17,18 @@ namespace GameServer
         public string RulesNews = "Welcome! Play fair and have fun.";
         public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
         public readonly List<Room> Rooms = new List<Room>();
+        public readonly List<Mail> Mails = new List<Mail>();
+    }
+
+    public class Mail
+    {
+        public string Id;
+        public string From;
+        public string To;
+        public string Title;
+        public string Text;
+        public string Date;
+        public bool Read;
     }
 
     public class Room

@@ -15,6 +15,8 @@ namespace GameServer
         public const string VersionTooOld = "329";
         public const string CoinNotEnough = "115";
         public const string RoomNotExist = "116";
+        public const string TargetNotExist = "121";
+        public const string MailNotExist = "122";
         // The games an account has, as the lobby names them ("100" is the lottery, game 40), and the games with rooms.
         public static readonly int[] Games = { 4, 5, 6, 7, 14, 17, 21, 100 };
         public static readonly int[] RoomGames = { 4, 5, 6, 7, 14, 17, 21, 40 };
@@ -32,6 +34,9 @@ namespace GameServer
             h.Register(8, ChangeProfile);
             h.Register(9, ChangePassword);
             h.Register(0x34, ReconnectLogin);
+            h.Register(39, QueryMailbox);
+            h.Register(40, ReadMail);
+            h.Register(41, SendMail);
         }
 
         /// <summary>Three rooms a game, from the smallest stakes up.</summary>
@@ -79,6 +84,40 @@ namespace GameServer
             if (a.InRoom != room) room.Players++;
             a.InRoom = room;
             return new JsonObject { ["cmd"] = 6, ["body"] = new JsonObject { ["result"] = true, ["gameid"] = room.GameId, ["roomid"] = room.Id } };
+        }
+
+        /// <summary>The inbox (mail to the account) or the outbox (mail from it).</summary>
+        static JsonObject QueryMailbox(JsonObject req, Session s)
+        {
+            bool inBox = Body(req)["isInBox"]?.GetValue<bool>() ?? true;
+            JsonArray list = new JsonArray();
+            foreach (Mail m in s.State.Mails.Where(m => (inBox ? m.To : m.From) == s.Account))
+            {
+                list.Add(new JsonObject { ["mailid"] = m.Id, ["title"] = m.Title, ["date"] = m.Date, ["information"] = m.Text, ["isReaded"] = m.Read });
+            }
+            return new JsonObject { ["cmd"] = 39, ["body"] = new JsonObject { ["isInBox"] = inBox, ["mailList"] = list } };
+        }
+
+        /// <summary>Marks a mail read, or (isRead false) deletes it.</summary>
+        static JsonObject ReadMail(JsonObject req, Session s)
+        {
+            JsonObject b = Body(req);
+            bool read = b["isRead"]?.GetValue<bool>() ?? true;
+            Mail m = s.State.Mails.FirstOrDefault(x => x.Id == Text(b, "mailId") && (x.To == s.Account || x.From == s.Account));
+            if (m != null && read) m.Read = true;
+            if (m != null && !read) s.State.Mails.Remove(m);
+            return new JsonObject { ["cmd"] = 40, ["body"] = new JsonObject { ["result"] = m != null, ["errmsg"] = m == null ? MailNotExist : string.Empty, ["isRead"] = read, ["mailId"] = Text(b, "mailId") } };
+        }
+
+        static JsonObject SendMail(JsonObject req, Session s)
+        {
+            JsonObject b = Body(req);
+            bool known = s.State.Accounts.ContainsKey(Text(b, "target"));
+            if (known)
+            {
+                s.State.Mails.Add(new Mail { Id = (s.State.Mails.Count + 1) + "-" + Guid.NewGuid().ToString("N").Substring(0, 6), From = s.Account, To = Text(b, "target"), Title = Text(b, "title"), Text = Text(b, "information"), Date = DateTime.Now.ToString("yyyy-MM-dd HH:mm") });
+            }
+            return new JsonObject { ["cmd"] = 41, ["body"] = new JsonObject { ["result"] = known, ["errmsg"] = known ? string.Empty : TargetNotExist } };
         }
 
         /// <summary>A connection that comes back with the token of its login is that account again.</summary>

@@ -35,7 +35,9 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
+        Texture2D textureValue;
+        /// <summary>The sprite's texture; a blank one for a placeholder sprite.</summary>
+        public Texture2D texture { get { return textureValue ?? (textureValue = new Texture2D { name = name }); } private set { textureValue = value; } }
         public Rect rect { get; private set; } = new Rect(0, 0, 2, 2);
         public Vector2 pivot { get; private set; }
         public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width, rect.height, 0)); } }

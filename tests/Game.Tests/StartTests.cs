@@ -41,16 +41,16 @@ namespace Game.Tests
                 GameSocketManager.AddMessageHandle("6", 3, m => got.Add("game 6/3"));
                 GameSocketManager.AddMessageHandle("6", 4, m => got.Add("game 6/4"));
                 c.Server.Push("{\"cmd\":99}");
-                c.Server.Push("{\"cmd\":40,\"gameid\":\"7\",\"subcmd\":3}");
-                c.Server.Push("{\"cmd\":40,\"gameid\":\"6\",\"subcmd\":3,\"body\":{}}");
+                c.Server.Push("{\"cmd\":10,\"gameid\":\"7\",\"subcmd\":3}");
+                c.Server.Push("{\"cmd\":10,\"gameid\":\"6\",\"subcmd\":3,\"body\":{}}");
                 Assert.True(c.RunUntil(() => got.Count == 2));
                 Assert.Equal(new[] { "second 99", "game 6/3" }, got);
 
                 GameSocketManager.RemoveListenerJsonTextMessageHandle((matchid)99, m => { });
                 GameSocketManager.RemoveMessageHandle("6", 3, m => { });
                 c.Server.Push("{\"cmd\":99}");
-                c.Server.Push("{\"cmd\":40,\"gameid\":\"6\",\"subcmd\":3}");
-                c.Server.Push("{\"cmd\":40,\"gameid\":\"6\",\"subcmd\":4}");
+                c.Server.Push("{\"cmd\":10,\"gameid\":\"6\",\"subcmd\":3}");
+                c.Server.Push("{\"cmd\":10,\"gameid\":\"6\",\"subcmd\":4}");
                 Assert.True(c.RunUntil(() => got.Count == 3));
                 Assert.Equal("game 6/4", got[2]);
             }
