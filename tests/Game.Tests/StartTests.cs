@@ -68,7 +68,7 @@ namespace Game.Tests
                 Assert.True(c.RunUntil(() => GameSocketManager.GetConnectStatus() == enConnectStatus.enConnectStatus_Connected));
                 ClientStateMachine.ChangeState("CStateHome", true);
                 // Heartbeats go unanswered: after 5 s without a message the client opens a new connection.
-                Assert.True(c.RunUntil(() => Regex.Matches(log.ToString(), "connect ").Count >= 2, 0.25f, 200));
+                Assert.True(c.RunUntil(() => Regex.Matches(log.ToString(), "connect ").Count >= 2, 0.25f, 200, 25));
                 Assert.Equal("CStateHome", ClientStateMachine.GetCurrentGameState());
             }
         }
@@ -93,7 +93,7 @@ namespace Game.Tests
                     {
                         while (refuse.Pending()) if (Refuse(refuse.AcceptTcpClient())) attempts++;
                         return ClientStateMachine.GetCurrentGameState() == "CStateLogin";
-                    }, 0.25f, 400));
+                    }, 0.25f, 400, 25));
                 }
                 finally
                 {
