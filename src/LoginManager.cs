@@ -766,6 +766,11 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       return isChips;
     }
 
+    public bool LoginSucceed()
+    {
+      return mAccountBaseInfo != null;
+    }
+
     public void bxy()
     {
       LMMonoSingleton<GameManager>.GetInstance().FirstLogin = true;

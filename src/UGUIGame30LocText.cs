@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using UnityEngine.UI;
-using Loc = LocalizeId;
 
 /// <summary>
 /// Sets the sibling Text from a localization key, turning "&lt;br&gt;" into line breaks.
@@ -9,7 +8,7 @@ using Loc = LocalizeId;
 public class UGUIGame30LocText : MonoBehaviour
 {
 	public int locID;
-	public Loc.StringIdArg locType;
+	public KEY locType;
 
 	public void UpdateText()
 	{
@@ -17,9 +16,9 @@ public class UGUIGame30LocText : MonoBehaviour
 		// A positive locID takes priority over locType; zero or negative falls back to the enum
 		// set in the inspector.
 		if (locID > 0)
-			color = LMMonoSingleton<LocManager>.GetInstance().getLocalText((Loc.StringIdArg)locID);
+			color = LMMonoSingleton<LocManager>.GetInstance().GetText((KEY)locID);
 		else
-			color = LMMonoSingleton<LocManager>.GetInstance().getLocalText(locType);
+			color = LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
 
 		// A null or empty lookup clears the label instead of leaving old text.
 		if (color != null && color.Length > 0)
@@ -50,12 +49,12 @@ public class UGUIGame30LocText : MonoBehaviour
         string color = string.Empty;
         if (locID > 0)
         {
-            color = LMMonoSingleton<LocManager>.GetInstance().getLocalText((Loc.StringIdArg)locID);
+            color = LMMonoSingleton<LocManager>.GetInstance().GetText((KEY)locID);
 
         }
         else
         {
-            color = LMMonoSingleton<LocManager>.GetInstance().getLocalText(locType);
+            color = LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
         }
         if (color != null && color.Length > 0)
         {
@@ -72,7 +71,7 @@ public class UGUIGame30LocText : MonoBehaviour
         UpdateText();
     }
 
-    public void UpdateLoc(Loc.StringIdArg id)
+    public void UpdateLoc(KEY id)
     {
         locID = (int)id;
         UpdateText();
@@ -84,7 +83,7 @@ public class UGUIGame30LocText : MonoBehaviour
         UpdateText();
     }
 
-    public void registerLoc(Loc.StringIdArg id)
+    public void registerLoc(KEY id)
     {
         locID = (int)id;
         UpdateText();

@@ -45,7 +45,7 @@ public sealed class UISpecialChangeImgScp : MonoBehaviour
     {
         // The array needs at least five entries in this order: background, table 0, table 1,
         // chair, vertical background. A shorter array throws.
-        Sprite[] tSprts = LMMonoSingleton<Boot>.GetInstance().GetGameResSpts(m_GameId);
+        Sprite[] tSprts = LMMonoSingleton<Boot>.GetInstance().GetHpSprite(m_GameId);
         if (m_ChangeBgImg != null && tSprts[0] != null)
         {
             m_ChangeBgImg.sprite = tSprts[0];

@@ -184,7 +184,7 @@ public class UISpriteAnimation : MonoBehaviour
             //播放到指定帧时播放对应音效
             if (mIndex == mCurSoundIndex)
             {
-                SoundManager.GetInstance().AudioFxPlay(mCurAudioStr);
+                SoundManager.GetInstance().PlaySound(mCurAudioStr);
             }
             if (Foward)
             {

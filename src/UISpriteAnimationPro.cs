@@ -168,7 +168,7 @@ public class UISpriteAnimationPro : MonoBehaviour
             //播放到指定帧时播放对应音效
             if (mIndex == mCurSoundIndex)
             {
-                SoundManager.GetInstance().AudioFxPlay(mCurAudioStr);
+                SoundManager.GetInstance().PlaySound(mCurAudioStr);
             }
             if (Foward)
             {
@@ -183,9 +183,8 @@ public class UISpriteAnimationPro : MonoBehaviour
                 // Yoyo is checked before Loop, so it bounces even when Loop is false.
                 if (Yoyo)
                 {
-                    // With one frame this becomes -1 and the next lower-bound check resets it to
-                    // 1, which is out of range for DrawGuessIndex.
-                    mIndex = FrameCount - 2;
+                    // Clamped so that a single frame stays on frame 0.
+                    mIndex = Mathf.Max(FrameCount - 2, 0);
                     Foward = false;
                 }
                 else if (Loop)
@@ -202,8 +201,7 @@ public class UISpriteAnimationPro : MonoBehaviour
             {
                 if (Yoyo)
                 {
-                    // With one frame, index 1 is out of range.
-                    mIndex = 1;
+                    mIndex = Mathf.Min(1, FrameCount - 1);
                     Foward = true;
                 }
                 else if (Loop)

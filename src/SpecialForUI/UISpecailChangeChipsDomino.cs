@@ -1,4 +1,3 @@
-using SDS;
 
 namespace SpecialForUI
 {
@@ -69,10 +68,10 @@ namespace SpecialForUI
         /// <returns></returns>
         protected virtual bool CheckChipsIsOpen()
         {
-            // With no stored value, the default equals SWITCH_INDEX_NOT_OPEN, so an unset key
+            // With no stored value, the default equals mr.xa (chips), so an unset key
             // counts as the switch being on.
-            int val = PlayerPrefs.GetInt(BaseFuncSwitch.PrefKey, BaseFuncSwitch.SWITCH_INDEX_NOT_OPEN);
-            return val == BaseFuncSwitch.SWITCH_INDEX_NOT_OPEN;
+            int val = PlayerPrefs.GetInt(mr.wz, mr.xa);
+            return val == mr.xa;
         }
     }
 }

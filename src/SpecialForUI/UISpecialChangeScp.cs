@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using SDS;
 
 namespace SpecialForUI
 {
@@ -62,10 +61,10 @@ namespace SpecialForUI
         /// <returns></returns>
         protected virtual bool CheckChipsIsOpen()
         {
-            int val = PlayerPrefs.GetInt(BaseFuncSwitch.PrefKey, BaseFuncSwitch.SWITCH_INDEX_NOT_OPEN);
-            // The result is true when the stored value equals SWITCH_INDEX_NOT_OPEN, which is also
-            // the default for a missing key.
-            return val == BaseFuncSwitch.SWITCH_INDEX_NOT_OPEN;
+            int val = PlayerPrefs.GetInt(mr.wz, mr.xa);
+            // The result is true when the stored value equals mr.xa (chips), which is also the
+            // default for a missing key.
+            return val == mr.xa;
         }
     }
 }

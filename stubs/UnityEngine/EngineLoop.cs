@@ -36,6 +36,7 @@ namespace UnityEngine
                 if (r is IEnumerator e) StartCoroutine(mb, e, "Start");
             }
             MonoBehaviour[] live = behaviours.ToArray();
+            foreach (MonoBehaviour mb in live) if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Call(mb, "FixedUpdate", null);
             foreach (MonoBehaviour mb in live) if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Call(mb, "Update", null);
             foreach (InvokeTimer t in invokes.ToArray())
             {

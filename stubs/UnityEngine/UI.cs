@@ -10,6 +10,7 @@ namespace UnityEngine
     {
         public Vector3 position;
         public Vector3 normal;
+        public Vector4 tangent;
         public Color32 color;
         public Vector2 uv0, uv1;
         public static UIVertex simpleVert { get { return new UIVertex { color = new Color32(255, 255, 255, 255) }; } }

@@ -109,6 +109,7 @@ namespace UI.Extension
                 }
 
                 {
+                    UIVertex start1 = old1, start2 = old2;
                     // With a single colour key, no vertices are added for the glyph and it
                     // disappears. Key times are expected to be in ascending order.
                     for (int z = 0; z < gradientColor.colorKeys.Length; z++)
@@ -118,6 +119,7 @@ namespace UI.Extension
                         {
                             ApplyColor(ref old1, colorKey.color);
                             ApplyColor(ref old2, colorKey.color);
+                            start1 = old1; start2 = old2;
                         }
                         else if (z == gradientColor.colorKeys.Length - 1)
                         {
@@ -132,13 +134,13 @@ namespace UI.Extension
                         }
                         else
                         {
-                            // A middle key splits the quad at its time. The split edge becomes the
-                            // start edge of the next band.
-                            UIVertex temp1 = LerpVertex(old2, old4, colorKey.time);
+                            // A middle key splits the quad at its time, measured over the whole
+                            // quad. The split edge becomes the start edge of the next band.
+                            UIVertex temp1 = LerpVertex(start2, old4, colorKey.time);
                             vh.AddVert(old1);
                             vh.AddVert(old2);
                             vh.AddVert(temp1);
-                            UIVertex temp2 = LerpVertex(old1, old3, colorKey.time);
+                            UIVertex temp2 = LerpVertex(start1, old3, colorKey.time);
                             vh.AddVert(temp1);
                             vh.AddVert(temp2);
                             vh.AddVert(old1);
