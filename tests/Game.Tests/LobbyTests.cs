@@ -10,10 +10,11 @@ namespace Game.Tests
     public class LobbyTests
     {
         /// <summary>A client logged in as an account of the given games, through the announcement into the lobby.</summary>
-        static Client InLobby(params int[] games)
+        internal static Client InLobby(params int[] games)
         {
             Client c = new Client();
             c.Server.State.Accounts["frank01"] = new GameServer.Account { Id = "7", Name = "frank01", Password = "pw", Coin = 5000, Games = games };
+            c.Server.State.Accounts["gina001"] = new GameServer.Account { Id = "8", Name = "gina001", Password = "pw" };
             c.Start();
             Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/LoginPage/mLoginButton") && GameSocketManager.GetConnectStatus() == enConnectStatus.enConnectStatus_Connected));
             c.Do("type DyUIRoot/LoginPage/mUserNameInputField frank01");
