@@ -39,6 +39,7 @@ public class CStateLogin : ml
     public override void OnStateEnter()
     {
         SceneManager.LoadScene(GameSetting.SCENE_LOGIN);
+        SoundManager.GetInstance().PlayBgmByKey(SoundManager.BgmType.BGM_LOGIN);
     }
 }
 
@@ -47,6 +48,7 @@ public class CStateHome : ml
     public override void OnStateEnter()
     {
         SceneManager.LoadScene(GameSetting.SCENE_LOBBY);
+        SoundManager.GetInstance().PlayBgmByKey(SoundManager.BgmType.BGM_LOBBY);
     }
 }
 
@@ -56,5 +58,6 @@ public class CStateGame : ml
     public override void OnStateEnter()
     {
         SceneManager.LoadScene(LMMonoSingleton<LobbyManager>.GetInstance().bjy().gameid);
+        SoundManager.GetInstance().PlayBgmByKey(SoundManager.BgmType.BGM_GAME);
     }
 }

@@ -16,6 +16,14 @@ public partial class SoundManager
         HALL_RETURN,
     }
 
+    /// <summary>The music of the login, lobby and game scenes.</summary>
+    public enum BgmType
+    {
+        BGM_LOGIN,
+        BGM_LOBBY,
+        BGM_GAME,
+    }
+
     /// <summary>Sounds of the buttons every page has.</summary>
     public enum SoundTact
     {
@@ -31,6 +39,24 @@ public partial class SoundManager
         {
             PlayerPrefs.SetInt(mr.PlayerPrefsKey_SoundEnable, volume > MIN_VOLUME ? 1 : 0);
         }
+    }
+
+    /// <summary>Whether effects are muted (PlayerPrefs mr.wt).</summary>
+    public bool CheckEffIsMute()
+    {
+        return PlayerPrefs.GetInt(mr.wt, 0) != 0;
+    }
+
+    /// <summary>Mutes effects: the playing ones stop and no new one plays.</summary>
+    public void MuteEff()
+    {
+        PlayerPrefs.SetInt(mr.wt, 1);
+        StopAllSounds();
+    }
+
+    public void UnmuteEff()
+    {
+        PlayerPrefs.SetInt(mr.wt, 0);
     }
 
     /// <summary>The sounds follow the game's speed.</summary>
@@ -63,6 +89,7 @@ public partial class SoundManager
 
     private void cad()
     {
+        RegisterSounds(typeof(BgmType));
     }
 
     private void cae()

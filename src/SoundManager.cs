@@ -85,6 +85,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		// Sources are gathered from this object and its parents in hierarchy order, which fixes
 		// the 0/1/2 roles above.
 		this.audioSources = base.transform.GetComponentsInParent<AudioSource>();
+		this.RegisterAll();
 	}
 
 	/// <summary>

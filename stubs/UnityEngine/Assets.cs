@@ -97,7 +97,13 @@ namespace UnityEngine
         public bool isPaused { get; private set; }
         /// <summary>The clips given to PlayOneShot, in order (a stand-in's reading aid).</summary>
         public readonly List<AudioClip> oneShots = new List<AudioClip>();
-        public void Play() { isPlaying = clip != null; isPaused = false; time = 0; }
+        public void Play()
+        {
+            isPlaying = clip != null;
+            isPaused = false;
+            time = 0;
+            if (isPlaying) Debug.Log("AudioSource " + name + ": play " + clip.name + (loop ? " (loop)" : string.Empty) + (mute ? " (muted)" : string.Empty));
+        }
         public void Play(ulong delay) { Play(); }
         public void PlayOneShot(AudioClip c) { oneShots.Add(c); }
         public void PlayOneShot(AudioClip c, float volumeScale) { oneShots.Add(c); }

@@ -123,11 +123,10 @@ namespace Game.Tests
         [Fact]
         public void StateChangesWaitForTheUpdateAndAGameThatCannotLoadGoesToLogin()
         {
-            using (new Client(false))
+            using (Client c = new Client(false))
             {
-                GameManager.GetInstance().Init();
-                GlobalData.Init();
-                ClientStateMachine.Update();
+                c.Start();
+                UnityEngine.EngineLoop.Frame(0.1f);
                 ClientStateMachine.ChangeState("CStateHome");
                 Assert.NotEqual("CStateHome", ClientStateMachine.GetCurrentGameState());
                 ClientStateMachine.Update();
