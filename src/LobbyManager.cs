@@ -2,7 +2,7 @@ using ClientProto;
 using UnityEngine;
 
 /// <summary>The lobby's state: the room the player entered.</summary>
-public class LobbyManager : LMMonoSingleton<LobbyManager>
+public partial class LobbyManager : LMMonoSingleton<LobbyManager>
 {
     private SC_CMD_ROOM_ENTER_body mRoomEnter;
 

@@ -16,7 +16,7 @@ public enum t
 /// row LANGUAGE_DES gives their names as the language list shows them, and each other row is a
 /// KEY with its text in each language.
 /// </summary>
-public class LocManager : LMMonoSingleton<LocManager>
+public partial class LocManager : LMMonoSingleton<LocManager>
 {
     public class LocalizationItem
     {
@@ -72,6 +72,12 @@ public class LocManager : LMMonoSingleton<LocManager>
             return row[column];
         }
         return row.Count > 1 ? row[1] : key;
+    }
+
+    /// <summary>The clip name of a sound key: the clip of the key's own name.</summary>
+    public string getSoundName(System.Enum key)
+    {
+        return key.ToString();
     }
 
     /// <summary>The languages of the text table, each with its name in the language list.</summary>

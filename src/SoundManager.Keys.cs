@@ -69,7 +69,7 @@ public partial class SoundManager
     }
 
     /// <summary>Each key of an enum plays the clip of its own name.</summary>
-    private void RegisterSounds(Type enumType)
+    internal void RegisterSounds(Type enumType)
     {
         foreach (object key in Enum.GetValues(enumType))
         {

@@ -457,7 +457,7 @@ namespace ClientProto
     }
 
     [Serializable]
-    public class SC_CMD_ROOM_ENTER_body
+    public partial class SC_CMD_ROOM_ENTER_body
     {
         public bool result;
         public string errmsg;

@@ -21,6 +21,9 @@ namespace GameServer
         public static readonly int[] Games = { 4, 5, 6, 7, 14, 17, 21, 100 };
         public static readonly int[] RoomGames = { 4, 5, 6, 7, 14, 17, 21, 40 };
 
+        /// <summary>What a game adds to the room-enter answer (its table, seats, …), by game id.</summary>
+        public static readonly System.Collections.Generic.Dictionary<string, Action<State, Room, Account, JsonObject>> EnterBodies = new System.Collections.Generic.Dictionary<string, Action<State, Room, Account, JsonObject>>();
+
         public static void Register(Handlers h)
         {
             h.Register(1, Login);
@@ -83,7 +86,10 @@ namespace GameServer
             if (error != null) return new JsonObject { ["cmd"] = 6, ["body"] = new JsonObject { ["result"] = false, ["errmsg"] = error } };
             if (a.InRoom != room) room.Players++;
             a.InRoom = room;
-            return new JsonObject { ["cmd"] = 6, ["body"] = new JsonObject { ["result"] = true, ["gameid"] = room.GameId, ["roomid"] = room.Id } };
+            JsonObject body = new JsonObject { ["result"] = true, ["gameid"] = room.GameId, ["roomid"] = room.Id };
+            Action<State, Room, Account, JsonObject> fill;
+            if (EnterBodies.TryGetValue(room.GameId, out fill)) fill(s.State, room, a, body);
+            return new JsonObject { ["cmd"] = 6, ["body"] = body };
         }
 
         /// <summary>The inbox (mail to the account) or the outbox (mail from it).</summary>
