@@ -237,6 +237,16 @@ namespace UnityEngine
             return type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
+        static Transform Below(Transform t, string name)
+        {
+            foreach (Transform c in t.children)
+            {
+                Transform found = c.name == name ? c : Below(c, name);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
         class Spec
         {
             public readonly Dictionary<string, int> lengths = new Dictionary<string, int>();
@@ -330,10 +340,10 @@ namespace UnityEngine
             Fill(child, s, depth + 1);
         }
 
-        /// <summary>The named child, made when the table has not made it already.</summary>
+        /// <summary>The named object below the owner that the table made already, else a new child.</summary>
         static GameObject Child(GameObject owner, string name)
         {
-            Transform have = owner.transform.Find(name);
+            Transform have = Below(owner.transform, name);
             if (have != null) return have.gameObject;
             GameObject child = new GameObject(name, true);
             child.transform.parentValue = owner.transform;

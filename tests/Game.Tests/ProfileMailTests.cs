@@ -75,11 +75,11 @@ namespace Game.Tests
                 Assert.Equal("Hi", c.Text(Mail + "/mRootObject/mMailItemPrefab(Clone)/mContentDesText"));
 
                 c.Do("click " + Mail + "/mRootObject/mMailItemPrefab(Clone)/mButton");
-                Assert.Equal("Table 2?", c.Text(Mail + "/mReadPageContent"));
+                Assert.Equal("Table 2?", c.Text(Mail + "/mReadPage/mReadPageContent"));
                 Assert.True(c.RunUntil(() => !c.Shows(Mail + "/mRootObject/mMailItemPrefab(Clone)/mRedImage")));
                 Assert.True(c.Server.State.Mails[0].Read);
 
-                c.Do("click " + Mail + "/mReadPageDeleteBtn");
+                c.Do("click " + Mail + "/mReadPage/mReadPageDeleteBtn");
                 Assert.True(c.RunUntil(() => c.Server.State.Mails.Count == 0 && !c.Shows(Mail + "/mRootObject/mMailItemPrefab(Clone)")));
                 Assert.Equal(LocManager.GetInstance().GetText(KEY.KEY_BANK_READ_DELETE_OK), Tip(c));
 
