@@ -266,6 +266,19 @@ namespace ClientProto
     }
 
     [Serializable]
+    public class SC_CMD_BROADCAST
+    {
+        public int cmd;
+        public SC_CMD_BROADCAST_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_BROADCAST_body
+    {
+        public string content;
+    }
+
+    [Serializable]
     public class CS_CMD_ROOM_LIST
     {
         public int cmd;
