@@ -110,5 +110,6 @@ public partial class SoundManager
 
     private void cao()
     {
+        RegisterSounds(typeof(LMString));
     }
 }

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using LibMsg;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -165,15 +164,15 @@ namespace Game21
         [SerializeField]
         private Text m_BetText;
         [SerializeField]
-        private Game18.UIGame18ImageNumberText m_FreeTriggerText;
+        private Game17.UIGame17ImageNumberText m_FreeTriggerText;
         [SerializeField]
-        private Game18.UIGame18ImageNumberText m_FreeMultiText;
+        private Game17.UIGame17ImageNumberText m_FreeMultiText;
         [SerializeField]
-        private Game18.UIGame18ImageNumberText m_FreeGameCurText;
+        private Game17.UIGame17ImageNumberText m_FreeGameCurText;
         [SerializeField]
-        private Game18.UIGame18ImageNumberText m_FreeGameTotalText;
+        private Game17.UIGame17ImageNumberText m_FreeGameTotalText;
         [SerializeField]
-        private Game18.UIGame18ImageNumberText m_FreeGameWinText;
+        private Game17.UIGame17ImageNumberText m_FreeGameWinText;
 
         [SerializeField]
         private Button m_BackBtn;
@@ -245,15 +244,15 @@ namespace Game21
         [SerializeField]
         private Text m_BetTextV;
         [SerializeField]
-        private Game18.UIGame18ImageNumberText m_FreeTriggerTextV;
+        private Game17.UIGame17ImageNumberText m_FreeTriggerTextV;
         [SerializeField]
-        private Game18.UIGame18ImageNumberText m_FreeMultiTextV;
+        private Game17.UIGame17ImageNumberText m_FreeMultiTextV;
         [SerializeField]
-        private Game18.UIGame18ImageNumberText m_FreeGameCurTextV;
+        private Game17.UIGame17ImageNumberText m_FreeGameCurTextV;
         [SerializeField]
-        private Game18.UIGame18ImageNumberText m_FreeGameTotalTextV;
+        private Game17.UIGame17ImageNumberText m_FreeGameTotalTextV;
         [SerializeField]
-        private Game18.UIGame18ImageNumberText m_FreeGameWinTextV;
+        private Game17.UIGame17ImageNumberText m_FreeGameWinTextV;
 
         [SerializeField]
         private Button m_BackBtnV;
@@ -395,9 +394,9 @@ namespace Game21
 
         private void DestroyBetMenuButton()
         {
-            // Buttons are found through the live children of the landscape root, not the stored
-            // array. Destroy takes effect at end of frame, so the old buttons stay in the
-            // hierarchy until then.
+            // Buttons are found through the live children of both roots, not the stored arrays.
+            // Destroy takes effect at end of frame, so the old buttons stay in the hierarchy until
+            // then.
             _BetMenuButtons = m_BetMenuRoot.GetComponentsInChildren<Button>();
             if (_BetMenuButtons != null)
             {
@@ -407,6 +406,12 @@ namespace Game21
                 }
             }
             _BetMenuButtons = null;
+            _BetMenuButtonsV = m_BetMenuRootV.GetComponentsInChildren<Button>();
+            for (int i = 0; i < _BetMenuButtonsV.Length; ++i)
+            {
+                Destroy(_BetMenuButtonsV[i].gameObject);
+            }
+            _BetMenuButtonsV = null;
         }
 
         private void ClearBetMenuButtons()
@@ -580,7 +585,7 @@ namespace Game21
         {
             // The same text goes to both layouts. JumpCoin parses it back, so the "WIN " prefix
             // must stay four characters.
-            m_WinText.text = "WIN " + UIToolKit.ConvertIntNumFromDb(a_Win);
+            m_WinText.text = "WIN " + UtilityMethodCollection.ToMoneyString((double)a_Win);
             m_WinTextV.text = m_WinText.text;
         }
 
@@ -776,9 +781,9 @@ namespace Game21
             m_FreeTriggerMoveRt.gameObject.SetActive(false);
             m_FreeTriggerMoveRtV.gameObject.SetActive(false);
             m_FreeTriggerAni.gameObject.SetActive(true);
-            m_FreeTriggerAni.ResetForShow(true);
+            m_FreeTriggerAni.Init(true);
             m_FreeTriggerAniV.gameObject.SetActive(true);
-            m_FreeTriggerAniV.ResetForShow(true);
+            m_FreeTriggerAniV.Init(true);
             m_FreeTriggerText.text = a_ShowNum.ToString();
             m_FreeTriggerTextV.text = m_FreeTriggerText.text;
             m_FreeTriggerText.gameObject.SetActive(true);
@@ -806,7 +811,7 @@ namespace Game21
             t_BdStr.Replace(",", string.Empty);
             long t_StartValue = 0;
             // If the label does not parse, TryParse leaves zero, and the jump then starts from 0.
-            long.TryParse(t_BdStr.ToString(), out t_StartValue);
+            long.TryParse(t_BdStr.ToString(), System.Globalization.NumberStyles.Number, null, out t_StartValue);
             // The counter tweens as a float from the shown value to a_endValue, and every step is
             // turned back into a long for display. OnKill clears _winTextTw so a later jump or
             // Clear does not kill a finished tween twice.
@@ -821,7 +826,7 @@ namespace Game21
             t_BdStr.Remove(0, 4);
             t_BdStr.Replace(",", string.Empty);
             long t_StartValue = 0;
-            long.TryParse(t_BdStr.ToString(), out t_StartValue);
+            long.TryParse(t_BdStr.ToString(), System.Globalization.NumberStyles.Number, null, out t_StartValue);
             _winTextTw = DOTween.To(x => SetWin(x), (float)t_StartValue, (float)a_endValue, Game21Config.m_WinJumpTime).OnKill(SetWinTextTw2Zero);
         }
 
@@ -874,11 +879,10 @@ namespace Game21
                 t_Btn.GetComponentInChildren<Text>().text = a_BetMenuButtonValues[i].ToString();
                 _BetMenuButtons[i] = t_Btn;
 
-                // The portrait copy is made only when the portrait prefab slot is set, but it is
-                // instantiated from the landscape prefab under the portrait root.
+                // The portrait copy is made only when the portrait prefab slot is set.
                 if (m_BetMenuButtonPrefabV != null)
                 {
-                    t_Go = Instantiate(m_BetMenuButtonPrefab, m_BetMenuRootV.transform);
+                    t_Go = Instantiate(m_BetMenuButtonPrefabV, m_BetMenuRootV.transform);
                     t_Go.name = i.ToString();
                     t_Go.SetActive(true);
                     t_Go.transform.localScale = Vector3.one;
@@ -886,7 +890,7 @@ namespace Game21
                     t_Btn = t_Go.GetComponent<Button>();
                     if (t_Btn == null)
                     {
-                        Destroy(t_Btn);
+                        Destroy(t_Go);
                         continue;
                     }
 
@@ -923,8 +927,8 @@ namespace Game21
             m_FreeGameWinTextV.gameObject.SetActive(true);
             m_FreeGameWinText.text = "0";
             m_FreeGameWinTextV.text = "0";
-            _aniTwLst.Add(Game21Config.JumpFreeWinScore(m_FreeGameWinText, 0, a_EndValue, _freeWinTextJumpTime));
-            _aniTwLst.Add(Game21Config.JumpFreeWinScore(m_FreeGameWinTextV, 0, a_EndValue, _freeWinTextJumpTime));
+            _aniTwLst.Add(m_FreeGameWinText.DoImageNumber(0, a_EndValue, _freeWinTextJumpTime));
+            _aniTwLst.Add(m_FreeGameWinTextV.DoImageNumber(0, a_EndValue, _freeWinTextJumpTime));
             yield return new WaitForSeconds(_freeWinTextJumpTime);
             _aniTwLst.Clear();
             yield return new WaitForSeconds(3);
@@ -1050,8 +1054,8 @@ namespace Game21
 
         private void OnRuleBtnClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSoundPath(LMString.BIRDSPARTY_BUTTON_CLICL));
-            OpenUIHelp.OpenHelp(OpenUIHelp.m_HelpAppId, HelpDefine.GameName.BirdsParty.ToString());
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.LMString.BIRDSPARTY_BUTTON_CLICL));
+            mn.bax(mn.vp, false);
         }
 
         private void OpenRuleHelp()
@@ -1090,9 +1094,9 @@ namespace Game21
             m_FreeTriggerMoveRt.gameObject.SetActive(false);
             m_FreeTriggerMoveRtV.gameObject.SetActive(false);
             m_FreeTriggerAni.gameObject.SetActive(true);
-            m_FreeTriggerAni.ResetForShow(true);
+            m_FreeTriggerAni.Init(true);
             m_FreeTriggerAniV.gameObject.SetActive(true);
-            m_FreeTriggerAniV.ResetForShow(true);
+            m_FreeTriggerAniV.Init(true);
             m_FreeTriggerText.text = a_ShowNum.ToString();
             m_FreeTriggerTextV.text = m_FreeTriggerText.text;
             m_FreeTriggerText.gameObject.SetActive(true);
@@ -1160,8 +1164,8 @@ namespace Game21
             // instead of running one after the other.
             m_LevelEliminateAni.gameObject.SetActive(true);
             m_LevelEliminateAniV.gameObject.SetActive(true);
-            m_LevelEliminateAni.ResetForShow(true);
-            m_LevelEliminateAniV.ResetForShow(true);
+            m_LevelEliminateAni.Init(true);
+            m_LevelEliminateAniV.Init(true);
             // If a_Time is shorter than the two fixed phases, t_LeftTime is zero or negative. The
             // wait then takes about a frame and the eliminate animation stops almost at once.
             yield return new WaitForSeconds(t_LeftTime);

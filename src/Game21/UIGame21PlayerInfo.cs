@@ -73,7 +73,7 @@ namespace Game21
             if (iconText == null || (iconText != null && iconText.Length == 0)) num = 0;
             else num = int.Parse(iconText);
 
-            Sprite sprite = CSVAvatorTable.GetSprite(num);
+            Sprite sprite = mn.baz(num);
             // If no sprite exists for the number, both images keep their previous sprite. Portrait
             // is only updated when the landscape image exists.
             if (sprite != null && m_PlayerHeadImg != null)
@@ -120,7 +120,7 @@ namespace Game21
         {
             // The same raw-to-display division as the animated path, so both paths agree on the
             // shown value.
-            _chipsCountForShow = _curChipsCount / UIGame21Root.GetInstance().GetChipsRate();
+            _chipsCountForShow = _curChipsCount / UIGame21Root.Get().GetChipsRate();
 
             // Any running roll is killed first. Otherwise its completion callback could not be
             // relied on, and a later tween step could overwrite the value written here.
@@ -136,12 +136,12 @@ namespace Game21
 
             if (m_PlayerChipsText != null)
             {
-                m_PlayerChipsText.text = _chipsCountForShow.ToChipsString();
+                m_PlayerChipsText.text = UtilityMethodCollection.ToMoneyString((double)_chipsCountForShow);
             }
             
             if (m_PlayerChipsTextV != null)
             {
-                m_PlayerChipsTextV.text = _chipsCountForShow.ToChipsString();
+                m_PlayerChipsTextV.text = UtilityMethodCollection.ToMoneyString((double)_chipsCountForShow);
             }
         }
 
@@ -293,7 +293,7 @@ namespace Game21
         {
             _textJumpTweenerV = null;
             // Portrait counterpart; it uses the same display value as the landscape label.
-            m_PlayerChipsTextV.text = _chipsCountForShow.ToChipsString();
+            m_PlayerChipsTextV.text = UtilityMethodCollection.ToMoneyString((double)_chipsCountForShow);
         }
 
         internal void Setup(string icon, long chips, string playerName)
@@ -320,7 +320,7 @@ namespace Game21
             _textJumpTweener = null;
             // On completion, the final text is rewritten from _chipsCountForShow, so the label
             // ends on the exact display value. Clearing the field marks that no roll is active.
-            m_PlayerChipsText.text = _chipsCountForShow.ToChipsString();
+            m_PlayerChipsText.text = UtilityMethodCollection.ToMoneyString((double)_chipsCountForShow);
         }
 
         internal void CacheServerChips(long chips)
@@ -353,20 +353,20 @@ namespace Game21
             // The stored count is in raw units and is divided by the table's chips rate for
             // display. With a rate of 100, a count of 12345 shows as 123, because integer division
             // drops the remainder.
-            _chipsCountForShow = _curChipsCount / UIGame21Root.GetInstance().GetChipsRate();
+            _chipsCountForShow = _curChipsCount / UIGame21Root.Get().GetChipsRate();
             
             // The old value is read back from the landscape text with commas stripped, so the roll
             // starts from what is on screen. If parsing fails, chipsNum is 0 and the roll starts
             // from zero. The portrait text rolls from this same start value.
-            long.TryParse(m_PlayerChipsText.text.Replace(",", string.Empty), out var chipsNum);
+            long.TryParse(m_PlayerChipsText.text.Replace(",", string.Empty), System.Globalization.NumberStyles.Number, null, out var chipsNum);
             if (m_PlayerChipsText)
             {
-                _textJumpTweener = m_PlayerChipsText.DoChipsJump(chipsNum, _chipsCountForShow).OnComplete(new TweenCallback(OnChipsJumpComplete));
+                _textJumpTweener = m_PlayerChipsText.DoTextNumber(chipsNum, _chipsCountForShow).OnComplete(new TweenCallback(OnChipsJumpComplete));
             }
 
             if (m_PlayerChipsTextV)
             {
-                _textJumpTweenerV = m_PlayerChipsTextV.DoChipsJump(chipsNum, _chipsCountForShow).OnComplete(new TweenCallback(OnChipsJumpVComplete));
+                _textJumpTweenerV = m_PlayerChipsTextV.DoTextNumber(chipsNum, _chipsCountForShow).OnComplete(new TweenCallback(OnChipsJumpVComplete));
             }
         }
 
@@ -410,7 +410,7 @@ namespace Game21
             if (iconText == null || (iconText != null && iconText.Length == 0)) num = 0;
             else num = int.Parse(iconText);
 
-            Sprite sprite = CSVAvatorTable.GetSprite(num);
+            Sprite sprite = mn.baz(num);
             if (sprite != null && m_PlayerHeadImg != null)
             {
                 m_PlayerHeadImg.sprite = sprite;
