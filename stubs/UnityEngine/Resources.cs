@@ -258,7 +258,8 @@ namespace UnityEngine
                 {
                     if (!Cloner.IsSerialized(f) || f.FieldType.Assembly == typeof(object).Assembly && f.FieldType != typeof(string) && !f.FieldType.IsArray && !IsList(f.FieldType)) continue;
                     object v = f.GetValue(c);
-                    if (v != null || s.unset.Contains(f.Name)) continue;
+                    // A length the table gives is the prefab's own list, even where the script starts one.
+                    if (v != null && !(v is IList && s.lengths.ContainsKey(f.Name)) || s.unset.Contains(f.Name)) continue;
                     f.SetValue(c, Blank(go, f.Name, f.FieldType, s, depth));
                 }
             }
@@ -277,7 +278,7 @@ namespace UnityEngine
                 IList items = t.IsArray ? (IList)Array.CreateInstance(e, n) : (IList)Activator.CreateInstance(t);
                 for (int i = 0; i < n; i++)
                 {
-                    object item = typeof(Object).IsAssignableFrom(e) ? Element(owner, name + "[" + i + "]", e, s, depth, true) : (e.IsValueType || e == typeof(string) ? (e == typeof(string) ? (object)string.Empty : Activator.CreateInstance(e)) : null);
+                    object item = typeof(Object).IsAssignableFrom(e) ? Element(owner, name + "[" + i + "]", e, s, depth, true) : (e.IsValueType || e == typeof(string) ? (e == typeof(string) ? (object)string.Empty : Activator.CreateInstance(e)) : Plain(owner, name + "[" + i + "]", e, s, depth));
                     if (t.IsArray) items[i] = item; else items.Add(item);
                 }
                 return items;
@@ -287,6 +288,17 @@ namespace UnityEngine
             if (!t.IsAbstract && !t.IsInterface && t.GetCustomAttribute<SerializableAttribute>() != null && t.GetConstructor(Type.EmptyTypes) != null && !typeof(Delegate).IsAssignableFrom(t))
                 return Activator.CreateInstance(t);
             return null;
+        }
+
+        /// <summary>An element of a plain [Serializable] class: its fields filled under a child named after it.</summary>
+        static object Plain(GameObject owner, string name, Type t, Spec s, int depth)
+        {
+            if (t.IsAbstract || t.GetCustomAttribute<SerializableAttribute>() == null || t.GetConstructor(Type.EmptyTypes) == null) return null;
+            object o = Activator.CreateInstance(t);
+            GameObject at = Child(owner, name);
+            foreach (FieldInfo f in Cloner.Fields(t))
+                if (Cloner.IsSerialized(f) && f.GetValue(o) == null) f.SetValue(o, Blank(at, f.Name, f.FieldType, s, depth + 1));
+            return o;
         }
 
         static object Element(GameObject owner, string name, Type t, Spec s, int depth, bool fresh)
