@@ -98,6 +98,7 @@ public partial class SoundManager
 
     private void caf()
     {
+        RegisterSounds(typeof(Game6Sounds));
     }
 
     private void cag()

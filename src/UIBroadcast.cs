@@ -150,9 +150,9 @@ public class UIBroadcast : MonoBehaviour
 
         if (mCurGameId.CompareTo("6") == 0 && arrInfo.Length >= 2)
         {
-            if (UIGame6Root.css() != null)
+            if (UIGame6Root.Get() != null)
             {
-                UIGame6Root.css().cum(arrInfo[1]);
+                UIGame6Root.Get().cum(arrInfo[1]);
             }
         }
         else if (mCurGameId.CompareTo("30") == 0)

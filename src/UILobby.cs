@@ -87,5 +87,9 @@ public class UILobby : MonoBehaviour
         {
             page.GetComponent<UIIxlaRioHallPage>().Open(gameId, roomType);
         }
+        else if (page != null && page.GetComponent<UIRoomFivePage>() != null)
+        {
+            page.GetComponent<UIRoomFivePage>().Open(gameId, roomType);
+        }
     }
 }

@@ -5,6 +5,7 @@ public enum MESSAGE_BOX_TYPE
 {
     enMessageBoxType_OK,
     enMessageBoxType_OK_CACNEL,
+    enMessageBoxType_OK_NO_CLOSE,
 }
 
 public enum GAME_MSGBOX_BTN_TYPE

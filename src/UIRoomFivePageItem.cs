@@ -105,17 +105,17 @@ public class UIRoomFivePageItem : MonoBehaviour
         // otherwise it offers view in gray and shows the seated name.
         if (string.IsNullOrEmpty(fiveInfo.controlSeatName))
         {
-            mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().getLocalText(Loc.KEY_GAME6_PLAY);//字典表配置
+            mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME6_PLAY);//字典表配置
             mJoinButton.GetComponent<Image>().sprite = mBtnRedSprite;
             mNameText.text = string.Empty;
         }
         else
         {
-            mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().getLocalText(Loc.KEY_GAME6_VIEW);//字典表配置
+            mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME6_VIEW);//字典表配置
             mJoinButton.GetComponent<Image>().sprite = mBtnGraySprite;
             mNameText.text = fiveInfo.controlSeatName;
         }
-        mMoneyText.text = MoneyFormat.ToDot(fiveInfo.jackpot);
+        mMoneyText.text = UtilityMethodCollection.ToMoneyString((double)fiveInfo.jackpot);
         //重新格式化history row
         string bigText = string.Empty;
         string smallText = string.Empty;
@@ -171,11 +171,10 @@ public class UIRoomFivePageItem : MonoBehaviour
     }
     private void OnHistButtonHandleButton()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().getLocalText(SoundId.SevenPoker_CLICK));//播放按钮点击声音
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game6Sounds.SevenPoker_CLICK));//播放按钮点击声音
 
-        GameObject obj = GameUtil.FindChildByName(LMMonoSingleton<DialogManager>.GetInstance()._dialogParent, Game6Config.S_GAME6_HISTORYPAGE);
-        // The shared dialog mask is turned off before the history page is filled.
-        GameUtil.SetActive(LMMonoSingleton<DialogManager>.GetInstance()._mask, false);
+        string historyPage = UIGame6Config.S_GAME6_HISTORYPAGE;
+        GameObject obj = mn.bat(historyPage.Substring(historyPage.LastIndexOf('/') + 1)) ? mn.bax(historyPage, false) : null;
         if (obj != null)
         {
             UIGame30HistoryPage game30HistoryPage = obj.GetComponent<UIGame30HistoryPage>();
@@ -192,10 +191,10 @@ public class UIRoomFivePageItem : MonoBehaviour
     {
         Debug.Log("enter room : " + this.name);
         //播放操作按钮声音
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().getLocalText(SoundId.SevenPoker_CLICK));//播放按钮点击声音
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game6Sounds.SevenPoker_CLICK));//播放按钮点击声音
 
         // -1L is passed as the third join argument; ids are sent as strings.
-        LMMonoSingleton<LobbyManager>.GetInstance().SendReqJoinRoom(mGameId.ToString(), mRoomId.ToString(), -1L);
+        LMMonoSingleton<LobbyManager>.GetInstance().EnterRoomRequest(mGameId.ToString(), mRoomId.ToString(), -1L);
 
     }
 

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.Events;
-using GameLogic;
-using GameLogic.CSharpPellaFen.Game6;
 
 namespace Game6
 {
@@ -79,13 +77,13 @@ namespace Game6
 
             if (enCurType == ENCurType.CoinOut)
             {
-                mTitleText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKeys.KEY_GAME6_BUYCHIPS_TITLE_COINOUT);
-                countText = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKeys.KEY_GAME6_BUYCHIPS_COIN);
+                mTitleText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME6_BUYCHIPS_TITLE_COINOUT);
+                countText = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME6_BUYCHIPS_COIN);
             }
             else
             {
-                mTitleText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKeys.KEY_GAME6_BUYCHIPS_TITLE_COININ);
-                countText = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKeys.KEY_GAME6_BUYCHIPS_CASH);
+                mTitleText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME6_BUYCHIPS_TITLE_COININ);
+                countText = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME6_BUYCHIPS_CASH);
 
             }
             // Relies on countText having been set just above, because the label prefix depends on
@@ -93,7 +91,7 @@ namespace Game6
             SetCashText(cash);            //现金显示
             mBuyCountText.text = string.Empty + 0; //购买筹码显示
             // The ratio label always uses the coin string, whichever direction is open.
-            mRatioText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKeys.KEY_GAME6_BUYCHIPS_COIN) + " = " + bili + ": 1"; //兑换比例
+            mRatioText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME6_BUYCHIPS_COIN) + " = " + bili + ": 1"; //兑换比例
 
             // This reset makes each opening start from a zero amount and the full balance passed
             // in.
@@ -110,7 +108,7 @@ namespace Game6
         private void SetCashText(long curCash)
         {
             // The label takes the direction-specific prefix followed by the formatted balance.
-            mCashText.text = countText + DateSwitch.LongToString(curCash);
+            mCashText.text = countText + UtilityMethodCollection.ToMoneyString((double)curCash);
         }
 
         //增减筹码
@@ -153,7 +151,7 @@ namespace Game6
                         if (chouma > 0)
                         {
                             int yue = chouma * oneCashCoin;
-                            mCurChips += chouma;
+                            mCurChips += yue;
                             mAllChips -= yue;
                         }
                     }
@@ -241,8 +239,8 @@ namespace Game6
         #region UI事件
         private void HandleCloseEvent()
         {
-            UIManager.CloseUI(UIGame6Config.S_GAME6_CHIPSPAGE);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundPath(ESoundType.SevenPoker_CLOSE));
+            mn.bas(UIGame6Config.S_GAME6_CHIPSPAGE);
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game6Sounds.SevenPoker_CLOSE));
         }
         /// <summary>
         /// 加1單位
@@ -281,9 +279,9 @@ namespace Game6
                 // The amount is sent as a count of exchange units, so the integer division drops
                 // any part smaller than one unit.
                 if (enCurType == ENCurType.CoinOut)
-                    UIGame6Root.GetInstance().SendCoinOut(mCurChips / oneCashCoin);
+                    UIGame6Root.Get().SendCoinOut(mCurChips / oneCashCoin);
                 else
-                    UIGame6Root.GetInstance().SendCoinIn(mCurChips / oneCashCoin);
+                    UIGame6Root.Get().SendCoinIn(mCurChips / oneCashCoin);
                 // The dialog closes only after a request has been sent.
                 HandleCloseEvent();
             }

@@ -61,7 +61,7 @@ namespace Game6
 			WhirlRoot (true);
 		}
 
-		protected void Start()
+		protected virtual void Start()
 		{   
 			WhirlRoot(false); 
 			// Start subscribes to onWhirlEvent, so later orientation changes animate, while the
@@ -91,7 +91,7 @@ namespace Game6
         /// Only the tween is stopped here; the onWhirlEvent handler added in Start stays
         /// subscribed.
         /// </summary>
-        protected void OnDestroy()
+        protected virtual void OnDestroy()
         {
             StopTween();
         }

@@ -25,10 +25,10 @@ namespace Game6
     	
     	private void Close()
     	{
-    		SoundManager.GetInstance().PlayBtnClickSound(LocManager.GetInstance().GetAudioClipByEnumName(AudioEnumType.SevenPoker_CLICK));
+    		SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game6Sounds.SevenPoker_CLICK));
     		// Closes by toggling the panel through the lobby manager under its config key, not by
     		// deactivating this object.
-    		UIGame6LobbyMgr.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_RULERPAGE);
+    		mn.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_RULERPAGE);
     	}
     	
     	private void P4ToP3()
@@ -62,7 +62,7 @@ namespace Game6
     	/// </summary>
     	private void SetPgAct(bool a,bool b,bool c,bool d)
     	{
-    		SoundManager.GetInstance().PlayBtnClickSound(LocManager.GetInstance().GetAudioClipByEnumName(AudioEnumType.SevenPoker_CLICK));
+    		SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game6Sounds.SevenPoker_CLICK));
     		mPg1.SetActive(a);
     		mPg2.SetActive(b);
     		mPg3.SetActive(c);

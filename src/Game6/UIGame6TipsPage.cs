@@ -19,7 +19,7 @@ namespace Game6
 			// the panel first starts.
 			if (Time.time - mStartPlayTime > mCloseCD)
 			{
-				UIGame6LobbyMgr.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_TIPSPAGE);
+				mn.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_TIPSPAGE);
 			}
 		}
 		

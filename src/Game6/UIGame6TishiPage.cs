@@ -17,7 +17,7 @@ namespace Game6
 		[SerializeField] private Text mTitleText;                 // 标题
 		[SerializeField] private Text mContentText;               // 正文
 		
-		public MessageBoxCallback mCallback = null;
+		public GameCallback mCallback = null;
 		
 		protected override void OnDestroy()
 		{
@@ -55,26 +55,26 @@ namespace Game6
 		}
 		
 		// 打开公共消息框1.
-		public void OpenMessageBox(MessageBoxType enMessageBoxType, string strTitle, string strTxt, MessageBoxCallback messageBoxcb)
+		public void OpenMessageBox(MESSAGE_BOX_TYPE enMessageBoxType, string strTitle, string strTxt, GameCallback messageBoxcb)
 		{
 			// Each call replaces the previous callback. Null is allowed, and the handlers then
 			// only play the sound.
 			mCallback = messageBoxcb;	// 注册按钮回调
 			mTitleText.text   = strTitle;		// 标题设置
 			mContentText.text = strTxt;			// 正文设置
-			if (enMessageBoxType == MessageBoxType.enMessageBoxType_OK)
+			if (enMessageBoxType == MESSAGE_BOX_TYPE.enMessageBoxType_OK)
 			{
 				mOkButton.gameObject.SetActive(false);
 				mCancelButton.gameObject.SetActive(false);
 				mSingleOkButton.gameObject.SetActive(true);
 			}
-			else if(enMessageBoxType == MessageBoxType.enMessageBoxType_OK_CANCLE)
+			else if(enMessageBoxType == MESSAGE_BOX_TYPE.enMessageBoxType_OK_CACNEL)
 			{
 				mOkButton.gameObject.SetActive(true);
 				mCancelButton.gameObject.SetActive(true);
 				mSingleOkButton.gameObject.SetActive(false);
 			}
-			else if(enMessageBoxType == MessageBoxType.enMessageBoxType_OK_NO_CLOSE)
+			else if(enMessageBoxType == MESSAGE_BOX_TYPE.enMessageBoxType_OK_NO_CLOSE)
 			{
 				// No branch sets the close button active again, so once this type hides it, it
 				// stays hidden on this instance.
@@ -91,31 +91,31 @@ namespace Game6
 		/// </summary>
 		private void HandleCloseEvent()
 		{
-			SoundManager.GetInstance().PlayBtnClickSound(Game6Sounds.Click);
-			UIGame6LobbyMgr.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_TISHIPAGE);
+			SoundManager.GetInstance().PlaySoundByKey(SoundManager.Game6Sounds.SevenPoker_CLICK);
+			mn.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_TISHIPAGE);
 		}
 
 		private void HandleSingleOkEvent()
 		{
 			// The OK and cancel handlers only report the choice and do not close the box; the
 			// callback decides that.
-			SoundManager.GetInstance().PlayBtnClickSound(Game6Sounds.Click);
+			SoundManager.GetInstance().PlaySoundByKey(SoundManager.Game6Sounds.SevenPoker_CLICK);
 			if (mCallback != null)
-				mCallback(MessageBoxRetValue.OK);		// 回调
+				mCallback(GAME_MSGBOX_BTN_TYPE.OK);		// 回调
 		}
 
 		private void HandleOkEvent()
 		{
-			SoundManager.GetInstance().PlayBtnClickSound(Game6Sounds.Click);
+			SoundManager.GetInstance().PlaySoundByKey(SoundManager.Game6Sounds.SevenPoker_CLICK);
 			if (mCallback != null)
-				mCallback(MessageBoxRetValue.OK);		// 回调
+				mCallback(GAME_MSGBOX_BTN_TYPE.OK);		// 回调
 		}
 
 		private void HandleCancelEvent()
 		{
-			SoundManager.GetInstance().PlayBtnClickSound(Game6Sounds.Click);
+			SoundManager.GetInstance().PlaySoundByKey(SoundManager.Game6Sounds.SevenPoker_CLICK);
 			if (mCallback != null)
-				mCallback(MessageBoxRetValue.CANCEL);	// 回调
+				mCallback(GAME_MSGBOX_BTN_TYPE.CANCEL);	// 回调
 		}
 	}
 }

@@ -108,7 +108,7 @@ namespace Game6
                 mCashText.gameObject.SetActive(role != UIGame6Root.UserRole.Watcher);  //等于的时候  隐藏
             }
 
-            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(BMDEF.KEY_GAME6_BUTTON_BET);
+            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME6_BUTTON_BET);
         }
 
         public void SetGameStart()
@@ -144,8 +144,8 @@ namespace Game6
 
         private void HandleFullHouseOpenEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayUISfx(LMMonoSingleton<LocManager>.GetInstance().GetLocAudioByKey(AudioDEF.SevenPoker_CLICK));
-            UIGame6Root.GetInstance().ClickOpenFullHouse();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game6Sounds.SevenPoker_CLICK));
+            UIGame6Root.Get().ClickOpenFullHouse();
         }
 
         /// <summary>
@@ -153,8 +153,8 @@ namespace Game6
         /// </summary>
         private void HandleConvertEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayUISfx(LMMonoSingleton<LocManager>.GetInstance().GetLocAudioByKey(AudioDEF.SevenPoker_CHIPS_REDEEM));
-            UIGame6Root.GetInstance().ClickOpenExChangeEvent(UIGame6Root.ChangeType.ToChip);
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game6Sounds.SevenPoker_CHIPS_REDEEM));
+            UIGame6Root.Get().ClickOpenExChangeEvent(UIGame6Root.ChangeType.ToChip);
         }
 
         /// <summary>
@@ -162,13 +162,13 @@ namespace Game6
         /// </summary>
         private void HandleCoinOutEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayUISfx(LMMonoSingleton<LocManager>.GetInstance().GetLocAudioByKey(AudioDEF.SevenPoker_CLICK));
-            UIGame6Root.GetInstance().ClickOpenExChangeEvent(UIGame6Root.ChangeType.AddCoin);
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game6Sounds.SevenPoker_CLICK));
+            UIGame6Root.Get().ClickOpenExChangeEvent(UIGame6Root.ChangeType.AddCoin);
         }
 
         public void ShowSaveButton()
         {
-            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(BMDEF.KEY_GAME6_BUTTON_SAVE);
+            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME6_BUTTON_SAVE);
             // ShowBetFoldButton rebinds the bet button only to the bet handler, so
             // ChangeBetButtonEvent must come after it to put the save handler on; reversing the
             // two would leave no save action.
@@ -179,7 +179,7 @@ namespace Game6
 
         public void ShowBFButton()
         {
-            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(BMDEF.KEY_GAME6_BUTTON_BET);
+            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME6_BUTTON_BET);
             // Same order rule as the save case: listeners are set again after ShowBetFoldButton
             // has cleared them.
             ShowBetFoldButton(false, true, true, IsShowFold);
@@ -383,7 +383,7 @@ namespace Game6
 
             // UIGame6Root must already exist when Start runs, since its instance method is bound
             // here.
-            mCashRefreshButton.onClick.AddListener(UIGame6Root.GetInstance().ClickCashReFerash);
+            mCashRefreshButton.onClick.AddListener(UIGame6Root.Get().ClickCashReFerash);
 
         }
 
@@ -434,13 +434,13 @@ namespace Game6
         {
             // 1 and 5 are passed through to UIGame6Root as they stand; the click sound plays only
             // when the check succeeds, otherwise a no-chips message is shown.
-            if (UIGame6Root.GetInstance().ClickCanFold(1))
+            if (UIGame6Root.Get().ClickCanFold(1))
             {
-                LMMonoSingleton<SoundManager>.GetInstance().PlayUISfx(LMMonoSingleton<LocManager>.GetInstance().GetLocAudioByKey(AudioDEF.SevenPoker_GAME_FOLD));
+                LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game6Sounds.SevenPoker_GAME_FOLD));
             }
             else
             {
-                UIGame6Root.GetInstance().ShowInsuffiientText(LMMonoSingleton<LocManager>.GetInstance().GetText(BMDEF.KEY_GAME6_INFO_NOCHIPS));
+                UIGame6Root.Get().ShowInsuffiientText(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME6_INFO_NOCHIPS));
             }
 
         }
@@ -452,13 +452,13 @@ namespace Game6
         {
             // The logo button always calls this, even while the bet button is dimmed, because its
             // listener is never removed by ShowBetFoldButton.
-            if (UIGame6Root.GetInstance().ClickCanNext(5))
+            if (UIGame6Root.Get().ClickCanNext(5))
             {
-                LMMonoSingleton<SoundManager>.GetInstance().PlayUISfx(LMMonoSingleton<LocManager>.GetInstance().GetLocAudioByKey(AudioDEF.SevenPoker_GAME_BET));
+                LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game6Sounds.SevenPoker_GAME_BET));
             }
             else
             {
-                UIGame6Root.GetInstance().ShowInsuffiientText(LMMonoSingleton<LocManager>.GetInstance().GetText(BMDEF.KEY_GAME6_INFO_NOCHIPS));
+                UIGame6Root.Get().ShowInsuffiientText(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME6_INFO_NOCHIPS));
             }
 
         }
@@ -468,8 +468,8 @@ namespace Game6
         /// </summary>
         private void HandleSaveEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayUISfx(LMMonoSingleton<LocManager>.GetInstance().GetLocAudioByKey(AudioDEF.SevenPoker_CLICK));
-            UIGame6Root.GetInstance().ClickSaveEvent();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game6Sounds.SevenPoker_CLICK));
+            UIGame6Root.Get().ClickSaveEvent();
         }
 
         void ChangeBetButtonEvent(bool isBet)

@@ -40,6 +40,7 @@ namespace GameServer
             h.Register(39, QueryMailbox);
             h.Register(40, ReadMail);
             h.Register(41, SendMail);
+            Game6.Register(h);
         }
 
         /// <summary>Three rooms a game, from the smallest stakes up.</summary>
@@ -60,7 +61,7 @@ namespace GameServer
             return a;
         }
 
-        static JsonObject RoomList(JsonObject req, Session s)
+        internal static JsonObject RoomList(JsonObject req, Session s)
         {
             JsonObject b = Body(req);
             string game = Text(b, "gameid");

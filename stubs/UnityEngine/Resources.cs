@@ -301,7 +301,7 @@ namespace UnityEngine
             }
             if (typeof(Transform).IsAssignableFrom(t)) return FieldChild(owner, name, s, depth).transform;
             if (!typeof(Component).IsAssignableFrom(t) || t == typeof(Component)) return null;
-            if (!fresh)
+            if (!fresh && owner.transform.Find(name) == null)
                 for (Transform p = owner.transform; p != null; p = p.parent)
                 {
                     Component have = p.gameObject.GetComponent(t);
