@@ -197,7 +197,7 @@ namespace UnityEngine
                 {
                     Transform t = go.transform;
                     string[] parts = token.Split('/');
-                    for (int i = 0; i < parts.Length - 1; i++) t = t.Find(parts[i]) ?? Child(t.gameObject, parts[i]).transform;
+                    for (int i = 0; i < parts.Length - 1; i++) { t = t.Find(parts[i]) ?? Child(t.gameObject, parts[i]).transform; tableMade.Add(t.gameObject); }
                     t.gameObject.AddComponent(FindType(parts[parts.Length - 1]));
                     named.Add(t.gameObject);
                 }
@@ -237,11 +237,14 @@ namespace UnityEngine
             return type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
+        /// <summary>The objects the table's child paths made; a field of that name anywhere below takes one of them.</summary>
+        static readonly HashSet<GameObject> tableMade = new HashSet<GameObject>();
+
         static Transform Below(Transform t, string name)
         {
             foreach (Transform c in t.children)
             {
-                Transform found = c.name == name ? c : Below(c, name);
+                Transform found = c.name == name && tableMade.Contains(c.gameObject) ? c : Below(c, name);
                 if (found != null) return found;
             }
             return null;
@@ -323,7 +326,7 @@ namespace UnityEngine
             }
             if (typeof(Transform).IsAssignableFrom(t)) return FieldChild(owner, name, s, depth).transform;
             if (!typeof(Component).IsAssignableFrom(t) || t == typeof(Component)) return null;
-            if (!fresh)
+            if (!fresh && owner.transform.Find(name) == null)
                 for (Transform p = owner.transform; p != null; p = p.parent)
                 {
                     Component have = p.gameObject.GetComponent(t);
@@ -355,7 +358,7 @@ namespace UnityEngine
         /// <summary>The named object below the owner that the table made already, else a new child.</summary>
         static GameObject Child(GameObject owner, string name)
         {
-            Transform have = Below(owner.transform, name);
+            Transform have = Below(owner.transform, name) ?? owner.transform.Find(name);
             if (have != null) return have.gameObject;
             GameObject child = new GameObject(name, true);
             child.transform.parentValue = owner.transform;
