@@ -176,7 +176,7 @@ namespace UnityEngine
 
         /// <summary>
         /// A GameObject with the scripts of a table line; asset true keeps it out of the scene (a prefab).
-        /// Tokens: Script (on the root), child/path/Script (a named child carrying a script),
+        /// Tokens: Script (on the root), child/path/Script (a named child carrying a script; field[i] names an array's element),
         /// field[n] (an array's length), field=Script+child/Script (a GameObject field holding a row
         /// prefab), field!+Script (the field's child starts inactive and carries more scripts),
         /// -field (the field stays unset), child/path.member=value (a value the prefab sets on a child's component).
@@ -192,7 +192,7 @@ namespace UnityEngine
                 if (token.StartsWith("-")) s.unset.Add(token.Substring(1));
                 else if (eq > 0 && token.LastIndexOf('.', eq) >= 0) s.values.Add(token);
                 else if (eq > 0) s.rows[token.Substring(0, eq)] = token.Substring(eq + 1).Split('+');
-                else if (br > 0) s.lengths[token.Substring(0, br)] = int.Parse(token.Substring(br + 1).TrimEnd(']'));
+                else if (br > 0 && sl < 0) s.lengths[token.Substring(0, br)] = int.Parse(token.Substring(br + 1).TrimEnd(']'));
                 else if (sl > 0)
                 {
                     Transform t = go.transform;
