@@ -102,6 +102,7 @@ public partial class SoundManager
 
     private void cag()
     {
+        RegisterSounds(typeof(bt));
     }
 
     private void cah()

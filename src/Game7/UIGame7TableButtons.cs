@@ -76,7 +76,7 @@ namespace Game7
         private void HandlePayoutButtonClick()
         {
             UIGame7Root.Instance.HandlePayoutClick();
-            SoundManager.GetInstance().PlayEffectSound(LocManager.GetInstance().GetAudioClip(bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
         }
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace Game7
         private void HanldleSameButtonClick()
         {
             UIGame7Root.Instance.SendSameBet();
-            SoundManager.GetInstance().PlayEffectSound(LocManager.GetInstance().GetAudioClip(bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
         }
 
         /// <summary>
@@ -233,7 +233,7 @@ namespace Game7
                     }
                 }
             }
-            SoundManager.GetInstance().PlayEffectSound(LocManager.GetInstance().GetAudioClip(bt.ROULETTE_CHIPS));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CHIPS));
         }
 
         /// <summary>
@@ -255,7 +255,7 @@ namespace Game7
         {
             // The key sent here is the same one that ShowDataClickImg matches to mark this tab.
             UIGame7Root.Instance.SendDataRequest("统计", true);
-            SoundManager.GetInstance().PlayEffectSound(LocManager.GetInstance().GetAudioClip(bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
         }
 
         public void SetStartBetButtonShow()
@@ -477,19 +477,19 @@ namespace Game7
         private void HandleConfirmButtonClick()
         {
             UIGame7Root.Instance.SendConfirmBet();
-            SoundManager.GetInstance().PlayEffectSound(LocManager.GetInstance().GetAudioClip(bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
         }
 
         private void HandleLeaveButtonClick()
         {
             UIGame7Root.Instance.SendLeaveRequest();
-            SoundManager.GetInstance().PlayEffectSound(LocManager.GetInstance().GetAudioClip(bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
         }
 
         private void HandleClearButtonClick()
         {
             UIGame7Root.Instance.SendClearBet();
-            SoundManager.GetInstance().PlayEffectSound(LocManager.GetInstance().GetAudioClip(bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
         }
 
         public void ReturnButtons(bool tween = true)
@@ -520,13 +520,13 @@ namespace Game7
         private void Handle2XButtonClick()
         {
             UIGame7Root.Instance.Send2XBet();
-            SoundManager.GetInstance().PlayEffectSound(LocManager.GetInstance().GetAudioClip(bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
         }
 
         private void HanldeHistoryButtonClick()
         {
             UIGame7Root.Instance.SendDataRequest("历史", true);
-            SoundManager.GetInstance().PlayEffectSound(LocManager.GetInstance().GetAudioClip(bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
             
         }
 
@@ -834,7 +834,7 @@ namespace Game7
         private void HandleLimitButtonClick()
         {
             UIGame7Root.Instance.HandleLimitClick();
-            SoundManager.GetInstance().PlayEffectSound(LocManager.GetInstance().GetAudioClip(bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
         }
 
         /// <summary>
@@ -852,7 +852,7 @@ namespace Game7
         private void HandleUndoButtonClick()
         {
             UIGame7Root.Instance.SendUndoBet();
-            SoundManager.GetInstance().PlayEffectSound(LocManager.GetInstance().GetAudioClip(bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
         }
     }
 }

@@ -30,7 +30,7 @@ namespace Game7
 
         private void HandOKEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(LMMonoSingleton<LocManager>.GetInstance().GetAudioFilesSE(bt.ROULETTE_CLICK2));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
 
             // A zero amount keeps the panel open and shows a tip for two seconds instead of
             // confirming.
@@ -44,14 +44,14 @@ namespace Game7
             }
             else
             {
-                UIGame7Root.Instance.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetMessageInfoLanguageByKey(k.KEY_GAME7_INPUT_ERROR), 2.0f);
+                UIGame7Root.Instance.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME7_INPUT_ERROR), 2.0f);
             }
         }
 
         private void HandNumberEvent( GameObject _go, PointerEventData _eventData )
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(LMMonoSingleton<LocManager>.GetInstance().GetAudioFilesSE(bt.ROULETTE_CLICK2));
-            // The limit checks the shown text, not the number; if getShowChipsString adds
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            // The limit checks the shown text, not the number; if ToMoneyString adds
             // separators, fewer than 18 digits fit.
             if (mNumText.text.Length < 18)//限制可下注數字的長度
             {
@@ -73,7 +73,7 @@ namespace Game7
 
             // Clears the keypad handlers that Init added.
             for( int i = 0; i < mNumberButton.Length; ++i)
-                EventTriggerListener.Get( mNumberButton[i].gameObject ).onClick = null;
+                EventTriggerListener.GetListener( mNumberButton[i].gameObject ).onClick = null;
 
 
             onInputOk = null;
@@ -113,7 +113,7 @@ namespace Game7
             }
             else
             {
-                mNumText.text = mTool.getShowChipsString(mNowNum);
+                mNumText.text = UtilityMethodCollection.ToMoneyString((double)mNowNum);
             }   
         }
 
@@ -124,7 +124,7 @@ namespace Game7
         public void Init()
         {
             for( int i = 0; i < mNumberButton.Length; ++i)
-                EventTriggerListener.Get( mNumberButton[i].gameObject ).onClick += HandNumberEvent;
+                EventTriggerListener.GetListener( mNumberButton[i].gameObject ).onClick += HandNumberEvent;
             
             mCloseBtn.onClick.AddListener(HandCloseEvent);
             mOkBtn.onClick.AddListener(HandOKEvent);
@@ -134,7 +134,7 @@ namespace Game7
 
         void HandDeleteEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(LMMonoSingleton<LocManager>.GetInstance().GetAudioFilesSE(bt.ROULETTE_CLICK2));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
 
             // Integer division drops the last digit: 123 becomes 12; at 0 it stays 0.
             mNowNum = mNowNum / 10;
@@ -143,7 +143,7 @@ namespace Game7
 
         void HandCloseEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(LMMonoSingleton<LocManager>.GetInstance().GetAudioFilesSE(bt.ROULETTE_CLICK2));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
 
             this.gameObject.SetActive(false);
             if (onInputClose != null)
