@@ -103,6 +103,7 @@ public partial class SoundManager
 
     private void cag()
     {
+        RegisterSounds(typeof(bt));
     }
 
     private void cah()

@@ -42,6 +42,7 @@ namespace GameServer
             h.Register(41, SendMail);
             Game21.Register();
             Game6.Register(h);
+            Game7.Register();
         }
 
         /// <summary>Three rooms a game, from the smallest stakes up.</summary>
