@@ -774,6 +774,18 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
       return mAccountBaseInfo != null;
     }
 
+    /// <summary>The client has no admin accounts.</summary>
+    internal bool CheckMeIsAdmin()
+    {
+      return false;
+    }
+
+    /// <summary>A guest plays without an account: none is logged in.</summary>
+    internal bool CheckMeIsGuest()
+    {
+      return mAccountBaseInfo == null;
+    }
+
     public void bxy()
     {
       LMMonoSingleton<GameManager>.GetInstance().FirstLogin = true;

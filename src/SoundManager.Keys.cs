@@ -106,6 +106,7 @@ public partial class SoundManager
 
     private void cah()
     {
+        RegisterSounds(typeof(Game17Sound));
     }
 
     private void cao()

@@ -1,5 +1,3 @@
-using LMGame;
-
 internal class SymbolPoolLocManager : LocManagerBase
 {
   private System.Collections.Generic.List<Language_FIVEDRAGONNEWItem> languageItems = new System.Collections.Generic.List<Language_FIVEDRAGONNEWItem>();
@@ -8,9 +6,9 @@ internal class SymbolPoolLocManager : LocManagerBase
   private System.Collections.Generic.List<Dragon_SymbolPoolNewItem> symbolPoolItems = new System.Collections.Generic.List<Dragon_SymbolPoolNewItem>();
   private System.Collections.Generic.List<Dragon_ReelProbabilityNewItem> reelProbabilityItems = new System.Collections.Generic.List<Dragon_ReelProbabilityNewItem>();
 
-  internal override GameConst.GameType GetGameName()
+  internal override mr.a GetGameName()
   {
-    return GameConst.GameType.FiveDragonNew;
+    return mr.a.FiveDragonNew;
   }
 
   /// <summary>
@@ -24,7 +22,7 @@ internal class SymbolPoolLocManager : LocManagerBase
     return "xx";
   }
 
-  internal override string GetText(int id, LocLanguage language)
+  internal override string GetText(int id, t language)
   {
     // Text ids are matched by mID, not by position, so gaps in the table are allowed.
     int index = this.languageItems.FindIndex(item => item.mID == id);
@@ -32,11 +30,11 @@ internal class SymbolPoolLocManager : LocManagerBase
     {
       switch (language)
       {
-        case LocLanguage.KEY_EN:
+        case t.KEY_EN:
           return this.languageItems[index].enValue;
-        case LocLanguage.KEY_TH:
+        case t.KEY_TH:
           return this.languageItems[index].thValue;
-        case LocLanguage.KEY_IN:
+        case t.KEY_IN:
           return this.languageItems[index].inValue;
       }
     }
@@ -83,15 +81,15 @@ internal class SymbolPoolLocManager : LocManagerBase
   internal override void Init()
   {
     LMMonoSingleton<GameRes>.GetInstance().LoadTable<Language_FIVEDRAGONNEW, Language_FIVEDRAGONNEWItem>("Language_fivedragonnew", false, false);
-    this.languageItems = LMMonoSingleton<GameRes>.GetInstance().GetTableList<Language_FIVEDRAGONNEWItem>();
+    this.languageItems = LMMonoSingleton<GameRes>.GetInstance().GetList<Language_FIVEDRAGONNEWItem>();
     LMMonoSingleton<GameRes>.GetInstance().LoadTable<Sound_FiveDragonNew, Sound_FiveDragonNewItem>("5DragonNewSound", false, false);
-    this.soundItems = LMMonoSingleton<GameRes>.GetInstance().GetTableList<Sound_FiveDragonNewItem>();
+    this.soundItems = LMMonoSingleton<GameRes>.GetInstance().GetList<Sound_FiveDragonNewItem>();
     LMMonoSingleton<GameRes>.GetInstance().LoadTable<Dragon_SymbolNew, Dragon_SymbolNewItem>("DragonNewSymbols", false, false);
-    this.symbolItems = LMMonoSingleton<GameRes>.GetInstance().GetTableList<Dragon_SymbolNewItem>();
+    this.symbolItems = LMMonoSingleton<GameRes>.GetInstance().GetList<Dragon_SymbolNewItem>();
     LMMonoSingleton<GameRes>.GetInstance().LoadTable<Dragon_SymbolPoolNew, Dragon_SymbolPoolNewItem>("DragonNewSymbolPool", false, false);
-    this.symbolPoolItems = LMMonoSingleton<GameRes>.GetInstance().GetTableList<Dragon_SymbolPoolNewItem>();
+    this.symbolPoolItems = LMMonoSingleton<GameRes>.GetInstance().GetList<Dragon_SymbolPoolNewItem>();
     LMMonoSingleton<GameRes>.GetInstance().LoadTable<Dragon_ReelProbabilityNew, Dragon_ReelProbabilityNewItem>("DragonNewReelProbability", false, false);
-    this.reelProbabilityItems = LMMonoSingleton<GameRes>.GetInstance().GetTableList<Dragon_ReelProbabilityNewItem>();
+    this.reelProbabilityItems = LMMonoSingleton<GameRes>.GetInstance().GetList<Dragon_ReelProbabilityNewItem>();
   }
 
   public string[] GetSymbolShorthands()

@@ -45,6 +45,7 @@ public class UILobby : MonoBehaviour
             case "5": lys(-10); break;
             case "6": lyt(-10); break;
             case "7": lyu(-10); break;
+            case "17": mn.bax(mn.uz, false); break;
             case "100": lym(); break;
             default: Debug.LogError("no lobby entry for game " + gameId); break;
         }

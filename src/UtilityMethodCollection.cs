@@ -112,6 +112,12 @@ internal static void OpenBankPage(bool IsCashType)
 			return tweener;
 		}
 
+	  /// <summary>One linear turn of the target, 360 degrees in a second; onComplete runs when it ends.</summary>
+	  internal static DG.Tweening.Tweener ToAngle360Tween(RectTransform target, TweenCallback onComplete)
+		{
+			return target.DOLocalRotate(new Vector3(0f, 0f, -360f), 1f).SetEase(Ease.Linear).OnComplete(onComplete);
+		}
+
 		internal static string ToMoneyString(this double value)
 		{
 			return value.ToString("N2");

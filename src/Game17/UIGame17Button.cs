@@ -106,7 +106,7 @@ namespace Game17
             // When the root says this is not a ratio game, the gamble button is forced hidden no
             // matter what the caller asked for; a missing root leaves the caller's value
             // unchanged.
-            if (UIGame17Root.Instance != null && !UIGame17Root.Instance.isRatioGame)
+            if (UIGame17Root.Get() != null && !UIGame17Root.Get().isRatioGame)
                 a = false;
             if (m_GambleButton != null)
                 m_GambleButton.gameObject.SetActive(a);
@@ -144,7 +144,7 @@ namespace Game17
 
                 // Auto-play during free games greys the button even when not animating, but the
                 // enabled flag below still follows isAnim alone.
-                if (isAnim || UIGame17Root.Instance.isFreeGameAutoMode)
+                if (isAnim || UIGame17Root.Get().isFreeGameAutoMode)
                     SetSpinBtnStateGray();
                 else
                     SetSpinBtnStateNormal();
@@ -156,7 +156,7 @@ namespace Game17
                 // The rotation is started on the auto icon even when that icon was just hidden for
                 // a zero count.
                 if (fUseAnim)
-                    _spinTurnTW = FF.ToAngle360Tween(m_SpinButton.transform.Find("icon_auto").GetComponent<RectTransform>(), null);
+                    _spinTurnTW = UtilityMethodCollection.ToAngle360Tween(m_SpinButton.transform.Find("icon_auto").GetComponent<RectTransform>(), null);
             }
             catch (System.Exception e)
             {
@@ -173,13 +173,13 @@ namespace Game17
             {
                 // When the root refuses the bet menu, an already open menu is closed rather than
                 // left open, and no click sound plays.
-                if (!UIGame17Root.Instance.canOpenBetMenu())//不可押注時
+                if (!UIGame17Root.Get().canOpenBetMenu())//不可押注時
                 {
                     m_BetRootGo.SetActive(false);
                     return;
                 }
 
-                LMMonoSingleton<SoundManager>.GetInstance().PlayEff(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundKey.FIVEDRAGON_CLICK));
+                LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK));
 
                 // Each allowed click flips the menu between shown and hidden.
                 if (m_BetRootGo.activeSelf)
@@ -198,8 +198,8 @@ namespace Game17
         /// </summary>
         private void onClickLeave()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEff(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundKey.FIVEDRAGON_CLICK));
-            UIGame17Root.Instance.ExitGame();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK));
+            UIGame17Root.Get().ExitGame();
         }
 
         /// <summary>
@@ -220,7 +220,7 @@ namespace Game17
         /// <param name="index"></param>
         private void onClickSelectPostleBet(int index)
         {
-            UIGame17Root.Instance.setCurBetStateFromLocal(index);
+            UIGame17Root.Get().setCurBetStateFromLocal(index);
         }
 
         /// <summary>
@@ -325,9 +325,9 @@ namespace Game17
         /// </summary>
         private void OnClickMachineBank()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEff(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundKey.FIVEDRAGON_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK));
             // Opens the odds list page through the shared helper.
-            FF.OpenBankPage(true);
+            UtilityMethodCollection.OpenBankPage(true);
         }
 
         /// <summary>
@@ -356,10 +356,10 @@ namespace Game17
         {
             // Free games start only when the root allows a spin, and the click sound plays only
             // then.
-            if (UIGame17Root.Instance.canStartSpin())
+            if (UIGame17Root.Get().canStartSpin())
             {
-                LMMonoSingleton<SoundManager>.GetInstance().PlayEff(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundKey.FIVEDRAGON_CLICK));
-                UIGame17Root.Instance.startLobbyFreeGame();
+                LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK));
+                UIGame17Root.Get().startLobbyFreeGame();
             }
         }
 
@@ -369,9 +369,9 @@ namespace Game17
         /// <param name="index"></param>
         private void onClickSelectBet(int index)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEff(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundKey.FIVEDRAGON_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK));
             // The sign gives the direction: +1 steps the bet up, -1 steps it down.
-            UIGame17Root.Instance.SetBetMoneyForSmallAmount(index);
+            UIGame17Root.Get().SetBetMoneyForSmallAmount(index);
         }
 
         /// <summary>
@@ -380,9 +380,9 @@ namespace Game17
         /// <param name="index"></param>
         private void onClickSelectBetForTwoDigi(int index)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEff(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundKey.FIVEDRAGON_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK));
             // The value passed is a round count such as 50, 100, 200 or 500, not a bet amount.
-            UIGame17Root.Instance.SetBetMoneyForBigAmount(index);
+            UIGame17Root.Get().SetBetMoneyForBigAmount(index);
         }
 
         /// <summary>
@@ -391,10 +391,10 @@ namespace Game17
         private void onClickSpecialForSkipAniButton()
         {
             // Stored only when a spin is allowed, like the free game and gamble buttons.
-            if (UIGame17Root.Instance.canStartSpin())
+            if (UIGame17Root.Get().canStartSpin())
             {
-                LMMonoSingleton<SoundManager>.GetInstance().PlayEff(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundKey.FIVEDRAGON_CLICK));
-                UIGame17Root.Instance.setSpecialForFastAni();
+                LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK));
+                UIGame17Root.Get().setSpecialForFastAni();
             }
         }
 
@@ -531,8 +531,8 @@ namespace Game17
         /// </summary>
         private void onClickOpenRule()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEff(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundKey.FIVEDRAGON_CLICK));
-            UIGame17Root.Instance.switchRuleInfo();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK));
+            UIGame17Root.Get().switchRuleInfo();
         }
 
         /// <summary>
@@ -570,9 +570,8 @@ namespace Game17
                 Button button = go.GetComponent<Button>();
                 if (button == null)
                 {
-                    // When the prefab has no Button, nothing useful is destroyed and the instance
-                    // stays in the menu without a handler.
-                    Destroy(button);
+                    // When the prefab has no Button, the copy is destroyed.
+                    Destroy(go);
                 }
                 else
                 {
@@ -686,8 +685,8 @@ namespace Game17
         /// </summary>
         private void onClickStopAuto()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEff(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundKey.FIVEDRAGON_CLICK));
-            UIGame17Root.Instance.stopAutoStart();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK));
+            UIGame17Root.Get().stopAutoStart();
         }
 
         /// <summary>
@@ -698,7 +697,7 @@ namespace Game17
         {
             // Same ratio-game rule as SetBetBtnVisible: outside ratio games the gamble button
             // stays hidden.
-            if (UIGame17Root.Instance != null && !UIGame17Root.Instance.isRatioGame)
+            if (UIGame17Root.Get() != null && !UIGame17Root.Get().isRatioGame)
                 a = false;
             if (m_GambleButton != null)
                 m_GambleButton.gameObject.SetActive(a);
@@ -842,8 +841,8 @@ namespace Game17
         /// </summary>
         private void OpRefreshWalletButton()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEff(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundKey.FIVEDRAGON_CLICK));
-            UIGame17Root.Instance.RecoveryForClient();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK));
+            UIGame17Root.Get().RecoveryForClient();
         }
 
         /// <summary>
@@ -867,10 +866,10 @@ namespace Game17
         /// </summary>
         private void onClickGamble()
         {
-            if (UIGame17Root.Instance.canStartSpin())
+            if (UIGame17Root.Get().canStartSpin())
             {
-                LMMonoSingleton<SoundManager>.GetInstance().PlayEff(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundKey.FIVEDRAGON_CLICK));
-                UIGame17Root.Instance.getInRatioModeForClient();
+                LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK));
+                UIGame17Root.Get().getInRatioModeForClient();
             }
         }
 
@@ -944,7 +943,7 @@ namespace Game17
                 Button button = go.GetComponent<Button>();
                 if (button == null)
                 {
-                    Destroy(button);
+                    Destroy(go);
                 }
                 else
                 {
@@ -972,7 +971,7 @@ namespace Game17
 
                 // While animating, the auto button reads as stop, otherwise as auto; if any of
                 // these children are missing, the failure is logged and later steps are skipped.
-                m_AutoButton.GetComponentInChildren<Text>().text = isAnim ? LMMonoSingleton<LocManager>.GetInstance().getString(LocalizeKey.KEY_GAME17_BUTTON_STOP) : LMMonoSingleton<LocManager>.GetInstance().getString(LocalizeKey.KEY_GAME17_BUTTON_AUTO);
+                m_AutoButton.GetComponentInChildren<Text>().text = isAnim ? LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME17_BUTTON_STOP) : LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME17_BUTTON_AUTO);
             }
             catch (System.Exception e)
             {
@@ -994,9 +993,9 @@ namespace Game17
         /// </summary>
         private void onClickAuto()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEff(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundKey.FIVEDRAGON_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK));
             // The auto button only opens or closes the round menu; it does not start play.
-            UIGame17Root.Instance.switchLeftButton();
+            UIGame17Root.Get().switchLeftButton();
         }
 
         /// <summary>
@@ -1023,8 +1022,8 @@ namespace Game17
         /// </summary>
         private void onClickStartAuto()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEff(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundKey.FIVEDRAGON_CLICK));
-            UIGame17Root.Instance.startAutoStart();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK));
+            UIGame17Root.Get().startAutoStart();
         }
 
         /// <summary>
@@ -1034,9 +1033,9 @@ namespace Game17
         {
             // The click sound plays only when the root actually starts a spin, so refused clicks
             // stay silent.
-            if (UIGame17Root.Instance.StartSpin())
+            if (UIGame17Root.Get().StartSpin())
             {
-                LMMonoSingleton<SoundManager>.GetInstance().PlayEff(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundKey.FIVEDRAGON_CLICK_SPIN));
+                LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK_SPIN));
             }
         }
     }

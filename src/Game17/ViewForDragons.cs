@@ -136,7 +136,7 @@ namespace Game17 {
 			if (Mathf.Abs(_offX) > _normalizedForOneOffset) {
 				// Whole pages dragged are added first; the remainder is then checked against a
 				// third of a page.
-				_curIndex += Mathf.FloorToInt(_offX / _normalizedForOneOffset);
+				_curIndex += (int)(_offX / _normalizedForOneOffset);
 			}
 
 			// The remainder keeps the sign of the drag, so a negative drag can still step back one
@@ -350,9 +350,7 @@ namespace Game17 {
 
 		private void OnItemBtnClick(int indx) {
 			if (_curIndex != indx) {
-				// Clamped to _totalCount, not _totalCount - 1; Update clamps again before
-				// indexing.
-				indx = Mathf.Clamp(indx, 0, _totalCount);
+				indx = Mathf.Clamp(indx, 0, _totalCount - 1);
 				_curIndex = indx;
 				_isDragEnd = true;
 			} else {

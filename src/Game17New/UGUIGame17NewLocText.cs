@@ -7,7 +7,7 @@ namespace Game17New
 	{		
 		public int locID;
 
-		public LangType locType;
+		public KEY locType;
 		
 		void Start()
 		{
@@ -21,18 +21,14 @@ namespace Game17New
 		public void ChangeLanguage()
 		{
 			string text = string.Empty;
-			// Only positive ids are looked up; zero or negative leaves the text empty.
-			if (locID > 0)
+			// A positive id is looked up, otherwise the id of locType.
+			if(locID > 0)
 			{
-				if(locID > 0)
-				{
-					text = LMMonoSingleton<LocManager>.GetInstance().GetText<SymbolPoolLocManager>(locID);
-				}
-				else
-				{
-					text = LMMonoSingleton<LocManager>.GetInstance().GetText<SymbolPoolLocManager>((int)locType);
-				}
-				
+				text = LMMonoSingleton<LocManager>.GetInstance().GetText<SymbolPoolLocManager>(locID);
+			}
+			else
+			{
+				text = LMMonoSingleton<LocManager>.GetInstance().GetText<SymbolPoolLocManager>((int)locType);
 			}
 			if(text != null && text.Length > 0)
 			{
@@ -63,7 +59,7 @@ namespace Game17New
 			ChangeLanguage();
 		}
 
-		public void ChangeLangType(LocKey key)
+		public void ChangeLangType(KEY key)
 		{
 			// The key is stored as a numeric id and looked up in this game's text table.
 			locID = (int)key;

@@ -77,8 +77,8 @@ namespace Game17New
 			m_BkgImage.enabled = index % 2 == 0;
 			m_NumText.text = roomInfo.roomId.ToString();
 			m_NickNameText.text = roomInfo.nickName;
-			m_MinorText.text = StringUtils.FormatNum(roomInfo.minor);
-			m_MiniText.text = StringUtils.FormatNum(roomInfo.mini);
+			m_MinorText.text = UtilityMethodCollection.ToMoneyString((double)roomInfo.minor);
+			m_MiniText.text = UtilityMethodCollection.ToMoneyString((double)roomInfo.mini);
 			// A room with no nickname is treated as empty and gets the PLAY look; an occupied room
 			// gets VIEW.
 			SetPlayBtnState(string.IsNullOrEmpty(roomInfo.nickName));
@@ -165,7 +165,7 @@ namespace Game17New
 		void Enter()
 		{
 			Debug.Log("enter room : " + this.name);
-			LMMonoSingleton<SoundManager>.GetInstance().PlayButtonSE(LMMonoSingleton<LocManager>.GetInstance().GetText(SoundKey.SevenPoker_CLICK));
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.SevenPoker_CLICK));
 			// Joins the dragon game room by its id; -1L is passed through unchanged.
 			LMMonoSingleton<LobbyManager>.GetInstance().EnterRoomRequest(UIRoomSlotMachine.GameDragonId, this._roomId.ToString(), -1L);
 		}

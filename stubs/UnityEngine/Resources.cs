@@ -179,7 +179,8 @@ namespace UnityEngine
         /// Tokens: Script (on the root), child/path/Script (a named child carrying a script),
         /// field[n] (an array's length), field=Script+child/Script (a GameObject field holding a row
         /// prefab), field!+Script (the field's child starts inactive and carries more scripts),
-        /// -field (the field stays unset), child/path.member=value (a value the prefab sets on a child's component).
+        /// -field (the field stays unset), child/path.member=value (a value the prefab sets on a child's component; for
+        /// an object or a component, value is a path under the root).
         /// </summary>
         public static GameObject Build(string name, string[] spec, bool asset)
         {
@@ -225,15 +226,21 @@ namespace UnityEngine
             foreach (Component c in t.gameObject.components)
             {
                 PropertyInfo p = c.GetType().GetProperty(member);
-                if (p != null && p.CanWrite) { p.SetValue(c, Parse(value, p.PropertyType)); return; }
-                FieldInfo f = c.GetType().GetField(member);
-                if (f != null) { f.SetValue(c, Parse(value, f.FieldType)); return; }
+                if (p != null && p.CanWrite) { p.SetValue(c, Parse(root, value, p.PropertyType)); return; }
+                FieldInfo f = c.GetType().GetField(member, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+                if (f != null && Cloner.IsSerialized(f)) { f.SetValue(c, Parse(root, value, f.FieldType)); return; }
             }
             throw new ArgumentException("prefab table: no member " + token);
         }
 
-        static object Parse(string value, Type type)
+        /// <summary>A value of the member's type; for an object or a component, value is the path of the object under the root.</summary>
+        static object Parse(GameObject root, string value, Type type)
         {
+            if (typeof(Object).IsAssignableFrom(type))
+            {
+                GameObject go = root.transform.Find(value).gameObject;
+                return type == typeof(GameObject) ? go : (object)go.GetComponent(type);
+            }
             return type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 

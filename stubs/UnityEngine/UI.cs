@@ -287,6 +287,9 @@ namespace UnityEngine.UI
         public virtual void OnDrag(PointerEventData eventData)
         {
             if (content != null) content.anchoredPosition += new Vector2(horizontal ? eventData.delta.x : 0, vertical ? eventData.delta.y : 0);
+            // Content wider than the view scrolls: a drag by the width it overhangs is the whole range.
+            float overhang = content == null ? 0 : content.sizeDelta.x - (viewport != null ? viewport : (RectTransform)transform).sizeDelta.x;
+            if (horizontal && overhang > 0) m_Normalized.x -= eventData.delta.x / overhang;
             onValueChanged.Invoke(m_Normalized);
         }
         public virtual void OnEndDrag(PointerEventData eventData) { }
