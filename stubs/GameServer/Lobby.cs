@@ -43,6 +43,7 @@ namespace GameServer
             Game21.Register();
             Game6.Register(h);
             Game7.Register();
+            Game17.Register();
         }
 
         /// <summary>Three rooms a game, from the smallest stakes up.</summary>
