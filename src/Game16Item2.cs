@@ -77,10 +77,10 @@ public class Game16Item2 : MonoBehaviour,ISelectGame
     {
         // Slots and bet codes are not in the same order: slots 2 and 3 show codes 701 and 702, and
         // slots 0 and 1 show codes 703 and 704. This matches the switch in ToogleShow.
-        WriteAllCoinData.SetText(oddsT[2], UIGame40Root.GetInstance().GetOdds(701,9).odds);
-        WriteAllCoinData.SetText(oddsT[3], UIGame40Root.GetInstance().GetOdds(702, 9).odds);
-        WriteAllCoinData.SetText(oddsT[0], UIGame40Root.GetInstance().GetOdds(703, 9).odds);
-        WriteAllCoinData.SetText(oddsT[1], UIGame40Root.GetInstance().GetOdds(704, 9).odds);
+        WriteAllCoinData.writeOddsText(oddsT[2], UIGame40Root.GetInstance().GetOdds(701,9).odds);
+        WriteAllCoinData.writeOddsText(oddsT[3], UIGame40Root.GetInstance().GetOdds(702, 9).odds);
+        WriteAllCoinData.writeOddsText(oddsT[0], UIGame40Root.GetInstance().GetOdds(703, 9).odds);
+        WriteAllCoinData.writeOddsText(oddsT[1], UIGame40Root.GetInstance().GetOdds(704, 9).odds);
     }
 
     void ToogleShow(int curtoogle)
@@ -110,8 +110,8 @@ public class Game16Item2 : MonoBehaviour,ISelectGame
                     // label. It throws if the text is empty or not numeric.
                     odds = float.Parse(oddsT[curtoogle].text.Substring(0, oddsT[curtoogle].text.Length));
                     UIGame40Root.GetInstance().ShowChips();
-                    UIGame40Root.GetInstance().ShowTouch(curItemId);
-                    UIGame40Root.GetInstance().ShowMove();
+                    UIGame40Root.GetInstance().SetCurrentBet(curItemId);
+                    UIGame40Root.GetInstance().upPanel();
                     // Maps slot to code offset: slot 0 gives 3, slot 1 gives 4, slot 2 gives 1 and
                     // slot 3 gives 2. For example, tapping slot 0 gives betType 703.
                     switch (curtoogle)
@@ -176,10 +176,10 @@ public class Game16Item2 : MonoBehaviour,ISelectGame
 
     public void OnOpenResult(LotteryProto.oneRoom baseInfo)
     {
-        WriteAllCoinData.SetText(oddsT[2], UIGame40Root.GetInstance().GetOdds(701, 9).odds);
-        WriteAllCoinData.SetText(oddsT[3], UIGame40Root.GetInstance().GetOdds(702, 9).odds);
-        WriteAllCoinData.SetText(oddsT[0], UIGame40Root.GetInstance().GetOdds(703, 9).odds);
-        WriteAllCoinData.SetText(oddsT[1], UIGame40Root.GetInstance().GetOdds(704, 9).odds);
+        WriteAllCoinData.writeOddsText(oddsT[2], UIGame40Root.GetInstance().GetOdds(701, 9).odds);
+        WriteAllCoinData.writeOddsText(oddsT[3], UIGame40Root.GetInstance().GetOdds(702, 9).odds);
+        WriteAllCoinData.writeOddsText(oddsT[0], UIGame40Root.GetInstance().GetOdds(703, 9).odds);
+        WriteAllCoinData.writeOddsText(oddsT[1], UIGame40Root.GetInstance().GetOdds(704, 9).odds);
     }
 
     public float GetOdds()
@@ -246,8 +246,8 @@ public class Game16Item2 : MonoBehaviour,ISelectGame
                     curBtn = toogleType[curtoogle].gameObject;
                     odds = float.Parse(oddsT[curtoogle].text.Substring(0, oddsT[curtoogle].text.Length));
                     UIGame40Root.GetInstance().ShowChips();
-                    UIGame40Root.GetInstance().ShowTouch(curItemId);
-                    UIGame40Root.GetInstance().ShowMove();
+                    UIGame40Root.GetInstance().SetCurrentBet(curItemId);
+                    UIGame40Root.GetInstance().upPanel();
                     switch (curtoogle)
                     {
                         case 0:

@@ -69,9 +69,9 @@ public class Game16Item3 : MonoBehaviour,ISelectGame
     {
         // This local int hides the float field odds; the field is not changed here.
         int odds = UIGame40Root.GetInstance().GetOdds(601, 8).odds;
-        WriteAllCoinData.SetText(oddsT[0], odds);
+        WriteAllCoinData.writeOddsText(oddsT[0], odds);
         odds = UIGame40Root.GetInstance().GetOdds(602, 8).odds;
-        WriteAllCoinData.SetText(oddsT[1], odds);
+        WriteAllCoinData.writeOddsText(oddsT[1], odds);
     }
 
     public void Reset(int index)
@@ -134,8 +134,8 @@ public class Game16Item3 : MonoBehaviour,ISelectGame
                     // whole string.
                     odds = float.Parse(oddsT[curtoogle].text.Substring(0, oddsT[curtoogle].text.Length));
                     UIGame40Root.GetInstance().ShowChips();
-                    UIGame40Root.GetInstance().ShowTouch(curItemId);
-                    UIGame40Root.GetInstance().ShowMove();
+                    UIGame40Root.GetInstance().SetCurrentBet(curItemId);
+                    UIGame40Root.GetInstance().upPanel();
                 }
             }
             else
@@ -172,9 +172,9 @@ public class Game16Item3 : MonoBehaviour,ISelectGame
     public void OnOpenResult(LotteryProto.oneRoom baseInfo)
     {
         int odds = UIGame40Root.GetInstance().GetOdds(601, 8).odds;
-        WriteAllCoinData.SetText(oddsT[0], odds);
+        WriteAllCoinData.writeOddsText(oddsT[0], odds);
         odds = UIGame40Root.GetInstance().GetOdds(602, 8).odds;
-        WriteAllCoinData.SetText(oddsT[1], odds);
+        WriteAllCoinData.writeOddsText(oddsT[1], odds);
     }
 
     public int GetId()
@@ -219,8 +219,8 @@ public class Game16Item3 : MonoBehaviour,ISelectGame
                     betType = 601 + typeLast;
                     odds = float.Parse(oddsT[curtoogle].text.Substring(0, oddsT[curtoogle].text.Length));
                     UIGame40Root.GetInstance().ShowChips();
-                    UIGame40Root.GetInstance().ShowTouch(curItemId);
-                    UIGame40Root.GetInstance().ShowMove();
+                    UIGame40Root.GetInstance().SetCurrentBet(curItemId);
+                    UIGame40Root.GetInstance().upPanel();
                 }
             }
             else

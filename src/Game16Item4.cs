@@ -102,9 +102,9 @@ public class Game16Item4 : MonoBehaviour, ISelectGame
         // Each itemId takes two consecutive codes. For example, itemId 3 reads codes 907 and 908
         // from group 11.
         int odds = UIGame40Root.GetInstance().GetOdds(itemId * 2 + 901, 11).odds;
-        WriteAllCoinData.SetText(oddsT[0], odds);
+        WriteAllCoinData.writeOddsText(oddsT[0], odds);
         odds = UIGame40Root.GetInstance().GetOdds(itemId * 2 + 902, 11).odds;
-        WriteAllCoinData.SetText(oddsT[1], odds);
+        WriteAllCoinData.writeOddsText(oddsT[1], odds);
     }
 
     void InitUI()
@@ -143,8 +143,8 @@ public class Game16Item4 : MonoBehaviour, ISelectGame
                     // text.
                     odds = float.Parse(oddsT[curtoogle].text.Substring(0, oddsT[curtoogle].text.Length));
                     UIGame40Root.GetInstance().ShowChips();
-                    UIGame40Root.GetInstance().ShowTouch(curItemId);
-                    UIGame40Root.GetInstance().ShowMove();
+                    UIGame40Root.GetInstance().SetCurrentBet(curItemId);
+                    UIGame40Root.GetInstance().upPanel();
                 }
             }
             else
@@ -170,9 +170,9 @@ public class Game16Item4 : MonoBehaviour, ISelectGame
     {
         this.itemId = itemId;
         int odds = UIGame40Root.GetInstance().GetOdds(itemId * 2 + 901, 11).odds;
-        WriteAllCoinData.SetText(oddsT[0], odds);
+        WriteAllCoinData.writeOddsText(oddsT[0], odds);
         odds = UIGame40Root.GetInstance().GetOdds(itemId * 2 + 902, 11).odds;
-        WriteAllCoinData.SetText(oddsT[1], odds);
+        WriteAllCoinData.writeOddsText(oddsT[1], odds);
     }
 
     public void SetAllToDisable()
@@ -251,8 +251,8 @@ public class Game16Item4 : MonoBehaviour, ISelectGame
                     betType = itemId * 2 + (901 + typeLast);
                     odds = float.Parse(oddsT[curtoogle].text.Substring(0, oddsT[curtoogle].text.Length));
                     UIGame40Root.GetInstance().ShowChips();
-                    UIGame40Root.GetInstance().ShowTouch(curItemId);
-                    UIGame40Root.GetInstance().ShowMove();
+                    UIGame40Root.GetInstance().SetCurrentBet(curItemId);
+                    UIGame40Root.GetInstance().upPanel();
                 }
             }
             else

@@ -96,8 +96,8 @@ public class Game16Item5 : MonoBehaviour, ISelectGame
                     // chips are shown.
                     odds = float.Parse(oddsT[curtoogle].text.Substring(0, oddsT[curtoogle].text.Length));
                     UIGame40Root.GetInstance().ShowChips();
-                    UIGame40Root.GetInstance().ShowTouch(curItemId);
-                    UIGame40Root.GetInstance().ShowMove();
+                    UIGame40Root.GetInstance().SetCurrentBet(curItemId);
+                    UIGame40Root.GetInstance().upPanel();
                 }
             }
             else
@@ -143,11 +143,11 @@ public class Game16Item5 : MonoBehaviour, ISelectGame
         // For example, itemId 2 reads codes 1007, 1008 and 1009 from group 12 into slots 0, 1 and
         // 2.
         int odds = UIGame40Root.GetInstance().GetOdds(itemId*3+1001, 12).odds;
-        WriteAllCoinData.SetText(oddsT[0], odds);
+        WriteAllCoinData.writeOddsText(oddsT[0], odds);
         odds = UIGame40Root.GetInstance().GetOdds(itemId * 3 + 1002, 12).odds;
-        WriteAllCoinData.SetText(oddsT[1], odds);
+        WriteAllCoinData.writeOddsText(oddsT[1], odds);
         odds = UIGame40Root.GetInstance().GetOdds(itemId * 3 + 1003, 12).odds;
-        WriteAllCoinData.SetText(oddsT[2], odds);
+        WriteAllCoinData.writeOddsText(oddsT[2], odds);
     }
 
     private void OnEnable()
@@ -173,11 +173,11 @@ public class Game16Item5 : MonoBehaviour, ISelectGame
     {
         this.itemId = itemId;
         int odds = UIGame40Root.GetInstance().GetOdds(itemId * 3 + 1001, 12).odds;
-        WriteAllCoinData.SetText(oddsT[0], odds);
+        WriteAllCoinData.writeOddsText(oddsT[0], odds);
         odds = UIGame40Root.GetInstance().GetOdds(itemId * 3 + 1002, 12).odds;
-        WriteAllCoinData.SetText(oddsT[1], odds);
+        WriteAllCoinData.writeOddsText(oddsT[1], odds);
         odds = UIGame40Root.GetInstance().GetOdds(itemId * 3 + 1003, 12).odds;
-        WriteAllCoinData.SetText(oddsT[2], odds);
+        WriteAllCoinData.writeOddsText(oddsT[2], odds);
     }
 
     public void OnGoToBetSucc(LotteryProto.oneRoom idInfo)
@@ -249,8 +249,8 @@ public class Game16Item5 : MonoBehaviour, ISelectGame
                     betType = itemId * 3 + (1001 + typeLast);
                     odds = float.Parse(oddsT[curtoogle].text.Substring(0, oddsT[curtoogle].text.Length));
                     UIGame40Root.GetInstance().ShowChips();
-                    UIGame40Root.GetInstance().ShowTouch(curItemId);
-                    UIGame40Root.GetInstance().ShowMove();
+                    UIGame40Root.GetInstance().SetCurrentBet(curItemId);
+                    UIGame40Root.GetInstance().upPanel();
                 }
             }
             else

@@ -14,20 +14,39 @@ public class GameIDManager : MonoBehaviour
 	public Text dTimee;
 
 	public Text pId;
+
+	//键盘输入的号码与金额、赔率、折扣
+	[SerializeField]
+	private Text numText;
+	[SerializeField]
+	private Text betText;
+	[SerializeField]
+	private Text oddsText;
+	[SerializeField]
+	private Text discText;
+
+	const int SUBCMD_SEND_BET = 1;
+
+	private int betNum;
+	private int betMoney;
+	private int curBet;
+	private int countryType;
+	private string gameUniqueId;
+	private string dateStr;
 	/// <summary>
 	/// Both setters overwrite win text, player ID and time, and pin the time label to x = -50.
 	/// </summary>
 	public virtual void SetSpinData(int winScore, string pid, string dtTxt)
 	{
-		// Shows the win score formatted by WriteAllCoinData.GetThousandStr.
-		ctry.text = WriteAllCoinData.GetThousandStr(winScore);
+		// Shows the win score formatted by the money formatter.
+		ctry.text = UtilityMethodCollection.ToMoneyString((double)winScore);
 		pId.text = pid;
 		dTimee.text = dtTxt;
 		dTimee.GetComponent<RectTransform>().anchoredPosition = new Vector2(-50, 0);
 	}
 	public virtual void UpDateNetData(int winS, string pid, string stimetr)
 	{
-		ctry.text = WriteAllCoinData.GetThousandStr(winS);
+		ctry.text = UtilityMethodCollection.ToMoneyString((double)winS);
 		pId.text = pid;
 		dTimee.text = stimetr;
 		dTimee.GetComponent<RectTransform>().anchoredPosition = new Vector2(-50, 0);
@@ -180,9 +199,136 @@ public class GameIDManager : MonoBehaviour
 
 	}
 
+	/// <summary>
+	/// The bet game this panel is (its room type); its option panels get their row ids.
+	/// </summary>
+	public virtual void setMultpleChoiceInterface(int type)
+	{
+		curRoomType = type;
+		ISelectGame[] items = GetComponentsInChildren<ISelectGame>(true);
+		for (int i = 0; i < items.Length; i++)
+		{
+			items[i].SetCurId(i);
+		}
+	}
 
+	/// <summary>
+	/// The period the bets are for: the lottery, the period id and its date.
+	/// </summary>
+	public virtual void Live_NextLogic(int country, string uniqueId, string date)
+	{
+		countryType = country;
+		gameUniqueId = uniqueId;
+		dateStr = date;
+		ctry.text = WriteAllCoinData.getLotteryType(country);
+		pId.text = uniqueId;
+		dTimee.text = date;
+	}
 
+	/// <summary>
+	/// A room of the game: when its bets close; the option panels show its odds.
+	/// </summary>
+	public virtual void LiveGameTime(LotteryProto.oneRoom room)
+	{
+		dTimee.text = dateStr + " " + room.closeTime;
+		foreach (ISelectGame item in GetComponentsInChildren<ISelectGame>(true))
+		{
+			item.OnOpenResult(room);
+		}
+	}
 
+	/// <summary>
+	/// The number typed on the keypad, with the room's odds for the game's type.
+	/// </summary>
+	public virtual void SetNum(int num)
+	{
+		betNum = num;
+		numText.text = num.ToString();
+		WriteAllCoinData.writeRespOdds(oddsText, UIGame40Root.GetInstance().GetOdds(curRoomType, curRoomType).odds);
+	}
 
+	/// <summary>
+	/// The amount typed on the keypad, with the room's discount on it.
+	/// </summary>
+	public virtual void SetBetCount(int money)
+	{
+		betMoney = money;
+		WriteAllCoinData.writeMoney(betText, money);
+		int coin = (int)LoginManager.GetInstance().bxj().coin;
+		WriteAllCoinData.writeMoney(discText, (long)UIGame40Root.GetInstance().calcDiscount(coin, money));
+	}
 
+	/// <summary>
+	/// The option row touched is the bet; the other rows are cleared.
+	/// </summary>
+	public virtual void SetCurrentBet(int index)
+	{
+		curBet = index;
+		ISelectGame[] items = GetComponentsInChildren<ISelectGame>(true);
+		for (int i = 0; i < items.Length; i++)
+		{
+			if (i != index)
+			{
+				items[i].ClearBets();
+			}
+		}
+	}
+
+	/// <summary>
+	/// Sends the bet made: the number with the game's type, or the option chosen, and the amount.
+	/// </summary>
+	public virtual void SubmitAllBets()
+	{
+		ISelectGame[] items = GetComponentsInChildren<ISelectGame>(true);
+		LotteryProto.CS_SUBS_SEND_BET bet = new LotteryProto.CS_SUBS_SEND_BET();
+		bet.roomType = curRoomType;
+		bet.countryType = countryType;
+		bet.gameUniqueId = gameUniqueId;
+		bet.betType = curBet < items.Length ? items[curBet].GetBetType() : curRoomType;
+		bet.betNum = betNum;
+		bet.money = betMoney;
+		if (bet.money <= 0 || bet.betType == 0 && items.Length > 0)
+		{
+			UIGame40Root.GetInstance().ShowTips(LocManager.GetInstance().GetText(KEY.KEY_LOTTERY_BET_EMPTY));
+			return;
+		}
+		mn.uyx(matchid.CMD_GAME_MESSAGE, "40", SUBCMD_SEND_BET, JsonUtility.ToJson(bet));
+	}
+
+	/// <summary>
+	/// Drops the bet being made: number, amount and the options chosen.
+	/// </summary>
+	public virtual void CancelCreateTitem()
+	{
+		betNum = 0;
+		betMoney = 0;
+		numText.text = string.Empty;
+		betText.text = string.Empty;
+		oddsText.text = string.Empty;
+		discText.text = string.Empty;
+		foreach (ISelectGame item in GetComponentsInChildren<ISelectGame>(true))
+		{
+			item.ClearBets();
+		}
+	}
+
+	public virtual void OnMaskClosed()
+	{
+
+	}
+
+	public virtual void BetHash(int id)
+	{
+
+	}
+
+	public virtual void setBetHash()
+	{
+
+	}
+
+	public virtual void AutoBet(bool isAuto)
+	{
+
+	}
 }

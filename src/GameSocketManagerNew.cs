@@ -547,6 +547,7 @@ public static partial class GameSocketManager
         // Queued socket events are dispatched first, so the callbacks update timers and status
         // before the checks below.
         NewWebSocket.Dispatch_Message();
+        dealRevertGameTimer();
         // After SendReconnectLogin the reply has 3 seconds (goToLogin). Until ClearNeedReConnect
         // is called, the heartbeat clock is pinned to now and the rest of the update is skipped,
         // so neither heartbeats nor reconnect checks run meanwhile.

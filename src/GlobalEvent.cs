@@ -5,6 +5,9 @@ public enum GlobalEvent
     SC_LOGINSUCC,
     UpdataAccountCoin,
     OnProfileChange,
+    RoomStatus,
+    DebugRevert,
+    DownLinkReconnect,
 }
 
 /// <summary>A listener of a GlobalEventNotify event: the event's id and its payload.</summary>

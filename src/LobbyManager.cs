@@ -117,10 +117,11 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         if (message.Parse<SC_CMD_RECONNECT_LOGIN>().body.result)
         {
             GameSocketManager.ClearNeedReConnect();
+            GlobalEventNotify.GetInstance().Notify((int)GlobalEvent.DownLinkReconnect, null);
         }
     }
 
-    /// <summary>An entered room is kept and its game's scene loaded; a refusal shows the server's error.</summary>
+    /// <summary>An entered room is kept (its game's root is told of its new status) and its game's scene loaded; a refusal shows the server's error.</summary>
     private void OnRoomEnter(JsonTextMessage message)
     {
         mn.bas(mn.sn);
@@ -128,6 +129,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         if (response.body.result)
         {
             bjz(response.body);
+            GlobalEventNotify.GetInstance().Notify((int)GlobalEvent.RoomStatus, null);
             ClientStateMachine.ChangeState("CStateGame");
         }
         else

@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using Firebase.Messaging;
 
 
-public class UIGame40RootV : MonoBehaviour
+public class UIGame40Root : MonoBehaviour
 {
     [HideInInspector]
     public enum KeyState
@@ -26,9 +26,9 @@ public class UIGame40RootV : MonoBehaviour
         bet
     }
 
-    const int EVT_ROOM_STATUS = 6;
-    const int EVT_DEBUG_REVERT = 9;
-    const int EVT_RECONNECT = 14;
+    const int EVT_ROOM_STATUS = (int)GlobalEvent.RoomStatus;
+    const int EVT_DEBUG_REVERT = (int)GlobalEvent.DebugRevert;
+    const int EVT_RECONNECT = (int)GlobalEvent.DownLinkReconnect;
 
     const int CMD_BET_RES = 1;
     const int CMD_BACK_LOBBY = 12;
@@ -83,7 +83,7 @@ public class UIGame40RootV : MonoBehaviour
     GameObject imgMask;
     //小游戏页面
     [SerializeField]
-    UILotteryGamePage smallGamePage;
+    UILotteryPage smallGamePage;
 
 
     LotteryProto.SC_SUBS_GAME_STATUS gameStatus = new LotteryProto.SC_SUBS_GAME_STATUS();
@@ -112,7 +112,11 @@ public class UIGame40RootV : MonoBehaviour
 
     int mLogicSeq;
 
-    private static UIGame40RootV _instance;
+    private static UIGame40Root _instance;
+
+    //上期金额
+    [SerializeField]
+    LastAmountManager lastAmount;
 
     public void btnSubPageALLBetVLogic()
     {
@@ -140,18 +144,18 @@ public class UIGame40RootV : MonoBehaviour
 
     private void LoadGameStatus()
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body sc = LobbyManager.GetInstance().getEnterRoomRes();
+        ClientProto.SC_CMD_ROOM_ENTER_body sc = LobbyManager.GetInstance().bjy();
         if (sc != null)
         {
             if (sc.isReconnect)
             {
-                GameObject tipsObj = UILayerManager.ShowLayer(UILayerManager.GetTipsName(), false);
+                GameObject tipsObj = mn.bax(mn.zx(), false);
                 if (tipsObj != null)
                 {
                     UITipsPage tips = tipsObj.GetComponent<UITipsPage>();
                     if (tips != null)
                     {
-                        tips.showTips(LocManager.GetInstance().getStr(KEY.KEY_GAME4_REVERT_OVER), 1f);
+                        tips.ShowUITips(LocManager.GetInstance().GetText(KEY.KEY_GAME4_REVERT_OVER), 1f);
                     }
                 }
             }
@@ -160,9 +164,20 @@ public class UIGame40RootV : MonoBehaviour
             mLogicSeq = gameStatus.logicSeq;
             curCountryId = gameStatus.countryType;
 
-            myCoin.text = NumberUtil.ScientificNotation(LoginManager.GetInstance().getLocalPlayerInfo().coin);
+            myCoin.text = UtilityMethodCollection.ToMoneyString((double)LoginManager.GetInstance().bxj().coin);
 
-            myName.text = LoginManager.GetInstance().getLocalPlayerInfo().name;
+            myName.text = LoginManager.GetInstance().bxj().name;
+
+            // A reload replaces the rows and games instead of adding them again; the game shown stays shown.
+            bool shown = currentItem < allGame.Count && allGame[currentItem].activeSelf;
+            foreach (GameObject old in allGame)
+            {
+                Destroy(old);
+            }
+            allGame.Clear();
+            options.Clear();
+            record.Clear();
+            dropDown.options.Clear();
 
             // QUICK BET is always added first, so it is always dropdown row 0 and allGame[0].
             // upPanel and the odds fan-out below rely on this.
@@ -177,13 +192,15 @@ public class UIGame40RootV : MonoBehaviour
             }
 
 
-            // The games are built from record after every option has been added. A second call
-            // (onRoomStatus or a reconnect) appends to options, record and allGame again without
-            // clearing them, creating more game objects and more dropdown rows.
+            // The games are built from record after every option has been added.
             CreateGames();
             //下拉框增加内容
 
             dropDown.AddOptions(options);
+            if (shown && currentItem < allGame.Count)
+            {
+                allGame[currentItem].SetActive(true);
+            }
 
             for (int j = 0; j < allGame.Count; j++)
             {
@@ -220,15 +237,17 @@ public class UIGame40RootV : MonoBehaviour
         //遮罩关闭
         imageMask.GetComponent<Button>().onClick.AddListener(closeImg);
 
-        GameManager.GetInstance().setCurrentFunction(FuncType.enFunc_Lottery);
+        GameManager.GetInstance().playerData = mw.enFunc_Lottery;
 
         speace4D = PlayerPrefs.GetInt("Special4D");
 
-        GlobalEventNotify.GetInstance().addCmdListenner(EVT_ROOM_STATUS, onRoomStatus);
+        GlobalEventNotify.GetInstance().AddListener(EVT_ROOM_STATUS, onRoomStatus);
 
-        GlobalEventNotify.GetInstance().addCmdListenner(EVT_DEBUG_REVERT, OnDebugRevert);
+        GlobalEventNotify.GetInstance().AddListener(EVT_DEBUG_REVERT, OnDebugRevert);
 
-        GlobalEventNotify.GetInstance().addCmdListenner(EVT_RECONNECT, DownLinkReconnect);
+        GlobalEventNotify.GetInstance().AddListener(EVT_RECONNECT, DownLinkReconnect);
+        GameSocketManager.AddMessageHandle("40", CMD_BET_RES, OnBetRes);
+        GameSocketManager.AddMessageHandle("40", CMD_BACK_LOBBY, OnBackLobby);
         LoadGameStatus();
     }
     //遮罩关闭事件
@@ -298,19 +317,21 @@ public class UIGame40RootV : MonoBehaviour
 
     public void clearFrequencyNum()
     {
-        keysObj.GetComponent<UIGame40Keys>().deleteFrequencyNum();
+        keysObj.GetComponent<UIGame40Keys>().clearFrequencyNum();
     }
     void OnDestroy()
     {
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstance().removeCmdListenner(EVT_ROOM_STATUS, onRoomStatus);
+            GlobalEventNotify.GetInstance().RemoveListener(EVT_ROOM_STATUS, onRoomStatus);
 
-            GlobalEventNotify.GetInstance().removeCmdListenner(EVT_DEBUG_REVERT, OnDebugRevert);
+            GlobalEventNotify.GetInstance().RemoveListener(EVT_DEBUG_REVERT, OnDebugRevert);
 
-            GlobalEventNotify.GetInstance().removeCmdListenner(EVT_RECONNECT, DownLinkReconnect);
+            GlobalEventNotify.GetInstance().RemoveListener(EVT_RECONNECT, DownLinkReconnect);
 
         }
+        GameSocketManager.RemoveMessageHandle("40", CMD_BET_RES, OnBetRes);
+        GameSocketManager.RemoveMessageHandle("40", CMD_BACK_LOBBY, OnBackLobby);
         // The mask listener is removed here, while the event listeners above are removed only when
         // the notifier still exists, which avoids creating a new one during shutdown.
         imageMask.GetComponent<Button>().onClick.RemoveListener(closeImg);
@@ -464,12 +485,12 @@ public class UIGame40RootV : MonoBehaviour
             // A jetton of -999999999 or lower is treated as no coin update.
             if (operation.jetton > -999999999)
             {
-                LoginManager.GetInstance().updateCoin(operation.jetton);
+                LoginManager.GetInstance().bxk(operation.jetton);
             }
 
-            if (StateManager.GetCurrentState() == "CStateGame")
+            if (ClientStateMachine.GetCurrentGameState() == "CStateGame")
             {//状态已经是Game，所以直接退出
-                StateManager.SetState("CStateHome", false);
+                ClientStateMachine.ChangeState("CStateHome", false);
                 LobbyManager.GetInstance().SetBackReason(string.Empty);
                 // A reason of "0" or empty leaves the back reason blank. A numeric reason is
                 // looked up as a KEY, and any other text is shown as given.
@@ -479,7 +500,7 @@ public class UIGame40RootV : MonoBehaviour
                     bool isNum = Int32.TryParse(operation.reason, out reasonIndex);
                     if (isNum)
                     {
-                        LobbyManager.GetInstance().SetBackReason(LocManager.GetInstance().getStr((KEY)reasonIndex));
+                        LobbyManager.GetInstance().SetBackReason(LocManager.GetInstance().GetText((KEY)reasonIndex));
                     }
                     else
                     {
@@ -497,7 +518,7 @@ public class UIGame40RootV : MonoBehaviour
         if (pin.isOk)
         {
             allGame[currentItem].GetComponent<GameIDManager>().CancelCreateTitem();
-            var uigame = UILayerManager.ShowUI(UILayerManager.LotteryDetailsName, LayerType.PageTwo);
+            var uigame = mn.bax(mn.wa, false);
             if (uigame != null)
             {
                 var comp = uigame.GetComponent<UILotteryDetailsPage>();
@@ -510,13 +531,13 @@ public class UIGame40RootV : MonoBehaviour
         else
         {
             Debug.LogError("当前接收的错误信息为：" + pin.error);
-            UIGame40Root.GetInstance().ShowTopHint(pin.error);
+            UIGame40Root.GetInstance().ShowTips(pin.error);
         }
     }
 
     void DownLinkReconnect(int operation, object orgData)
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body sc = LobbyManager.GetInstance().getEnterRoomRes();
+        ClientProto.SC_CMD_ROOM_ENTER_body sc = LobbyManager.GetInstance().bjy();
         if (sc == null)
         {
             return;
@@ -586,26 +607,26 @@ public class UIGame40RootV : MonoBehaviour
 
     public void ShowTips(string msg)
     {
-        GameObject tipsObj = UILayerManager.ShowLayer(UILayerManager.GetTipsName(), false);
+        GameObject tipsObj = mn.bax(mn.zx(), false);
         if (tipsObj != null)
         {
             UITipsPage tips = tipsObj.GetComponent<UITipsPage>();
             if (tips != null)
             {
-                tips.showTips(msg, 1f);
+                tips.ShowUITips(msg, 1f);
             }
         }
     }
 
     public void ShowTipsText(string msg)
     {
-        GameObject tipsObj = UILayerManager.ShowLayer(UILayerManager.GetTipsName(), false);
+        GameObject tipsObj = mn.bax(mn.zx(), false);
         if (tipsObj != null)
         {
             UITipsPage tips = tipsObj.GetComponent<UITipsPage>();
             if (tips != null)
             {
-                tips.showTips(msg, 1f);
+                tips.ShowUITips(msg, 1f);
             }
         }
     }
@@ -774,20 +795,20 @@ public class UIGame40RootV : MonoBehaviour
         {
             Debug.LogError("ProcessNeedRevertGame:" + seq + ":" + mLogicSeq);
             mLogicSeq = -1;
-            GSM.createRevertGameTimer(Time.realtimeSinceStartup + 2.0f);
-            GSM.dealRevertGameTimer();
+            GameSocketManager.createRevertGameTimer(Time.realtimeSinceStartup + 2.0f);
+            GameSocketManager.dealRevertGameTimer();
             return true;
         }
         mLogicSeq = seq;
         return false;
     }
 
-    public static UIGame40RootV GetInstance()
+    public static UIGame40Root GetInstance()
     {
         return _instance;
     }
 
-    public static UIGame40RootV GetCurrent()
+    public static UIGame40Root GetCurrent()
     {
         return _instance;
     }
@@ -924,13 +945,13 @@ public class UIGame40RootV : MonoBehaviour
         }
     }
 
-    public LotteryProto.roomOdds GetOdds(int anArg) //传入小游戏类型
+    public LotteryProto.roomOdds GetOdds(int anArg, int roomType) //传入小游戏类型
     {
         // An empty roomOdds is returned when no room or bet type matches, never null.
         LotteryProto.roomOdds info = new LotteryProto.roomOdds();
         for (int i = 0; i < gameStatus.roomLists.Length; i++)
         {
-            if (currentItem == gameStatus.roomLists[i].roomType)
+            if (roomType == gameStatus.roomLists[i].roomType)
             {
                 for (int j = 0; j < gameStatus.roomLists[i].odds.Length; j++)
                 {
@@ -1020,5 +1041,49 @@ public class UIGame40RootV : MonoBehaviour
     public int GetLogicSeq()
     {
         return mLogicSeq;
+    }
+
+    public static UIGame40Root Get()
+    {
+        return FindObjectOfType<UIGame40Root>();
+    }
+
+    // 游戏消息：押注结果与返回大厅，经过序号检查后交给 OnDebugRevert
+    void OnBetRes(JsonTextMessage m)
+    {
+        DebugRevertInfo info = new DebugRevertInfo();
+        info.cmd = CMD_BET_RES;
+        info.betBody = m.Parse<LotteryProto.SC_SEND_BET>().body;
+        GlobalEventNotify.GetInstance().Notify(EVT_DEBUG_REVERT, info);
+    }
+
+    void OnBackLobby(JsonTextMessage m)
+    {
+        DebugRevertInfo info = new DebugRevertInfo();
+        info.cmd = CMD_BACK_LOBBY;
+        info.rBody = m.Parse<LotteryProto.SC_ROOM_BACKLOBBY>().body;
+        GlobalEventNotify.GetInstance().Notify(EVT_DEBUG_REVERT, info);
+    }
+
+    // 选项面板：选中后键盘输入金额，取消或下注成功后清空金额并降下键盘
+    public void ShowChips()
+    {
+        btnData = BtnState.bet;
+    }
+
+    public void ResetChips()
+    {
+        clearFrequencyNum();
+        downPanel();
+    }
+
+    public void CloseLastAmount()
+    {
+        lastAmount.gameObject.SetActive(false);
+    }
+
+    public void PlayBaibeiCoin(int coin)
+    {
+        ShowTips(UtilityMethodCollection.ToMoneyString((double)coin));
     }
 }

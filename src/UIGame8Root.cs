@@ -5,6 +5,9 @@ public class UIGame8Root : MonoBehaviour
 {
     private int logicSeq;
 
+    [SerializeField]
+    private GameObject liveOffRoom;
+
     public static UIGame8Root Get()
     {
         return FindObjectOfType<UIGame8Root>();
@@ -13,5 +16,11 @@ public class UIGame8Root : MonoBehaviour
     public int getLogicSeq()
     {
         return logicSeq;
+    }
+
+    /// <summary>Shows the notice that the room's live stream is off the air.</summary>
+    public void ShowLiveOffRoom()
+    {
+        liveOffRoom.SetActive(true);
     }
 }

@@ -21,7 +21,7 @@ public class UILotteryLiveInit : MonoBehaviour {
 		if (!isStart)
         {
             isStart = true;
-            lp.InitLotteryColor(0);
+            lp.LotteryClickClolor(0);
             cn1.transform.Find("ImageCheck").gameObject.SetActive(true);
             cn2.transform.Find("ImageCheck").gameObject.SetActive(false);
             ChangeLanguage();

@@ -181,9 +181,9 @@ public class UILotteryLiveStream : MonoBehaviour {
 
     void ShowLiveOffRoom()
     {
-        if (UIGame8Root.Instance != null)
+        if (UIGame8Root.Get() != null)
         {
-            UIGame8Root.Instance.ShowLiveOffRoom();
+            UIGame8Root.Get().ShowLiveOffRoom();
         }
     }
 

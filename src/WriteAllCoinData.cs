@@ -71,9 +71,9 @@ public class WriteAllCoinData : MonoBehaviour
     public void WriteNumberBatch(Text _lastGrandPrize, Text _betValue, Text _winValue, long _lastGrandPrizeMoney, long _allBetValue, long _allWinValue)
     {
         // All three fields go through the same money formatter, so they always look alike.
-        _lastGrandPrize.text = mp.getMoney(_lastGrandPrizeMoney);
-        _betValue.text = mp.getMoney(_allBetValue);
-        _winValue.text = mp.getMoney(_allWinValue);
+        _lastGrandPrize.text = UtilityMethodCollection.ToMoneyString((double)_lastGrandPrizeMoney);
+        _betValue.text = UtilityMethodCollection.ToMoneyString((double)_allBetValue);
+        _winValue.text = UtilityMethodCollection.ToMoneyString((double)_allWinValue);
     }
 
     /// <summary>
@@ -83,7 +83,7 @@ public class WriteAllCoinData : MonoBehaviour
     /// <param name="_lastGrandPrizeMoney"></param>
     public static void writeBetWinValueText(Text _lastGrandPrize, long _lastGrandPrizeMoney)
     {
-        _lastGrandPrize.text = mp.getMoney(_lastGrandPrizeMoney);
+        _lastGrandPrize.text = UtilityMethodCollection.ToMoneyString((double)_lastGrandPrizeMoney);
     }
 
     /// <summary>
@@ -93,7 +93,7 @@ public class WriteAllCoinData : MonoBehaviour
     /// <param name="_lastGrandPrizeMoney"></param>
     public static void writeBetWinValue(Text _lastGrandPrize, long _lastGrandPrizeMoney)
     {
-        _lastGrandPrize.text = mp.getMoney(_lastGrandPrizeMoney);
+        _lastGrandPrize.text = UtilityMethodCollection.ToMoneyString((double)_lastGrandPrizeMoney);
     }
 
     void Update()
@@ -147,9 +147,9 @@ public class WriteAllCoinData : MonoBehaviour
     /// <param name="_allWinValue"></param>
     public void writeBetWinValuesText(Text _lastGrandPrize, Text _betValue, Text _winValue, long _lastGrandPrizeMoney, long _allBetValue, long _allWinValue)
     {
-        _lastGrandPrize.text = mp.getMoney(_lastGrandPrizeMoney);
-        _betValue.text = mp.getMoney(_allBetValue);
-        _winValue.text = mp.getMoney(_allWinValue);
+        _lastGrandPrize.text = UtilityMethodCollection.ToMoneyString((double)_lastGrandPrizeMoney);
+        _betValue.text = UtilityMethodCollection.ToMoneyString((double)_allBetValue);
+        _winValue.text = UtilityMethodCollection.ToMoneyString((double)_allWinValue);
     }
 
     public static void writeBetBigAwardValueText()
@@ -252,7 +252,7 @@ public class WriteAllCoinData : MonoBehaviour
     public static void writeMoneyText(Text _moneyTxt, long _money)
     {
         // Uses the same formatter as the other money writers.
-        _moneyTxt.text = mp.getMoney(_money);
+        _moneyTxt.text = UtilityMethodCollection.ToMoneyString((double)_money);
     }
 
     public static void writeBetFindValueText() { }
@@ -261,7 +261,7 @@ public class WriteAllCoinData : MonoBehaviour
 
     public static void writeMoney(Text _moneyTxt, long _money)
     {
-        _moneyTxt.text = mp.getMoney(_money);
+        _moneyTxt.text = UtilityMethodCollection.ToMoneyString((double)_money);
     }
 
     public static void writeBetWinValue() { }

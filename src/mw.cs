@@ -2,6 +2,7 @@
 public sealed class mw
 {
     public static readonly mw enFunc_Default = new mw("Default");
+    public static readonly mw enFunc_Lottery = new mw("Lottery");
 
     private readonly string name;
 

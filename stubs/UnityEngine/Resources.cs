@@ -169,6 +169,11 @@ namespace UnityEngine
                 t = a.GetType(name) ?? a.GetType("UnityEngine." + name) ?? a.GetType("UnityEngine.UI." + name);
                 if (t != null) break;
             }
+            // A type of an assembly not loaded yet (a library only the game references): looked up in the references.
+            if (t == null)
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                    foreach (AssemblyName r in a.GetReferencedAssemblies())
+                        t = t ?? Assembly.Load(r).GetType(name);
             if (t == null) throw new ArgumentException("prefab table: no type " + name);
             types[name] = t;
             return t;
@@ -192,7 +197,7 @@ namespace UnityEngine
                 if (token.StartsWith("-")) s.unset.Add(token.Substring(1));
                 else if (eq > 0 && token.LastIndexOf('.', eq) >= 0) s.values.Add(token);
                 else if (eq > 0) s.rows[token.Substring(0, eq)] = token.Substring(eq + 1).Split('+');
-                else if (br > 0) s.lengths[token.Substring(0, br)] = int.Parse(token.Substring(br + 1).TrimEnd(']'));
+                else if (br > 0 && sl < 0) s.lengths[token.Substring(0, br)] = int.Parse(token.Substring(br + 1).TrimEnd(']'));
                 else if (sl > 0)
                 {
                     Transform t = go.transform;

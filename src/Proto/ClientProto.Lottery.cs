@@ -1,0 +1,17 @@
+using System;
+
+namespace ClientProto
+{
+    /// <summary>The lottery's part of the room-enter answer: its status in roomInfo.fixRoomPrivate.</summary>
+    public partial class SC_CMD_ROOM_ENTER_body
+    {
+        public bool isReconnect;
+        public RoomEnterInfo roomInfo;
+    }
+
+    [Serializable]
+    public class RoomEnterInfo
+    {
+        public string fixRoomPrivate;
+    }
+}
