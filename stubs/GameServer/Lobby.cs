@@ -44,6 +44,7 @@ namespace GameServer
             Game6.Register(h);
             Game7.Register();
             Game17.Register();
+            Game40.Register();
         }
 
         /// <summary>Three rooms a game, from the smallest stakes up.</summary>

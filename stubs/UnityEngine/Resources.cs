@@ -169,6 +169,11 @@ namespace UnityEngine
                 t = a.GetType(name) ?? a.GetType("UnityEngine." + name) ?? a.GetType("UnityEngine.UI." + name);
                 if (t != null) break;
             }
+            // A type of an assembly not loaded yet (a library only the game references): looked up in the references.
+            if (t == null)
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                    foreach (AssemblyName r in a.GetReferencedAssemblies())
+                        t = t ?? Assembly.Load(r).GetType(name);
             if (t == null) throw new ArgumentException("prefab table: no type " + name);
             types[name] = t;
             return t;
