@@ -21,8 +21,8 @@ public class UIBroadcast : MonoBehaviour
             string[] value = info1.Split('^');
             if (value.Length > 1)
             {
-                if (Game17.UIGame17Root.idm() != null)
-                    Game17.UIGame17Root.idm().ihc(value[0]);
+                if (Game17.UIGame17Root.Get() != null)
+                    Game17.UIGame17Root.Get().ihc(value[0]);
                 info1 = value[1];
             }
             else
@@ -157,9 +157,9 @@ public class UIBroadcast : MonoBehaviour
         }
         else if (mCurGameId.CompareTo("30") == 0)
         {
-            if (UIGame30Root.Instance != null)
+            if (UIGame30Root.Get() != null)
             {
-                UIGame30Root.Instance.SetRank(LobbyManager.GetInstance().GetGame30LotteryNum());
+                UIGame30Root.Get().SetRank(LobbyManager.GetInstance().GetGame30LotteryNum());
             }
             // The lottery number is reset after each broadcast in game "30", even when its root is
             // absent.

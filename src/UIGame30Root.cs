@@ -4,6 +4,7 @@ using UnityEngine;
 public class UIGame30Root : MonoBehaviour
 {
     private int logicSeq;
+    private int rank;
 
     public static UIGame30Root Get()
     {
@@ -13,5 +14,11 @@ public class UIGame30Root : MonoBehaviour
     public int GetLogicSeq()
     {
         return logicSeq;
+    }
+
+    /// <summary>The lottery number a game-30 broadcast announced.</summary>
+    public void SetRank(int num)
+    {
+        rank = num;
     }
 }

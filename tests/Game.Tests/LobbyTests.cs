@@ -72,6 +72,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMarqueeShowsTheBroadcastsForEveryGameAndDropsTheOthers()
+        {
+            using (Client c = InLobby(4))
+            {
+                c.Server.Push("{\"cmd\":11,\"body\":{\"content\":\"4Only for game 4\"}}");
+                c.Server.Push("{\"cmd\":11,\"body\":{\"content\":\"0Big win tonight\"}}");
+                Assert.True(c.RunUntil(() => c.Shows("Marquee/showRoot/mValueText")));
+                Assert.Equal("Big win tonight", c.Text("Marquee/showRoot/mValueText"));
+                Assert.Empty(LobbyManager.GetInstance().GetBroadCasterQueue());
+            }
+        }
+
+        [Fact]
         public void AGameStillRunningKeepsTheOtherGamesClosed()
         {
             using (Client c = InLobby(4, 5))
