@@ -63,7 +63,7 @@ namespace Host
                 case "show": Console.Write(Show()); break;
                 case "click":
                     {
-                        GameObject go = Find(parts[1]);
+                        GameObject go = Find(line.Substring(parts[0].Length).Trim());
                         if (go != null) Pointer.Click(go);
                         break;
                     }
@@ -99,7 +99,7 @@ namespace Host
             return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
         }
 
-        /// <summary>Every active object's path, with its text, input field, toggle and button state.</summary>
+        /// <summary>Every active object's path, with its text (UI or 3D), mesh, input field, toggle and button state.</summary>
         public static string Show()
         {
             StringBuilder b = new StringBuilder();
@@ -109,6 +109,10 @@ namespace Host
                 b.Append(Path(go.transform));
                 Text text = go.GetComponent<Text>();
                 if (text != null) b.Append(" text=\"" + text.text.Replace("\n", "\\n") + "\"");
+                TextMesh mesh = go.GetComponent<TextMesh>();
+                if (mesh != null) b.Append(" text=\"" + mesh.text + "\"");
+                MeshFilter filter = go.GetComponent<MeshFilter>();
+                if (filter != null && filter.mesh != null) b.Append(" mesh=" + filter.mesh.name);
                 InputField field = go.GetComponent<InputField>();
                 if (field != null) b.Append(" input=\"" + field.text + "\"");
                 Toggle toggle = go.GetComponent<Toggle>();

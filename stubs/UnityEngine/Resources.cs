@@ -29,7 +29,7 @@ namespace UnityEngine
             set { rootValue = value; cache.Clear(); prefabTable = null; }
         }
         static string rootValue = Path.Combine(AppContext.BaseDirectory, "Resources");
-        /// <summary>The prefab table: one line a prefab path, "path: Script Script field[length] field=RowScript+RowScript".</summary>
+        /// <summary>The prefab table: one line a prefab path, "path: Script Script field[length] field=RowScript+RowScript"; %20 in a token is a space.</summary>
         public const string PrefabTableName = "PrefabTable.txt";
         static readonly string[] textExtensions = { ".txt", ".json", ".csv", ".bytes", ".xml", ".tsv" };
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
@@ -155,7 +155,7 @@ namespace UnityEngine
                 string line = raw.Trim();
                 int colon = line.IndexOf(':');
                 if (line.Length == 0 || line.StartsWith("#") || colon < 0) continue;
-                t[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                t[line.Substring(0, colon).Trim()] = Array.ConvertAll(line.Substring(colon + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries), x => x.Replace("%20", " "));
             }
             return t;
         }
@@ -226,7 +226,7 @@ namespace UnityEngine
             {
                 PropertyInfo p = c.GetType().GetProperty(member);
                 if (p != null && p.CanWrite) { p.SetValue(c, Parse(value, p.PropertyType)); return; }
-                FieldInfo f = c.GetType().GetField(member);
+                FieldInfo f = c.GetType().GetField(member, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
                 if (f != null) { f.SetValue(c, Parse(value, f.FieldType)); return; }
             }
             throw new ArgumentException("prefab table: no member " + token);
@@ -247,7 +247,7 @@ namespace UnityEngine
             public readonly List<string> values = new List<string>();
         }
 
-        static readonly Type[] artTypes = { typeof(Sprite), typeof(Texture), typeof(AudioClip), typeof(Material), typeof(Font), typeof(U2D.SpriteAtlas), typeof(Shader) };
+        static readonly Type[] artTypes = { typeof(Sprite), typeof(Texture), typeof(AudioClip), typeof(Material), typeof(Font), typeof(U2D.SpriteAtlas), typeof(Shader), typeof(Mesh) };
 
         static void Fill(GameObject go, Spec s, int depth)
         {
@@ -258,7 +258,7 @@ namespace UnityEngine
                 {
                     if (!Cloner.IsSerialized(f) || f.FieldType.Assembly == typeof(object).Assembly && f.FieldType != typeof(string) && !f.FieldType.IsArray && !IsList(f.FieldType)) continue;
                     object v = f.GetValue(c);
-                    if (v != null || s.unset.Contains(f.Name)) continue;
+                    if (v != null && !(v is Array && s.lengths.ContainsKey(f.Name)) || s.unset.Contains(f.Name)) continue;
                     f.SetValue(c, Blank(go, f.Name, f.FieldType, s, depth));
                 }
             }
