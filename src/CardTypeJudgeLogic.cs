@@ -40,13 +40,13 @@ public class CardTypeJudgeLogic{
 
         string output = string.Empty;
         var locKey = JudgeCardsGenre(originalcard);
-        if (locKey == localizeKey.KEY_NONE)
+        if (locKey == KEY.KEY_NONE)
         {
             return string.Empty;
         }
         else
         {
-            output = LMMonoSingleton<LocManager>.GetInstance().GetLocalizationString(locKey);
+            output = LMMonoSingleton<LocManager>.GetInstance().GetText(locKey);
         }
 
         return output;
@@ -119,7 +119,7 @@ public class CardTypeJudgeLogic{
     }
 
     // 判断类型 - 六鬼之王，双龙，大顺子，小顺子
-    public static localizeKey JudgeCardsGenre(int[] Outcardnum)
+    public static KEY JudgeCardsGenre(int[] Outcardnum)
     {
 
         // Reset the digit table and lists so that nothing from the previous hand survives into
@@ -151,15 +151,15 @@ public class CardTypeJudgeLogic{
 
         //六鬼之王在其他类型之前判断
         if (is_six_god())
-            return localizeKey.KEY_GAME5_WIN_TYPE_SIX_GOD;
+            return KEY.KEY_GAME5_WIN_TYPE_SIX_GOD;
         else if (is_shuang())
-            return localizeKey.KEY_GAME5_WIN_TYPE_TWIN_SERIES;
+            return KEY.KEY_GAME5_WIN_TYPE_TWIN_SERIES;
         else if (is_big_series())
-            return localizeKey.KEY_GAME5_WIN_TYPE_BIG_SERIES;
+            return KEY.KEY_GAME5_WIN_TYPE_BIG_SERIES;
         else if (is_small_series())
-            return localizeKey.KEY_GAME5_WIN_TYPE_SMALL_SERIES;
+            return KEY.KEY_GAME5_WIN_TYPE_SMALL_SERIES;
         else
-            return localizeKey.KEY_NONE;
+            return KEY.KEY_NONE;
 
     }
 }

@@ -205,7 +205,7 @@ public class UIPointDragCard : MonoBehaviour, IDragHandler, IEndDragHandler, IBe
         mIsCardBack = false;
         mIsBackStart = true;
         mCardGo.transform.localPosition = m_CardStartTf.localPosition;
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySingleByName(LMMonoSingleton<LocManager>.GetInstance().GetSoundResource(PointSoundRes.DOMINO_PEEP_CARD));
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_PEEP_CARD));
 
     }
 

@@ -12,6 +12,7 @@ public enum matchid
     CMD_CHANGE_PASSWORD = 9,
     CMD_RECONNECT_LOGIN = 0x34,
     CMD_GAME_MESSAGE = 10,
+    CMD_SITDOWN = 11,
     CMD_QUERY_MAILBOX = 39,
     CMD_READ_MAIL = 40,
     CMD_SEND_MAIL = 41,

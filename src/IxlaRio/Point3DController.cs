@@ -176,7 +176,7 @@ namespace IxlaRio
 
         /// <summary>
         /// The seat map is rotated so that item 0 is myChair and the rest follow in order with
-        /// wraparound. For example, with 4 seats and myChair 2 the map becomes 2,3,0,1.
+        /// wraparound. For example, with 4 seats and myChair 1 the map (chair to item) becomes 3,0,1,2.
         /// </summary>
         internal void rebuildTableIndex(int myChair)
         {
@@ -184,13 +184,13 @@ namespace IxlaRio
 
             for (int i = myChair; i < _tableMaxCapacity; i++)
             {
-                _chair2ItemMap[_index] = i;
+                _chair2ItemMap[i] = _index;
                 _index++;
             }
 
             for (int i = 0; i < myChair; i++)
             {
-                _chair2ItemMap[_index] = i;
+                _chair2ItemMap[i] = _index;
                 _index++;
             }
 
@@ -305,7 +305,7 @@ namespace IxlaRio
                 JsonUtility.ToJson(new CS_SUBS_SHOW_LAST_CARD());
             // 16 is passed as the sub-command id for the show-last-card request, with an empty
             // payload object as JSON.
-            GameSender.send(CMD.CMD_GAME_MESSAGE, RootForIxlaRio.getRootForIxlaRio().mGameID, 16, json);
+            mn.uyx(matchid.CMD_GAME_MESSAGE, RootForIxlaRio.Get().mGameID, 16, json);
         }
 
         internal void resetXPosAndRotate(int index, bool isAnimation = false)
@@ -351,7 +351,7 @@ namespace IxlaRio
         {
             var json =
                 JsonUtility.ToJson(new CS_SUBS_SHOW_LAST_CARD());
-            GameSender.send(CMD.CMD_GAME_MESSAGE, RootForIxlaRio.getRootForIxlaRio().mGameID, 16, json);
+            mn.uyx(matchid.CMD_GAME_MESSAGE, RootForIxlaRio.Get().mGameID, 16, json);
         }
 
         /// <summary>
@@ -427,7 +427,7 @@ namespace IxlaRio
                 {
                     // The local-player check runs on raw chair values before mapping, because
                     // mapping overwrites the array entries.
-                    isNormalPlayer = (playerNumList[i] == LMMonoSingleton<LobbyManager>.GetInstance().selfRoleId());
+                    isNormalPlayer = (playerNumList[i] == LMMonoSingleton<LobbyManager>.GetInstance().GetMyChair());
                 }
 
                 // Chairs outside the table range fall back to item 0 instead of being skipped, and
@@ -706,7 +706,7 @@ namespace IxlaRio
             {
                 if (!isNormalPlayer)
                 {
-                    isNormalPlayer = (chairList[i] == LMMonoSingleton<LobbyManager>.GetInstance().selfRoleId());
+                    isNormalPlayer = (chairList[i] == LMMonoSingleton<LobbyManager>.GetInstance().GetMyChair());
                 }
 
                 // chairList is changed in place: mapped to item indices, with invalid chairs set
@@ -1015,9 +1015,7 @@ namespace IxlaRio
             }
 
             index += (point % 10 - pointCount);
-            // The upper clamp bound equals m_CardMesh.Length, so an index that reaches that bound
-            // is still out of range for the array.
-            index = Mathf.Clamp(index, 0, m_CardMesh.Length);
+            index = Mathf.Clamp(index, 0, m_CardMesh.Length - 1);
 
             return m_CardMesh[index];
         }
@@ -1044,7 +1042,7 @@ namespace IxlaRio
             index += (cardSn % 10 - pointCount);
             // The mesh index is computed the same way as in getMesh, for example card 11 gives 7 +
             // (1 - 1) = 7.
-            index = Mathf.Clamp(index, 0, m_CardMesh.Length);
+            index = Mathf.Clamp(index, 0, m_CardMesh.Length - 1);
 
             return m_CardMesh[index];
         }
@@ -1353,8 +1351,7 @@ namespace IxlaRio
         #region 投到桌子公共池的筹码
 
         /// <summary>
-        /// chairId selects one of the three pool stacks, but it also resets the player item at that
-        /// same index without any seat mapping.
+        /// chairId selects one of the three pool stacks.
         /// </summary>
         internal void removeTablePoolChips(int chairId, long xJettonValue)
         {
@@ -1363,7 +1360,7 @@ namespace IxlaRio
                 return;
             }
 
-            chipsAllRest(chairId);
+            _tableChips[chairId].resetChips();
             _tableChips[chairId].addValue(PlayerChipsType.NONE, xJettonValue);
         }
 
@@ -1470,9 +1467,8 @@ namespace IxlaRio
                 return 0;
             }
 
-            // The mesh array is sized by maxHeapCount while chipHeapArray keeps the length of
-            // _CHIPS_HEAP_CLIP_, so both lengths must be kept in mind when indexing by heap.
-            _chipTypeMesh = new Mesh[maxHeapCount][];
+            // One mesh row per heap, as chipHeapArray has; a heap with no chips keeps a null row.
+            _chipTypeMesh = new Mesh[chipHeapArray.Length][];
             int xChipIndex = 0;
             long chipsTempValue = 0;
             int returnChipCount = 0; // 切割后的筹码数量

@@ -61,7 +61,7 @@ namespace IxlaRio
                     if (!mIsPlayrLastThreeSound && (this.mTotalTime - (Time.realtimeSinceStartup - mStartChangeTime)) <= 3f)
                     {
 						SoundManager.GetInstance()
-							.cbb(LocManager.GetInstance().bun(bp.DOMINO_TIME_OUT));
+							.PlaySound(LocManager.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_TIME_OUT));
                         mIsPlayrLastThreeSound = true;
                     }
                 }
@@ -98,7 +98,7 @@ namespace IxlaRio
 					if (!mIsPlayrLastThreeSound && (this.mTotalTime - (Time.realtimeSinceStartup - mStartChangeTime)) <= 3f)
 					{
 						SoundManager.GetInstance()
-							.cbb(LocManager.GetInstance().bun(bp.DOMINO_TIME_OUT));
+							.PlaySound(LocManager.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_TIME_OUT));
 						mIsPlayrLastThreeSound = true;
 					}
 				}

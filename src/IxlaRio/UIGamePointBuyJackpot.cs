@@ -58,7 +58,7 @@ namespace IxlaRio
         {
             // Listener lives only while enabled; OnDisable removes the same handler, so
             // enable/disable pairs never stack duplicate callbacks.
-            MessageDispatcher.AddMessageListener("5", (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_BUY_JACKPOT, onCommAck);
+            GameSocketManager.AddMessageHandle("5", (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_BUY_JACKPOT, onCommAck);
             m500Button.onClick.AddListener(OnClick500Button);
             m1000Button.onClick.AddListener(OnClick1000Button);
             m2000Button.onClick.AddListener(OnClick2000Button);
@@ -67,7 +67,7 @@ namespace IxlaRio
         /// Server reply to a buy request. jackpotVal 0 on success means the tier was cleared rather
         /// than bought.
         /// </summary>
-        private void onCommAck(MessageContent msg)
+        private void onCommAck(JsonTextMessage msg)
         {
             if(msg != null)
             {
@@ -80,11 +80,11 @@ namespace IxlaRio
                 {
                     if(ret.jackpotVal == 0)
                     {
-                        tips = LMMonoSingleton<LocManager>.GetInstance().GetLocManagerText(GameTips.KEY_GAME5_BUY_JACKPOT_TIPS_4);
+                        tips = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME5_BUY_JACKPOT_TIPS_4);
                     }
                     else
                     {
-                        tips = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetLocManagerText(GameTips.KEY_GAME5_BUY_JACKPOT_TIPS_1), ret.jackpotVal);
+                        tips = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME5_BUY_JACKPOT_TIPS_1), ret.jackpotVal);
 
                     }
                     // Check marks follow the server's value, not the clicked button, so the UI
@@ -98,7 +98,7 @@ namespace IxlaRio
                 else
                 {
                     // Failure message is also formatted with the returned jackpotVal.
-                    tips = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetLocManagerText(GameTips.KEY_GAME5_BUY_JACKPOT_TIPS_2), ret.jackpotVal);
+                    tips = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME5_BUY_JACKPOT_TIPS_2), ret.jackpotVal);
                 }
                 OpenTips(tips);
             }
@@ -122,7 +122,7 @@ namespace IxlaRio
 
         private void OnDisable()
         {
-            MessageDispatcher.RemoveMessageListener("5", (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_BUY_JACKPOT, onCommAck);
+            GameSocketManager.RemoveMessageHandle("5", (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_BUY_JACKPOT, onCommAck);
             m500Button.onClick.RemoveListener(OnClick500Button);
             m1000Button.onClick.RemoveListener(OnClick1000Button);
             m2000Button.onClick.RemoveListener(OnClick2000Button);
@@ -135,9 +135,9 @@ namespace IxlaRio
         /// </summary>
         private void OnClick500Button()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySingleByName(LMMonoSingleton<LocManager>.GetInstance().GetSoundResource(PointSoundRes.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLICK));
 
-            var userdata = LMMonoSingleton<LoginManager>.GetInstance().GetAccountData();
+            var userdata = LMMonoSingleton<LoginManager>.GetInstance().bxj();
             if (userdata != null)
             {
                 var currentMoney = userdata.coin;
@@ -146,7 +146,7 @@ namespace IxlaRio
                 // afford it.
                 if (currentMoney < mBuyJackpotMoney1 && !m500CheckImg.gameObject.activeSelf)
                 {
-                    OpenTips(LMMonoSingleton<LocManager>.GetInstance().GetLocManagerText(GameTips.KEY_GAME5_BUY_JACKPOT_TIPS_0));
+                    OpenTips(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME5_BUY_JACKPOT_TIPS_0));
                 }
                 else
                 {
@@ -156,14 +156,14 @@ namespace IxlaRio
         }
         private void OnClick1000Button()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySingleByName(LMMonoSingleton<LocManager>.GetInstance().GetSoundResource(PointSoundRes.DOMINO_CLICK));
-            var userdata = LMMonoSingleton<LoginManager>.GetInstance().GetAccountData();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLICK));
+            var userdata = LMMonoSingleton<LoginManager>.GetInstance().bxj();
             if(userdata != null)
             {
                 var currentMoney = userdata.coin;
                 if (currentMoney < mBuyJackpotMoney2 && !m1000CheckImg.gameObject.activeSelf)
                 {
-                    OpenTips(LMMonoSingleton<LocManager>.GetInstance().GetLocManagerText(GameTips.KEY_GAME5_BUY_JACKPOT_TIPS_0));
+                    OpenTips(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME5_BUY_JACKPOT_TIPS_0));
                 }
                 else
                 {
@@ -173,14 +173,14 @@ namespace IxlaRio
         }
         private void OnClick2000Button()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySingleByName(LMMonoSingleton<LocManager>.GetInstance().GetSoundResource(PointSoundRes.DOMINO_CLICK));
-            var userdata = LMMonoSingleton<LoginManager>.GetInstance().GetAccountData();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLICK));
+            var userdata = LMMonoSingleton<LoginManager>.GetInstance().bxj();
             if (userdata != null)
             {
                 var currentMoney = userdata.coin;
                 if (currentMoney < mBuyJackpotMoney3 && !m2000CheckImg.gameObject.activeSelf)
                 {
-                    OpenTips(LMMonoSingleton<LocManager>.GetInstance().GetLocManagerText(GameTips.KEY_GAME5_BUY_JACKPOT_TIPS_0));
+                    OpenTips(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME5_BUY_JACKPOT_TIPS_0));
                 }
                 else
                 {
@@ -203,9 +203,9 @@ namespace IxlaRio
             mBuyJackpotMoney1 = money1;
             mBuyJackpotMoney2 = money2;
             mBuyJackpotMoney3 = money3;
-            m500Text.text = UIRes.GetMoneyString(money1, 1);
-            m1000Text.text = UIRes.GetMoneyString(money2, 1);
-            m2000Text.text = UIRes.GetMoneyString(money3, 1);
+            m500Text.text = UtilityMethodCollection.ToMoneyString((double)money1);
+            m1000Text.text = UtilityMethodCollection.ToMoneyString((double)money2);
+            m2000Text.text = UtilityMethodCollection.ToMoneyString((double)money3);
 
             // Tiers of zero or less are hidden. Buttons are never re-shown here, so a later call
             // with a positive value leaves a hidden button hidden.
@@ -285,7 +285,7 @@ namespace IxlaRio
             req.jackpotVal = buyJackpotMoney;
             string request = JsonUtility.ToJson(req);
             // Only the request is sent here; the UI changes when onCommAck receives the reply.
-            MessageManager.SendNetMsg(ClientProto.CLIENT_SERVER_CMD.CMD_GAME_MESSAGE, RootForIxlaRio.GetInstance().mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_BUY_JACKPOT, request);
+            mn.uyx(matchid.CMD_GAME_MESSAGE, RootForIxlaRio.Get().mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_BUY_JACKPOT, request);
         }
 
         /******************其他************************/
@@ -295,7 +295,7 @@ namespace IxlaRio
         /// <param name="tips"></param>
         private void OpenTips(string tips)
         {
-            GameManager.ShowDialog(tips, GameManager.PromptType.enType_Tip, string.Empty);
+            GameManager.ShowInfoBox(tips, GameManager.ENMESSAGETYPE.enType_Tip, string.Empty);
         }
 
         void Start() { }

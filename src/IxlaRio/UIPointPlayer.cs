@@ -164,7 +164,7 @@ namespace IxlaRio
             return mID ;
             }
 
-        public void AddBet ( ja state , long chip , bool isAnim = false )
+        public void AddBet ( TPBetState state , long chip , bool isAnim = false )
             {
             // mTurnAllChip accumulates over the turn, and the view gets the running total, not the
             // single bet: bets of 100 and then 50 display 150. ClearTurnChip or ResetInfo sets it
@@ -311,7 +311,7 @@ namespace IxlaRio
 
         private void OnInviteClick ( )
             {
-            LMMonoSingleton<SoundManager>.GetInstance ( ) . cbb ( LMMonoSingleton<LocManager>.GetInstance ( ) . bun ( bp.DOMINO_CLICK ) ) ;
+            LMMonoSingleton<SoundManager>.GetInstance ( ) . PlaySound ( LMMonoSingleton<LocManager>.GetInstance ( ) . getSoundName ( SoundManager.PointSoundRes.DOMINO_CLICK ) ) ;
             Debug . Log ( "邀请好友" ) ;
             }
 
@@ -362,7 +362,7 @@ namespace IxlaRio
         public void UpdatePosition ( int position = - 1 , int roomCount = - 1 )
             {
             // A roomCount of -1 asks the root for the current table size. Only 5 and 7 are placed.
-            mCurRoomCount = roomCount == - 1 ? RootForIxlaRio . oll ( ) . olj ( ) : roomCount ;
+            mCurRoomCount = roomCount == - 1 ? RootForIxlaRio . Get ( ) . olj ( ) : roomCount ;
             mCurPosition = position ;
             switch ( mCurRoomCount )
                 {
@@ -378,7 +378,7 @@ namespace IxlaRio
                         // A position of -1 uses this seat's own anchor. Any other value copies the
                         // world position of the root's seat object at that index, so it must be a
                         // valid index for a five-seat table.
-                        transform . position = position == - 1 ? playerFivePosition . position : RootForIxlaRio . oll ( ) . olp ( position ) . transform . position ;
+                        transform . position = position == - 1 ? playerFivePosition . position : RootForIxlaRio . Get ( ) . olp ( position ) . transform . position ;
                         }
                     break ;
                 case 7 :
@@ -388,7 +388,7 @@ namespace IxlaRio
                         }
                     else
                         {
-                        transform . position = position == - 1 ? playerSevenPosition . position : RootForIxlaRio . oll ( ) . olq ( position ) . transform . position ;
+                        transform . position = position == - 1 ? playerSevenPosition . position : RootForIxlaRio . Get ( ) . olq ( position ) . transform . position ;
                         }
                     break ;
                 default :
@@ -688,7 +688,7 @@ namespace IxlaRio
 
         public void SetPosition ( int position = - 1 , int roomCount = - 1 )
             {
-            mCurRoomCount = roomCount == - 1 ? RootForIxlaRio . oll ( ) . olj ( ) : roomCount ;
+            mCurRoomCount = roomCount == - 1 ? RootForIxlaRio . Get ( ) . olj ( ) : roomCount ;
             mCurPosition = position ;
             switch ( mCurRoomCount )
                 {
@@ -699,7 +699,7 @@ namespace IxlaRio
                         }
                     else
                         {
-                        transform . position = position == - 1 ? playerFivePosition . position : RootForIxlaRio . oll ( ) . olp ( position ) . transform . position ;
+                        transform . position = position == - 1 ? playerFivePosition . position : RootForIxlaRio . Get ( ) . olp ( position ) . transform . position ;
                         }
                     break ;
                 case 7 :
@@ -709,7 +709,7 @@ namespace IxlaRio
                         }
                     else
                         {
-                        transform . position = position == - 1 ? playerSevenPosition . position : RootForIxlaRio . oll ( ) . olq ( position ) . transform . position ;
+                        transform . position = position == - 1 ? playerSevenPosition . position : RootForIxlaRio . Get ( ) . olq ( position ) . transform . position ;
                         }
                     break ;
                 default :
@@ -742,13 +742,13 @@ namespace IxlaRio
             // and the method returns before the click sound plays or the take-coin page opens.
             if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . bxj ( ) . coin < fixRoom . minGold )
                 {
-                RootForIxlaRio . oll ( ) . ooj ( LMMonoSingleton<LocManager>.GetInstance ( ) . btv ( l.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH ) ) ;
+                RootForIxlaRio . Get ( ) . ooj ( LMMonoSingleton<LocManager>.GetInstance ( ) . GetText ( KEY.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH ) ) ;
                 return ;
                 }
 
             Debug . Log ( "坐下:" + mChairID ) ;
 
-            LMMonoSingleton<SoundManager>.GetInstance ( ) . cbb ( LMMonoSingleton<LocManager>.GetInstance ( ) . bun ( bp.DOMINO_CLICK ) ) ;
+            LMMonoSingleton<SoundManager>.GetInstance ( ) . PlaySound ( LMMonoSingleton<LocManager>.GetInstance ( ) . getSoundName ( SoundManager.PointSoundRes.DOMINO_CLICK ) ) ;
 
             long iUserMoney = LMMonoSingleton<LoginManager>.GetInstance ( ) . bxj ( ) . coin ;
             GameObject pageObj = mn . bax ( mn . bac ( ) , false ) ;
@@ -767,9 +767,9 @@ namespace IxlaRio
             // The seat number comes from the object name: "PlayerInfo_0 (3)" splits on the space
             // to "(3)", the brackets are stripped, and 3 is parsed. A name without a space makes
             // the index 1 throw. If parsing fails, TryParse still writes 0 into mCurSitNum.
-            if ( int . TryParse ( gameObject . name . Split ( ' ' ) [ 1 ] . Replace ( "(" , string . Empty ) . Replace ( ")" , string . Empty ) , out RootForIxlaRio . oll ( ) . mCurSitNum ) )
+            if ( int . TryParse ( gameObject . name . Split ( ' ' ) [ 1 ] . Replace ( "(" , string . Empty ) . Replace ( ")" , string . Empty ) , out RootForIxlaRio . Get ( ) . mCurSitNum ) )
                 {
-                print ( "cur Click is " + RootForIxlaRio . oll ( ) . mCurSitNum ) ;
+                print ( "cur Click is " + RootForIxlaRio . Get ( ) . mCurSitNum ) ;
                 }
             }
         public bool IsPlayerPlaying ( )
@@ -1331,7 +1331,7 @@ namespace IxlaRio
             return mName ;
             }
 
-        public void AddBetChip ( ja state , long chip , bool isAnim = false )
+        public void AddBetChip ( TPBetState state , long chip , bool isAnim = false )
             {
             mTurnAllChip += chip ;
             mBetState = ( int ) state ;
@@ -1677,7 +1677,7 @@ namespace IxlaRio
             if ( mSitdownRootObj != null )
                 {
                 mSitdownRootObj . gameObject . SetActive ( true ) ;
-                if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . bxj ( ) . coin < RootForIxlaRio . oll ( ) . omh ( ) * 2 )
+                if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . bxj ( ) . coin < RootForIxlaRio . Get ( ) . omh ( ) * 2 )
                     {
                     mSitdownButton . enabled = true ;
                     }
@@ -1764,7 +1764,7 @@ namespace IxlaRio
                 // Showing the sit-down root also re-enables its button, whatever the coin compared
                 // against twice omh() turns out to be.
                 mSitdownRootObj . gameObject . SetActive ( true ) ;
-                if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . bxj ( ) . coin < RootForIxlaRio . oll ( ) . omh ( ) * 2 )
+                if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . bxj ( ) . coin < RootForIxlaRio . Get ( ) . omh ( ) * 2 )
                     {
                     mSitdownButton . enabled = true ;
                     }

@@ -90,7 +90,7 @@ namespace IxlaRio
 
         IEnumerator close (float delayTime) {
             yield return new WaitForSeconds (delayTime);
-            UIManager.Instance.ClosePage (UIManager.Instance.CurPageName);
+            mn.bas (mn.bau ());
         }
 
         void OnDestroy(){
