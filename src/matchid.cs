@@ -13,6 +13,7 @@ public enum matchid
     CMD_RECONNECT_LOGIN = 0x34,
     CMD_GAME_MESSAGE = 10,
     CMD_BROADCAST = 11,
+    CMD_SITDOWN = 12,
     CMD_QUERY_MAILBOX = 39,
     CMD_READ_MAIL = 40,
     CMD_SEND_MAIL = 41,

@@ -43,7 +43,7 @@ namespace Game21
 
         private void Start()
         {
-            RoomInfo room = LMMonoSingleton<LobbyManager>.GetInstance().bjy().game21;
+            Game21Proto.RoomInfo room = LMMonoSingleton<LobbyManager>.GetInstance().bjy().game21;
             AccountBaseInfo me = LMMonoSingleton<LoginManager>.GetInstance().bxj();
             _chipsRate = room.chipsRate > 0 ? room.chipsRate : 1;
             _bets = room.bets ?? _bets;

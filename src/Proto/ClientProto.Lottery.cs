@@ -2,16 +2,9 @@ using System;
 
 namespace ClientProto
 {
-    /// <summary>The lottery's part of the room-enter answer: its status in roomInfo.fixRoomPrivate.</summary>
+    /// <summary>The lottery's part of the room-enter answer; its status comes in roomInfo.fixRoomPrivate.</summary>
     public partial class SC_CMD_ROOM_ENTER_body
     {
         public bool isReconnect;
-        public RoomEnterInfo roomInfo;
-    }
-
-    [Serializable]
-    public class RoomEnterInfo
-    {
-        public string fixRoomPrivate;
     }
 }

@@ -45,6 +45,7 @@ namespace GameServer
             Game7.Register();
             Game17.Register();
             Game40.Register();
+            Game5.Register(h);
         }
 
         /// <summary>Three rooms a game, from the smallest stakes up.</summary>
