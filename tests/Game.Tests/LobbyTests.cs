@@ -72,6 +72,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APlayerStillInARoomIsTakenBackIntoIt()
+        {
+            Client c = new Client();
+            c.Server.State.Accounts["ivan001"] = new GameServer.Account { Id = "9", Name = "ivan001", Password = "pw", Coin = 5000, InRoom = c.Server.State.Rooms.Find(r => r.GameId == "5" && r.Id == "1") };
+            using (c)
+            {
+                c.Start();
+                Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/LoginPage/mLoginButton") && GameSocketManager.GetConnectStatus() == enConnectStatus.enConnectStatus_Connected));
+                c.Do("type DyUIRoot/LoginPage/mUserNameInputField ivan001");
+                c.Do("type DyUIRoot/LoginPage/mPasswordInputField pw");
+                c.Do("click DyUIRoot/LoginPage/mLoginButton");
+                Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/AnnouncementPage/mYesButton")));
+                c.Do("click DyUIRoot/AnnouncementPage/mYesButton");
+                Assert.True(c.RunUntil(() => ClientStateMachine.GetCurrentGameState() == "CStateGame"));
+                Assert.Equal("5", LobbyManager.GetInstance().bjy().gameid);
+            }
+        }
+
+        [Fact]
         public void TheMarqueeShowsTheBroadcastsForEveryGameAndDropsTheOthers()
         {
             using (Client c = InLobby(4))
