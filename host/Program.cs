@@ -99,7 +99,7 @@ namespace Host
             return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
         }
 
-        /// <summary>Every active object's path, with its text, input field, toggle and button state.</summary>
+        /// <summary>Every active object's path, with its text, input field, toggle, image sprite and button state.</summary>
         public static string Show()
         {
             StringBuilder b = new StringBuilder();
@@ -113,6 +113,8 @@ namespace Host
                 if (field != null) b.Append(" input=\"" + field.text + "\"");
                 Toggle toggle = go.GetComponent<Toggle>();
                 if (toggle != null) b.Append(" toggle=" + (toggle.isOn ? "on" : "off"));
+                Image image = go.GetComponent<Image>();
+                if (image != null && image.sprite != null) b.Append(" sprite=" + image.sprite.name);
                 Button button = go.GetComponent<Button>();
                 if (button != null) b.Append(button.interactable ? " [button]" : " [button, disabled]");
                 b.Append('\n');

@@ -192,7 +192,7 @@ namespace UnityEngine
                 if (token.StartsWith("-")) s.unset.Add(token.Substring(1));
                 else if (eq > 0 && token.LastIndexOf('.', eq) >= 0) s.values.Add(token);
                 else if (eq > 0) s.rows[token.Substring(0, eq)] = token.Substring(eq + 1).Split('+');
-                else if (br > 0) s.lengths[token.Substring(0, br)] = int.Parse(token.Substring(br + 1).TrimEnd(']'));
+                else if (br > 0 && sl < 0) s.lengths[token.Substring(0, br)] = int.Parse(token.Substring(br + 1).TrimEnd(']'));
                 else if (sl > 0)
                 {
                     Transform t = go.transform;
@@ -235,6 +235,16 @@ namespace UnityEngine
         static object Parse(string value, Type type)
         {
             return type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        static Transform Below(Transform t, string name)
+        {
+            foreach (Transform c in t.children)
+            {
+                Transform found = c.name == name ? c : Below(c, name);
+                if (found != null) return found;
+            }
+            return null;
         }
 
         class Spec
@@ -330,10 +340,10 @@ namespace UnityEngine
             Fill(child, s, depth + 1);
         }
 
-        /// <summary>The named child, made when the table has not made it already.</summary>
+        /// <summary>The named object below the owner that the table made already, else a new child.</summary>
         static GameObject Child(GameObject owner, string name)
         {
-            Transform have = owner.transform.Find(name);
+            Transform have = Below(owner.transform, name);
             if (have != null) return have.gameObject;
             GameObject child = new GameObject(name, true);
             child.transform.parentValue = owner.transform;
