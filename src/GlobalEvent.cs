@@ -5,6 +5,11 @@ public enum GlobalEvent
     SC_LOGINSUCC,
     UpdataAccountCoin,
     OnProfileChange,
+    Game4Event,
+    Game4SitDown,
+    Game4Jackpot,
+    GameHistory,
+    ChatMessage,
 }
 
 /// <summary>A listener of a GlobalEventNotify event: the event's id and its payload.</summary>

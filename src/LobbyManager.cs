@@ -13,6 +13,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_CHANGE_PROFILE, OnChangeProfile);
         GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_CHANGE_PASSWORD, OnChangePassword);
         GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_RECONNECT_LOGIN, OnReconnectLogin);
+        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_CHAT, OnChatMessage);
     }
 
     /// <summary>The body of the last room-enter answer, or null outside a room.</summary>

@@ -1,7 +1,7 @@
 using ClientProto;
 using UnityEngine;
 
-public sealed class LoginManager : LMMonoSingleton<LoginManager>
+public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 {
     internal bool bei;
     private string registerAccount;

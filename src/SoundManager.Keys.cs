@@ -94,6 +94,7 @@ public partial class SoundManager
 
     private void cae()
     {
+        RegisterSounds(typeof(bm));
     }
 
     private void caf()

@@ -261,7 +261,7 @@ public class UIGame14ChatPage : MonoBehaviour
         }
         if (!have)
         {
-            for (int i = 0; i < objItem.Length; i++)
+            for (int i = 0; i < objItemS.Length; i++)
             {
                 if (!objItemS[i].gameObject.activeSelf)
                 {
@@ -274,7 +274,7 @@ public class UIGame14ChatPage : MonoBehaviour
                 item.gameObject.SetActive(true);
                 startIdx = index * -110;
                 maxHight = startIdx * -1 + 100;
-                item.SetItem(card, index);
+                item.UpdateItem(card, index);
                 item.GetComponent<RectTransform>().anchoredPosition = new Vector2(-150, startIdx);
             }
         }
@@ -283,9 +283,9 @@ public class UIGame14ChatPage : MonoBehaviour
 
     private void BackOnClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetString(bm.BigTwo_Close));
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bm.BigTwo_Close));
         mRootImage.rectTransform.DOLocalMoveX(-800, 0.25f).SetEase(Ease.OutQuad).OnComplete(OnPageHideComplete);
-        mRootImageS.rectTransform.DOLocalMoveX(2f, 2015.25f).SetEase(Ease.OutQuad).OnComplete(OnPageHideCompleteS);
+        mRootImageS.rectTransform.DOLocalMoveX(2015.25f, 2f).SetEase(Ease.OutQuad).OnComplete(OnPageHideCompleteS);
     }
 
     /// <summary>
@@ -295,7 +295,7 @@ public class UIGame14ChatPage : MonoBehaviour
     {
         // When the login check fails, the chat tab is hidden in both layouts and the panel is
         // forced to open on the game-move log.
-        if (!LMMonoSingleton<LoginManager>.GetInstance().GetIsYouKeLogin())
+        if (!LMMonoSingleton<LoginManager>.GetInstance().LoginSucceed())
         {
             _btn = false;
             mTapBarChat.gameObject.SetActive(false);
@@ -320,7 +320,7 @@ public class UIGame14ChatPage : MonoBehaviour
 
         // Each call creates new emotion and short-message objects under the root objects and never
         // removes earlier ones here.
-        var emotionList = LMMonoSingleton<LobbyManager>.GetInstance().GetEmojConfig("4");
+        var emotionList = LMMonoSingleton<LobbyManager>.GetInstance().GetChatEmotionItems("4");
         for (int i = 0; i < emotionList.Count; i++)
         {
             var emoGo = GameObject.Instantiate(mEmotionPrefabObj);
@@ -349,7 +349,7 @@ public class UIGame14ChatPage : MonoBehaviour
                 }
             }
         }
-        var shortMsgList = LMMonoSingleton<LobbyManager>.GetInstance().GetChatMsgConfig("4");
+        var shortMsgList = LMMonoSingleton<LobbyManager>.GetInstance().GetChatCommonItems("4");
         for (int i = 0; i < shortMsgList.Count; i++)
         {
             var msgGo = GameObject.Instantiate(mShorMsgPrefabObj);
@@ -362,7 +362,7 @@ public class UIGame14ChatPage : MonoBehaviour
                 if (shortItem != null)
                 {
                     shortItem.mFather = this;
-                    shortItem.SetItem(shortMsgList[i]);
+                    shortItem.SetItemInfo(shortMsgList[i]);
                 }
             }
             var msgGoS = GameObject.Instantiate(mShorMsgPrefabObj);
@@ -375,7 +375,7 @@ public class UIGame14ChatPage : MonoBehaviour
                 if (shortItemS != null)
                 {
                     shortItemS.mFather = this;
-                    shortItemS.SetItem(shortMsgList[i]);
+                    shortItemS.SetItemInfo(shortMsgList[i]);
                 }
             }
         }
@@ -384,7 +384,7 @@ public class UIGame14ChatPage : MonoBehaviour
         // delay.
         mRootImage.rectTransform.DOLocalMoveX(-337, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad).OnComplete(OnPageShowComplete);
 
-        mRootImageS.rectTransform.DOLocalMoveX(2f, 1256.5f).SetDelay(0.1f).SetEase(Ease.OutQuad).OnComplete(OnPageShowCompleteS);
+        mRootImageS.rectTransform.DOLocalMoveX(1256.5f, 2f).SetDelay(0.1f).SetEase(Ease.OutQuad).OnComplete(OnPageShowCompleteS);
 
         // The saved tab choice decides which page opens first. Both tab handlers update both
         // layouts.
@@ -404,8 +404,8 @@ public class UIGame14ChatPage : MonoBehaviour
 
     private void UpdateMsg(bool checkIndex = true)
     {
-        // When checkIndex is true, the copy is rebuilt only if the entry counts differ or the
-        // first entries differ. Otherwise the method returns and the existing rows are kept.
+        // When checkIndex is true, the copy is rebuilt only if the entry counts differ or an
+        // entry differs. Otherwise the method returns and the existing rows are kept.
         if (checkIndex)
         {
             bool newRecord = false;
@@ -414,7 +414,7 @@ public class UIGame14ChatPage : MonoBehaviour
                 for (int i = 0; i < mShowContentList.Count; i++)
                 {
 
-                    if (mShowContentList[0] != mOriginalGameMoveList.ToArray()[0])
+                    if (mShowContentList[i] != mOriginalGameMoveList.ToArray()[i])
                     {
                         newRecord = true;
                         break;
@@ -449,7 +449,7 @@ public class UIGame14ChatPage : MonoBehaviour
             {
                 for (int i = 0; i < mShowContentList.Count; i++)
                 {
-                    if (mShowContentList[0] != mOriginalGameMoveList.ToArray()[0])
+                    if (mShowContentList[i] != mOriginalGameMoveList.ToArray()[i])
                     {
                         newRecord = true;
                         break;
@@ -468,7 +468,7 @@ public class UIGame14ChatPage : MonoBehaviour
 
     static void OnPageHideComplete()
     {
-        mn.HideGameModule(mn.uv);
+        mn.bas(mn.uv);
     }
 
     /// <summary>
@@ -478,7 +478,7 @@ public class UIGame14ChatPage : MonoBehaviour
     {
         // The page state is cleared with the current tab flag. The Checkmark children are then
         // looked up by name on each tab button, so renaming them in the prefab breaks this.
-        UIGame14Root.GetInstance().ClearPageState(chatBtn);
+        UIGame14Root.Get().ClearPageState(chatBtn);
         mTapBarChat.transform.Find("Checkmark").gameObject.SetActive(isOpenChat);
         mTapBarChatS.transform.Find("Checkmark").gameObject.SetActive(isOpenChat);
         mTapBarGameMove.transform.Find("Checkmark").gameObject.SetActive(!isOpenChat);
@@ -524,7 +524,7 @@ public class UIGame14ChatPage : MonoBehaviour
 
     private void OnPageToggleS(bool isOpenChat)
     {
-        UIGame14Root.GetInstance().ClearPageState(chatBtn);
+        UIGame14Root.Get().ClearPageState(chatBtn);
         mTapBarChat.transform.Find("Checkmark").gameObject.SetActive(isOpenChat);
         mTapBarChatS.transform.Find("Checkmark").gameObject.SetActive(isOpenChat);
         mTapBarGameMove.transform.Find("Checkmark").gameObject.SetActive(!isOpenChat);
@@ -573,7 +573,7 @@ public class UIGame14ChatPage : MonoBehaviour
     /// </summary>
     public void SetOpenDataT(Queue<string> _gameMoveList, bool _btn)
     {
-        if (!LMMonoSingleton<LoginManager>.GetInstance().GetIsYouKeLogin())
+        if (!LMMonoSingleton<LoginManager>.GetInstance().LoginSucceed())
         {
             _btn = false;
             mTapBarChat.gameObject.SetActive(false);
@@ -592,7 +592,7 @@ public class UIGame14ChatPage : MonoBehaviour
         UpdateMsg(false);
 
 
-        var emotionList = LMMonoSingleton<LobbyManager>.GetInstance().GetEmojConfig("4");
+        var emotionList = LMMonoSingleton<LobbyManager>.GetInstance().GetChatEmotionItems("4");
         for (int i = 0; i < emotionList.Count; i++)
         {
             var emoGo = GameObject.Instantiate(mEmotionPrefabObj);
@@ -619,7 +619,7 @@ public class UIGame14ChatPage : MonoBehaviour
                 }
             }
         }
-        var shortMsgList = LMMonoSingleton<LobbyManager>.GetInstance().GetChatMsgConfig("4");
+        var shortMsgList = LMMonoSingleton<LobbyManager>.GetInstance().GetChatCommonItems("4");
         for (int i = 0; i < shortMsgList.Count; i++)
         {
             var msgGo = GameObject.Instantiate(mShorMsgPrefabObj);
@@ -632,7 +632,7 @@ public class UIGame14ChatPage : MonoBehaviour
                 if (shortItem != null)
                 {
                     shortItem.mFather = this;
-                    shortItem.SetItem(shortMsgList[i]);
+                    shortItem.SetItemInfo(shortMsgList[i]);
                 }
             }
             var msgGoS = GameObject.Instantiate(mShorMsgPrefabObj);
@@ -645,14 +645,14 @@ public class UIGame14ChatPage : MonoBehaviour
                 if (shortItemS != null)
                 {
                     shortItemS.mFather = this;
-                    shortItemS.SetItem(shortMsgList[i]);
+                    shortItemS.SetItemInfo(shortMsgList[i]);
                 }
             }
         }
 
         mRootImage.rectTransform.DOLocalMoveX(-337, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad).OnComplete(OnPageShowComplete);
 
-        mRootImageS.rectTransform.DOLocalMoveX(2f, 1256.5f).SetDelay(0.1f).SetEase(Ease.OutQuad).OnComplete(OnPageShowCompleteS);
+        mRootImageS.rectTransform.DOLocalMoveX(1256.5f, 2f).SetDelay(0.1f).SetEase(Ease.OutQuad).OnComplete(OnPageShowCompleteS);
 
         if (chatBtn)
         {
@@ -671,7 +671,7 @@ public class UIGame14ChatPage : MonoBehaviour
 
     private static void OnPageHideCompleteS()
     {
-        mn.HideGameModule(mn.uv);
+        mn.bas(mn.uv);
     }
 
     static void OnPageShowCompleteS()
@@ -727,8 +727,8 @@ public class UIGame14ChatPage : MonoBehaviour
 
     public void OpenCommonEmoJItem(GameObject go, string id)
     {
-        mn.HideGameModule(mn.uv);
-        LMMonoSingleton<LobbyManager>.GetInstance().StartEmojTween(false, id);
+        mn.bas(mn.uv);
+        LMMonoSingleton<LobbyManager>.GetInstance().SendChatMsg(false, id);
     }
 
     public void UpdateView()
@@ -914,10 +914,10 @@ public class UIGame14ChatPage : MonoBehaviour
     /// </summary>
     public void OpenEmoJItem(GameObject go, string itemId)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetString(bm.BigTwo_Close));
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bm.BigTwo_Close));
 
-        mn.HideGameModule(mn.uv);
-        LMMonoSingleton<LobbyManager>.GetInstance().StartEmojTween(true, itemId);
+        mn.bas(mn.uv);
+        LMMonoSingleton<LobbyManager>.GetInstance().SendChatMsg(true, itemId);
     }
 
     public void TapBarGameMoveOnClick()
@@ -1114,7 +1114,7 @@ public class UIGame14ChatPage : MonoBehaviour
                 startIdx = index * -70;
                 maxHight = startIdx * -1 + 100;
 
-                item.SetItem(card, index);
+                item.UpdateItem(card, index);
                 item.GetComponent<RectTransform>().anchoredPosition = new Vector2(60, startIdx);
             }
         }
@@ -1151,7 +1151,7 @@ public class UIGame14ChatPage : MonoBehaviour
                 item.gameObject.SetActive(true);
                 startIdx = index * -70;
                 maxHight = startIdx * -1 + 100;
-                item.SetItem(card, index);
+                item.UpdateItem(card, index);
                 item.GetComponent<RectTransform>().anchoredPosition = new Vector2(60, startIdx);
             }
         }
@@ -1159,12 +1159,12 @@ public class UIGame14ChatPage : MonoBehaviour
 
     private static void OnPageHideCompleteT()
     {
-        mn.HideGameModule(mn.uv);
+        mn.bas(mn.uv);
     }
 
     private static void OnPageHideCompleteTS()
     {
-        mn.HideGameModule(mn.uv);
+        mn.bas(mn.uv);
     }
 
     /// <summary>
@@ -1184,7 +1184,7 @@ public class UIGame14ChatPage : MonoBehaviour
         }
         if (!have)
         {
-            for (int i = 0; i < objItem.Length; i++)
+            for (int i = 0; i < objItemS.Length; i++)
             {
                 if (!objItemS[i].gameObject.activeSelf)
                 {
@@ -1197,7 +1197,7 @@ public class UIGame14ChatPage : MonoBehaviour
                 item.gameObject.SetActive(true);
                 startIdx = index * -110;
                 maxHight = startIdx * -1 + 100;
-                item.SetItem(card, index);
+                item.UpdateItem(card, index);
                 item.GetComponent<RectTransform>().anchoredPosition = new Vector2(-150, startIdx);
             }
         }
@@ -1209,22 +1209,22 @@ public class UIGame14ChatPage : MonoBehaviour
     /// </summary>
     private void OnPageHide()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetString(bm.BigTwo_Close));
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bm.BigTwo_Close));
         mRootImage.rectTransform.DOLocalMoveX(-800, 0.25f).SetEase(Ease.OutQuad).OnComplete(OnPageHideComplete);
-        mRootImageS.rectTransform.DOLocalMoveX(2f, 2015.25f).SetEase(Ease.OutQuad).OnComplete(OnPageHideCompleteS);
+        mRootImageS.rectTransform.DOLocalMoveX(2015.25f, 2f).SetEase(Ease.OutQuad).OnComplete(OnPageHideCompleteS);
     }
 
     public void OpenEmoJItemS(GameObject go, string itemId)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetString(bm.BigTwo_Close));
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bm.BigTwo_Close));
 
-        mn.HideGameModule(mn.uv);
-        LMMonoSingleton<LobbyManager>.GetInstance().StartEmojTween(true, itemId);
+        mn.bas(mn.uv);
+        LMMonoSingleton<LobbyManager>.GetInstance().SendChatMsg(true, itemId);
     }
 
     public void OpenCommonEmoJItemS(GameObject go, string id)
     {
-        mn.HideGameModule(mn.uv);
-        LMMonoSingleton<LobbyManager>.GetInstance().StartEmojTween(false, id);
+        mn.bas(mn.uv);
+        LMMonoSingleton<LobbyManager>.GetInstance().SendChatMsg(false, id);
     }
 }

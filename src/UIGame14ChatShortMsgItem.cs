@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using LMGame;
 
 public class UIGame14ChatShortMsgItem : MonoBehaviour
 {
@@ -20,14 +19,14 @@ public class UIGame14ChatShortMsgItem : MonoBehaviour
 	public void SetItemInfo(ChatCommonItem item)
 	{
 		mChatCommonItem = item;
-		string text = LMMonoSingleton<LocManager>.GetInstance().GetFormatStringByID((LocID)mChatCommonItem.mLocID);
+		string text = LMMonoSingleton<LocManager>.GetInstance().GetText((KEY)mChatCommonItem.mLocID);
 		mItemText.text = text;
 	}
 
 	public void InitItemInfo(ChatCommonItem item)
 	{
 		mChatCommonItem = item;
-		string text = LMMonoSingleton<LocManager>.GetInstance().GetFormatStringByID((LocID)mChatCommonItem.mLocID);
+		string text = LMMonoSingleton<LocManager>.GetInstance().GetText((KEY)mChatCommonItem.mLocID);
 		mItemText.text = text;
 	}
 
@@ -42,7 +41,7 @@ public class UIGame14ChatShortMsgItem : MonoBehaviour
 		if (mChatCommonItem != null && mFather != null)
 		{
 			// Passes the shown localized text, not the ID.
-			mFather.OnClickShortMsgItemListener(gameObject, mItemText.text);
+			mFather.OpenCommonEmoJItem(gameObject, mItemText.text);
 		}
 	}
 

@@ -80,7 +80,7 @@ public class UIGame4BuyJackpot : MonoBehaviour
     private void OnEnable()
     {
         //监听
-        NetworkService.AddListener("4", 6, _OnBuyJackpotReq);
+        GameSocketManager.AddMessageHandle("4", 6, _OnBuyJackpotReq);
 
         m500Button.onClick.AddListener(_OnMoney1ButtonClick);
         m1000Button.onClick.AddListener(_OnMoney2ButtonClick);
@@ -90,7 +90,7 @@ public class UIGame4BuyJackpot : MonoBehaviour
     private void OnDisable()
     {
         //反监听
-        NetworkService.RemoveListener("4", 6, _OnBuyJackpotReq);
+        GameSocketManager.RemoveMessageHandle("4", 6, _OnBuyJackpotReq);
 
         m500Button.onClick.RemoveListener(_OnMoney1ButtonClick);
         m1000Button.onClick.RemoveListener(_OnMoney2ButtonClick);
@@ -104,9 +104,9 @@ public class UIGame4BuyJackpot : MonoBehaviour
         mBuyJackpotMoney1 = minJackpotValue;
         mBuyJackpotMoney2 = middleJacpotValue;
         mBuyJackpotMoney3 = maxJackpotValue;
-        m500Text.text = MoneyFormatter.NumTransformer(minJackpotValue,1);
-        m1000Text.text = MoneyFormatter.NumTransformer(middleJacpotValue, 1);
-        m2000Text.text = MoneyFormatter.NumTransformer(maxJackpotValue, 1);
+        m500Text.text = UtilityMethodCollection.ToMoneyString((double)minJackpotValue);
+        m1000Text.text = UtilityMethodCollection.ToMoneyString((double)middleJacpotValue);
+        m2000Text.text = UtilityMethodCollection.ToMoneyString((double)maxJackpotValue);
 
         // Zero or negative prices only hide the button. A later positive price does not show it
         // again.
@@ -126,7 +126,7 @@ public class UIGame4BuyJackpot : MonoBehaviour
 
 
 
-    private void _OnBuyJackpotReq(NetworkMessage msgnode)
+    private void _OnBuyJackpotReq(JsonTextMessage msgnode)
     {
         if (msgnode != null)
         {
@@ -145,11 +145,11 @@ public class UIGame4BuyJackpot : MonoBehaviour
                 // clears every tier.
                 if (TempMsg.jackpotVal == 0)
                 {
-                    content = LMMonoSingleton<LocManager>.GetInstance().GetLocalizedString(LocKeys.KEY_GAME4_BUY_JACKPOT_TIPS_4);
+                    content = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_BUY_JACKPOT_TIPS_4);
                 }
                 else
                 {
-                    content = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetLocalizedString(LocKeys.KEY_GAME4_BUY_JACKPOT_TIPS_1), TempMsg.jackpotVal);
+                    content = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_BUY_JACKPOT_TIPS_1), TempMsg.jackpotVal);
                 }
                 // Only a successful reply changes the highlight. On failure the current selection
                 // stays and only the tip is shown.
@@ -163,7 +163,7 @@ public class UIGame4BuyJackpot : MonoBehaviour
             }
             else
             {
-                content = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetLocalizedString(LocKeys.KEY_GAME4_BUY_JACKPOT_TIPS_2), TempMsg.jackpotVal);
+                content = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_BUY_JACKPOT_TIPS_2), TempMsg.jackpotVal);
             }
             ShowTip(content);
         }
@@ -184,8 +184,8 @@ public class UIGame4BuyJackpot : MonoBehaviour
 
     void _OnMoney1ButtonClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayUISound(SoundIds.Button_Click);
-        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
+        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().bxj();
         if (account != null)
         {
             long userCoin = account.coin;
@@ -195,7 +195,7 @@ public class UIGame4BuyJackpot : MonoBehaviour
             if (userCoin < mBuyJackpotMoney1  && 
                 this.m500CheckImg.gameObject.activeSelf == false)
             {
-                ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetLocalizedString(LocKeys.KEY_GAME4_BUY_JACKPOT_TIPS_0));
+                ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_BUY_JACKPOT_TIPS_0));
                 return;
             }
             InnerSendBuyJackpotValue(mBuyJackpotMoney1);
@@ -205,15 +205,15 @@ public class UIGame4BuyJackpot : MonoBehaviour
 
     void _OnMoney2ButtonClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayUISound(SoundIds.Button_Click);
-        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
+        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().bxj();
         if (account != null)
         {
             long userCoin = account.coin;
             if (userCoin < mBuyJackpotMoney2 &&
                 this.m1000CheckImg.gameObject.activeSelf == false)
             {
-                ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetLocalizedString(LocKeys.KEY_GAME4_BUY_JACKPOT_TIPS_0));
+                ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_BUY_JACKPOT_TIPS_0));
                 return;
             }
             InnerSendBuyJackpotValue(mBuyJackpotMoney2);
@@ -242,9 +242,9 @@ public class UIGame4BuyJackpot : MonoBehaviour
         mBuyJackpotMoney1 = money1;
         mBuyJackpotMoney2 = money2;
         mBuyJackpotMoney3 = money3;
-        m500Text.text = MoneyFormatter.NumTransformer(money1, 1);
-        m1000Text.text = MoneyFormatter.NumTransformer(money2, 1);
-        m2000Text.text = MoneyFormatter.NumTransformer(money3, 1);
+        m500Text.text = UtilityMethodCollection.ToMoneyString((double)money1);
+        m1000Text.text = UtilityMethodCollection.ToMoneyString((double)money2);
+        m2000Text.text = UtilityMethodCollection.ToMoneyString((double)money3);
         if (money1 <= 0)
         {
             this.m500Button.gameObject.SetActive(false);
@@ -262,35 +262,35 @@ public class UIGame4BuyJackpot : MonoBehaviour
     private void InnerSendBuyJackpotValue(int buyjackpotValue)
     {
         string body = JsonUtility.ToJson(new CS_SUBS_BUY_JACKPOT() { jackpotVal = buyjackpotValue });
-        UiPanelManager.SendGameMessage(NetworkCommands.CMD_GAME_MESSAGE, "4", 6, body);
+        mn.uyx(matchid.CMD_GAME_MESSAGE, "4", 6, body);
     }
 
     private void ShowTip(string content)
     {
         // If the tips page or its UITipsPage component is missing, the message is dropped without
         // notice.
-        GameObject pageObj = UiPanelManager.OpenPage(UiPanelManager.GetTipsPage(), false);
+        GameObject pageObj = mn.bax(mn.zx(), false);
         if (pageObj != null)
         {
             UITipsPage normalTipPage = pageObj.GetComponent<UITipsPage>();
             if (normalTipPage != null)
             {
-                normalTipPage.ShowTips(content, 1f);
+                normalTipPage.ShowUITips(content, 1f);
             }
         }
     }
 
     private void _OnMoney3ButtonClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayUISound(SoundIds.Button_Click);
-        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
+        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().bxj();
         if (account != null)
         {
             long userCoin = account.coin;
             if (userCoin < mBuyJackpotMoney3 &&
             this.m2000CheckImg.gameObject.activeSelf == false)
             {
-                ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetLocalizedString(LocKeys.KEY_GAME4_BUY_JACKPOT_TIPS_0));
+                ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_BUY_JACKPOT_TIPS_0));
                 return;
             }
             InnerSendBuyJackpotValue(mBuyJackpotMoney3);

@@ -1,10 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using LMGame;
 using System.Collections.Generic;
 using DG.Tweening;
-using LMCommon;
 /// <summary>
 /// 游戏中聊天页面、
 /// </summary>
@@ -130,14 +128,14 @@ public class UIGame4ChatPage : MonoBehaviour {
     public static int MAX_LENGTH = 180;
 
     /// <summary>
-    /// Quick phrases are sent with true and emotes with false; the panel is closed before the
-    /// message is sent.
+    /// Quick phrases are sent with isEmoj false and emotes with true; the panel is closed before
+    /// the message is sent.
     /// </summary>
     public void OnClickConstanItem(GameObject sender, string msg)
     {
-        SoundManager.GetInstance().PlayAudio(SoundConstants.cSfx_ButtonClick);
-        UIHelper.DestroySingleUI(UIHelper.GetChatUIDefine());
-        LobbyManager.GetInstance().SendChatToAllMessage(true, msg);
+        SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
+        mn.bas(mn.zv());
+        LobbyManager.GetInstance().SendChatMsg(false, msg);
     }
 
 
@@ -145,7 +143,7 @@ public class UIGame4ChatPage : MonoBehaviour {
     public void SetData(List<string> msgList, bool isChatTrue)
     {
         //未登陆情况下逻辑
-        if (!LoginManager.GetInstance().PlayerHasLogined())
+        if (!LoginManager.GetInstance().LoginSucceed())
         {
             // Without a login only the move log is available: the chat tab is hidden and the move
             // tab is forced on.
@@ -170,7 +168,7 @@ public class UIGame4ChatPage : MonoBehaviour {
         // when the list is empty.
         UpdataGameMove(false);
         //表情相关
-        List<ChatEmojItem> temp1 = LobbyManager.GetInstance().GetEmjItemList("4");
+        List<ChatEmojItem> temp1 = LobbyManager.GetInstance().GetChatEmotionItems("4");
         // One item is instantiated per configured emote; its SetData receives the whole sprite
         // array so the item can pick its own sprite.
         for (int i = 0; i < temp1.Count; i++)
@@ -192,7 +190,7 @@ public class UIGame4ChatPage : MonoBehaviour {
         }
 
         //简短语句相关
-        List<ChatCommonItem> temp2 = LobbyManager.GetInstance().GetCommonItemList("4");
+        List<ChatCommonItem> temp2 = LobbyManager.GetInstance().GetChatCommonItems("4");
         for (int i = 0; i < temp2.Count; i++)
         {
             GameObject mInstance1 = GameObject.Instantiate(mShorMsgPrefabObj) as GameObject;
@@ -227,8 +225,8 @@ public class UIGame4ChatPage : MonoBehaviour {
 
     public void OnClickEmoItem(GameObject sender, string msg)
     {
-        UIHelper.DestroySingleUI(UIHelper.GetChatUIDefine());
-        LobbyManager.GetInstance().SendChatToAllMessage(false, msg);
+        mn.bas(mn.zv());
+        LobbyManager.GetInstance().SendChatMsg(true, msg);
     }
 
     void OnDisable()
@@ -239,18 +237,18 @@ public class UIGame4ChatPage : MonoBehaviour {
 
     void onClickCloseButton()
     {
-        SoundManager.GetInstance().PlayAudio(SoundConstants.cSfx_ButtonClick);
+        SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
         if (gameObject.name.ToLower().EndsWith("v"))
         {
             mRootImage.rectTransform.DOAnchorPosY(-244, 0.4f).SetEase(Ease.OutExpo).OnComplete(() =>
             {
-                UIHelper.DestroySingleUI(UIHelper.GetChatUIDefine());
+                mn.bas(mn.zv());
             });
         }
         else
         {
             // The panel is destroyed only after the slide-out animation completes.
-            mRootImage.rectTransform.DOAnchorPosX(-778, 0.25f).SetEase(Ease.OutExpo).OnComplete(() => { UIHelper.DestroySingleUI(UIHelper.GetChatUIDefine()); });
+            mRootImage.rectTransform.DOAnchorPosX(-778, 0.25f).SetEase(Ease.OutExpo).OnComplete(() => { mn.bas(mn.zv()); });
         }
     }
 
@@ -258,13 +256,13 @@ public class UIGame4ChatPage : MonoBehaviour {
     {
         if (mTapBarChat.isOn)
         {
-            UIGame4Root.GetInstance().ShowMengmonTowerButton(true);
+            UIGame4Root.Get().ShowMengmonTowerButton(true);
             mChatTransFather.gameObject.SetActive(true);
             mGameMoveTransFather.gameObject.SetActive(false);
         }
         else
         {
-            UIGame4Root.GetInstance().ShowMengmonTowerButton(false);
+            UIGame4Root.Get().ShowMengmonTowerButton(false);
             mChatTransFather.gameObject.SetActive(false);
             mGameMoveTransFather.gameObject.SetActive(true);
             // A normalized position of 0 scrolls to the bottom, where the newest moves are.

@@ -58,6 +58,11 @@ public class UIGame4Player : MonoBehaviour
     /// 是否正在游戏中
     /// </summary>
     bool mIsPlaying;
+
+    /// <summary>
+    /// The stack the seat holds on the table, as SetChip last showed it.
+    /// </summary>
+    long mTotalJetton;
     #endregion Property
 
     #region Method
@@ -223,7 +228,7 @@ public class UIGame4Player : MonoBehaviour
             // a minimum of 500, a player holding 999 coins gets no arrow and a player holding 1000
             // gets it. The button stays enabled either way, so the coin check on click is what can
             // refuse a sit-down.
-            if (LMMonoSingleton<LoginManager>.GetInstance().IGetPlayerInfo().coin < UIGame4Root.GetInstance().GetRoomMinGold() * 2)
+            if (LMMonoSingleton<LoginManager>.GetInstance().bxj().coin < UIGame4Root.Get().GetRoomMinGold() * 2)
             {                
                 mSitdownButton.enabled = true;
                 // Find returns null if the sit-down root has no child named "jiantou", and this
@@ -385,7 +390,7 @@ public class UIGame4Player : MonoBehaviour
         // the FOLD state.
         if (pTurnJetton > 0)
         {
-            mPlayerStartUpChip.SetChip(enChipState.FOLD, pTurnJetton, isImmediately: true);
+            mPlayerStartUpChip.SetChip(TexaspokerProto.BetState.enTPBetState_FOLD, pTurnJetton, isImmediately: true);
         }
 
         if (mUIGame4PlayerPokerWatch != null)
@@ -576,7 +581,7 @@ public class UIGame4Player : MonoBehaviour
     /// view is active, the amount is drawn on the start-up chip instead, animated. Example: with
     /// 200 already bet, adding 300 gives the view a total of 500.
     /// </summary>
-    public void AddLastPlayerChip(enCompareProto pCompare,long pChip)
+    public void AddLastPlayerChip(TexaspokerProto.BetState pCompare,long pChip)
     {
 
         bool isImmediately = true;
@@ -594,7 +599,7 @@ public class UIGame4Player : MonoBehaviour
 
         if (isImmediately && pChip>0)
         {
-            mPlayerStartUpChip.SetChip(enChipState.FOLD, pChip, isImmediately: false);
+            mPlayerStartUpChip.SetChip(TexaspokerProto.BetState.enTPBetState_FOLD, pChip, isImmediately: false);
         }
 
         Debug.LogError("AddTurnChip：" + pChip);
@@ -878,6 +883,7 @@ public class UIGame4Player : MonoBehaviour
     public void SetChip(long chip)
     {
         Debug.LogError("SetChips:" + GetChairID() + ":" + chip);
+        mTotalJetton = chip;
         if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
@@ -963,7 +969,7 @@ public class UIGame4Player : MonoBehaviour
     /// </summary>
     void OnInviteButtonClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySimpleSound(EnumSimpleSoundId.topDownHuaChang);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.bm.topDownHuaChang);
         Debug.Log("邀请好友");
     }
 
@@ -974,21 +980,21 @@ public class UIGame4Player : MonoBehaviour
     {
         // The coin check reads the room's fixRoomPrivate JSON, which may set a different minimum
         // from the one used for the arrow in ShowSitDownRoot.
-        SC_CMD_ROOM_ENTER_body roomEnterInfo = LMMonoSingleton<LobbyManager>.GetInstance().GetSCMDRoomEnter();
+        SC_CMD_ROOM_ENTER_body roomEnterInfo = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
         FixRoomTexasInfo tempFixRoomInfo = JsonUtility.FromJson<FixRoomTexasInfo>(roomEnterInfo.roomInfo.fixRoomPrivate);
         // With too few coins, only a notice is shown and no buy-in page opens.
-        if (LMMonoSingleton<LoginManager>.GetInstance().IGetPlayerInfo().coin < tempFixRoomInfo.minGold)
+        if (LMMonoSingleton<LoginManager>.GetInstance().bxj().coin < tempFixRoomInfo.minGold)
         {
             //提示
-            UIGame4Root.GetInstance().ShowTextNotify(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
+            UIGame4Root.Get().ShowTextNotify(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
             return;
         }
 
         Debug.Log("坐下:" + mChairID);
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySimpleSound(EnumSimpleSoundId.topDownHuaChang);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.bm.topDownHuaChang);
         //添加金币
-        long playerCoin = LMMonoSingleton<LoginManager>.GetInstance().IGetPlayerInfo().coin;
-        GameObject tkPage = WindowCenter.staticShowMe(WindowCenter.GetTakeCoinPage(), false);
+        long playerCoin = LMMonoSingleton<LoginManager>.GetInstance().bxj().coin;
+        GameObject tkPage = mn.bax(mn.bac(), false);
         if (tkPage != null)
         {
             UITakeCoinPage takePage = tkPage.GetComponent<UITakeCoinPage>();
@@ -1167,6 +1173,84 @@ public class UIGame4Player : MonoBehaviour
             {
                 mUIGame4PlayerPokerWatch.PotCmpResP(pPotCmpRes);
             }
+        }
+    }
+    public long GetTotalJetton()
+    {
+        return mTotalJetton;
+    }
+
+    /// <summary>
+    /// Whether the seat holds a player, and the opposite.
+    /// </summary>
+    public bool CheckId()
+    {
+        return mID != string.Empty;
+    }
+
+    public bool IsIdle()
+    {
+        return !CheckId();
+    }
+
+    /// <summary>
+    /// Folded: the seat is greyed.
+    /// </summary>
+    public void ShowTurnFold()
+    {
+        SetGroundMask(true);
+    }
+
+    /// <summary>
+    /// Shows or hides the dealer button on both views; the tween is the button's appearance.
+    /// </summary>
+    public Tween SetButtonToggle(bool pIsButton, Transform pFrom, bool pIsAnimation)
+    {
+        mUIGame4PlayerPokerWatch.SetButtonToggle(pIsButton, pFrom, false);
+        return mUIGame4PlayerPokerGame.SetButtonToggle(pIsButton, pFrom, pIsAnimation);
+    }
+
+    public void SetHandCardDes(string pDes, float pDelay)
+    {
+        if (mMode == enPlayerMode.enPlayerMode_Game)
+        {
+            mUIGame4PlayerPokerGame.SetHandCardDes(pDes, pDelay);
+        }
+        else
+        {
+            mUIGame4PlayerPokerWatch.SetHandCardDes(pDes, pDelay);
+        }
+    }
+
+    /// <summary>
+    /// Starts the turn timer with the seconds left of the whole turn.
+    /// </summary>
+    public void SetTimeCount(float pRemain, float pAll)
+    {
+        if (mMode == enPlayerMode.enPlayerMode_Game)
+        {
+            mUIGame4PlayerPokerGame.SetTimeCount(pRemain, pAll);
+        }
+        else
+        {
+            mUIGame4PlayerPokerWatch.SetTimeCount(pRemain, pAll);
+        }
+    }
+
+    /// <summary>
+    /// The bet in front of the seat flies into the pot; the callback runs when it lands, at once
+    /// when there is nothing to move.
+    /// </summary>
+    public void PlayChipAni(TweenCallback pOnComplete)
+    {
+        Tween tween = MoveChipToPoolPosition(GetAddChip() > 0, UIGame4Root.Get().transform);
+        if (tween != null)
+        {
+            tween.OnComplete(pOnComplete);
+        }
+        else
+        {
+            pOnComplete();
         }
     }
     #endregion Method

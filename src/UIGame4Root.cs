@@ -73,7 +73,7 @@ public partial class UIGame4Root : MonoBehaviour
             {
                 if (mSetOpenSet[mMaxPlayer, i] == 1)
                 {
-                    mGame4PlayerArray[i].SetPlayMode(PlayerMode.enPlayerMode_Watch, true);
+                    mGame4PlayerArray[i].SetEnterMode(enPlayerMode.enPlayerMode_Watch, true);
                 }
             }
             SortPlayer();
@@ -85,7 +85,7 @@ public partial class UIGame4Root : MonoBehaviour
             {
                 if (mSetOpenSet[mMaxPlayer, i] == 1)
                 {
-                    mGame4PlayerArray[i].SetPlayMode(PlayerMode.enPlayerMode_Game, true);
+                    mGame4PlayerArray[i].SetEnterMode(enPlayerMode.enPlayerMode_Game, true);
                 }
             }
             SortPlayer();
@@ -106,9 +106,9 @@ public partial class UIGame4Root : MonoBehaviour
         }
         for (int i = 0; i < mGamePlayerList.Count; i++)
         {
-            mGamePlayerList[i].ClearBet();
+            mGamePlayerList[i].ClearTurnJetton();
         }
-        mGame4ChipsText.text = allGameChip.GetCuttedValue();
+        mGame4ChipsText.text = UtilityMethodCollection.ToMoneyString((double)allGameChip);
         SetBackPotColor();
         mAllGameChip = allGameChip;
         // The chip move animation runs only when the pot is still hidden; a pending move is
@@ -147,7 +147,7 @@ public partial class UIGame4Root : MonoBehaviour
         }
         else
         {
-            SoundManager.GetInstance().PlayEffect("Texas_card_dealer");
+            SoundManager.GetInstance().PlaySound("Texas_card_dealer");
         }
     }
 
@@ -164,7 +164,7 @@ public partial class UIGame4Root : MonoBehaviour
             UIGame4Player player = mGamePlayerList[i];
             player.PlayChipAni(delegate
             {
-                mGame4ChipsText.text = mAllGameChip.GetCuttedValue();
+                mGame4ChipsText.text = UtilityMethodCollection.ToMoneyString((double)mAllGameChip);
                 SetBackPotColor();
             });
         }
@@ -174,14 +174,14 @@ public partial class UIGame4Root : MonoBehaviour
     {
         //先弹jackpot的界面
         Debug.LogError("showJackPotWin");
-        GameObject jackpotWinPage = UIManager.GetInstance().OpenUI(UIName.UIGame4WinJackpotPage, false);
+        GameObject jackpotWinPage = mn.bax(mn.sw, false);
         if (jackpotWinPage != null)
         {
             UIGame4WinJackpotPage winJackpotPage = jackpotWinPage.GetComponent<UIGame4WinJackpotPage>();
             if (winJackpotPage != null)
             {
-                SoundManager.GetInstance().PlayEffect("Texas_gold");
-                UIGame4Player player = GetPlayerByDataId(LoginManager.GetInstance().GetLocalPlayer().id);
+                SoundManager.GetInstance().PlaySound("Texas_gold");
+                UIGame4Player player = GetPlayerByDataId(LoginManager.GetInstance().bxj().id);
                 winJackpotPage.SetJackpotValue(jackpotRes.winJetton, 3f, OwnerId, player);
             }
         }
@@ -305,15 +305,15 @@ public partial class UIGame4Root : MonoBehaviour
         int myChair = LobbyManager.GetInstance().GetMyChair();
         if (myChair >= 0)
         {
-            UIManager.GetInstance().CloseUI(UIName.UIPlayerCenterPage);
+            mn.bas(mn.bab());
         }
     }
 
     private void AddMoveHistory(string key, long newChips)
     {
-        string chipsString = LocManager.GetInstance().GetText(KEYS.KEY_GAME4_MOVEHISTORY_ADDCHIPS);
+        string chipsString = LocManager.GetInstance().GetText(KEY.KEY_GAME4_MOVEHISTORY_ADDCHIPS);
         chipsString = chipsString.Replace(MOVEHIS_KEY_NAME, key);
-        chipsString = chipsString.Replace(MOVEHIS_KEY_MONEY, newChips.GetMoneyString());
+        chipsString = chipsString.Replace(MOVEHIS_KEY_MONEY, UtilityMethodCollection.ToMoneyString((double)newChips));
         AddMoveList(chipsString);
     }
 
@@ -345,7 +345,7 @@ public partial class UIGame4Root : MonoBehaviour
     {
         for (int i = 0; i < mGame4PlayerArray.Length; i++)
         {
-            mGame4PlayerArray[i].SetIsPlayingState(false);
+            mGame4PlayerArray[i].IsPlaying(false);
         }
     }
 
@@ -364,7 +364,7 @@ public partial class UIGame4Root : MonoBehaviour
         Debug.Log("===========ProcessGameStatus=============:" + gameStatus.gameStatus);
         ChatFaPai();
 
-        UIManager.GetInstance().CloseUI(UIName.UIGame4WinJackpotPage);
+        mn.bas(mn.sw);
 
         mCheckCardTimeText.text = String.Empty;
         mCheckCardEndTime = 0;
@@ -373,7 +373,7 @@ public partial class UIGame4Root : MonoBehaviour
         SetBackPot();
 
         mAddChipsButton.gameObject.SetActive(false);
-        UIManager.GetInstance().CloseUI(UIName.UIGame4ReadyPage);
+        mn.bas(mn.sj);
         // Clears the playing flag on every seat; seats still in the hand get it back from
         // chairStatusList further down.
         CancleAllOpenOpenCard();
@@ -383,11 +383,11 @@ public partial class UIGame4Root : MonoBehaviour
         {
             if (mGamePlayerList[i].IsIdle())
             {
-                mGamePlayerList[i].StandUp();
+                mGamePlayerList[i].SendCard(0);
             }
         }
 
-        mRoomUniqueId.text = LocManager.GetInstance().GetText(KEYS.KEY_GAME4_ROOMID_PRE) + gameStatus.gameUniqueId;
+        mRoomUniqueId.text = LocManager.GetInstance().GetText(KEY.KEY_GAME4_ROOMID_PRE) + gameStatus.gameUniqueId;
         // A unique id of zero or below means there is no game id to show, so the label is hidden.
         if (gameStatus.gameUniqueId <= 0)
         {
@@ -419,7 +419,7 @@ public partial class UIGame4Root : MonoBehaviour
         }
         if (mGame4ChipsText != null)
         {
-            mGame4ChipsText.text = allGameChip.GetCuttedValue();
+            mGame4ChipsText.text = UtilityMethodCollection.ToMoneyString((double)allGameChip);
         }
         SetBackPotColor();
         mAllGameChip = allGameChip;
@@ -451,10 +451,10 @@ public partial class UIGame4Root : MonoBehaviour
         {
             for (int i = 0; i < gameStatus.chairStatusList.Length; i++)
             {
-                mGamePlayerList[gameStatus.chairStatusList[i].charId].PlayerSetTurnJetton(gameStatus.chairStatusList[i].iTurnJetton);
-                mGamePlayerList[gameStatus.chairStatusList[i].charId].SetPlayerTurnState(gameStatus.chairStatusList[i].betType);
-                mGamePlayerList[gameStatus.chairStatusList[i].charId].SetIsPlayingState(gameStatus.chairStatusList[i].isPlaying);
-                mGamePlayerList[gameStatus.chairStatusList[i].charId].SetTotalJetton(gameStatus.chairStatusList[i].totalJetton);
+                mGamePlayerList[gameStatus.chairStatusList[i].charId].SetTurnJetton(gameStatus.chairStatusList[i].iTurnJetton);
+                mGamePlayerList[gameStatus.chairStatusList[i].charId].SetPlayerBetState(gameStatus.chairStatusList[i].betType);
+                mGamePlayerList[gameStatus.chairStatusList[i].charId].IsPlaying(gameStatus.chairStatusList[i].isPlaying);
+                mGamePlayerList[gameStatus.chairStatusList[i].charId].SetChip(gameStatus.chairStatusList[i].totalJetton);
                 if (gameStatus.chairStatusList[i].betType > 0)
                 {
                     // A check (betType 3) with nothing put in this round shows no chips at all.
@@ -465,23 +465,23 @@ public partial class UIGame4Root : MonoBehaviour
                     else if (gameStatus.chairStatusList[i].betType == 1)
                     {
                         mGamePlayerList[gameStatus.chairStatusList[i].charId].ShowTurnFold();
-                        mGamePlayerList[gameStatus.chairStatusList[i].charId].CancleTimer();
+                        mGamePlayerList[gameStatus.chairStatusList[i].charId].BetTimeout();
                         if (gameStatus.chairStatusList[i].iTurnJetton > 0)
                         {
-                            mGamePlayerList[gameStatus.chairStatusList[i].charId].PlayerSetTurnJetton(0);
-                            mGamePlayerList[gameStatus.chairStatusList[i].charId].ShowTurnChips(BetState.enTPBetState_FOLD, gameStatus.chairStatusList[i].iTurnJetton);
+                            mGamePlayerList[gameStatus.chairStatusList[i].charId].SetTurnJetton(0);
+                            mGamePlayerList[gameStatus.chairStatusList[i].charId].AddLastPlayerChip(BetState.enTPBetState_FOLD, gameStatus.chairStatusList[i].iTurnJetton);
                         }
                     }
                     else
                     {
-                        mGamePlayerList[gameStatus.chairStatusList[i].charId].PlayerSetTurnJetton(0);
-                        mGamePlayerList[gameStatus.chairStatusList[i].charId].ShowTurnChips((BetState)gameStatus.chairStatusList[i].betType, gameStatus.chairStatusList[i].iTurnJetton);
+                        mGamePlayerList[gameStatus.chairStatusList[i].charId].SetTurnJetton(0);
+                        mGamePlayerList[gameStatus.chairStatusList[i].charId].AddLastPlayerChip((BetState)gameStatus.chairStatusList[i].betType, gameStatus.chairStatusList[i].iTurnJetton);
                     }
                 }
                 else if (gameStatus.chairStatusList[i].iTurnJetton > 0)
                 {
-                    mGamePlayerList[gameStatus.chairStatusList[i].charId].PlayerSetTurnJetton(0);
-                    mGamePlayerList[gameStatus.chairStatusList[i].charId].ShowTurnChips(BetState.enTPBetState_FOLD, gameStatus.chairStatusList[i].iTurnJetton);
+                    mGamePlayerList[gameStatus.chairStatusList[i].charId].SetTurnJetton(0);
+                    mGamePlayerList[gameStatus.chairStatusList[i].charId].AddLastPlayerChip(BetState.enTPBetState_FOLD, gameStatus.chairStatusList[i].iTurnJetton);
                 }
                 if (gameStatus.chairStatusList[i].isPlaying == false)
                 {
@@ -497,12 +497,12 @@ public partial class UIGame4Root : MonoBehaviour
             // has an id but lost that flag.
             if (mIsGameStart)
             {
-                ClientProto.AccountBaseInfo localPlayer = LoginManager.GetInstance().GetLocalPlayer();
+                ClientProto.AccountBaseInfo localPlayer = LoginManager.GetInstance().bxj();
                 for (int i = 0; i < mGamePlayerList.Count; i++)
                 {
-                    if (mGamePlayerList[i].CheckId() && !mGamePlayerList[i].IsPlaying() && mGamePlayerList[i].GetPlayerId() == localPlayer.id)
+                    if (mGamePlayerList[i].CheckId() && !mGamePlayerList[i].IsPlaying() && mGamePlayerList[i].GetID() == localPlayer.id)
                     {
-                        mGamePlayerList[i].SetPlaying(true);
+                        mGamePlayerList[i].IsPlaying(true);
                     }
                 }
             }
@@ -538,7 +538,7 @@ public partial class UIGame4Root : MonoBehaviour
                     Debug.LogError("MyChairStatus:" + gameStatus.chairStatusList[i].betType);
                     if (gameStatus.chairStatusList[i].betType == 1)
                     {
-                        ClientProto.FixRoomTexasInfo fixData = JsonUtility.FromJson<ClientProto.FixRoomTexasInfo>(LobbyManager.GetInstance().GetRoomData().roomInfo.fixRoomPrivate);
+                        ClientProto.FixRoomTexasInfo fixData = JsonUtility.FromJson<ClientProto.FixRoomTexasInfo>(LobbyManager.GetInstance().bjy().roomInfo.fixRoomPrivate);
                         // After a fold the add-chips button is offered only while the stack is
                         // below the room's maxGold.
                         if (fixData.maxGold > gameStatus.chairStatusList[i].totalJetton)
@@ -554,7 +554,7 @@ public partial class UIGame4Root : MonoBehaviour
                     if (gameStatus.chairStatusList[i].lastTurnBuyJackpot > 0)
                     {
                         mLastTurnBuyJackPotValue.gameObject.SetActive(true);
-                        mLastTurnBuyJackPotValue.text = LocManager.GetInstance().GetText(KEYS.KEY_GAME4_BOUGHT_JACKPOT) + gameStatus.chairStatusList[i].lastTurnBuyJackpot;
+                        mLastTurnBuyJackPotValue.text = LocManager.GetInstance().GetText(KEY.KEY_GAME4_BOUGHT_JACKPOT) + gameStatus.chairStatusList[i].lastTurnBuyJackpot;
                     }
                     else
                     {
@@ -569,14 +569,14 @@ public partial class UIGame4Root : MonoBehaviour
                     // animation from being started a second time below.
                     if (isShowCard == false && gameStatus.gamePlayingStatus >= 2)
                     {
-                        mGamePlayerList[myChair].ShowOpenHandCard(mSendHandCard.cardList, false, 0f);
-                        mGamePlayerList[myChair].GetPlayerPlayHands().PlayGrub();
+                        mGamePlayerList[myChair].ShowOpenHandCardAnimation(mSendHandCard.cardList, false, 0f);
+                        mGamePlayerList[myChair].GetSendCardAnimation().PlayGrub();
                         ShowFaPaiAniTimeEnd(gameStatus.chairStatusList[i].holeCards, gameStatus.leftSendCardTime);
                         showHandCard = false;
                     }
                     else if (gameStatus.gamePlayingStatus != 1)
                     {
-                        mGamePlayerList[myChair].ShowOpenHandCard(mSendHandCard.cardList, true, 0.65f);
+                        mGamePlayerList[myChair].ShowOpenHandCardAnimation(mSendHandCard.cardList, true, 0.65f);
                     }
                     if (gameStatus.gamePlayingStatus >= 2)
                     {
@@ -603,7 +603,7 @@ public partial class UIGame4Root : MonoBehaviour
             if (myLochairId != gameStatus.curOpChair && myChair >= 0)
             {
                 Debug.LogError("mastPlaying:" + mGamePlayerList[myChair].IsPlaying());
-                if (mGamePlayerList[myChair].IsPlaying() && mGamePlayerList[myChair].GetTurnState() != 1)
+                if (mGamePlayerList[myChair].IsPlaying() && mGamePlayerList[myChair].GetPlayerBetState() != 1)
                 {
                     MoveListHistory();
                 }
@@ -626,7 +626,7 @@ public partial class UIGame4Root : MonoBehaviour
         }
         if (mGame4BuyJackpot != null)
         {
-            mGame4BuyJackpot.SetHasBuy(buyJackpot);
+            mGame4BuyJackpot.SetSelectedTier(buyJackpot);
         }
         // Carried-in money comes from the local seat when seated; otherwise myAllPackageMoney is
         // used, but only when it is 0 or above.
@@ -705,7 +705,7 @@ public partial class UIGame4Root : MonoBehaviour
 
     private void AddMoveHistory(int gameNum)
     {
-        string chipsString = LocManager.GetInstance().GetText(KEYS.KEY_GAME4_MOVEHISTORY_GAME_START);
+        string chipsString = LocManager.GetInstance().GetText(KEY.KEY_GAME4_MOVEHISTORY_GAME_START);
         chipsString = chipsString.Replace(MOVEHIS_KEY_GAMENUM, gameNum.ToString());
         AddMoveList(chipsString);
     }
@@ -809,9 +809,9 @@ public partial class UIGame4Root : MonoBehaviour
         Game4SitDownEvent data = (Game4SitDownEvent)name;
 
         int myChair = LobbyManager.GetInstance().GetMyChair();
-        // A sit-down of the local chair only adds a history line and returns, before the duplicate
-        // check.
-        if (myChair == data.model)
+        // A sit-down of the local player's own chair only adds a history line and returns, before
+        // the duplicate check.
+        if (myChair >= 0 && myChair == data.model)
         {
             AddMoveHistory(data.member.member.name);
             return;
@@ -829,26 +829,27 @@ public partial class UIGame4Root : MonoBehaviour
         // changes.
         if (iChairId < 0)
         {
-            GameObject pkb = UIManager.GetInstance().OpenUI(UIName.PKShowMessageBox, false);
+            GameObject pkb = mn.bax(mn.zt(), false);
             if (pkb != null)
             {
                 UIMessageBoxPage pkbp = pkb.GetComponent<UIMessageBoxPage>();
                 if (pkbp != null)
                 {
-                    pkbp.Init(MessageBoxType.enMessageBoxType_OK, LocManager.GetInstance().GetText(KEYS.KEY_GAME4_SITDOWN_FAIL_TITLE),
-                        LocManager.GetInstance().GetText(KEYS.KEY_GAME4_SITDOWN_FAIL_CONTENT),
-                        delegate (MessageBoxType type)
+                    pkbp.SetMsgBoxParam(MESSAGE_BOX_TYPE.enMessageBoxType_OK, LocManager.GetInstance().GetText(KEY.KEY_GAME4_SITDOWN_FAIL_TITLE),
+                        LocManager.GetInstance().GetText(KEY.KEY_GAME4_SITDOWN_FAIL_CONTENT),
+                        new GameCallback(delegate (GAME_MSGBOX_BTN_TYPE type)
                         {
-                        });
+                            mn.bas(mn.zt());
+                        }));
                 }
             }
             return;
         }
 
-        SoundManager.GetInstance().PlayEffect("Texas_player_sit");
+        SoundManager.GetInstance().PlaySound("Texas_player_sit");
         //更新数据
         ClientProto.RoomMember jinru = data.member.member;
-        ClientProto.SC_CMD_ROOM_ENTER_body detNiu = LobbyManager.GetInstance().GetRoomData();
+        ClientProto.SC_CMD_ROOM_ENTER_body detNiu = LobbyManager.GetInstance().bjy();
         ClientProto.RoomMember[] menbers = detNiu.memberlist;
         bool finded = false;
         // The room member list is updated in place, and a new member is added by copying into an
@@ -878,7 +879,7 @@ public partial class UIGame4Root : MonoBehaviour
         // layout is rebuilt; otherwise only that seat is filled.
         if (mGamePlayerList.Count < 1)
         {
-            ProcessPlayerLayout(LobbyManager.GetInstance().GetRoomData());
+            ProcessPlayerLayout(LobbyManager.GetInstance().bjy());
             // Someone who sits down while a hand is running is shown as folded until the next
             // hand.
             if (mIsGameStart)
@@ -889,10 +890,10 @@ public partial class UIGame4Root : MonoBehaviour
         }
         else
         {
-            ClientProto.AccountBaseInfo account = LoginManager.GetInstance().GetLocalPlayer();
+            ClientProto.AccountBaseInfo account = LoginManager.GetInstance().bxj();
             if (account.id == jinru.id)
             {
-                ProcessPlayerLayout(LobbyManager.GetInstance().GetRoomData());
+                ProcessPlayerLayout(LobbyManager.GetInstance().bjy());
                 if (mIsGameStart)
                 {
                     mGamePlayerList[iChairId].ShowTurnFold();
@@ -937,16 +938,16 @@ public partial class UIGame4Root : MonoBehaviour
                 if (gameFourPlayer != null)
                 {
                     Debug.LogError("SetFinaleJetton:" + players[i].playerid + ":" + players[i].totalJetton);
-                    if (myChair == gameFourPlayer.GetPlayerChair())
+                    if (myChair == gameFourPlayer.GetChairID())
                     {
                         if (isShowInGameUI)
                         {
-                            gameFourPlayer.SetFinaleJetton(players[i].totalJetton);
+                            gameFourPlayer.SetChip(players[i].totalJetton);
                         }
                     }
                     else
                     {
-                        gameFourPlayer.SetFinaleJetton(players[i].totalJetton);
+                        gameFourPlayer.SetChip(players[i].totalJetton);
                     }
                 }
             }
@@ -968,7 +969,7 @@ public partial class UIGame4Root : MonoBehaviour
         // Hole cards are placed only for a seated local player who has at least two cards.
         if (myChair >= 0 && data.cardList != null && data.cardList.Length > 1)
         {
-            mGamePlayerList[myChair].ShowOpenHandCard(mSendHandCard.cardList, false, 0f);
+            mGamePlayerList[myChair].ShowOpenHandCardAnimation(mSendHandCard.cardList, false, 0f);
         }
     }
 
@@ -997,13 +998,13 @@ public partial class UIGame4Root : MonoBehaviour
 
     private void ChatClickBtn()
     {
-        SoundManager.GetInstance().PlayEffect(SoundIDs.FruitClickBtn);
+        SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
         if (mChatAnimator != null)
         {
             mChatAnimator.Play("ui_quan", 0, 0.0f);
         }
 
-        GameObject obj = UIManager.GetInstance().OpenUI(UIName.UIGame4ChatPage, false);
+        GameObject obj = mn.bax(mn.zv(), false);
         if (obj != null)
         {
             UIGame4ChatPage[] pages = obj.GetComponentsInChildren<UIGame4ChatPage>();
@@ -1011,7 +1012,7 @@ public partial class UIGame4Root : MonoBehaviour
             {
                 foreach (UIGame4ChatPage page in pages)
                 {
-                    page.ShowHistory(moveHistory, mChatPageIsChat);
+                    page.SetData(moveHistory, mChatPageIsChat);
                 }
             }
         }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -32,7 +33,7 @@ public class UIHistoryPage : MonoBehaviour
         mBackButton.onClick.RemoveListener(OnBackBtnClick);
         for (int i = 0; i < mHistoryPageItemArray.Length; i++)
         {
-            EventTriggerListener.Get(mHistoryPageItemArray[i].gameObject).onClick -= HistoryPageItemArrayOnClick;
+            EventTriggerListener.GetListener(mHistoryPageItemArray[i].gameObject).onClick -= HistoryPageItemArrayOnClick;
         }
     }
     
@@ -41,7 +42,7 @@ public class UIHistoryPage : MonoBehaviour
         mBackButton.onClick.AddListener(OnBackBtnClick);
         for (int i = 0; i < mHistoryPageItemArray.Length; i++)
         {
-            EventTriggerListener.Get(mHistoryPageItemArray[i].gameObject).onClick += HistoryPageItemArrayOnClick;
+            EventTriggerListener.GetListener(mHistoryPageItemArray[i].gameObject).onClick += HistoryPageItemArrayOnClick;
         }
     }
 
@@ -51,7 +52,7 @@ public class UIHistoryPage : MonoBehaviour
         // GlobalEventNotify just to unsubscribe.
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().removeEventListener((int)GameEvents.GAME_EVENT_ID.GAME_EVENT_GAME_HISTORY, HandleQueryHistoryEvent);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveListener((int)GlobalEvent.GameHistory, HandleQueryHistoryEvent);
         }
         mBackButton = null;
         mPublicPokerArray = null;
@@ -169,8 +170,8 @@ public class UIHistoryPage : MonoBehaviour
     private void OnBackBtnClick()
     {
         Debug.Log("关闭历史");
-        SoundManager.GetInstance().PlayEffect(SoundType.SOUND_TYPE_RETURNBTN);
-        UiMgr.HideView(UiMgr.VIEW_Game_History);
+        SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
+        mn.bas(mn.sr);
     }
 
     void HistoryPageItemArrayOnClick(GameObject go, UnityEngine.EventSystems.PointerEventData ped)
@@ -186,26 +187,26 @@ public class UIHistoryPage : MonoBehaviour
         UpdateWithHistoryItem(index);
     }
 
-    private string RoomType2String(RoomType roomType)
+    private string RoomType2String(E_RoomType roomType)
     {
         string ret = string.Empty;
         switch (roomType)
         {
-            case RoomType.enRoomType_Smallest:
-                ret = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_SAMLLEST);
+            case E_RoomType.enRoomType_Smallest:
+                ret = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_ROOMLIST_TAP_SAMLLEST);
                 break;
-            case RoomType.enRoomType_Small:
-                ret = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_SAMLL);
+            case E_RoomType.enRoomType_Small:
+                ret = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_ROOMLIST_TAP_SAMLL);
                 break;
-            case RoomType.enRoomType_Medium:
-                ret = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_MEDIUM);
+            case E_RoomType.enRoomType_Medium:
+                ret = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_ROOMLIST_TAP_MEDIUM);
                 break;
-            case RoomType.enRoomType_Large:
-                ret = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_LARGE);
+            case E_RoomType.enRoomType_Large:
+                ret = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_ROOMLIST_TAP_LARGE);
                 break;
 
-            case RoomType.enRoomType_VIP:
-                ret = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_VIP);
+            case E_RoomType.enRoomType_VIP:
+                ret = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_ROOMLIST_TAP_VIP);
                 break;
         }
         return ret;
@@ -221,9 +222,9 @@ public class UIHistoryPage : MonoBehaviour
         mLeftRoot.SetActive(false);
         mRightRoot.SetActive(false);
         //重新设置一次监听
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().removeEventListener((int)GameEvents.GAME_EVENT_ID.GAME_EVENT_GAME_HISTORY, HandleQueryHistoryEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().addEventListener((int)GameEvents.GAME_EVENT_ID.GAME_EVENT_GAME_HISTORY, HandleQueryHistoryEvent);
-        UiMgr.HoldingShow(UiMgr.VIEW_Game_ALERT, false);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveListener((int)GlobalEvent.GameHistory, HandleQueryHistoryEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddListener((int)GlobalEvent.GameHistory, HandleQueryHistoryEvent);
+        mn.bax(mn.sn, false);
 
         ClientProto.CS_CMD_QUERY_GAMEHISTORY myself = new ClientProto.CS_CMD_QUERY_GAMEHISTORY();
         // The command number and game id are sent verbatim; the reply arrives as
@@ -231,12 +232,12 @@ public class UIHistoryPage : MonoBehaviour
         myself.cmd = 49;
         myself.gameid = "4";
         string str_json = JsonUtility.ToJson(myself);
-        NetworkMgr.SendMessage(str_json, false);
+        GameSocketManager.Send(str_json, false);
     }
 
     private void UpdateWithHistoryData(TexaspokerProto.GameHistory data)
     {
-        mGameUniqueId.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_HISTORY_ROOMID_PRE) + data.uniqueId;
+        mGameUniqueId.text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_HISTORY_ROOMID_PRE) + data.uniqueId;
         int roomId = data.roomId;
         int roomType = data.roomType;//房间场次类型     
         int maxPlayer = data.mxPlayer; 
@@ -255,7 +256,7 @@ public class UIHistoryPage : MonoBehaviour
         {
             roomIdStr = number.ToString();
         }
-        mRoomInfoIDText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_TABLE) + RoomType2String((RoomType)roomType) + " " + roomIdStr;
+        mRoomInfoIDText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_TABLE) + RoomType2String((E_RoomType)roomType) + " " + roomIdStr;
         mRoomInfoValueText.text = FormatValue(data.smallBlindCount) + "/" + FormatValue(data.bigBlindCount);
 
         if (data.JackPot > 0)
@@ -279,7 +280,7 @@ public class UIHistoryPage : MonoBehaviour
         for (int i = 0; i < publicCardList.Length; i++)
         {
             mPublicPokerArray[i].gameObject.SetActive(true);
-            mPublicPokerArray[i].sprite = GameResourceMgr.GetPokerSprite(publicCardList[i]);
+            mPublicPokerArray[i].sprite = TransTexasSprite.TransTypeSprite(publicCardList[i]);
         }
 
         //设置窗口人数
@@ -334,7 +335,7 @@ public class UIHistoryPage : MonoBehaviour
                 Debug.LogError("memList:" + History4PlayerArray[selfMembers[i].iChairId] + ":" + selfMembers.Length);
                 // iChairId indexes the rotated list, so it must be below maxPlayer; the second
                 // argument marks the dealer button seat.
-                History4PlayerArray[selfMembers[i].iChairId].UpdateUI(selfMembers[i], selfMembers[i].iChairId == data.Button);
+                History4PlayerArray[selfMembers[i].iChairId].CmdPlayHistory(selfMembers[i], selfMembers[i].iChairId == data.Button);
             }
         }
     }

@@ -6,6 +6,10 @@ using UnityEngine.UI;
 public enum E_RoomType
 {
     enRoomType_Smallest,
+    enRoomType_Small,
+    enRoomType_Medium,
+    enRoomType_Large,
+    enRoomType_VIP,
 }
 
 /// <summary>A game's room list: one row a room the server answers with; a row's Join enters it.</summary>

@@ -18,6 +18,8 @@ namespace GameServer
         public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
         public readonly List<Room> Rooms = new List<Room>();
         public readonly List<Mail> Mails = new List<Mail>();
+        /// <summary>Every message pushed from the console, oldest first (what only a real server would decide).</summary>
+        public readonly List<string> Pushed = new List<string>();
     }
 
     public class Mail

@@ -40,6 +40,7 @@ namespace GameServer
             h.Register(39, QueryMailbox);
             h.Register(40, ReadMail);
             h.Register(41, SendMail);
+            Game4.Register(h);
         }
 
         /// <summary>Three rooms a game, from the smallest stakes up.</summary>

@@ -63,6 +63,7 @@ namespace GameServer
         {
             Session[] all;
             lock (sessions) all = sessions.ToArray();
+            lock (State.Pushed) State.Pushed.Add(json);
             foreach (var s in all) s.Send(json);
         }
 
