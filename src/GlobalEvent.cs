@@ -8,6 +8,11 @@ public enum GlobalEvent
     RoomStatus,
     DebugRevert,
     DownLinkReconnect,
+    Game4Event,
+    Game4SitDown,
+    Game4Jackpot,
+    GameHistory,
+    ChatMessage,
 }
 
 /// <summary>A listener of a GlobalEventNotify event: the event's id and its payload.</summary>

@@ -14,6 +14,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_CHANGE_PASSWORD, OnChangePassword);
         GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_RECONNECT_LOGIN, OnReconnectLogin);
         GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_BROADCAST, OnBroadcast);
+        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_CHAT, OnChatMessage);
     }
 
     /// <summary>The body of the last room-enter answer, or null outside a room.</summary>

@@ -3,68 +3,95 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The take-coin page: how many coins the player takes to a table's chair, from the room's
-/// minimum up to its maximum or all he has, whichever is less; OK sits him down with them.
+/// The coins a player takes to a seat: the account's coins and the room's range, the amount typed
+/// on the keypad (the minimum to start with); OK sends the sit-down for the chair, or, when it is
+/// not a sit-down, the table's add-chips message.
 /// </summary>
 public class UITakeCoinPage : MonoBehaviour
 {
-    [SerializeField] private Text mMinText;
-    [SerializeField] private Text mMaxText;
-    [SerializeField] private InputField mCoinInput;
+    [SerializeField] private Text mCoinText;
+    [SerializeField] private Text mRangeText;
+    [SerializeField] private Text mTakeText;
+    [SerializeField] private Button mInputButton;
     [SerializeField] private Button mOkButton;
-    [SerializeField] private Button mCloseButton;
+    [SerializeField] private Button mCancelButton;
+    [SerializeField] private UITakeCoinInputNumPage mInputNumPage;
 
-    private long mMinCoin;
-    private long mMaxCoin;
+    private long mCoin;
+    private long mMinGold;
+    private long mMaxGold;
+    private long mTakeCoin;
     private string mGameId;
     private string mRoomId;
+    private bool mIsSitDown;
     private int mChair;
 
-    private void OnEnable()
+    private void Awake()
     {
+        mInputNumPage.onInputOk = OnInputOk;
+        mInputButton.onClick.AddListener(OnInputClick);
         mOkButton.onClick.AddListener(OnOkClick);
-        mCloseButton.onClick.AddListener(OnCloseClick);
+        mCancelButton.onClick.AddListener(Close);
     }
 
-    private void OnDisable()
+    public void InitMessage(long pCoin, long pMinGold, long pMaxGold, string pGameId, string pRoomId, int pTakeType, int pChair, bool pIsSitDown, long pTakeCoin = 0L)
     {
-        mOkButton.onClick.RemoveListener(OnOkClick);
-        mCloseButton.onClick.RemoveListener(OnCloseClick);
+        mCoin = pCoin;
+        mMinGold = pMinGold;
+        mMaxGold = pMaxGold;
+        mGameId = pGameId;
+        mRoomId = pRoomId;
+        mIsSitDown = pIsSitDown;
+        mChair = pChair;
+        mCoinText.text = UtilityMethodCollection.ToMoneyString((double)pCoin);
+        mRangeText.text = UtilityMethodCollection.ToMoneyString((double)pMinGold) + " - " + UtilityMethodCollection.ToMoneyString((double)pMaxGold);
+        SetTakeCoin(pTakeCoin > 0 ? pTakeCoin : pMinGold);
     }
 
-    /// <summary>The player's coins, the room's limits and the chair to sit at; the amount starts at the minimum.</summary>
-    public void cef(long userCoin, long minGold, long maxGold, string gameId, string roomId, int takeType, int chair, bool isSitDown)
+    /// <summary>The amount stays within the room's range and the account's coins.</summary>
+    private void SetTakeCoin(long pCoin)
     {
-        mMinCoin = minGold;
-        mMaxCoin = maxGold < userCoin ? maxGold : userCoin;
-        mGameId = gameId;
-        mRoomId = roomId;
-        mChair = chair;
-        mMinText.text = UtilityMethodCollection.ToMoneyString((double)mMinCoin);
-        mMaxText.text = UtilityMethodCollection.ToMoneyString((double)mMaxCoin);
-        mCoinInput.text = mMinCoin.ToString();
+        mTakeCoin = System.Math.Max(mMinGold, System.Math.Min(pCoin, System.Math.Min(mMaxGold, mCoin)));
+        mTakeText.text = UtilityMethodCollection.ToMoneyString((double)mTakeCoin);
     }
 
-    /// <summary>Sits down with the amount typed, brought within the limits.</summary>
+    private void OnInputClick()
+    {
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
+        mInputNumPage.gameObject.SetActive(true);
+        mInputNumPage.wgx();
+    }
+
+    private void OnInputOk(long pNum)
+    {
+        SetTakeCoin(pNum);
+    }
+
     private void OnOkClick()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
-        long coin;
-        long.TryParse(mCoinInput.text, out coin);
-        CS_CMD_SITDOWN request = new CS_CMD_SITDOWN();
-        request.cmd = (int)matchid.CMD_SITDOWN;
-        request.body = new CS_CMD_SITDOWN_body();
-        request.body.gameid = mGameId;
-        request.body.roomid = mRoomId;
-        request.body.chair = mChair;
-        request.body.takeCoin = coin < mMinCoin ? mMinCoin : coin > mMaxCoin ? mMaxCoin : coin;
-        GameSocketManager.Send(JsonUtility.ToJson(request), false);
-        mn.bas(mn.bac());
+        if (!mIsSitDown)
+        {
+            TexaspokerProto.CS_SUBS_ADD_CHIPS add = new TexaspokerProto.CS_SUBS_ADD_CHIPS();
+            add.jetton = mTakeCoin;
+            mn.uyx(matchid.CMD_GAME_MESSAGE, mGameId, 16, JsonUtility.ToJson(add));
+        }
+        else
+        {
+            CS_CMD_SITDOWN request = new CS_CMD_SITDOWN();
+            request.cmd = (int)matchid.CMD_SITDOWN;
+            request.body = new CS_CMD_SITDOWN_body();
+            request.body.gameid = mGameId;
+            request.body.roomid = mRoomId;
+            request.body.chair = mChair;
+            request.body.takeCoin = mTakeCoin;
+            GameSocketManager.Send(JsonUtility.ToJson(request), false);
+        }
+        Close();
     }
 
-    private void OnCloseClick()
+    private void Close()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
-        mn.bas(mn.bac());
+        mn.bas(gameObject.name);
     }
 }

@@ -760,7 +760,7 @@ namespace IxlaRio
                     // The take-coin page gets the current coin, the room's min and max gold, the
                     // game id, the room id and this chair. If the page or its component is
                     // missing, nothing opens and the seat parse below still runs.
-                    tBuy . cef ( iUserMoney , fixRoom . minGold , fixRoom . maxGold , tRoomEnter . gameid , mRoomID , 1 , mChairID , true ) ;
+                    tBuy . InitMessage ( iUserMoney , fixRoom . minGold , fixRoom . maxGold , tRoomEnter . gameid , mRoomID , 1 , mChairID , true ) ;
                     }
                 }
 

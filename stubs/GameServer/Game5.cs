@@ -20,7 +20,6 @@ namespace GameServer
         public static void Register(Handlers h)
         {
             Lobby.EnterBodies["5"] = Enter;
-            h.Register(SitDownCmd, SitDown);
         }
 
         static void Enter(State st, Room room, Account a, JsonObject body)
@@ -37,7 +36,7 @@ namespace GameServer
         }
 
         /// <summary>A free chair of the room the account is in, with takeCoin between the room's minimum and its maximum or the account's coins.</summary>
-        static JsonObject SitDown(JsonObject req, Session s)
+        internal static JsonObject SitDown(JsonObject req, Session s)
         {
             JsonObject b = req["body"] as JsonObject ?? new JsonObject();
             Account a = null;

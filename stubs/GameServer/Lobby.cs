@@ -43,9 +43,12 @@ namespace GameServer
             Game21.Register();
             Game6.Register(h);
             Game7.Register();
+            // Sitting down (cmd 12) is the domino's or the Texas table's, by the room's game.
+            h.Register(12, (req, s) => ((string)req["body"]?["gameid"] == "5" ? Game5.SitDown(req, s) : Game4.SitDown(req, s)));
             Game17.Register();
             Game40.Register();
             Game5.Register(h);
+            Game4.Register(h);
         }
 
         /// <summary>Three rooms a game, from the smallest stakes up.</summary>

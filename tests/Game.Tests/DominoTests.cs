@@ -55,7 +55,10 @@ namespace Game.Tests
         static void SitDown(Client c, int slot, string coins)
         {
             c.Do("click Table/PlayerInfo_0 (" + slot + ")/mSitdownButton");
-            c.Do("type DyUIRoot/TakeCoinPageForVertical/mCoinInput " + coins);
+            c.Do("click DyUIRoot/TakeCoinPageForVertical/mInputButton");
+            c.RunUntil(() => false, 1f / 30f, 2);
+            foreach (char d in coins) c.Do("click DyUIRoot/TakeCoinPageForVertical/mInputNumPage/" + d);
+            c.Do("click DyUIRoot/TakeCoinPageForVertical/mInputNumPage/mOkBtn");
             c.Do("click DyUIRoot/TakeCoinPageForVertical/mOkButton");
         }
 

@@ -2,7 +2,7 @@ using ClientProto;
 
 public partial class LobbyManager
 {
-    /// <summary>The player's chair in the room entered, or -1 when he is not seated there.</summary>
+    /// <summary>The local player's chair in the room entered, or -1 while watching or outside a room.</summary>
     public int GetMyChair()
     {
         if (mRoomEnter == null || mRoomEnter.memberlist == null)
@@ -12,7 +12,7 @@ public partial class LobbyManager
         string id = LMMonoSingleton<LoginManager>.GetInstance().bxj().id;
         foreach (RoomMember member in mRoomEnter.memberlist)
         {
-            if (member != null && member.id == id)
+            if (member.id == id)
             {
                 return member.chair;
             }
