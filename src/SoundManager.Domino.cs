@@ -6,5 +6,6 @@ public partial class SoundManager
         DOMINO_CLICK,
         DOMINO_TIME_OUT,
         DOMINO_PEEP_CARD,
+        DOMINO_CLOSE,
     }
 }

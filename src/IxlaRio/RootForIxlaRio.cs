@@ -50,11 +50,16 @@ public class RootForIxlaRio : MonoBehaviour
     [SerializeField] private Point3DController mController;
     [SerializeField] private UIPointDragCard mDragCard;
     [SerializeField] private Button mJackpotButton;
+    [SerializeField] private Button mChatButton;
 
     public string mGameID = "5";
 
     /// <summary>The seat slot last clicked to sit down.</summary>
     public int mCurSitNum;
+    /// <summary>Whether the table takes touches; off while the chat page's move log is shown.</summary>
+    private bool mPanCanTouch = true;
+    /// <summary>The chat page's move log: element 0 is its refresh mark (IxlaRio.UIPointChatPage.TAP_BAR), then one line a move.</summary>
+    private List<string> mGameMoves = new List<string> { IxlaRio.UIPointChatPage.TAP_BAR.Done.ToString() };
 
     private UIPointPlayer[] mSeats;
     private int logicSeq;
@@ -100,6 +105,8 @@ public class RootForIxlaRio : MonoBehaviour
             GameSocketManager.AddMessageHandle(mGameID, (int)h.Key, h.Value);
         }
         mJackpotButton.onClick.AddListener(OnJackpotClick);
+        mChatButton.onClick.AddListener(OnChatClick);
+        GlobalEventNotify.GetInstance().AddListener((int)GlobalEvent.ChatMessage, OnChatMessage);
         mDragCard.onClick = mController.showLastCard;
     }
 
@@ -111,6 +118,33 @@ public class RootForIxlaRio : MonoBehaviour
             GameSocketManager.RemoveMessageHandle(mGameID, (int)h.Key, h.Value);
         }
         mJackpotButton.onClick.RemoveListener(OnJackpotClick);
+        mChatButton.onClick.RemoveListener(OnChatClick);
+        if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
+        {
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveListener((int)GlobalEvent.ChatMessage, OnChatMessage);
+        }
+    }
+
+    /// <summary>Opens the chat page (its landscape and portrait twins) on the chat tab, with the move log.</summary>
+    private void OnChatClick()
+    {
+        SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLICK));
+        GameObject page = mn.bax(mn.bai(), false);
+        if (page != null)
+        {
+            foreach (IxlaRio.UIPointChatPage twin in page.GetComponentsInChildren<IxlaRio.UIPointChatPage>())
+            {
+                twin.InitPointChatPage(mGameMoves, true);
+            }
+        }
+    }
+
+    /// <summary>A chat line goes into the move log, which the open chat page refreshes.</summary>
+    private void OnChatMessage(int id, object param)
+    {
+        SC_CMD_CHAT_body chat = (SC_CMD_CHAT_body)param;
+        mGameMoves.Add(chat.name + ": " + (chat.isEmoj ? "[" + chat.content + "]" : chat.content));
+        mGameMoves[0] = IxlaRio.UIPointChatPage.TAP_BAR.UnDone.ToString();
     }
 
     /// <summary>A game message's payload: JSON in body.privatedata.</summary>
@@ -436,5 +470,10 @@ public class RootForIxlaRio : MonoBehaviour
         buy.Init();
         buy.UsePointCount(mRoom.jackpotTiers[0], mRoom.jackpotTiers[1], mRoom.jackpotTiers[2]);
         buy.RefreshBuyJackpotMoney(mBuyJackpot);
+    }
+
+    internal void panIsCanTouch(bool canTouch)
+    {
+        mPanCanTouch = canTouch;
     }
 }

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using LMGame;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -78,14 +77,14 @@ namespace IxlaRio
 
         public void OnClickEmotionItem(GameObject item, string content)
         {
-            SoundManager.GetInstance().PlayClickVoice(LocManager.GetInstance().GetLocalizationString(localizeKey.DOMINO_CLOSE));
-            UGUIHelper.DisablePanTarget(UGUIHelper.GetInstance().GetPanTarget());
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLOSE));
+            mn.bas(mn.bai());
             LobbyManager.GetInstance().SendChatMsg(true, content);
         }
 
         public void OnClickShortMsgItem(GameObject item, string content)
         {
-            UGUIHelper.DisablePanTarget(UGUIHelper.GetInstance().GetPanTarget());
+            mn.bas(mn.bai());
             LobbyManager.GetInstance().SendChatMsg(false, content);
         }
 
@@ -122,7 +121,7 @@ namespace IxlaRio
         //初始化本页面
         public void InitPointChatPage(List<string> gameMoveStrList, bool isShowChat)
         {
-            if (!LoginManager.GetInstance().IsShowGameMove())
+            if (!LoginManager.GetInstance().bwy())
             {
                 isShowChat = false;
                 mTapBarChat.gameObject.SetActive(false);
@@ -229,7 +228,7 @@ namespace IxlaRio
         {
             if (mTapBarChat.isOn)
             {
-                RootForIxlaRio.GetInstance().panIsCanTouch(true);
+                RootForIxlaRio.Get().panIsCanTouch(true);
                 mChatTransFather.gameObject.SetActive(true);
                 mGameMoveTransFather.gameObject.SetActive(false);
                 if (!mOnlyChatText.activeSelf)
@@ -240,7 +239,7 @@ namespace IxlaRio
             }
             else
             {
-                RootForIxlaRio.GetInstance().panIsCanTouch(false);
+                RootForIxlaRio.Get().panIsCanTouch(false);
                 mChatTransFather.gameObject.SetActive(false);
                 mGameMoveTransFather.gameObject.SetActive(true);
                 mGameMoveScroll.verticalNormalizedPosition = 0;
@@ -255,7 +254,7 @@ namespace IxlaRio
         //关闭页面
         private void OnClickCloseButton()
         {
-            SoundManager.GetInstance().PlayClickVoice(LocManager.GetInstance().GetLocalizationString(localizeKey.DOMINO_CLOSE));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLOSE));
             // The vertical variant slides out by the width, and the horizontal one slides out by
             // the height.
             float _widthOrHeight = mRootImage.rectTransform.sizeDelta.x;
@@ -264,14 +263,14 @@ namespace IxlaRio
             {
                 mRootImage.rectTransform.DOAnchorPosY(-_widthOrHeight, 0.4f).SetEase(Ease.OutQuad).OnComplete(delegate ()
                 {
-                    UGUIHelper.DisablePanTarget(UGUIHelper.GetInstance().GetPanTarget());
+                    mn.bas(mn.bai());
                 });
             }
             else
             {
                 mRootImage.rectTransform.DOAnchorPosX(-_widthOrHeight1, 0.25f).SetEase(Ease.OutQuad).OnComplete(delegate ()
                 {
-                    UGUIHelper.DisablePanTarget(UGUIHelper.GetInstance().GetPanTarget());
+                    mn.bas(mn.bai());
                 });
             }
         }

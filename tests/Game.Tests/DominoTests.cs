@@ -317,5 +317,22 @@ namespace Game.Tests
                 Assert.Equal(string.Empty, CardTypeJudgeLogic.judge(new[] { 15, 24, 33 }));
             }
         }
+
+        [Fact]
+        public void TheChatPageSendsAPhraseAndItsLineReachesTheMoveLog()
+        {
+            using (Client c = InRoom())
+            {
+                const string Chat = "DyUIRoot/Game5ChatPageForVertical/PageV/";
+                c.Do("click Table/mChatButton");
+                Assert.True(c.Shows(Chat + "mEmotionRootObj/mEmotionPrefabObj(Clone)"));
+                c.Do("click " + Chat + "mShorMsgRootObj/mShorMsgPrefabObj(Clone)/mButton#1");
+                Assert.True(c.RunUntil(() => c.CountReceived("\"cmd\":13") == 1 && !c.Shows("DyUIRoot/Game5ChatPageForVertical")));
+                c.Do("click Table/mChatButton");
+                c.Do("click " + Chat + "mTapBarChat");
+                c.RunUntil(() => false, 1f / 30f, 5);
+                Assert.True(c.RunUntil(() => c.Text(Chat + "mGameMoveText").Contains("frank01: " + LocManager.GetInstance().GetText((KEY)1041))));
+            }
+        }
     }
 }
