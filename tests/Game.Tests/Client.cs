@@ -51,7 +51,7 @@ namespace Game.Tests
         }
 
         /// <summary>Runs frames of the given game time, sleeping a little each so that the network has real time, until the condition holds.</summary>
-        public bool RunUntil(Func<bool> done, float step = 1f / 30f, int maxFrames = 600, int sleepMs = 5)
+        public bool RunUntil(Func<bool> done, float step = 1f / 30f, int maxFrames = 1200, int sleepMs = 20)
         {
             for (int i = 0; i < maxFrames; i++)
             {

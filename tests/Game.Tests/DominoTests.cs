@@ -331,7 +331,8 @@ namespace Game.Tests
                 c.Do("click Table/mChatButton");
                 c.Do("click " + Chat + "mTapBarChat");
                 c.RunUntil(() => false, 1f / 30f, 5);
-                Assert.True(c.RunUntil(() => c.Text(Chat + "mGameMoveText").Contains("frank01: " + LocManager.GetInstance().GetText((KEY)1041))));
+                // The twins share one move log; the first to refresh marks it done, so either may show a late line.
+                Assert.True(c.RunUntil(() => (c.Text(Chat + "mGameMoveText") + c.Text(Chat.Replace("PageV", "Page") + "mGameMoveText")).Contains("frank01: " + LocManager.GetInstance().GetText((KEY)1041))));
             }
         }
     }
