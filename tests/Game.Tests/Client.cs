@@ -35,6 +35,9 @@ namespace Game.Tests
             GameSocketManager.ServerIP = string.Empty;
             GameSocketManager.isReconnect = false;
             LoginManager.isGetAdUrl = false;
+            // A new start of the player: the Boot of an earlier test no longer listens to the socket.
+            foreach (string e in new[] { "OnReconnectStatus", "OnSocketError" })
+                typeof(GameSocketManager).GetField(e, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             Host.SceneTable.Register();
         }
 
