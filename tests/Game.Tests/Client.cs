@@ -79,7 +79,8 @@ namespace Game.Tests
 
         public bool Shows(string path)
         {
-            return Host.Program.Show().Contains(path + "\n") || Host.Program.Show().Contains(path + " ");
+            string screen = Host.Program.Show();
+            return screen.Contains(path + "\n") || screen.Contains(path + " ");
         }
 
         public int CountReceived(string part)

@@ -15,16 +15,22 @@ namespace Game.Tests
             Client c = new Client();
             c.Server.State.Accounts["frank01"] = new GameServer.Account { Id = "7", Name = "frank01", Password = "pw", Coin = 5000, Games = games };
             c.Server.State.Accounts["gina001"] = new GameServer.Account { Id = "8", Name = "gina001", Password = "pw" };
+            LogIn(c, "frank01");
+            Assert.True(c.RunUntil(() => c.Shows("GameList/m_RightButton")));
+            c.RunUntil(() => false, 1f / 30f, 10);
+            return c;
+        }
+
+        /// <summary>Starts the client, logs an account of the server in and leaves the announcement with OK.</summary>
+        static void LogIn(Client c, string account)
+        {
             c.Start();
             Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/LoginPage/mLoginButton") && GameSocketManager.GetConnectStatus() == enConnectStatus.enConnectStatus_Connected));
-            c.Do("type DyUIRoot/LoginPage/mUserNameInputField frank01");
+            c.Do("type DyUIRoot/LoginPage/mUserNameInputField " + account);
             c.Do("type DyUIRoot/LoginPage/mPasswordInputField pw");
             c.Do("click DyUIRoot/LoginPage/mLoginButton");
             Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/AnnouncementPage/mYesButton")));
             c.Do("click DyUIRoot/AnnouncementPage/mYesButton");
-            Assert.True(c.RunUntil(() => c.Shows("GameList/m_RightButton")));
-            c.RunUntil(() => false, 1f / 30f, 10);
-            return c;
         }
 
         static string[] Games()
@@ -78,13 +84,7 @@ namespace Game.Tests
             c.Server.State.Accounts["ivan001"] = new GameServer.Account { Id = "9", Name = "ivan001", Password = "pw", Coin = 5000, InRoom = c.Server.State.Rooms.Find(r => r.GameId == "5" && r.Id == "1") };
             using (c)
             {
-                c.Start();
-                Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/LoginPage/mLoginButton") && GameSocketManager.GetConnectStatus() == enConnectStatus.enConnectStatus_Connected));
-                c.Do("type DyUIRoot/LoginPage/mUserNameInputField ivan001");
-                c.Do("type DyUIRoot/LoginPage/mPasswordInputField pw");
-                c.Do("click DyUIRoot/LoginPage/mLoginButton");
-                Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/AnnouncementPage/mYesButton")));
-                c.Do("click DyUIRoot/AnnouncementPage/mYesButton");
+                LogIn(c, "ivan001");
                 Assert.True(c.RunUntil(() => ClientStateMachine.GetCurrentGameState() == "CStateGame"));
                 Assert.Equal("5", LobbyManager.GetInstance().bjy().gameid);
             }
