@@ -36,7 +36,7 @@ public class UILobby : MonoBehaviour
         }
     }
 
-    /// <summary>Opens what the carousel's game id stands for: "4", "5", "6", "7" a room page, "17" and "21" the slot page, "100" the lottery.</summary>
+    /// <summary>Opens what the carousel's game id stands for: "4", "5", "6", "7", "14", "21" a room page, "17" the slot page, "100" the lottery.</summary>
     /// <summary>Opens what the carousel's game id stands for: "4", "5", "6", "7", "14" a room page, "100" the lottery.</summary>
     public void DirectGame(string gameId)
     {
@@ -46,8 +46,8 @@ public class UILobby : MonoBehaviour
             case "5": lys(-10); break;
             case "6": lyt(-10); break;
             case "7": lyu(-10); break;
-            case "17":
-            case "21": mn.bax(mn.uz, false); break;
+            case "17": mn.bax(mn.uz, false); break;
+            case "21": OpenRoomPage(mn.bam(), "21", -10); break;
             case "14": OpenRoomPage(mn.bam(), "14", -10); break;
             case "100": lym(); break;
             default: Debug.LogError("no lobby entry for game " + gameId); break;

@@ -11,13 +11,18 @@ namespace Game.Tests
     {
         const string Hud = "Game21/m_ForUI/", Info = "Game21/m_PlayerInfo/";
 
-        /// <summary>A client in room 1 of game 21 (bets 10 20 50 100 200); rate changes the room's chips rate.</summary>
+        /// <summary>A client in room 1 of game 21 (bets 10 20 50 100 200), joined from the lobby's room list; rate changes the room's chips rate.</summary>
         static Client InRoom(long rate = 1)
         {
             Client c = LobbyTests.InLobby(21);
             var fill = GameServer.Lobby.EnterBodies["21"];
             GameServer.Lobby.EnterBodies["21"] = (s, r, a, b) => { fill(s, r, a, b); b["game21"]["chipsRate"] = rate; };
-            LobbyManager.GetInstance().EnterRoomRequest("21", "1", -1);
+            c.Do("click GameList/21");
+            Assert.True(c.RunUntil(() => c.Shows("GameList/21/m_OnlySelectShowGo[0]")));
+            c.RunUntil(() => false, 1f / 30f, 15);
+            c.Do("click GameList/21");
+            Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/RoomPageVertical/mContent/1/mRoomPageItemButton")));
+            c.Do("click DyUIRoot/RoomPageVertical/mContent/1/mRoomPageItemButton");
             Assert.True(c.RunUntil(() => c.Shows(Hud + "m_BetText") && c.Text(Hud + "m_BetText") != ""));
             return c;
         }
