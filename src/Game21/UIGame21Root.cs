@@ -111,6 +111,11 @@ namespace Game21
         {
             SC_SPIN_RESULT_body body = a_Msg.Parse<SC_SPIN_RESULT>().body;
             logicSeq = body.logicSeq;
+            // The free win's Clear() stops every roll, so it starts before the win rolls.
+            if (body.freeWin > 0)
+            {
+                StartCoroutine(m_ForUI.JumpFreeGameWin(body.freeWin));
+            }
             m_ForUI.SetPeriodeId(body.periodeId);
             m_ForUI.JumpCoin(body.win);
             LMMonoSingleton<LoginManager>.GetInstance().bxk(body.coin);
@@ -123,10 +128,6 @@ namespace Game21
             if (body.freeTotal > 0)
             {
                 m_ForUI.SetFreeGameCount(body.freeCur, body.freeTotal);
-            }
-            if (body.freeWin > 0)
-            {
-                StartCoroutine(m_ForUI.JumpFreeGameWin(body.freeWin));
             }
         }
 

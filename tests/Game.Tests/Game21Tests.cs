@@ -162,9 +162,10 @@ namespace Game.Tests
                 Assert.True(c.RunUntil(() => c.Text(Hud + "m_LevelInfoText") == "2 / 3"));
                 Assert.True(c.Shows(Hud + "m_RootForFreeGameV") && c.Shows(Hud + "m_ImageForLevel[1]/m_LevelRootGo"));
                 Assert.False(Host.Program.Find(Hud + "m_BetMenuRootBtn").GetComponent<Button>().interactable);
-                c.Server.Push("{\"cmd\":10,\"gameid\":\"21\",\"subcmd\":3,\"body\":{\"coin\":6500,\"freeCur\":2,\"freeTotal\":5,\"freeWin\":900}}");
+                c.Server.Push("{\"cmd\":10,\"gameid\":\"21\",\"subcmd\":3,\"body\":{\"coin\":6500,\"win\":300,\"freeCur\":2,\"freeTotal\":5,\"freeWin\":900}}");
                 Assert.True(c.RunUntil(() => c.Shows(Hud + "m_RootForFreeGameWin")));
                 Assert.True(c.RunUntil(() => freeWin.text == "900" && c.Shows(Hud + "m_FreeGameWinText")));
+                Assert.Equal("WIN " + UtilityMethodCollection.ToMoneyString(300.0), c.Text(Hud + "m_WinText"));
                 Assert.Equal("2", Host.Program.Find(Hud + "m_FreeGameCurTextV").GetComponent<Game17.UIGame17ImageNumberText>().text);
                 Assert.True(c.RunUntil(() => !c.Shows(Hud + "m_RootForFreeGameWin")));
 
