@@ -166,7 +166,7 @@ namespace Game.Tests
                 Assert.True(c.RunUntil(() => c.Shows(Hud + "m_RootForFreeGameWin")));
                 Assert.True(c.RunUntil(() => freeWin.text == "900" && c.Shows(Hud + "m_FreeGameWinText")));
                 Assert.Equal("WIN " + UtilityMethodCollection.ToMoneyString(300.0), c.Text(Hud + "m_WinText"));
-                Assert.Equal("2", Host.Program.Find(Hud + "m_FreeGameCurTextV").GetComponent<Game17.UIGame17ImageNumberText>().text);
+                Assert.True(c.Shows(Hud + "m_FreeGameCurTextV/m_TextImgChilds[8] sprite=m_TextImageSpts[2]"));
                 Assert.True(c.RunUntil(() => !c.Shows(Hud + "m_RootForFreeGameWin")));
 
                 c.Server.Push("{\"cmd\":10,\"gameid\":\"21\",\"subcmd\":4,\"body\":{\"state\":1,\"level\":3,\"maxLevel\":3}}");
