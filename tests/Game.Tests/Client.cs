@@ -23,6 +23,8 @@ namespace Game.Tests
         public Client(bool startServer = true)
         {
             Debug.output = null;
+            // The frames block a pool thread: on two cores the pool would hold the socket's connect back past the next try.
+            ThreadPool.SetMinThreads(8, 8);
             Server = new GameServer.Server(0) { Log = TextWriter.Null };
             Server.Received += text => { lock (Received) Received.Add(text); };
             if (startServer) Server.Start();
