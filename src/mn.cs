@@ -46,7 +46,7 @@ public partial class mn
         {
             // Compares against instance names, which match prefab names rather than full paths. A
             // resource path such as "Prefabs/UI/TipsPage" never matches here.
-            if (mn.openedPages[i].name.Equals(name))
+            if (mn.openedPages[i] != null && mn.openedPages[i].name.Equals(name))
             {
                 return true;
             }

@@ -129,8 +129,10 @@ namespace Game.Tests
                 back.Start();
                 try
                 {
+                    Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/waitTipsPage"), 0.25f, 20, 25));
                     Assert.True(c.RunUntil(() => { lock (got) return got.Exists(t => t.Contains("\"cmd\":52")); }, 0.25f, 200, 25));
                     c.RunUntil(() => false, 0.25f, 20, 25);
+                    Assert.False(c.Shows("DyUIRoot/waitTipsPage"));
                     Assert.Equal("CStateHome", ClientStateMachine.GetCurrentGameState());
                     Assert.Equal(enConnectStatus.enConnectStatus_Connected, GameSocketManager.GetConnectStatus());
                 }
