@@ -22,26 +22,26 @@ public static partial class GameSocketManager
             isInited = true;
             if (_msgOpenHandler == null)
                 _msgOpenHandler = OnWebSocketOpen;
-            NewWebSocket.AddListenerMsg_Open(_msgOpenHandler);
+            MessageSocket.Notified += _msgOpenHandler;
 
             if (_msgErrorHandler == null)
                 _msgErrorHandler = OnWebSocketError;
-            NewWebSocket.AddListenerMsg_Error(_msgErrorHandler);
+            MessageSocket.ErrorOccurred += _msgErrorHandler;
 
             if (_msgRecvBytesHandler == null)
                 _msgRecvBytesHandler = OnWebSocketRecvBytesMsg;
-            NewWebSocket.AddListenerMsg_RecvBytes(_msgRecvBytesHandler);
+            MessageSocket.BinaryReceived += _msgRecvBytesHandler;
 
             if (_msgRecvStringHandler == null)
                 _msgRecvStringHandler = OnWebSocketRcvStringMsg;
-            NewWebSocket.AddListenerMsg_RecvString(_msgRecvStringHandler);
+            MessageSocket.TextReceived += _msgRecvStringHandler;
         }
     }
     private static bool isInited = false;
-    private static NewWebSocket.DelegateOpen _msgOpenHandler;
-    private static NewWebSocket.DelegateError _msgErrorHandler;
-    private static NewWebSocket.DelegateRecvBytes _msgRecvBytesHandler;
-    private static NewWebSocket.DelegateRecvString _msgRecvStringHandler;
+    private static MessageSocket.NotifyHandler _msgOpenHandler;
+    private static MessageSocket.ErrorHandler _msgErrorHandler;
+    private static MessageSocket.BinaryHandler _msgRecvBytesHandler;
+    private static MessageSocket.TextHandler _msgRecvStringHandler;
 
 
     /// <summary>
@@ -62,7 +62,7 @@ public static partial class GameSocketManager
             ServerIP = strServerIP;
             ServerPort = iPort;
         }
-        // Set to disconnected first, so a callback raised during NewWebSocket.Connect sees no
+        // Set to disconnected first, so a callback raised during MessageSocket.Connect sees no
         // connected state. The later assignment to connecting overwrites any result such a
         // callback set.
         _socketConnectStatus = enConnectStatus.enConnectStatus_DisConnected;
@@ -70,7 +70,7 @@ public static partial class GameSocketManager
         isReconnect = false;
         string strUrl = "ws://" + ServerIP + ":" + ServerPort;
         Debug.LogError("strUrl:" + strUrl);
-        NewWebSocket.Connect(strUrl, false);
+        MessageSocket.Connect(strUrl, false);
         _socketConnectStatus = enConnectStatus.enConnectStatus_Connecting;
     }
 
@@ -106,7 +106,7 @@ public static partial class GameSocketManager
     public static void CloseSocket()
     {
         _socketConnectStatus = enConnectStatus.enConnectStatus_DisConnected;
-        NewWebSocket.Close();
+        MessageSocket.Close();
     }
 
     public static void Close()
@@ -477,11 +477,11 @@ public static partial class GameSocketManager
                 // mark sends the text as bytes in the platform's default encoding instead of as a
                 // text frame.
                 byte[] bre = System.Text.Encoding.Default.GetBytes(jst);
-                NewWebSocket.Send(bre);
+                MessageSocket.Send(bre);
             }
             else
             {
-                NewWebSocket.Send(jst);
+                MessageSocket.Send(jst);
             }
         }
         catch (Exception e)
@@ -538,7 +538,7 @@ public static partial class GameSocketManager
         CloseSocket();
 
         string strUrl = "ws://" + ServerIP + ":" + ServerPort;
-        NewWebSocket.Connect(strUrl, false);
+        MessageSocket.Connect(strUrl, false);
         _socketConnectStatus = enConnectStatus.enConnectStatus_Connecting;
     }
 
@@ -546,7 +546,7 @@ public static partial class GameSocketManager
     {
         // Queued socket events are dispatched first, so the callbacks update timers and status
         // before the checks below.
-        NewWebSocket.Dispatch_Message();
+        MessageSocket.Poll();
         dealRevertGameTimer();
         // After SendReconnectLogin the reply has 3 seconds (goToLogin). Until ClearNeedReConnect
         // is called, the heartbeat clock is pinned to now and the rest of the update is skipped,

@@ -1,8 +1,8 @@
 using System;
 
 /// <summary>
-/// Static hub that drains one socket and raises text, binary or error events; every member shares
-/// the single static socket field.
+/// Static hub that drains one socket and raises open, text, binary or error events; every member
+/// shares the single static socket field.
 /// </summary>
 public static class MessageSocket
 {
@@ -137,6 +137,15 @@ public static class MessageSocket
 			}
 			return;
 		}
+		// The open event comes once a socket, on the first call after it connected.
+		if (!MessageSocket.opened && MessageSocket.socket.connected)
+		{
+			MessageSocket.opened = true;
+			if (MessageSocket.notified != null)
+			{
+				MessageSocket.notified(string.Empty);
+			}
+		}
 		// Keeps reading until the socket returns null; messages still arrive and are discarded
 		// when no handler is subscribed.
 		for (;;)
@@ -168,6 +177,18 @@ public static class MessageSocket
 				}
 			}
 		}
+	}
+
+	/// <summary>
+	/// Opens a new socket to the URL in place of the current one; binary picks the messages Poll
+	/// raises.
+	/// </summary>
+	public static void Connect(string url, bool binary)
+	{
+		MessageSocket.Close();
+		MessageSocket.useBinary = binary;
+		MessageSocket.opened = false;
+		MessageSocket.socket = new vv(url);
 	}
 
 	/// <summary>
@@ -227,6 +248,8 @@ public static class MessageSocket
 	private static vv socket;
 
 	private static bool useBinary;
+
+	private static bool opened;
 
 	private static MessageSocket.NotifyHandler notified = null;
 
