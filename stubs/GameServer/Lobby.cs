@@ -33,6 +33,7 @@ namespace GameServer
             h.Register(83, UrlAd);
             h.Register(102, LanguageChoose);
             h.Register(6, RoomEnter);
+            h.Register(10, GameMessage);
             h.Register(7, RoomList);
             h.Register(8, ChangeProfile);
             h.Register(9, ChangePassword);
@@ -99,6 +100,21 @@ namespace GameServer
             Action<State, Room, Account, JsonObject> fill;
             if (EnterBodies.TryGetValue(room.GameId, out fill)) fill(s.State, room, a, body);
             return new JsonObject { ["cmd"] = 6, ["body"] = body };
+        }
+
+        /// <summary>The games' own messages that take the player out of the room (gameid/subcmd): leave in 7, 17 and 21, stand up in 4.</summary>
+        static readonly string[] Leaves = { "7/2", "17/5", "21/2", "4/14" };
+
+        /// <summary>A game message that leaves the room undoes the room enter; the others are only logged.</summary>
+        static JsonObject GameMessage(JsonObject req, Session s)
+        {
+            Account a = Me(s);
+            if (a?.InRoom != null && a.InRoom.GameId == Text(req, "gameid") && Leaves.Contains(a.InRoom.GameId + "/" + req["subcmd"]))
+            {
+                a.InRoom.Players--;
+                a.InRoom = null;
+            }
+            return null;
         }
 
         /// <summary>The inbox (mail to the account) or the outbox (mail from it).</summary>
