@@ -919,6 +919,7 @@ public partial class UIGame4Root : MonoBehaviour
     public void SetPreSelectIndex(int index)
     {
         mPreSelectIndex = index;
+        mUserBar.MarkPreSelect(index);
     }
 
     /// <summary>

@@ -18,9 +18,13 @@ public class UIGame4UserBar : MonoBehaviour
     [SerializeField] private Button mAllInButton;
     [SerializeField] private GameObject mPreSelectRoot;
     [SerializeField] private Text mPreCallText;
+    /// <summary>While others act: 0 checks or folds, 1 checks or calls, when the turn comes.</summary>
     [SerializeField] private Button[] mPreSelectButtons;
+    [SerializeField] private Sprite mSelectedSprite;
+    [SerializeField] private Sprite mUnSelectedSprite;
 
     private long mCallJetton;
+    private long mPreCallJetton;
     private long mRaiseJetton;
     private long mStack;
 
@@ -38,8 +42,11 @@ public class UIGame4UserBar : MonoBehaviour
         }
     }
 
-    /// <summary>The local player's turn: check when there is nothing to call, else call; a raise adds the minimum raise; all-in is the whole stack.</summary>
-    public void ShowBet(SC_SUBS_NOTICE_BET pNotice, long pStack)
+    /// <summary>
+    /// The local player's turn: check when there is nothing to call, else call; a raise adds the minimum raise; all-in is the whole stack.
+    /// A pre-selection (pPreSelect, -1 none) made for this amount to call acts at once as its button.
+    /// </summary>
+    public void ShowBet(SC_SUBS_NOTICE_BET pNotice, long pStack, int pPreSelect)
     {
         mCallJetton = System.Math.Min(pNotice.callJetton, pStack);
         mRaiseJetton = pNotice.callJetton + pNotice.minRaise;
@@ -52,6 +59,10 @@ public class UIGame4UserBar : MonoBehaviour
         mRaiseButton.gameObject.SetActive(mRaiseJetton < pStack);
         mRaiseText.text = UtilityMethodCollection.ToMoneyString((double)mRaiseJetton);
         mAllInButton.gameObject.SetActive(true);
+        if (pPreSelect >= 0 && pNotice.callJetton == mPreCallJetton)
+        {
+            (pNotice.callJetton == 0 ? mCheckButton : pPreSelect == 0 ? mFoldButton : mCallButton).onClick.Invoke();
+        }
     }
 
     public void Hide()
@@ -72,10 +83,25 @@ public class UIGame4UserBar : MonoBehaviour
         mAllInButton.gameObject.SetActive(false);
     }
 
+    /// <summary>A new amount to call drops the pre-selection made for the old one.</summary>
     public void SetPreSelect(SC_SUBS_PRE_SELECTION pData)
     {
+        if (pData.callJetton != mPreCallJetton)
+        {
+            UIGame4Root.Get().SetPreSelectIndex(-1);
+        }
+        mPreCallJetton = pData.callJetton;
         mPreSelectRoot.SetActive(true);
         mPreCallText.text = UtilityMethodCollection.ToMoneyString((double)pData.callJetton);
+    }
+
+    /// <summary>The chosen pre-selection is marked; -1 marks none.</summary>
+    public void MarkPreSelect(int pIndex)
+    {
+        for (int i = 0; i < mPreSelectButtons.Length; i++)
+        {
+            mPreSelectButtons[i].GetComponent<Image>().sprite = i == pIndex ? mSelectedSprite : mUnSelectedSprite;
+        }
     }
 
     private void SendBet(BetState pState, long pJetton)

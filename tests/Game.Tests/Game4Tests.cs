@@ -211,6 +211,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APreSelectionIsMarkedAndActsOnTheTurnOnlyForTheAmountItWasMadeFor()
+        {
+            using (Client c = InHand())
+            {
+                const string U = R + "/mUserBar/mPreSelectRoot/mPreSelectButtons";
+                Push(c, 15, "{'logicSeq':8,'callJetton':10}");
+                Assert.True(c.RunUntil(() => c.Shows(U + "[1]")));
+                c.Do("click " + U + "[1]");
+                Assert.Equal("mSelectedSprite", Sprite(U + "[1]"));
+                Push(c, 3, "{'logicSeq':9,'chair':2,'remainSec':15,'allSec':15,'callJetton':10,'minRaise':20}");
+                Assert.True(c.RunUntil(() => Sent(c, 2).Count == 1));
+                Assert.Equal("{\"betType\":2,\"jetton\":10}", Sent(c, 2)[0].ToJsonString());
+                Assert.False(c.Shows(R + "/mUserBar/mBetRoot"));
+
+                Push(c, 15, "{'logicSeq':10,'callJetton':10}");
+                Assert.True(c.RunUntil(() => c.Shows(U + "[0]")));
+                c.Do("click " + U + "[0]");
+                Push(c, 15, "{'logicSeq':11,'callJetton':40}");
+                Push(c, 3, "{'logicSeq':12,'chair':2,'remainSec':15,'allSec':15,'callJetton':40,'minRaise':20}");
+                Assert.True(c.RunUntil(() => c.Shows(R + "/mUserBar/mBetRoot/mCallButton")));
+                Assert.Single(Sent(c, 2));
+            }
+        }
+
+        [Fact]
         public void TheDispatcherRoutesByEventTypeAndDropsDuplicatePackets()
         {
             using (Client c = InHand())
