@@ -27,6 +27,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
     [SerializeField] private UIGame4SendCardAnimation mSendCardAnimation;
 
     private long mAddChip;
+    private long mWinJetton;
     private float mTimeEnd;
 
     public void SetPlayer(ClientProto.RoomMember pMember)
@@ -159,6 +160,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
     public void ResetHandGround()
     {
         SetGround(false);
+        mWinJetton = 0;
         mWinText.text = string.Empty;
         mWinObj.SetActive(false);
     }
@@ -217,11 +219,12 @@ public class UIGame4PlayerPoker : MonoBehaviour
         mSendCardAnimation.ShowCards(pHandCardIndex, pIsShow, 0f);
     }
 
-    /// <summary>A pot this seat takes (a share when several win it).</summary>
+    /// <summary>A pot this seat takes (a share when several win it), shown added to the other pots it took this hand.</summary>
     public void PotCmpResP(PotCmpRes pPotCmpRes)
     {
+        mWinJetton += pPotCmpRes.potJetton / Mathf.Max(1, pPotCmpRes.winners.Length);
         mWinObj.SetActive(true);
-        mWinText.text = "+" + UtilityMethodCollection.ToMoneyString((double)(pPotCmpRes.potJetton / Mathf.Max(1, pPotCmpRes.winners.Length)));
+        mWinText.text = "+" + UtilityMethodCollection.ToMoneyString((double)mWinJetton);
     }
 
     public Tween SetButtonToggle(bool pIsButton, Transform pFrom, bool pIsAnimation)

@@ -84,7 +84,7 @@ namespace Game.Tests
             return c;
         }
 
-        /// <summary>bob calls, the local player checks, the round ends, the flop comes and the local player wins the pot.</summary>
+        /// <summary>bob calls, the local player checks, the round ends, the flop comes and the local player wins both pots.</summary>
         static void PlayToResult(Client c, int seq, long uniqueId)
         {
             Push(c, 2, "{'logicSeq':" + seq + ",'chair':5,'betType':2,'jetton':10,'totalJetton':2980}");
@@ -92,7 +92,7 @@ namespace Game.Tests
             Push(c, 4, "{'logicSeq':" + (seq + 2) + "}");
             Push(c, 12, "{'logicSeq':" + (seq + 3) + ",'potList':[40]}");
             Push(c, 1, "{'logicSeq':" + (seq + 4) + ",'cardList':[49,48,47]}");
-            Push(c, 5, "{'logicSeq':" + (seq + 5) + ",'players':[{'playerid':'7','handCards':[51,50],'totalJetton':2020,'winJetton':40},{'playerid':'900','handCards':[0,31],'totalJetton':2980}],'potList':[{'potJetton':40,'winners':['7']}],'jackpotRes':{'playerid':'7','winJetton':5000}}");
+            Push(c, 5, "{'logicSeq':" + (seq + 5) + ",'players':[{'playerid':'7','handCards':[51,50],'totalJetton':2020,'winJetton':40},{'playerid':'900','handCards':[0,31],'totalJetton':2980}],'potList':[{'potJetton':30,'winners':['7']},{'potJetton':10,'winners':['7']}],'jackpotRes':{'playerid':'7','winJetton':5000}}");
             Assert.True(c.RunUntil(() => T(c, Seat(0) + "/mWinText") == "+" + Money(40)));
         }
 
