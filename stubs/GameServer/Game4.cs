@@ -132,7 +132,7 @@ namespace GameServer
             };
         }
 
-        /// <summary>The hands of game 4 pushed so far, oldest first: each from its start (sub-command 7) to its result (5), with the board, the seats (as taken here or pushed) and the account's hole cards.</summary>
+        /// <summary>The hands of game 4 pushed so far, oldest first: each from its start (sub-command 7) to its result (5), with the board, the seats (as taken here or pushed), the account's hole cards and the jackpot buy accepted (6) before it started.</summary>
         static JsonObject History(JsonObject req, Session s)
         {
             Account a = s.Account == null ? null : s.State.Accounts.GetValueOrDefault(s.Account);
@@ -142,6 +142,7 @@ namespace GameServer
             JsonArray list = new JsonArray();
             JsonObject hand = null;
             JsonArray board = null, mine = null;
+            long buy = 0, bought = 0;
             foreach (JsonObject m in Pushed(s.State))
             {
                 JsonObject member = (m["cmd"]?.GetValue<int>() ?? 0) == 12 ? m["body"]?["member"] as JsonObject : null;
@@ -150,8 +151,11 @@ namespace GameServer
                 if (d == null) continue;
                 switch (SubCmd(m))
                 {
+                    case 6:
+                        if (d["result"]?.GetValue<bool>() == true) buy = d["jackpotVal"]?.GetValue<long>() ?? 0;
+                        break;
                     case 7:
-                        hand = d; board = new JsonArray(); mine = new JsonArray();
+                        hand = d; board = new JsonArray(); mine = new JsonArray(); bought = buy; buy = 0;
                         break;
                     case 1:
                         foreach (JsonNode c in d["cardList"] as JsonArray ?? new JsonArray()) board?.Add(c.DeepClone());
@@ -173,7 +177,7 @@ namespace GameServer
                         list.Add(new JsonObject
                         {
                             ["uniqueId"] = hand["gameUniqueId"]?.DeepClone(), ["time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), ["roomId"] = int.Parse(room.Id), ["roomType"] = room.Type,
-                            ["mxPlayer"] = room.MaxPlayers, ["selfChair"] = self, ["smallBlindCount"] = room.SmallBlind, ["bigBlindCount"] = room.SmallBlind * 2, ["JackPot"] = 0,
+                            ["mxPlayer"] = room.MaxPlayers, ["selfChair"] = self, ["smallBlindCount"] = room.SmallBlind, ["bigBlindCount"] = room.SmallBlind * 2, ["JackPot"] = bought,
                             ["Button"] = hand["button"]?.DeepClone(), ["publicCardList"] = board, ["memList"] = members,
                         }.ToJsonString());
                         hand = null;

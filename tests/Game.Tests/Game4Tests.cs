@@ -324,6 +324,7 @@ namespace Game.Tests
             using (Client c = InHand())
             {
                 PlayToResult(c, 8, 1001);
+                Push(c, 6, "{'result':true,'jackpotVal':20}");
                 Push(c, 7, "{'logicSeq':20,'gameUniqueId':1002,'button':5,'chairStatusList':[{'charId':5,'iTurnJetton':20,'betType':8,'isPlaying':true,'totalJetton':2960},{'charId':2,'iTurnJetton':10,'betType':7,'isPlaying':true,'totalJetton':2010}]}");
                 Push(c, 1, "{'logicSeq':21,'cardList':[1,2,3,4,5]}");
                 Push(c, 5, "{'logicSeq':22,'players':[{'playerid':'900','handCards':[6,7],'winJetton':30},{'playerid':'7','handCards':[]}],'potList':[{'potJetton':30,'winners':['900']}]}");
@@ -336,6 +337,7 @@ namespace Game.Tests
                 Assert.Equal(Text(KEY.KEY_GAME4_HISTORY_ROOMID_PRE) + "1002", T(c, H + "/mGameUniqueId"));
                 Assert.Equal(5, Enumerable.Range(0, 5).Count(i => c.Shows(H + "/mPublicPokerArray[" + i + "]")));
                 Assert.Equal("10/20", T(c, H + "/mRoomInfoValueText"));
+                Assert.Equal("Bought Jackpot : 20", T(c, H + "/mJackpotValue"));
                 string hist = H + "/mGame4PlayerAray[3]/mPokerRootObj/mUIGame4PlayerPokerGame";
                 Assert.Equal("bob", T(c, hist + "/mNameText"));
                 Assert.Equal("+" + Money(30), T(c, hist + "/mWinText"));
@@ -343,6 +345,7 @@ namespace Game.Tests
 
                 c.Do("click " + H + "/mLeftRoot/1");
                 Assert.Equal(Text(KEY.KEY_GAME4_HISTORY_ROOMID_PRE) + "1001", T(c, H + "/mGameUniqueId"));
+                Assert.False(c.Shows(H + "/mJackpotValue"));
                 Assert.Equal(new[] { "Q♠", "J♠", "10♠" }, Enumerable.Range(0, 3).Select(i => Sprite(H + "/mPublicPokerArray[" + i + "]")));
                 Assert.Equal("A♠", Sprite(H + "/mGame4PlayerAray[0]/mPokerRootObj/mUIGame4PlayerPokerGame/mSendCardAnimation/mCardImages[0]"));
                 Assert.True(c.Shows(H + "/mLeftRoot/1/mSelectImage") && !c.Shows(H + "/mLeftRoot/0/mSelectImage"));
