@@ -128,6 +128,8 @@ namespace UnityEngine.UI
             set { m_Group = value; if (value != null) value.Register(this); }
         }
         public bool isOn { get { return m_IsOn; } set { Set(value, true); } }
+        /// <summary>As in Unity, an enabled toggle joins its group (so does a copy that Instantiate made).</summary>
+        void OnEnable() { group = m_Group; }
         public void SetIsOnWithoutNotify(bool value) { Set(value, false); }
         void Set(bool value, bool notify)
         {

@@ -291,6 +291,8 @@ namespace Game.Tests
                 const string P = "DyUIRoot/Game4ChatPageForVertical/H";
                 c.Do("click " + R + "/mChatButton");
                 Assert.True(c.RunUntil(() => c.Shows(P + "/mTapBarChat")));
+                c.Do("click " + P + "/mTapBarGameMove");
+                Assert.True(c.Shows(P + "/mGameMoveTransFather") && !c.Shows(P + "/mChatTransFather"));
                 Assert.StartsWith("frank01 sits down\nbob sits down\n--- Hand 1001 ---\nbob: Small blind " + Money(10), T(c, P + "/mGameMoveText"));
                 Assert.Equal(Text(KEY.KEY_CHAT_PHRASE_1), T(c, P + "/mShorMsgRootObj/mShorMsgPrefabObj(Clone)/mText"));
                 c.Do("click " + P + "/mShorMsgRootObj/mShorMsgPrefabObj(Clone)#1");
