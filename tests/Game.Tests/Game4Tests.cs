@@ -84,7 +84,7 @@ namespace Game.Tests
             return c;
         }
 
-        /// <summary>bob calls, the local player checks, the round ends, the flop comes and the local player wins the pot.</summary>
+        /// <summary>bob calls, the local player checks, the round ends, the flop comes and the local player wins both pots.</summary>
         static void PlayToResult(Client c, int seq, long uniqueId)
         {
             Push(c, 2, "{'logicSeq':" + seq + ",'chair':5,'betType':2,'jetton':10,'totalJetton':2980}");
@@ -92,7 +92,7 @@ namespace Game.Tests
             Push(c, 4, "{'logicSeq':" + (seq + 2) + "}");
             Push(c, 12, "{'logicSeq':" + (seq + 3) + ",'potList':[40]}");
             Push(c, 1, "{'logicSeq':" + (seq + 4) + ",'cardList':[49,48,47]}");
-            Push(c, 5, "{'logicSeq':" + (seq + 5) + ",'players':[{'playerid':'7','handCards':[51,50],'totalJetton':2020,'winJetton':40},{'playerid':'900','handCards':[0,31],'totalJetton':2980}],'potList':[{'potJetton':40,'winners':['7']}],'jackpotRes':{'playerid':'7','winJetton':5000}}");
+            Push(c, 5, "{'logicSeq':" + (seq + 5) + ",'players':[{'playerid':'7','handCards':[51,50],'totalJetton':2020,'winJetton':40},{'playerid':'900','handCards':[0,31],'totalJetton':2980}],'potList':[{'potJetton':30,'winners':['7']},{'potJetton':10,'winners':['7']}],'jackpotRes':{'playerid':'7','winJetton':5000}}");
             Assert.True(c.RunUntil(() => T(c, Seat(0) + "/mWinText") == "+" + Money(40)));
         }
 
@@ -211,6 +211,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APreSelectionIsMarkedAndActsOnTheTurnOnlyForTheAmountItWasMadeFor()
+        {
+            using (Client c = InHand())
+            {
+                const string U = R + "/mUserBar/mPreSelectRoot/mPreSelectButtons";
+                Push(c, 15, "{'logicSeq':8,'callJetton':10}");
+                Assert.True(c.RunUntil(() => c.Shows(U + "[1]")));
+                c.Do("click " + U + "[1]");
+                Assert.Equal("mSelectedSprite", Sprite(U + "[1]"));
+                Push(c, 3, "{'logicSeq':9,'chair':2,'remainSec':15,'allSec':15,'callJetton':10,'minRaise':20}");
+                Assert.True(c.RunUntil(() => Sent(c, 2).Count == 1));
+                Assert.Equal("{\"betType\":2,\"jetton\":10}", Sent(c, 2)[0].ToJsonString());
+                Assert.False(c.Shows(R + "/mUserBar/mBetRoot"));
+
+                Push(c, 15, "{'logicSeq':10,'callJetton':10}");
+                Assert.True(c.RunUntil(() => c.Shows(U + "[0]")));
+                c.Do("click " + U + "[0]");
+                Push(c, 15, "{'logicSeq':11,'callJetton':40}");
+                Push(c, 3, "{'logicSeq':12,'chair':2,'remainSec':15,'allSec':15,'callJetton':40,'minRaise':20}");
+                Assert.True(c.RunUntil(() => c.Shows(R + "/mUserBar/mBetRoot/mCallButton")));
+                Assert.Single(Sent(c, 2));
+            }
+        }
+
+        [Fact]
         public void TheDispatcherRoutesByEventTypeAndDropsDuplicatePackets()
         {
             using (Client c = InHand())
@@ -266,6 +291,8 @@ namespace Game.Tests
                 const string P = "DyUIRoot/Game4ChatPageForVertical/H";
                 c.Do("click " + R + "/mChatButton");
                 Assert.True(c.RunUntil(() => c.Shows(P + "/mTapBarChat")));
+                c.Do("click " + P + "/mTapBarGameMove");
+                Assert.True(c.Shows(P + "/mGameMoveTransFather") && !c.Shows(P + "/mChatTransFather"));
                 Assert.StartsWith("frank01 sits down\nbob sits down\n--- Hand 1001 ---\nbob: Small blind " + Money(10), T(c, P + "/mGameMoveText"));
                 Assert.Equal(Text(KEY.KEY_CHAT_PHRASE_1), T(c, P + "/mShorMsgRootObj/mShorMsgPrefabObj(Clone)/mText"));
                 c.Do("click " + P + "/mShorMsgRootObj/mShorMsgPrefabObj(Clone)#1");
@@ -299,6 +326,7 @@ namespace Game.Tests
             using (Client c = InHand())
             {
                 PlayToResult(c, 8, 1001);
+                Push(c, 6, "{'result':true,'jackpotVal':20}");
                 Push(c, 7, "{'logicSeq':20,'gameUniqueId':1002,'button':5,'chairStatusList':[{'charId':5,'iTurnJetton':20,'betType':8,'isPlaying':true,'totalJetton':2960},{'charId':2,'iTurnJetton':10,'betType':7,'isPlaying':true,'totalJetton':2010}]}");
                 Push(c, 1, "{'logicSeq':21,'cardList':[1,2,3,4,5]}");
                 Push(c, 5, "{'logicSeq':22,'players':[{'playerid':'900','handCards':[6,7],'winJetton':30},{'playerid':'7','handCards':[]}],'potList':[{'potJetton':30,'winners':['900']}]}");
@@ -311,6 +339,7 @@ namespace Game.Tests
                 Assert.Equal(Text(KEY.KEY_GAME4_HISTORY_ROOMID_PRE) + "1002", T(c, H + "/mGameUniqueId"));
                 Assert.Equal(5, Enumerable.Range(0, 5).Count(i => c.Shows(H + "/mPublicPokerArray[" + i + "]")));
                 Assert.Equal("10/20", T(c, H + "/mRoomInfoValueText"));
+                Assert.Equal("Bought Jackpot : 20", T(c, H + "/mJackpotValue"));
                 string hist = H + "/mGame4PlayerAray[3]/mPokerRootObj/mUIGame4PlayerPokerGame";
                 Assert.Equal("bob", T(c, hist + "/mNameText"));
                 Assert.Equal("+" + Money(30), T(c, hist + "/mWinText"));
@@ -318,6 +347,7 @@ namespace Game.Tests
 
                 c.Do("click " + H + "/mLeftRoot/1");
                 Assert.Equal(Text(KEY.KEY_GAME4_HISTORY_ROOMID_PRE) + "1001", T(c, H + "/mGameUniqueId"));
+                Assert.False(c.Shows(H + "/mJackpotValue"));
                 Assert.Equal(new[] { "Q♠", "J♠", "10♠" }, Enumerable.Range(0, 3).Select(i => Sprite(H + "/mPublicPokerArray[" + i + "]")));
                 Assert.Equal("A♠", Sprite(H + "/mGame4PlayerAray[0]/mPokerRootObj/mUIGame4PlayerPokerGame/mSendCardAnimation/mCardImages[0]"));
                 Assert.True(c.Shows(H + "/mLeftRoot/1/mSelectImage") && !c.Shows(H + "/mLeftRoot/0/mSelectImage"));
