@@ -8,8 +8,8 @@ namespace GameServer
     /// <summary>The lottery (game 40): the room-enter answer carries its status (period, bet games, odds, discounts) in roomInfo.</summary>
     public static class Game40
     {
-        // A bet game: its room type, then the bet codes its odds are for (a number game's code is its type).
-        static readonly int[][] BetGames = { new[] { 1, 1 }, new[] { 3, 3 }, new[] { 7, 7 }, new[] { 8, 601, 602 }, new[] { 9, 701, 702, 703, 704 }, new[] { 11, 901, 902 }, new[] { 12, 1001, 1002, 1003 } };
+        // A bet game: its room type (4D is 0, the type a client with no saved preference asks for), then the bet codes its odds are for (a number game's code is its type).
+        static readonly int[][] BetGames = { new[] { 0, 0 }, new[] { 3, 3 }, new[] { 7, 7 }, new[] { 8, 601, 602 }, new[] { 9, 701, 702, 703, 704 }, new[] { 11, 901, 902 }, new[] { 12, 1001, 1002, 1003 } };
 
         public static void Register()
         {

@@ -72,6 +72,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFourDRowShowsTheRoomsOddsAndCloseTimeAndItsBetIsSentWithItsCode()
+        {
+            using (Client c = InLottery())
+            {
+                c.Do("click Game40/smallGamePage/games[0]");
+                Assert.EndsWith(" 11:30", c.Text(Panel(0) + "dTimee"));
+                Type(c, "numKey", 4, 3, 2, 1);
+                Assert.Equal("90x", c.Text(Panel(0) + "oddsText"));
+                Type(c, "betKey", 1, 0, 0);
+                c.Do("click " + Keys + "submitKey");
+                Assert.True(c.RunUntil(() => c.CountReceived("\"subcmd\":1") == 1));
+                Assert.Equal(new[] { 0, 0, 4321 }, new[] { (int)SentBet(c)["roomType"], (int)SentBet(c)["betType"], (int)SentBet(c)["betNum"] });
+            }
+        }
+
+        [Fact]
         public void AnEmptyBetIsNotSentAndARefusedOneShowsTheServersError()
         {
             using (Client c = InLottery())
