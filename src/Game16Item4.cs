@@ -190,7 +190,7 @@ public class Game16Item4 : MonoBehaviour, ISelectGame
 
     public void OnOpenResult(LotteryProto.oneRoom baseInfo)
     {
-
+        OnCrapsStart(new List<LotteryProto.roomOdds>(baseInfo.odds), curItemId);
     }
 
     /// <summary>

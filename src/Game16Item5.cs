@@ -44,7 +44,7 @@ public class Game16Item5 : MonoBehaviour, ISelectGame
 
     public void OnOpenResult(LotteryProto.oneRoom baseInfo)
     {
-
+        OnCrapsStart(new List<LotteryProto.roomOdds>(baseInfo.odds), curItemId);
     }
 
     public void Reset(int index)

@@ -88,6 +88,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SilangHomoAndKembangKempisShowTheirRoomsOddsAndSendTheirCodes()
+        {
+            using (Client c = InLottery())
+            {
+                foreach (int game in new[] { 11, 12 })
+                {
+                    string o = Panel(game) + "mOptions/";
+                    c.Do("click Game40/smallGamePage/games[" + game + "]");
+                    Assert.Equal(new[] { "1.910", "1.920", "1.930" }.Take(game - 9), Enumerable.Range(0, game - 9).Select(i => c.Text(o + "oddsT[" + i + "]")));
+                    c.Do("click " + o + "toogleType[1]");
+                    Type(c, "clearKey", 5, 0);
+                    c.Do("click " + Keys + "submitKey");
+                    Assert.True(c.RunUntil(() => c.CountReceived("\"subcmd\":1") == game - 10));
+                    Assert.Equal(game == 11 ? 902 : 1002, (int)SentBet(c)["betType"]);
+                    c.Do("click Game40/btnBack");
+                }
+            }
+        }
+
+        [Fact]
         public void AnEmptyBetIsNotSentAndARefusedOneShowsTheServersError()
         {
             using (Client c = InLottery())
@@ -131,14 +151,6 @@ namespace Game.Tests
                 c.Do("click " + Panel(8) + "mOptions/toogleType[1]");
                 Assert.Equal(602, UIGame40Root.GetInstance().GetComponentInChildren<Game16Item3>().GetBetType());
 
-                Game16Item4 homo = PrefabFactory.Build("homo", new[] { "Game16Item4", "toogleType[2]", "oddsT[2]", "toogleType[0]/Image/Image", "toogleType[1]/Image/Image" }, false).GetComponent<Game16Item4>();
-                Game16Item5 kembang = PrefabFactory.Build("kembang", new[] { "Game16Item5", "toogleType[3]", "oddsT[3]", "toogleType[0]/Image/Image", "toogleType[1]/Image/Image", "toogleType[2]/Image/Image" }, false).GetComponent<Game16Item5>();
-                homo.OnCrapsStart(null, 0);
-                kembang.OnCrapsStart(null, 0);
-                c.Do("click homo/toogleType[1]");
-                c.Do("click kembang/toogleType[2]");
-                Assert.Equal(new[] { 902, 1003 }, new[] { homo.GetBetType(), kembang.GetBetType() });
-                Assert.Equal(new[] { 1.92f, 1.93f }, new[] { homo.GetOdds(), kembang.GetOdds() });
             }
         }
 
