@@ -28,6 +28,16 @@ public class UILobby : MonoBehaviour
         mn.bax(mn.zz(), false);
     }
 
+    /// <summary>Why a game sent the player back, once, as the login page shows why he came back to it.</summary>
+    private void Start()
+    {
+        if (!string.IsNullOrEmpty(LobbyManager.GetInstance().GetBackReason()))
+        {
+            GameManager.ShowInfoBox(LobbyManager.GetInstance().GetBackReason(), GameManager.ENMESSAGETYPE.enType_Box);
+            LobbyManager.GetInstance().SetBackReason(string.Empty);
+        }
+    }
+
     private void OnDestroy()
     {
         if (instance == this)

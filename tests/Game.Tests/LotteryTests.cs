@@ -192,6 +192,7 @@ namespace Game.Tests
         [Fact]
         public void TheServersLeaveTakesThePlayerToTheLobbyWithHisCoinsAndReason()
         {
+            const string Box = "DyUIRoot/MessageBoxPageVertical";
             using (Client c = InLottery())
             {
                 string leave = "{\"cmd\":10,\"gameid\":\"40\",\"subcmd\":12,\"body\":{\"result\":RESULT,\"levelPlayerId\":\"ID\",\"jetton\":4321,\"reason\":\"115\"}}";
@@ -204,7 +205,17 @@ namespace Game.Tests
                 c.Server.Push(leave.Replace("RESULT", "true").Replace("ID", "7"));
                 Assert.True(c.RunUntil(() => c.Shows("GameList/m_RightButton")));
                 Assert.Equal(4321, LoginManager.GetInstance().bxj().coin);
-                Assert.Equal(LocManager.GetInstance().GetText(KEY.KEY_ROOM_COIN_NOT_ENOUGH), LobbyManager.GetInstance().GetBackReason());
+                Assert.True(c.RunUntil(() => c.Shows(Box)));
+                Assert.Equal(LocManager.GetInstance().GetText(KEY.KEY_ROOM_COIN_NOT_ENOUGH), c.Text(Box + "/mMessageText"));
+                c.Do("click " + Box + "/mOkButton");
+                Assert.Equal(string.Empty, LobbyManager.GetInstance().GetBackReason());
+
+                UILobby.Instance().DirectGame("100");
+                Assert.True(c.RunUntil(() => c.Shows(G + "myName")));
+                c.Server.Push(leave.Replace("RESULT", "true").Replace("ID", "7").Replace("115", "0"));
+                Assert.True(c.RunUntil(() => c.Shows("GameList/m_RightButton")));
+                c.RunUntil(() => false, 1f / 30f, 10);
+                Assert.False(c.Shows(Box));
             }
         }
 
