@@ -1361,7 +1361,7 @@ namespace IxlaRio
             }
 
             _tableChips[chairId].resetChips();
-            _tableChips[chairId].addValue(PlayerChipsType.NONE, xJettonValue);
+            _tableChips[chairId].refreshValue(xJettonValue);
         }
 
         internal void setTablePoolChips(int chairId, long xJettonValue)

@@ -65,7 +65,8 @@ public class RootForIxlaRio : MonoBehaviour
     private int logicSeq;
     private roomInfoRspBody mRoom;
     private ChairStatus mCurOp = new ChairStatus();
-    private int mBuyJackpot;
+    /// <summary>The jackpot tier bought in this hand, as the snapshot or the jackpot page's answer gives it.</summary>
+    internal int mBuyJackpot;
     private Dictionary<DOMINO_CMD_GAMEPLAYER_MSG, GameSocketManager.JsonTextStringMsg> mHandlers;
 
     public static RootForIxlaRio Get()
@@ -285,18 +286,13 @@ public class RootForIxlaRio : MonoBehaviour
             mController.ClearXChairData(member.iChairId);
             if (member.bIsSet)
             {
+                KeepJetton(member.iChairId, member.jetton);
                 mController.ShowSeatPosition(member);
-                mController.setHisMemberJeton(member.iChairId, (int)member.jetton, (int)member.totalBet);
+                mController.AddSelfPlayerRoomJeton(member.iChairId, member.jetton);
                 mController.ShowPlayerXSendChips((TPBetState)member.betState, member.iChairId, member.totalBet);
             }
         }
-        long total = 0;
-        for (int i = 0; i < status.potList.Length; i++)
-        {
-            mController.setTablePoolChips(i, status.potList[i]);
-            total += status.potList[i];
-        }
-        mController.SetTablePoolChip(total);
+        ShowPots(status.potList);
         mBuyJackpot = status.buyJackpot;
         if (status.curOp != null && status.curOp.leftTime > 0)
         {
@@ -386,28 +382,46 @@ public class RootForIxlaRio : MonoBehaviour
         seat.ClearTurnChip();
         seat.AddBet((TPBetState)bet.betState, bet.totalBet);
         seat.UpdateChip(bet.jetton);
+        KeepJetton(bet.chair, bet.jetton);
         if (bet.betState == (int)TPBetState.enTPBetState_FOLD)
         {
             seat.SetFold();
         }
     }
 
-    /// <summary>The bets go into the pot, which shows the pots' total; the seats' bets clear.</summary>
+    /// <summary>The bets fly into the first pot; each pot slot shows its pot; the seats' bets clear.</summary>
     private void OnUpdatePot(SC_SUBS_UPDATE_POTLIST pots)
     {
         logicSeq = pots.logicSeq;
-        long total = 0;
-        foreach (long pot in pots.potList)
-        {
-            total += pot;
-        }
         foreach (UIPointPlayer seat in mSeats)
         {
             seat.ClearTurnChip();
             seat.ClearChipView();
         }
-        mController.sendAllChipsToPool(0, total, true, null);
+        mController.sendAllChipsToPool(0, pots.potList.Length > 0 ? pots.potList[0] : 0, true, null);
+        ShowPots(pots.potList);
+    }
+
+    /// <summary>Each pot slot shows its pot, and the table the pots' total.</summary>
+    private void ShowPots(long[] pots)
+    {
+        long total = 0;
+        for (int i = 0; i < pots.Length; i++)
+        {
+            mController.setTablePoolChips(i, pots[i]);
+            total += pots[i];
+        }
         mController.SetTablePoolChip(total);
+    }
+
+    /// <summary>A seated member's stack as the table last told it, kept in the room's member list that the seats are rebuilt from.</summary>
+    private void KeepJetton(int chair, long jetton)
+    {
+        RoomMember member = Array.Find(LMMonoSingleton<LobbyManager>.GetInstance().bjy().memberlist ?? new RoomMember[0], m => m.chair == chair);
+        if (member != null)
+        {
+            member.jetton = jetton;
+        }
     }
 
     /// <summary>The answer to turning the last tile: the seat's tiles turn up with their points.</summary>
@@ -434,6 +448,7 @@ public class RootForIxlaRio : MonoBehaviour
             mController.playerPK(player.chair);
             SeatOf(player.chair).ShowCompareResult(player, new int[] { player.point / 10, player.point % 10 });
             SeatOf(player.chair).UpdateChip(player.jetton);
+            KeepJetton(player.chair, player.jetton);
             SeatOf(player.chair).SetPlaying(false);
             if (player.chair == result.winChair)
             {

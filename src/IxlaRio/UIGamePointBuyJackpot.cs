@@ -88,8 +88,9 @@ namespace IxlaRio
 
                     }
                     // Check marks follow the server's value, not the clicked button, so the UI
-                    // shows what the server accepted.
+                    // shows what the server accepted; the root keeps it for the page's next opening.
                     RefreshBuyJackpotMoney(ret.jackpotVal);
+                    RootForIxlaRio.Get().mBuyJackpot = ret.jackpotVal;
                     if(mSyncAnotherBuyScript != null)
                     {
                         mSyncAnotherBuyScript.RefreshBuyJackpotMoney(ret.jackpotVal);

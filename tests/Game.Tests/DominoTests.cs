@@ -144,9 +144,9 @@ namespace Game.Tests
                 Assert.True(c.Shows(T + "m_PlayerInfoItems[3]/m_BlackMask"));
 
                 Push(c, DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_UPDATE_POT, "{'potList':[40],'logicSeq':10}");
-                Assert.True(c.RunUntil(() => Text3D("m_PoolChipsItems[0]/m_ValueText") == Money(40)));
+                Assert.True(c.RunUntil(() => Text3D("m_SendChipsItems[0]/m_ValueText") == string.Empty));
+                Assert.Equal(Money(40), Text3D("m_PoolChipsItems[0]/m_ValueText"));
                 Assert.Equal("000,000,040", Text3D("m_TableChipPoolCountText"));
-                Assert.Equal(string.Empty, Text3D("m_SendChipsItems[0]/m_ValueText"));
                 Assert.Equal(string.Empty, c.Text(Me + "mBetText"));
                 Assert.True(c.Shows(T + "m_PoolChipsItems[0]/m_ChipItems[3] mesh=m_ChipsMesh[3]"));
 
@@ -235,6 +235,8 @@ namespace Game.Tests
                 Push(c, DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_BUY_JACKPOT, "{'result':true,'jackpotVal':50}");
                 Assert.True(c.RunUntil(() => c.Shows(P + "m500CheckImg")));
                 Assert.Equal(string.Format(LocManager.GetInstance().GetText(KEY.KEY_GAME5_BUY_JACKPOT_TIPS_1), 50), c.Text("DyUIRoot/TipsPageVertical/mTipsText"));
+                c.Do("click Table/mJackpotButton");
+                Assert.True(c.Shows(P + "m500CheckImg"));
                 Push(c, DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_BUY_JACKPOT, "{'result':true,'jackpotVal':0}");
                 Assert.True(c.RunUntil(() => !c.Shows(P + "m500CheckImg")));
                 Assert.Equal(LocManager.GetInstance().GetText(KEY.KEY_GAME5_BUY_JACKPOT_TIPS_4), c.Text("DyUIRoot/TipsPageVertical/mTipsText"));
@@ -255,11 +257,13 @@ namespace Game.Tests
         {
             using (Client c = Seated())
             {
-                Push(c, DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_GAME_STATUS, "{'button':0,'potList':[100,50],'buyJackpot':100,'logicSeq':30,"
+                c.Server.Push("{\"cmd\":12,\"body\":{\"result\":true,\"member\":{\"id\":\"8\",\"name\":\"gina001\",\"chair\":0,\"jetton\":800}}}");
+                const string Status = "{'button':0,'potList':[100,50],'buyJackpot':100,'logicSeq':30,"
                     + "'curOp':{'chair':2,'leftTime':5000,'totalTime':15000,'callValue':10,'raiseValue':20},'memberList':["
                     + "{'bIsSet':true,'iChairId':2,'name':'frank01','jetton':400,'totalBet':30,'betState':2,'handCards':[12,33,45,-1]},"
                     + "{'bIsSet':true,'iChairId':0,'name':'gina001','jetton':700,'totalBet':30,'betState':1,'handCards':[-1,-1,-1,-1]},"
-                    + "{'bIsSet':false,'iChairId':1},{'bIsSet':false,'iChairId':3}]}");
+                    + "{'bIsSet':false,'iChairId':1},{'bIsSet':false,'iChairId':3}]}";
+                Push(c, DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_GAME_STATUS, Status);
                 Assert.True(c.RunUntil(() => c.Shows(Me + "mCallButton")));
                 Assert.Equal(30, RootForIxlaRio.Get().GetLogicSeq());
                 Assert.Equal(Money(400), c.Text(Me + "mChipText"));
@@ -278,6 +282,17 @@ namespace Game.Tests
                 Assert.True(c.Shows(T + "m_PlayerInfoItems[0]/m_HeadMask"));
                 c.Do("click Table/mJackpotButton");
                 Assert.True(c.Shows("DyUIRoot/Game5JackpotPage/m1000CheckImg"));
+
+                // A second snapshot shows each pot once and fills the stacks; a pot update fills each slot; a stand-up rebuilds the stacks as last told.
+                Push(c, DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_GAME_STATUS, Status.Replace("'logicSeq':30", "'logicSeq':31"));
+                Assert.True(c.RunUntil(() => RootForIxlaRio.Get().GetLogicSeq() == 31));
+                Assert.Equal(new[] { Money(100), Money(50), Money(400), Money(700) }, new[] { "m_PoolChipsItems[0]", "m_PoolChipsItems[1]", "m_PlayerChipsItems[0]", "m_PlayerChipsItems[3]" }.Select(p => Text3D(p + "/m_ValueText")));
+                Push(c, DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_UPDATE_POT, "{'potList':[900,300],'logicSeq':32}");
+                Assert.True(c.RunUntil(() => Text3D("m_PoolChipsItems[1]/m_ValueText") == Money(300)));
+                Assert.Equal(Money(900), Text3D("m_PoolChipsItems[0]/m_ValueText"));
+                Push(c, DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_STAND_UP, "{'chair':2,'jetton':400,'logicSeq':33}");
+                Assert.True(c.RunUntil(() => c.Shows("Table/PlayerInfo_0 (1)/mSitdownRootObj")));
+                Assert.Equal(Money(700), Text3D("m_PlayerChipsItems[0]/m_ValueText"));
             }
         }
 
