@@ -185,11 +185,11 @@ namespace UnityEngine
         /// field[n] (an array's length), field=Script+child/Script (a GameObject field holding a row
         /// prefab), field!+Script (the field's child starts inactive and carries more scripts),
         /// -field (the field stays unset), child/path.member=value (a value the prefab sets on a child's component; for
-        /// an object or a component, value is a path under the root).
+        /// an object or a component, value is a path under the root). outer: the object whose field holds this row prefab.
         /// </summary>
-        public static GameObject Build(string name, string[] spec, bool asset)
+        public static GameObject Build(string name, string[] spec, bool asset, Transform outer = null)
         {
-            Spec s = new Spec();
+            Spec s = new Spec { outer = outer };
             GameObject go = new GameObject(name, true);
             List<GameObject> named = new List<GameObject>();
             foreach (string token in spec)
@@ -270,6 +270,8 @@ namespace UnityEngine
             public readonly HashSet<string> inactive = new HashSet<string>();
             public readonly HashSet<string> unset = new HashSet<string>();
             public readonly List<string> values = new List<string>();
+            /// <summary>Where a row prefab is held: its fields find their types there and above too, as a row made in the page does.</summary>
+            public Transform outer;
         }
 
         static readonly Type[] artTypes = { typeof(Sprite), typeof(Texture), typeof(AudioClip), typeof(Material), typeof(Font), typeof(U2D.SpriteAtlas), typeof(Shader), typeof(Mesh) };
@@ -333,13 +335,13 @@ namespace UnityEngine
             if (t == typeof(GameObject))
             {
                 string[] row;
-                if (s.rows.TryGetValue(name, out row)) return Build(name, row, true);
+                if (s.rows.TryGetValue(name, out row)) return Build(name, row, true, owner.transform);
                 return FieldChild(owner, name, s, depth);
             }
             if (typeof(Transform).IsAssignableFrom(t)) return FieldChild(owner, name, s, depth).transform;
             if (!typeof(Component).IsAssignableFrom(t) || t == typeof(Component)) return null;
             if (!fresh && owner.transform.Find(name) == null)
-                for (Transform p = owner.transform; p != null; p = p.parent)
+                for (Transform p = owner.transform; p != null; p = p.parent ?? (p == owner.transform.root ? s.outer : null))
                 {
                     Component have = p.gameObject.GetComponent(t);
                     if (have != null) return have;

@@ -339,6 +339,7 @@ namespace Game.Tests
             using (Client c = InRoom())
             {
                 const string Chat = "DyUIRoot/Game5ChatPageForVertical/PageV/";
+                List<string> errors = Logs(LogType.Exception);
                 c.Do("click Table/mChatButton");
                 Assert.True(c.Shows(Chat + "mEmotionRootObj/mEmotionPrefabObj(Clone)"));
                 c.Do("click " + Chat + "mShorMsgRootObj/mShorMsgPrefabObj(Clone)/mButton#1");
@@ -348,6 +349,7 @@ namespace Game.Tests
                 c.RunUntil(() => false, 1f / 30f, 5);
                 // The twins share one move log; the first to refresh marks it done, so either may show a late line.
                 Assert.True(c.RunUntil(() => (c.Text(Chat + "mGameMoveText") + c.Text(Chat.Replace("PageV", "Page") + "mGameMoveText")).Contains("frank01: " + LocManager.GetInstance().GetText((KEY)1041))));
+                Assert.Empty(errors);
             }
         }
     }
