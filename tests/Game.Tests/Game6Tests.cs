@@ -73,10 +73,10 @@ namespace Game.Tests
                 Assert.True(Sent(c, 5));
                 c.Do("click " + Bar + "mCashRefreshButton");
                 Assert.True(Sent(c, 4));
-                c.Do("click " + Bar + "mFullHouseBtn");
+                c.Do("click " + Bar + "mFullCahRoot/mFullHouseBtn");
                 Assert.True(c.Shows(Tishi + "mCancelButton") && !c.Shows(Tishi + "mSingleOkButton"));
                 c.Do("click " + Tishi + "mCancelButton");
-                c.Do("click " + Bar + "mFullHouseBtn");
+                c.Do("click " + Bar + "mFullCahRoot/mFullHouseBtn");
                 c.Do("click " + Tishi + "mOkButton");
                 Assert.True(Sent(c, 3));
                 Assert.Equal(1, c.CountReceived("\"subcmd\":3"));
@@ -94,6 +94,10 @@ namespace Game.Tests
                 {
                     Assert.Equal(player == null, c.Shows(Bar + part));
                 }
+                foreach (string button in new[] { "mConvertButton", "mCoinInButton", "mCoinOutButton", "mFullHouseBtn" })
+                {
+                    Assert.Equal(player == null, Host.Program.Show().Contains("/" + button + " "));
+                }
             }
         }
 
@@ -102,7 +106,7 @@ namespace Game.Tests
         {
             using (Client c = InRoom())
             {
-                c.Do("click " + Bar + "mConvertButton");
+                c.Do("click " + Bar + "mCoinBtnRoot/mConvertButton");
                 Frames(c);
                 Assert.Equal("Coin In", c.Text(Chips + "mTitleText"));
                 Assert.Equal("Coin:  = 10: 1", c.Text(Chips + "mRatioText"));
@@ -116,7 +120,7 @@ namespace Game.Tests
 
                 Push(c, 6, "{\"credit\":110,\"cash\":3900}");
                 Assert.True(c.RunUntil(() => c.Text("Table/mCashText") == Money(3900)));
-                c.Do("click " + Bar + "mCoinOutButton");
+                c.Do("click " + Bar + "mCoinBtnRoot/mCoinOutButton");
                 Frames(c);
                 Assert.Equal("Coin Out", c.Text(Chips + "mTitleText"));
                 c.Do("click " + Chips + "mAddOneButton");
@@ -132,7 +136,7 @@ namespace Game.Tests
         {
             using (Client c = InRoom())
             {
-                c.Do("click " + Bar + "mConvertButton");
+                c.Do("click " + Bar + "mCoinBtnRoot/mConvertButton");
                 Frames(c);
                 c.Do("click " + Chips + "mAddOneButton");
                 c.Do("click " + Chips + "mReduceTenButton");
@@ -162,7 +166,7 @@ namespace Game.Tests
                 Push(c, 5, "{\"credit\":90,\"cards\":[\"AH\",\"0S\",\"KD\"]}");
                 Assert.True(c.RunUntil(() => c.Text("Table/mCardText") == "♥A-♠10-♦K"));
                 Assert.Equal(Money(90), c.Text("Table/mCreditText"));
-                Assert.False(c.Shows(Bar + "mCoinOutButton"));
+                Assert.False(c.Shows(Bar + "mCoinBtnRoot/mCoinOutButton"));
                 c.Do("click " + Bar + "mFoldButton");
                 c.RunUntil(() => false, 0.1f, 12);
                 Assert.Equal(0, c.CountReceived("\"subcmd\":1,"));
@@ -175,7 +179,7 @@ namespace Game.Tests
                 Assert.Equal("mSportSprites[3]", ball.sprite.name);
                 Assert.Equal(Color.red, ball.color);
                 Assert.Equal("4", c.Text("Table/mSportText"));
-                Assert.True(c.Shows(Bar + "mCoinOutButton"));
+                Assert.True(c.Shows(Bar + "mCoinBtnRoot/mCoinOutButton"));
                 c.Do("click " + Bar + "mBetButton");
                 Assert.True(Sent(c, 2));
 
@@ -193,13 +197,13 @@ namespace Game.Tests
         {
             using (Client c = InRoom())
             {
-                c.Do("click " + Bar + "mFullHouseBtn");
+                c.Do("click " + Bar + "mFullCahRoot/mFullHouseBtn");
                 Frames(c);
                 c.Do("click " + Tishi + "mCloseButton");
                 Assert.True(c.RunUntil(() => !c.Shows("DyUIRoot/Game6TishiPage")));
                 Assert.Equal(0, c.CountReceived("\"subcmd\":3"));
 
-                c.Do("click " + Bar + "mFullHouseBtn");
+                c.Do("click " + Bar + "mFullCahRoot/mFullHouseBtn");
                 Frames(c);
                 UIGame6TishiPage page = Host.Program.Find("DyUIRoot/Game6TishiPage").GetComponent<UIGame6TishiPage>();
                 GAME_MSGBOX_BTN_TYPE? got = null;
