@@ -237,6 +237,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AGameSeventeenBroadcastIsSplitAndItsSecondPartScrollsInTheMarquee()
+        {
+            using (Client c = AtTable())
+            {
+                c.Server.Push("{\"cmd\":11,\"body\":{\"content\":\"17Grand jackpot^Gina won 5000\"}}");
+                Assert.True(c.RunUntil(() => c.Shows("Marquee/showRoot/mValueText")));
+                Assert.Equal("Gina won 5000", c.Text("Marquee/showRoot/mValueText"));
+            }
+        }
+
+        [Fact]
         public void TheNewDragonTablesLoadTextsByIdAndLanguageSoundsAndSymbolsByPosition()
         {
             using (Client c = new Client())

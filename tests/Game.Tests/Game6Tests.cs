@@ -102,6 +102,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AGameSixBroadcastScrollsInTheMarqueeAndPutsItsNoticeOnTheTable()
+        {
+            using (Client c = InRoom())
+            {
+                c.Server.Push("{\"cmd\":11,\"body\":{\"content\":\"6Jackpot tonight^Table notice\"}}");
+                Assert.True(c.RunUntil(() => c.Text("Table/mNoticeText") == "Table notice"));
+                Assert.Equal("Jackpot tonight", c.Text("Marquee/showRoot/mValueText"));
+            }
+        }
+
+        [Fact]
         public void TheChipExchangeChangesCoinsInAndOutThroughTheRoot()
         {
             using (Client c = InRoom())

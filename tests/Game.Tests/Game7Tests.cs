@@ -201,6 +201,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMarqueeDropsTheBroadcastsForAnotherTableTypeAndShowsThoseForThisOne()
+        {
+            using (Client c = InRoom("2", false))
+            {
+                c.Server.Push("{\"cmd\":11,\"body\":{\"content\":\"724For the 24 table\"}}");
+                c.Server.Push("{\"cmd\":11,\"body\":{\"content\":\"736For the 36 table\"}}");
+                Assert.True(c.RunUntil(() => c.Shows("Marquee/showRoot/mValueText")));
+                Assert.Equal("For the 36 table", c.Text("Marquee/showRoot/mValueText"));
+                Assert.Empty(LobbyManager.GetInstance().GetBroadCasterQueue());
+            }
+        }
+
+        [Fact]
         public void ChipsBelowTheRoomsSmallestBetAreGreyedAndTheFirstOtherIsChosen()
         {
             using (Client c = InRoom("3"))
