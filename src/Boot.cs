@@ -311,7 +311,7 @@ public partial class Boot : LMMonoSingleton<Boot>
     {
         // While on the login screen, a failure is ignored, so no waiting page is shown and
         // auto-reconnect is not turned on.
-        if (ClientStateMachine.GetCurrentGameState() == "CStateLogin")
+        if (ClientStateMachine.GetLastState() == "CStateLogin")
         {
             return;
         }
@@ -334,7 +334,7 @@ public partial class Boot : LMMonoSingleton<Boot>
     void OnConnectedSuccess(bool success)
     {
         // On the login screen the waiting page is removed whether or not the connection succeeded.
-        if (ClientStateMachine.GetCurrentGameState() == "CStateLogin")
+        if (ClientStateMachine.GetLastState() == "CStateLogin")
         {
             mn.bas(mn.sn);
         }
@@ -343,7 +343,7 @@ public partial class Boot : LMMonoSingleton<Boot>
         {
             Debug.Log("Connected Success");
             // The ad URL is fetched at most once, and only from the login screen.
-            if (ClientStateMachine.GetCurrentGameState() == "CStateLogin" && !LoginManager.isGetAdUrl)//非登录状态下 不需要在登录 
+            if (ClientStateMachine.GetLastState() == "CStateLogin" && !LoginManager.isGetAdUrl)//非登录状态下 不需要在登录 
             {
                 LoginManager.GetInstance().vyj();
             }

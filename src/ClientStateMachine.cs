@@ -134,18 +134,6 @@ public class ClientStateMachine {
         }
     }
     
-    /// <summary>The name of the running state, or null before the first state is entered.</summary>
-    public static string GetCurrentGameState()
-    {
-        ml cs = GetCurrentState();
-        foreach (KeyValuePair<string, ml> pair in states) {
-            if (ReferenceEquals(pair.Value, cs)) {
-                return pair.Key;
-            }
-        }
-        return null;
-    }
-
     private static ml GetCurrentState() {
         if (stateStack.Count > 0) {
             return stateStack.Peek();

@@ -233,14 +233,14 @@ public static partial class GameSocketManager
                 _socketConnectStatus = enConnectStatus.enConnectStatus_Connected;
                 // The reconnect login is sent only when the socket reopened during a reconnect and
                 // the game or home state is active.
-                if (ClientStateMachine.GetCurrentGameState() == "CStateGame" 
-                    || ClientStateMachine.GetCurrentGameState() == "CStateHome")
+                if (ClientStateMachine.GetLastState() == "CStateGame" 
+                    || ClientStateMachine.GetLastState() == "CStateHome")
                 {
                     if (isReconnect)
                     {
                         SendReconnectLogin();
                     }
-                    if (ClientStateMachine.GetCurrentGameState() == "CStateHome")
+                    if (ClientStateMachine.GetLastState() == "CStateHome")
                     {
                         mn.bas(mn.sn);
                     }
@@ -256,7 +256,7 @@ public static partial class GameSocketManager
         }
         else
         {
-            if (ClientStateMachine.GetCurrentGameState() == "CStateLogin")
+            if (ClientStateMachine.GetLastState() == "CStateLogin")
             {
                 GameObject obj = mn.bax(mn.zx(), false);
                 if (obj != null)
@@ -315,7 +315,7 @@ public static partial class GameSocketManager
 
     static void OnWebSocketError(string data)
     {
-        if (ClientStateMachine.GetCurrentGameState() == "CStateLogin")
+        if (ClientStateMachine.GetLastState() == "CStateLogin")
         {
             GameObject obj = mn.bax(mn.zx(), false);
             if (obj != null)
@@ -350,7 +350,7 @@ public static partial class GameSocketManager
         // this fixed order, then any registered getter, else -1.
         int logicSeq = -1;
 
-        if (ClientStateMachine.GetCurrentGameState() == "CStateLogin")
+        if (ClientStateMachine.GetLastState() == "CStateLogin")
         {
             logicSeq = -1000;
         }
@@ -426,9 +426,9 @@ public static partial class GameSocketManager
         {
             logicSeq = UIGame30Root.Get().GetLogicSeq();
         }
-        else if (UIGame40Root.Get() != null)
+        else if (UIGame40Root.GetInstance() != null)
         {
-            logicSeq = UIGame40Root.Get().GetLogicSeq();
+            logicSeq = UIGame40Root.GetInstance().GetLogicSeq();
         }
         else if (RootForIxlaRio.Get() != null)
         {
@@ -444,7 +444,7 @@ public static partial class GameSocketManager
         }
         msg.logicSeq = logicSeq;
         // isInRoom is 1 only in the game state.
-        msg.isInRoom = ClientStateMachine.GetCurrentGameState() == "CStateGame" ? 1 : 0;
+        msg.isInRoom = ClientStateMachine.GetLastState() == "CStateGame" ? 1 : 0;
         Debug.LogError("heartBeatLogicSeq:" + msg.logicSeq + UIGame4Root.Get());
 
         string sendstr = JsonUtility.ToJson(msg);
@@ -555,7 +555,7 @@ public static partial class GameSocketManager
         {
             lastHeartBeatTimeRecord = Time.realtimeSinceStartup;
             // If the login state is reached, the pending reconnect login is dropped.
-            if (ClientStateMachine.GetCurrentGameState() != "CStateLogin")
+            if (ClientStateMachine.GetLastState() != "CStateLogin")
             {
                 if (Time.realtimeSinceStartup > goToLogin)
                 {
@@ -584,7 +584,7 @@ public static partial class GameSocketManager
                     reconnectTime = Time.realtimeSinceStartup + reconnectTimeout;
                     if (reconnectCount > 2)
                     {
-                        if ("CStateLogin" != ClientStateMachine.GetCurrentGameState())
+                        if ("CStateLogin" != ClientStateMachine.GetLastState())
                         {
                             mn.bas(mn.sn);
                             LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE);
@@ -608,7 +608,7 @@ public static partial class GameSocketManager
             // login state starts a full reconnect. lastGetHeartBeatTime stays -1 until the first
             // successful open, so nothing fires before then.
             if (lastGetHeartBeatTime > 0 && Time.realtimeSinceStartup > lastGetHeartBeatTime + heartbeatTimeout
-                && ClientStateMachine.GetCurrentGameState() != "CStateLogin")
+                && ClientStateMachine.GetLastState() != "CStateLogin")
             {
                 // Return to the main page while reconnecting.
                 if (!mn.bat(System.IO.Path.GetFileName(mn.sn)))

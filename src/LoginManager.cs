@@ -340,7 +340,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
     private void OnApplicationFocus(bool hasFocus)
     {
       Debug.LogError("applicationFocus:" + hasFocus + ":" + focusTime + ":" + Time.realtimeSinceStartup);
-      if (hasFocus && focusTime > 0f && Time.realtimeSinceStartup - focusTime > 200f && ClientStateMachine.GetCurrentGameState() != "CStateLogin")
+      if (hasFocus && focusTime > 0f && Time.realtimeSinceStartup - focusTime > 200f && ClientStateMachine.GetLastState() != "CStateLogin")
       {
         mn.bax(mn.sm, false);
       }

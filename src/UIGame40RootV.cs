@@ -488,7 +488,7 @@ public class UIGame40Root : MonoBehaviour
                 LoginManager.GetInstance().bxk(operation.jetton);
             }
 
-            if (ClientStateMachine.GetCurrentGameState() == "CStateGame")
+            if (ClientStateMachine.GetLastState() == "CStateGame")
             {//状态已经是Game，所以直接退出
                 ClientStateMachine.ChangeState("CStateHome", false);
                 LobbyManager.GetInstance().SetBackReason(string.Empty);
@@ -1041,11 +1041,6 @@ public class UIGame40Root : MonoBehaviour
     public int GetLogicSeq()
     {
         return mLogicSeq;
-    }
-
-    public static UIGame40Root Get()
-    {
-        return FindObjectOfType<UIGame40Root>();
     }
 
     // 游戏消息：押注结果与返回大厅，经过序号检查后交给 OnDebugRevert

@@ -478,7 +478,7 @@ public class UIGame4Player : MonoBehaviour
         {
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.ClearPlayerChip();
+                mUIGame4PlayerPokerGame.ClearAllChip();
             }
         }
         else
@@ -486,7 +486,7 @@ public class UIGame4Player : MonoBehaviour
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.ClearPlayerChip();
+                mUIGame4PlayerPokerWatch.ClearAllChip();
             }
         }
     }
@@ -821,7 +821,7 @@ public class UIGame4Player : MonoBehaviour
         {
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.MovePlayerChip();
+                mUIGame4PlayerPokerGame.ClearAllChip();
             }
         }
         else
@@ -829,7 +829,7 @@ public class UIGame4Player : MonoBehaviour
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.MovePlayerChip();
+                mUIGame4PlayerPokerWatch.ClearAllChip();
             }
         }
     }

@@ -82,11 +82,6 @@ public class UIGame4PlayerPoker : MonoBehaviour
         return mDeck;
     }
 
-    public void ClearPlayerChip()
-    {
-        ClearAllChip();
-    }
-
     public void ClearAllChip()
     {
         mAddChip = 0;
@@ -139,11 +134,6 @@ public class UIGame4PlayerPoker : MonoBehaviour
     public void SetTurnChip(long chips, bool isPlaying)
     {
         AddBlindLowBetChips(BetState.enTPBetState_NONE, isPlaying ? chips : 0);
-    }
-
-    public void MovePlayerChip()
-    {
-        ClearAllChip();
     }
 
     public void NextTurn()

@@ -118,7 +118,7 @@ public class UIGame6Root : MonoBehaviour
     }
 
     /// <summary>Sends a bet or fold (the bar passes its sub-command) when the machine holds chips.</summary>
-    private bool SendWithChips(int subCmd)
+    public bool SendWithChips(int subCmd)
     {
         if (mCredit <= 0)
         {
@@ -126,16 +126,6 @@ public class UIGame6Root : MonoBehaviour
         }
         Send((SubCmd)subCmd, string.Empty);
         return true;
-    }
-
-    public bool ClickCanNext(int subCmd)
-    {
-        return SendWithChips(subCmd);
-    }
-
-    public bool ClickCanFold(int subCmd)
-    {
-        return SendWithChips(subCmd);
     }
 
     public void ClickSaveEvent()

@@ -173,7 +173,7 @@ namespace Game17
             {
                 // When the root refuses the bet menu, an already open menu is closed rather than
                 // left open, and no click sound plays.
-                if (!UIGame17Root.Get().canOpenBetMenu())//不可押注時
+                if (!UIGame17Root.Get().canStartSpin())//不可押注時
                 {
                     m_BetRootGo.SetActive(false);
                     return;
@@ -995,7 +995,7 @@ namespace Game17
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK));
             // The auto button only opens or closes the round menu; it does not start play.
-            UIGame17Root.Get().switchLeftButton();
+            switchLeftButton();
         }
 
         /// <summary>

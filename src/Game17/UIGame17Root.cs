@@ -90,11 +90,6 @@ namespace Game17
             return !spinning && autoCount == 0;
         }
 
-        internal bool canOpenBetMenu()
-        {
-            return canStartSpin();
-        }
-
         /// <summary>Starts a spin at the chosen bet; false while a round is in play.</summary>
         internal bool StartSpin()
         {
@@ -238,11 +233,6 @@ namespace Game17
             autoCount = 0;
             autoRunning = false;
             ShowRound();
-        }
-
-        internal void switchLeftButton()
-        {
-            m_Button.switchLeftButton();
         }
 
         /// <summary>Switches between showing the win at once and counting it up.</summary>

@@ -434,7 +434,7 @@ namespace Game6
         {
             // 1 and 5 are passed through to UIGame6Root as they stand; the click sound plays only
             // when the check succeeds, otherwise a no-chips message is shown.
-            if (UIGame6Root.Get().ClickCanFold(1))
+            if (UIGame6Root.Get().SendWithChips(1))
             {
                 LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game6Sounds.SevenPoker_GAME_FOLD));
             }
@@ -452,7 +452,7 @@ namespace Game6
         {
             // The logo button always calls this, even while the bet button is dimmed, because its
             // listener is never removed by ShowBetFoldButton.
-            if (UIGame6Root.Get().ClickCanNext(5))
+            if (UIGame6Root.Get().SendWithChips(5))
             {
                 LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game6Sounds.SevenPoker_GAME_BET));
             }

@@ -287,7 +287,7 @@ namespace Game.Tests
                 SitDown(c, 1, "300");
                 c.Do("click " + R + "/mBackButton");
                 Assert.True(c.RunUntil(() => c.Shows("GameList/m_RightButton")));
-                Assert.Equal("CStateHome", ClientStateMachine.GetCurrentGameState());
+                Assert.Equal("CStateHome", ClientStateMachine.GetLastState());
                 Assert.Null(LobbyManager.GetInstance().bjy());
                 Assert.Equal("7", (string)Sent(c, 14).Single()["playerid"]);
             }

@@ -61,7 +61,7 @@ namespace Game.Tests
 
                 c.Do("click DyUIRoot/DuominoRoomPageVertical/mContent/2/mRoomPageItemButton");
                 Assert.True(c.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "5"));
-                Assert.Equal("CStateGame", ClientStateMachine.GetCurrentGameState());
+                Assert.Equal("CStateGame", ClientStateMachine.GetLastState());
                 Assert.Equal("2", LobbyManager.GetInstance().bjy().roomid);
             }
         }
@@ -85,7 +85,7 @@ namespace Game.Tests
             using (c)
             {
                 LogIn(c, "ivan001");
-                Assert.True(c.RunUntil(() => ClientStateMachine.GetCurrentGameState() == "CStateGame"));
+                Assert.True(c.RunUntil(() => ClientStateMachine.GetLastState() == "CStateGame"));
                 Assert.Equal("5", LobbyManager.GetInstance().bjy().gameid);
             }
         }
@@ -131,7 +131,7 @@ namespace Game.Tests
                 {
                     Assert.True(c.RunUntil(() => { lock (got) return got.Exists(t => t.Contains("\"cmd\":52")); }, 0.25f, 200, 25));
                     c.RunUntil(() => false, 0.25f, 20, 25);
-                    Assert.Equal("CStateHome", ClientStateMachine.GetCurrentGameState());
+                    Assert.Equal("CStateHome", ClientStateMachine.GetLastState());
                     Assert.Equal(enConnectStatus.enConnectStatus_Connected, GameSocketManager.GetConnectStatus());
                 }
                 finally

@@ -51,7 +51,7 @@ namespace Game.Tests
                 Assert.Equal(c.Server.State.RulesNews, c.Text("DyUIRoot/AnnouncementPage/mContentText"));
                 Assert.Contains("\"deviceToken\":\"" + Firebase.Messaging.FirebaseMessaging.Token + "\"", c.Received.Find(r => r.Contains("\"cmd\":1,")));
                 c.Do("click DyUIRoot/AnnouncementPage/mYesButton");
-                Assert.True(c.RunUntil(() => ClientStateMachine.GetCurrentGameState() == "CStateHome"));
+                Assert.True(c.RunUntil(() => ClientStateMachine.GetLastState() == "CStateHome"));
                 Assert.Equal("alice01", PlayerPrefs.GetString(mr.wv));
             }
         }
@@ -100,7 +100,7 @@ namespace Game.Tests
                 Login(c, "carol1", "wrong");
                 Assert.True(c.RunUntil(() => c.Shows(Box + "/mMessageText")));
                 Assert.Equal(LocManager.GetInstance().GetText(KEY.KEY_LOGIN_PASSWORD_ERROR), c.Text(Box + "/mMessageText"));
-                Assert.Equal("CStateLogin", ClientStateMachine.GetCurrentGameState());
+                Assert.Equal("CStateLogin", ClientStateMachine.GetLastState());
                 Assert.Null(LoginManager.GetInstance().bxj());
             }
         }

@@ -67,7 +67,7 @@ namespace Game.Tests
                 Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/LotteryBetList/mPlayText")));
                 Assert.Equal(new[] { "CHINA4D", "COLOK JITU", "1235", "93x" }, new[] { "mLotteryText", "mPlayText", "mNumText", "mOddsText" }.Select(t => c.Text("DyUIRoot/LotteryBetList/" + t)));
                 Assert.Equal(string.Empty, c.Text(Panel(3) + "numText"));
-                Assert.Equal(1, UIGame40Root.Get().GetLogicSeq());
+                Assert.Equal(1, UIGame40Root.GetInstance().GetLogicSeq());
             }
         }
 
@@ -151,7 +151,7 @@ namespace Game.Tests
                 PushBet(c, "\"isOk\":true,\"logicSeq\":3");
                 Assert.True(c.RunUntil(() => c.CountReceived("\"cmd\":6,") == 2, 1f / 30f, 120));
                 Assert.False(c.Shows("DyUIRoot/LotteryBetList"));
-                Assert.True(c.RunUntil(() => UIGame40Root.Get().GetLogicSeq() == 0));
+                Assert.True(c.RunUntil(() => UIGame40Root.GetInstance().GetLogicSeq() == 0));
                 Assert.Equal(9, UIGame40Root.GetInstance().GetComponentInChildren<Dropdown>().options.Count);
                 Assert.Single(UIGame40Root.GetInstance().GetComponentsInChildren<GameIDManager>(true), g => g.curRoomType == 9);
                 Assert.Equal("1.930", c.Text(Panel(9) + "mOptions/oddsT[0]"));

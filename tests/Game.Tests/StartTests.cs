@@ -21,7 +21,7 @@ namespace Game.Tests
                 c.Start();
                 Assert.True(c.RunUntil(() => reply != null));
                 GameSocketManager.RemoveListenerJsonTextMessageHandle((matchid)0x32, m => { });
-                Assert.Equal("CStateLogin", ClientStateMachine.GetCurrentGameState());
+                Assert.Equal("CStateLogin", ClientStateMachine.GetLastState());
                 Assert.Equal(c.Server.Port, GameSocketManager.ServerPort);
                 Assert.True(c.CountReceived("\"cmd\":50,\"logicSeq\":-1000,\"isInRoom\":0") >= 1);
                 Assert.Contains("-1000", reply.Json);
@@ -69,7 +69,7 @@ namespace Game.Tests
                 ClientStateMachine.ChangeState("CStateHome", true);
                 // Heartbeats go unanswered: after 5 s without a message the client opens a new connection.
                 Assert.True(c.RunUntil(() => Regex.Matches(log.ToString(), "connect ").Count >= 2, 0.25f, 200, 25));
-                Assert.Equal("CStateHome", ClientStateMachine.GetCurrentGameState());
+                Assert.Equal("CStateHome", ClientStateMachine.GetLastState());
             }
         }
 
@@ -92,7 +92,7 @@ namespace Game.Tests
                     Assert.True(c.RunUntil(() =>
                     {
                         while (refuse.Pending()) if (Refuse(refuse.AcceptTcpClient())) attempts++;
-                        return ClientStateMachine.GetCurrentGameState() == "CStateLogin";
+                        return ClientStateMachine.GetLastState() == "CStateLogin";
                     }, 0.25f, 400, 25));
                 }
                 finally
@@ -128,20 +128,20 @@ namespace Game.Tests
                 c.Start();
                 UnityEngine.EngineLoop.Frame(0.1f);
                 ClientStateMachine.ChangeState("CStateHome");
-                Assert.NotEqual("CStateHome", ClientStateMachine.GetCurrentGameState());
+                Assert.NotEqual("CStateHome", ClientStateMachine.GetLastState());
                 ClientStateMachine.Update();
-                Assert.Equal("CStateHome", ClientStateMachine.GetCurrentGameState());
+                Assert.Equal("CStateHome", ClientStateMachine.GetLastState());
 
                 LobbyManager.GetInstance().bjz(new SC_CMD_ROOM_ENTER_body { gameid = "999" });
                 ClientStateMachine.ChangeState("CStateGame", true);
-                Assert.Equal("CStateHome", ClientStateMachine.GetCurrentGameState());
+                Assert.Equal("CStateHome", ClientStateMachine.GetLastState());
                 ClientStateMachine.Update();
-                Assert.Equal("CStateLogin", ClientStateMachine.GetCurrentGameState());
+                Assert.Equal("CStateLogin", ClientStateMachine.GetLastState());
                 Assert.Contains("999", LoginManager.GetInstance().mBackLoginReason);
 
                 LobbyManager.GetInstance().bjz(new SC_CMD_ROOM_ENTER_body { gameid = "4" });
                 ClientStateMachine.ChangeState("CStateGame", true);
-                Assert.Equal("CStateGame", ClientStateMachine.GetCurrentGameState());
+                Assert.Equal("CStateGame", ClientStateMachine.GetLastState());
             }
         }
     }
