@@ -16,7 +16,7 @@ public class CoroutinerInstance : MonoBehaviour
 
     public void StartEX(IEnumerator _coroutine)
     {
-        base.StopCoroutine(_coroutine);
+        StartCoroutine(_coroutine);
     }
 
     public IEnumerator CoroutineWrapper(IEnumerator c)
