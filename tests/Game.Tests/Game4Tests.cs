@@ -142,6 +142,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheKeypadTakesDigitsUpToItsLimitAndTheTakenCoinsStayWithinTheAccountsCoins()
+        {
+            using (Client c = AtTable())
+            {
+                const string P = "DyUIRoot/TakeCoinPageForVertical", K = P + "/mInputNumPage/";
+                c.Do("click " + R + "/mGame4PlayerArray[4]/mSitdownRootObj/mSitdownButton");
+                Assert.True(c.RunUntil(() => c.Shows(P + "/mOkButton")));
+                c.Do("click " + P + "/mInputButton");
+                Run(c, 0.1f);
+                for (int i = 0; i < 30; i++) c.Do("click " + K + "9");
+                Assert.InRange(T(c, K + "mNumText").Length, 18, 21);
+                c.Do("click " + K + "mOkBtn");
+                Assert.False(c.Shows(K + "mOkBtn"));
+                Assert.Equal(Money(5000), T(c, P + "/mTakeText"));
+                c.Do("click " + P + "/mInputButton");
+                foreach (string k in new[] { "1", "2", "3", "mDeleteBtn", "4", "mOkBtn" }) c.Do("click " + K + k);
+                Assert.Equal(Money(124), T(c, P + "/mTakeText"));
+            }
+        }
+
+        [Fact]
         public void ShortCoinsGiveTheTipAndAFailedSitDownItsBox()
         {
             using (Client c = AtTable())

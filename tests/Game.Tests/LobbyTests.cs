@@ -140,28 +140,5 @@ namespace Game.Tests
                 }
             }
         }
-
-        [Fact]
-        public void TheKeypadTakesDigitsUpToItsLimitAndHandsTheNumberOn()
-        {
-            using (Client c = new Client())
-            {
-                c.Start();
-                Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/LoginPage")));
-                GameObject pad = PrefabFactory.Build("Keypad", new[] { "UITakeCoinInputNumPage", "mNumberButton[10]" }, false);
-                EngineLoop.Frame(0.1f);
-                UITakeCoinInputNumPage page = pad.GetComponent<UITakeCoinInputNumPage>();
-                for (int i = 0; i < 10; i++) pad.transform.Find("mNumberButton[" + i + "]").name = i.ToString();
-                long handed = -1;
-                page.onInputOk = n => handed = n;
-                for (int i = 0; i < 30; i++) UnityEngine.EventSystems.Pointer.Click(pad.transform.Find("9").gameObject);
-                string shown = pad.transform.Find("mNumText").GetComponent<Text>().text;
-                Assert.True(shown.Length >= 18 && shown.Length < 22);
-                UnityEngine.EventSystems.Pointer.Click(pad.transform.Find("mDeleteBtn").gameObject);
-                UnityEngine.EventSystems.Pointer.Click(pad.transform.Find("mOkBtn").gameObject);
-                Assert.True(handed > 0 && handed.ToString().All(d => d == '9'));
-                Assert.False(pad.activeSelf);
-            }
-        }
     }
 }

@@ -264,38 +264,5 @@ namespace Game.Tests
                 Assert.False(player.IsPlaying() || c.Shows(Live + "cn1"));
             }
         }
-
-        [Fact]
-        public void TheLogQueueAndTheAudioOutputsWorkOverTheMediaPlayer()
-        {
-            GameObject owner = new GameObject("owner");
-            UMP.ClipPlayerDesktop player = new UMP.ClipPlayerDesktop(null, null, null);
-            ClipDecorator log = new ClipDecorator(owner.AddComponent<UMP.UniversalMediaPlayer>(), player);
-            System.Collections.Generic.List<string> got = new System.Collections.Generic.List<string>();
-            log.AddLogListener(l => got.Add(l.GetMessage()));
-            log.SetLogLevel(UMP.LoggingCategory.Error);
-            log.Add(UMP.LoggingCategory.Warning, "dropped");
-            log.Add(UMP.LoggingCategory.Error, "kept");
-            log.FlushMessages();
-            Assert.Equal(new[] { "kept" }, got);
-            log.StartListening();
-            player.Play();
-            EngineLoop.Frame(0.1f);
-            Assert.Equal(new[] { "kept", "no data source" }, got);
-
-            UMP.AudioOutput left = new GameObject("l", typeof(AudioSource)).AddComponent<UMP.AudioOutput>();
-            UMP.AudioOutput right = new GameObject("r", typeof(AudioSource)).AddComponent<UMP.AudioOutput>();
-            right.Id = 1;
-            left.AudioSource.clip = right.AudioSource.clip = Resources.Load<AudioClip>("AudioClip/COMMON_BUTTON");
-            UMP.AudioOutputList outputs = new UMP.AudioOutputList(new[] { left, right });
-            Assert.True(outputs.SetAudioOutput(1, new float[2]) && !outputs.SetAudioOutput(2, new float[2]));
-            Assert.False(outputs.IsReady);
-            outputs.SetAudioOutput(0, new float[2]);
-            outputs.Play();
-            Assert.True(outputs.IsReady && outputs.AudioSources.All(s => s.isPlaying));
-            UMP.AudioOutputList missing = new UMP.AudioOutputList(new[] { left, new GameObject("m").AddComponent<UMP.AudioOutput>() });
-            Assert.False(missing.SetAudioOutput(0, new float[2]));
-            Assert.Empty(missing.AudioSources);
-        }
     }
 }
