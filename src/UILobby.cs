@@ -36,8 +36,7 @@ public class UILobby : MonoBehaviour
         }
     }
 
-    /// <summary>Opens what the carousel's game id stands for: "4", "5", "6", "7" a room page, "17" and "21" the slot page, "100" the lottery.</summary>
-    /// <summary>Opens what the carousel's game id stands for: "4", "5", "6", "7", "14" a room page, "100" the lottery.</summary>
+    /// <summary>Opens what the carousel's game id stands for: "4", "5", "6", "7", "14" a room page, "17" and "21" the slot page, "100" the lottery.</summary>
     public void DirectGame(string gameId)
     {
         switch (gameId)
