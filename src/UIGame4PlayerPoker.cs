@@ -83,11 +83,6 @@ public class UIGame4PlayerPoker : MonoBehaviour
         return mDeck;
     }
 
-    public void ClearPlayerChip()
-    {
-        ClearAllChip();
-    }
-
     public void ClearAllChip()
     {
         mAddChip = 0;
@@ -140,11 +135,6 @@ public class UIGame4PlayerPoker : MonoBehaviour
     public void SetTurnChip(long chips, bool isPlaying)
     {
         AddBlindLowBetChips(BetState.enTPBetState_NONE, isPlaying ? chips : 0);
-    }
-
-    public void MovePlayerChip()
-    {
-        ClearAllChip();
     }
 
     public void NextTurn()

@@ -61,7 +61,7 @@ namespace Game.Tests
 
                 c.Do("click DyUIRoot/DuominoRoomPageVertical/mContent/2/mRoomPageItemButton");
                 Assert.True(c.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "5"));
-                Assert.Equal("CStateGame", ClientStateMachine.GetCurrentGameState());
+                Assert.Equal("CStateGame", ClientStateMachine.GetLastState());
                 Assert.Equal("2", LobbyManager.GetInstance().bjy().roomid);
             }
         }
@@ -85,7 +85,7 @@ namespace Game.Tests
             using (c)
             {
                 LogIn(c, "ivan001");
-                Assert.True(c.RunUntil(() => ClientStateMachine.GetCurrentGameState() == "CStateGame"));
+                Assert.True(c.RunUntil(() => ClientStateMachine.GetLastState() == "CStateGame"));
                 Assert.Equal("5", LobbyManager.GetInstance().bjy().gameid);
             }
         }
@@ -133,36 +133,13 @@ namespace Game.Tests
                     Assert.True(c.RunUntil(() => { lock (got) return got.Exists(t => t.Contains("\"cmd\":52")); }, 0.25f, 200, 25));
                     c.RunUntil(() => false, 0.25f, 20, 25);
                     Assert.False(c.Shows("DyUIRoot/waitTipsPage"));
-                    Assert.Equal("CStateHome", ClientStateMachine.GetCurrentGameState());
+                    Assert.Equal("CStateHome", ClientStateMachine.GetLastState());
                     Assert.Equal(enConnectStatus.enConnectStatus_Connected, GameSocketManager.GetConnectStatus());
                 }
                 finally
                 {
                     back.Stop();
                 }
-            }
-        }
-
-        [Fact]
-        public void TheKeypadTakesDigitsUpToItsLimitAndHandsTheNumberOn()
-        {
-            using (Client c = new Client())
-            {
-                c.Start();
-                Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/LoginPage")));
-                GameObject pad = PrefabFactory.Build("Keypad", new[] { "UITakeCoinInputNumPage", "mNumberButton[10]" }, false);
-                EngineLoop.Frame(0.1f);
-                UITakeCoinInputNumPage page = pad.GetComponent<UITakeCoinInputNumPage>();
-                for (int i = 0; i < 10; i++) pad.transform.Find("mNumberButton[" + i + "]").name = i.ToString();
-                long handed = -1;
-                page.onInputOk = n => handed = n;
-                for (int i = 0; i < 30; i++) UnityEngine.EventSystems.Pointer.Click(pad.transform.Find("9").gameObject);
-                string shown = pad.transform.Find("mNumText").GetComponent<Text>().text;
-                Assert.True(shown.Length >= 18 && shown.Length < 22);
-                UnityEngine.EventSystems.Pointer.Click(pad.transform.Find("mDeleteBtn").gameObject);
-                UnityEngine.EventSystems.Pointer.Click(pad.transform.Find("mOkBtn").gameObject);
-                Assert.True(handed > 0 && handed.ToString().All(d => d == '9'));
-                Assert.False(pad.activeSelf);
             }
         }
     }

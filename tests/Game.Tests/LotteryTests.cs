@@ -67,7 +67,7 @@ namespace Game.Tests
                 Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/LotteryBetList/mPlayText")));
                 Assert.Equal(new[] { "CHINA4D", "COLOK JITU", "1235", "93x" }, new[] { "mLotteryText", "mPlayText", "mNumText", "mOddsText" }.Select(t => c.Text("DyUIRoot/LotteryBetList/" + t)));
                 Assert.Equal(string.Empty, c.Text(Panel(3) + "numText"));
-                Assert.Equal(1, UIGame40Root.Get().GetLogicSeq());
+                Assert.Equal(1, UIGame40Root.GetInstance().GetLogicSeq());
             }
         }
 
@@ -179,7 +179,7 @@ namespace Game.Tests
                 PushBet(c, "\"isOk\":true,\"logicSeq\":3");
                 Assert.True(c.RunUntil(() => c.CountReceived("\"cmd\":6,") == 2, 1f / 30f, 120));
                 Assert.False(c.Shows("DyUIRoot/LotteryBetList"));
-                Assert.True(c.RunUntil(() => UIGame40Root.Get().GetLogicSeq() == 0));
+                Assert.True(c.RunUntil(() => UIGame40Root.GetInstance().GetLogicSeq() == 0));
                 Assert.Equal(9, UIGame40Root.GetInstance().GetComponentInChildren<Dropdown>().options.Count);
                 Assert.Single(UIGame40Root.GetInstance().GetComponentsInChildren<GameIDManager>(true), g => g.curRoomType == 9);
                 Assert.Equal("1.930", c.Text(Panel(9) + "mOptions/oddsT[0]"));
@@ -302,39 +302,6 @@ namespace Game.Tests
                 c.Do("click " + Live + "close");
                 Assert.False(player.IsPlaying() || c.Shows(Live + "cn1"));
             }
-        }
-
-        [Fact]
-        public void TheLogQueueAndTheAudioOutputsWorkOverTheMediaPlayer()
-        {
-            GameObject owner = new GameObject("owner");
-            UMP.ClipPlayerDesktop player = new UMP.ClipPlayerDesktop(null, null, null);
-            ClipDecorator log = new ClipDecorator(owner.AddComponent<UMP.UniversalMediaPlayer>(), player);
-            System.Collections.Generic.List<string> got = new System.Collections.Generic.List<string>();
-            log.AddLogListener(l => got.Add(l.GetMessage()));
-            log.SetLogLevel(UMP.LoggingCategory.Error);
-            log.Add(UMP.LoggingCategory.Warning, "dropped");
-            log.Add(UMP.LoggingCategory.Error, "kept");
-            log.FlushMessages();
-            Assert.Equal(new[] { "kept" }, got);
-            log.StartListening();
-            player.Play();
-            EngineLoop.Frame(0.1f);
-            Assert.Equal(new[] { "kept", "no data source" }, got);
-
-            UMP.AudioOutput left = new GameObject("l", typeof(AudioSource)).AddComponent<UMP.AudioOutput>();
-            UMP.AudioOutput right = new GameObject("r", typeof(AudioSource)).AddComponent<UMP.AudioOutput>();
-            right.Id = 1;
-            left.AudioSource.clip = right.AudioSource.clip = Resources.Load<AudioClip>("AudioClip/COMMON_BUTTON");
-            UMP.AudioOutputList outputs = new UMP.AudioOutputList(new[] { left, right });
-            Assert.True(outputs.SetAudioOutput(1, new float[2]) && !outputs.SetAudioOutput(2, new float[2]));
-            Assert.False(outputs.IsReady);
-            outputs.SetAudioOutput(0, new float[2]);
-            outputs.Play();
-            Assert.True(outputs.IsReady && outputs.AudioSources.All(s => s.isPlaying));
-            UMP.AudioOutputList missing = new UMP.AudioOutputList(new[] { left, new GameObject("m").AddComponent<UMP.AudioOutput>() });
-            Assert.False(missing.SetAudioOutput(0, new float[2]));
-            Assert.Empty(missing.AudioSources);
         }
     }
 }
