@@ -487,6 +487,7 @@ public class UIGame40Root : MonoBehaviour
             {
                 LoginManager.GetInstance().bxk(operation.jetton);
             }
+            LobbyManager.GetInstance().bjz(null);
 
             if (ClientStateMachine.GetLastState() == "CStateGame")
             {//状态已经是Game，所以直接退出

@@ -210,7 +210,11 @@ namespace Game.Tests
                 c.Do("click " + Box + "/mOkButton");
                 Assert.Equal(string.Empty, LobbyManager.GetInstance().GetBackReason());
 
-                UILobby.Instance().DirectGame("100");
+                foreach (int frames in new[] { 15, 30 })
+                {
+                    c.RunUntil(() => false, 1f / 30f, frames);
+                    c.Do("click GameList/100");
+                }
                 Assert.True(c.RunUntil(() => c.Shows(G + "myName")));
                 c.Server.Push(leave.Replace("RESULT", "true").Replace("ID", "7").Replace("115", "0"));
                 Assert.True(c.RunUntil(() => c.Shows("GameList/m_RightButton")));
