@@ -219,8 +219,11 @@ public class UIGame6Root : MonoBehaviour
         {
             case SubCmd.Bet:
                 mInRound = true;
-                mUserBar.HideBFButton();
-                mUserBar.ShowBetFoldButtonAfterSendCard();
+                if (mRole == UserRole.Player)
+                {
+                    mUserBar.HideBFButton();
+                    mUserBar.ShowBetFoldButtonAfterSendCard();
+                }
                 break;
             case SubCmd.Result:
                 ShowSport(body.sport);
@@ -234,10 +237,14 @@ public class UIGame6Root : MonoBehaviour
         ShowTable();
     }
 
-    /// <summary>Between rounds bet is offered, or save after a win, and fold is not.</summary>
+    /// <summary>Between rounds a player is offered bet, or save after a win, and fold is not; a watcher nothing.</summary>
     private void EndRound(bool won)
     {
         mInRound = false;
+        if (mRole != UserRole.Player)
+        {
+            return;
+        }
         mUserBar.HideBFButton();
         if (won)
         {

@@ -97,6 +97,8 @@ namespace Game6
             //停止过渡
             StopAllTween();
 
+            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME6_BUTTON_BET);
+
             //在旁观的界面 不显示  这些按钮
             mBetButton.gameObject.SetActive(role != UIGame6Root.UserRole.Watcher);
             mFoldButton.gameObject.SetActive(role != UIGame6Root.UserRole.Watcher);
@@ -107,8 +109,6 @@ namespace Game6
             {
                 mCashText.gameObject.SetActive(role != UIGame6Root.UserRole.Watcher);  //等于的时候  隐藏
             }
-
-            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME6_BUTTON_BET);
         }
 
         public void SetGameStart()

@@ -36,7 +36,7 @@ namespace Game.Tests
             return Host.Program.Show().Split('\n').Count(l => l.StartsWith(T + "m_FakeCardInMid["));
         }
 
-        static List<string> Logs(LogType type)
+        internal static List<string> Logs(LogType type)
         {
             List<string> logs = new List<string>();
             Application.logMessageReceived += (text, trace, t) => { if (t == type) lock (logs) logs.Add(text); };

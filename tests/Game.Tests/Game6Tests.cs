@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Game6;
 using UnityEngine;
@@ -98,6 +99,23 @@ namespace Game.Tests
                 {
                     Assert.Equal(player == null, Host.Program.Show().Contains("/" + button + " "));
                 }
+            }
+        }
+
+        [Fact]
+        public void AWatchersTableShowsTheAmountsAndFollowsAPushedResultWithoutAnException()
+        {
+            List<string> errors = DominoTests.Logs(LogType.Exception);
+            using (Client c = InRoom("gina001"))
+            {
+                Assert.Equal(Money(0), c.Text("Table/mCreditText"));
+                Assert.Equal(Money(LoginManager.GetInstance().bxj().coin), c.Text("Table/mCashText"));
+                Push(c, 8, "{\"credit\":150,\"cash\":4000,\"win\":60,\"sport\":20}");
+                Assert.True(c.RunUntil(() => c.Text("Table/mCreditText") == Money(150)));
+                Assert.Equal(Money(4000), c.Text("Table/mCashText"));
+                Assert.Equal("4", c.Text("Table/mSportText"));
+                Assert.False(c.Shows(Bar + "mBetButton"));
+                Assert.Empty(errors);
             }
         }
 
