@@ -12,6 +12,7 @@ public class UIGame14Root : MonoBehaviour
 {
     [SerializeField] private Button mChatButton;
     [SerializeField] private InputField mChatInput;
+    [SerializeField] private Button mBackButton;
 
     private int logicSeq;
     private readonly Queue<string> mMoveList = new Queue<string>();
@@ -33,6 +34,7 @@ public class UIGame14Root : MonoBehaviour
         GlobalEventNotify.GetInstance().AddListener((int)GlobalEvent.ChatMessage, OnChatMessage);
         mChatButton.onClick.AddListener(OpenChatPage);
         mChatInput.onEndEdit.AddListener(OnChatInput);
+        mBackButton.onClick.AddListener(OnBack);
     }
 
     private void OnDestroy()
@@ -42,6 +44,14 @@ public class UIGame14Root : MonoBehaviour
         {
             GlobalEventNotify.GetInstanceWithoutCreate().RemoveListener((int)GlobalEvent.ChatMessage, OnChatMessage);
         }
+    }
+
+    /// <summary>Leaves the table for the lobby; game 14 has no leave message to send.</summary>
+    private void OnBack()
+    {
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
+        LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
+        ClientStateMachine.ChangeState("CStateHome");
     }
 
     /// <summary>The chat page remembers its tab (chat or move log) for the next time it opens.</summary>

@@ -48,6 +48,7 @@ public class UIGame6Root : MonoBehaviour
     [SerializeField] private Text mSportText;
     [SerializeField] private Sprite[] mSportSprites;
     [SerializeField] private Button mRulesButton;
+    [SerializeField] private Button mBackButton;
 
     private int logicSeq;
     private UserRole mRole;
@@ -78,6 +79,7 @@ public class UIGame6Root : MonoBehaviour
             GameSocketManager.AddMessageHandle(GameId, (int)sub, OnAnswer);
         }
         mRulesButton.onClick.AddListener(() => mn.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_RULERPAGE));
+        mBackButton.onClick.AddListener(OnBack);
     }
 
     private void Start()
@@ -105,6 +107,14 @@ public class UIGame6Root : MonoBehaviour
             mUserBar.ShowFulButton(!mInRound);
             mUserBar.ShowCoinButton(false, true, mInRound ? 3 : mCredit > 0 ? 2 : 1);
         }
+    }
+
+    /// <summary>Leaves the table for the lobby; game 6 has no leave message to send.</summary>
+    private void OnBack()
+    {
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
+        LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
+        ClientStateMachine.ChangeState("CStateHome");
     }
 
     private long Cash()

@@ -51,6 +51,7 @@ public class RootForIxlaRio : MonoBehaviour
     [SerializeField] private UIPointDragCard mDragCard;
     [SerializeField] private Button mJackpotButton;
     [SerializeField] private Button mChatButton;
+    [SerializeField] private Button mBackButton;
 
     public string mGameID = "5";
 
@@ -107,6 +108,7 @@ public class RootForIxlaRio : MonoBehaviour
         }
         mJackpotButton.onClick.AddListener(OnJackpotClick);
         mChatButton.onClick.AddListener(OnChatClick);
+        mBackButton.onClick.AddListener(OnBack);
         GlobalEventNotify.GetInstance().AddListener((int)GlobalEvent.ChatMessage, OnChatMessage);
         mDragCard.onClick = mController.showLastCard;
     }
@@ -120,10 +122,26 @@ public class RootForIxlaRio : MonoBehaviour
         }
         mJackpotButton.onClick.RemoveListener(OnJackpotClick);
         mChatButton.onClick.RemoveListener(OnChatClick);
+        mBackButton.onClick.RemoveListener(OnBack);
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
             GlobalEventNotify.GetInstanceWithoutCreate().RemoveListener((int)GlobalEvent.ChatMessage, OnChatMessage);
         }
+    }
+
+    /// <summary>Leaves the table for the lobby: a seated player stands up first, a watcher sends nothing.</summary>
+    private void OnBack()
+    {
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
+        int myChair = LMMonoSingleton<LobbyManager>.GetInstance().GetMyChair();
+        if (myChair >= 0)
+        {
+            SC_SUBS_PLAYER_STANDUP standUp = new SC_SUBS_PLAYER_STANDUP();
+            standUp.chair = myChair;
+            mn.uyx(matchid.CMD_GAME_MESSAGE, mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_STAND_UP, JsonUtility.ToJson(standUp));
+        }
+        LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
+        ClientStateMachine.ChangeState("CStateHome");
     }
 
     /// <summary>Opens the chat page (its landscape and portrait twins) on the chat tab, with the move log.</summary>

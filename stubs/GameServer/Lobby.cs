@@ -102,8 +102,8 @@ namespace GameServer
             return new JsonObject { ["cmd"] = 6, ["body"] = body };
         }
 
-        /// <summary>The games' own messages that take the player out of the room (gameid/subcmd): leave in 7, 17 and 21, stand up in 4.</summary>
-        static readonly string[] Leaves = { "7/2", "17/5", "21/2", "4/14" };
+        /// <summary>The games' own messages that take the player out of the room (gameid/subcmd): leave in 7, 17 and 21, stand up in 4 and 5.</summary>
+        static readonly string[] Leaves = { "7/2", "17/5", "21/2", "4/14", "5/8" };
 
         /// <summary>A game message that leaves the room undoes the room enter; the others are only logged.</summary>
         static JsonObject GameMessage(JsonObject req, Session s)

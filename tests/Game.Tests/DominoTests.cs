@@ -111,6 +111,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BackStandsASeatedPlayerUpAndLeavesTheRoomForTheLobby()
+        {
+            using (Client c = Seated())
+            {
+                c.Do("click Table/mBackButton");
+                Assert.True(c.RunUntil(() => c.Shows("GameList/m_RightButton") && c.Server.State.Accounts["frank01"].InRoom == null));
+                Assert.Null(LobbyManager.GetInstance().bjy());
+                Assert.Equal(1, c.CountReceived("\"gameid\":\"5\",\"subcmd\":8,\"body\":{\"privatedata\":\"{\\u0022chair\\u0022:2,"));
+            }
+        }
+
+        [Fact]
         public void AHandIsDealtBetPottedAndWonAndThePlayersStandUp()
         {
             using (Client c = Seated())

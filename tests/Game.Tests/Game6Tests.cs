@@ -120,6 +120,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BackSendsNothingAndLeavesForTheLobby()
+        {
+            using (Client c = InRoom())
+            {
+                c.Do("click Table/mBackButton");
+                Assert.True(c.RunUntil(() => c.Shows("GameList/m_RightButton")));
+                Assert.Null(LobbyManager.GetInstance().bjy());
+                Assert.Equal(0, c.CountReceived("\"cmd\":10,"));
+            }
+        }
+
+        [Fact]
         public void AGameSixBroadcastScrollsInTheMarqueeAndPutsItsNoticeOnTheTable()
         {
             using (Client c = InRoom())
