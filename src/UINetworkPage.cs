@@ -34,9 +34,10 @@ public class UINetworkPage : MonoBehaviour
 
     private void Update()
     {
-        // mCurTime is set only in Start, so after 3 seconds this fires on every frame.
+        // Fires once every 3 seconds: mCurTime restarts the wait each time.
         if (Time.time - this.mCurTime > 3f)
         {
+            this.mCurTime = Time.time;
             Debug.LogError("abc");
             mn.bax(mn.sm, false);
         }

@@ -104,6 +104,30 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TheNetworkPageLeftWaitingForTheAdAddressLogsOnceEveryThreeSeconds()
+        {
+            using (Client c = new Client())
+            {
+                List<string> errors = new List<string>();
+                UnityEngine.Application.LogCallback log = (text, trace, type) => { if (text == "abc") lock (errors) errors.Add(text); };
+                c.Server.Handlers.Register(83, (request, session) => null);
+                c.Start();
+                Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/NetTipsPage")));
+                UnityEngine.Application.logMessageReceived += log;
+                try
+                {
+                    c.RunUntil(() => false, 0.25f, 28, 5);
+                }
+                finally
+                {
+                    UnityEngine.Application.logMessageReceived -= log;
+                }
+                Assert.True(c.Shows("DyUIRoot/NetTipsPage"));
+                Assert.Equal(2, errors.Count);
+            }
+        }
+
         /// <summary>Answers a request with 404; true when it was a WebSocket connection attempt.</summary>
         static bool Refuse(TcpClient client)
         {
