@@ -146,9 +146,9 @@ public static class MessageSocket
 				MessageSocket.notified(string.Empty);
 			}
 		}
-		// Keeps reading until the socket returns null; messages still arrive and are discarded
-		// when no handler is subscribed.
-		for (;;)
+		// Keeps reading until the socket returns null or a handler closed it; messages still arrive
+		// and are discarded when no handler is subscribed.
+		while (MessageSocket.socket != null)
 		{
 			// The mode flag picks binary or text reads for the whole drain; the other queue is not
 			// read in this call.

@@ -128,6 +128,33 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void AHandlerThatClosesTheSocketEndsThatDrain()
+        {
+            using (Client c = new Client())
+            {
+                List<string> exceptions = new List<string>();
+                UnityEngine.Application.LogCallback log = (text, trace, type) => { if (type == UnityEngine.LogType.Exception) lock (exceptions) exceptions.Add(text); };
+                c.Start();
+                Assert.True(c.RunUntil(() => GameSocketManager.GetConnectStatus() == enConnectStatus.enConnectStatus_Connected));
+                bool closed = false;
+                GameSocketManager.AddListenerJsonTextMessageHandle((matchid)99, m => { closed = true; GameSocketManager.CloseSocket(); });
+                UnityEngine.Application.logMessageReceived += log;
+                try
+                {
+                    c.Server.Push("{\"cmd\":99}");
+                    Assert.True(c.RunUntil(() => closed));
+                    c.RunUntil(() => false, 1f / 30f, 5);
+                }
+                finally
+                {
+                    UnityEngine.Application.logMessageReceived -= log;
+                    GameSocketManager.RemoveListenerJsonTextMessageHandle((matchid)99, m => { });
+                }
+                Assert.Empty(exceptions);
+            }
+        }
+
         /// <summary>Answers a request with 404; true when it was a WebSocket connection attempt.</summary>
         static bool Refuse(TcpClient client)
         {
