@@ -31,6 +31,8 @@ public class UIProfilePage : MonoBehaviour
 
     private void OnDestroy()
 	{
+		if(LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate()!=null)
+			LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener((int)GlobalEvent.OnProfileChange, ProfileChangeEvent);
 		mBackButton = null;
 		mEditButton = null;
 		mSubmitButton = null;
@@ -52,8 +54,7 @@ public class UIProfilePage : MonoBehaviour
     /// </summary>
     public void UpdateProfile()
 	{
-		// Only OnBackButton removes this listener; closing the page any other way leaves it
-		// registered.
+		// OnBackButton and OnDestroy remove this listener.
 		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddListener ((int)GlobalEvent.OnProfileChange, ProfileChangeEvent);
 		UpdateHeadImage();
 
@@ -91,8 +92,8 @@ public class UIProfilePage : MonoBehaviour
 
 		Sprite sprite = mn.baz(headindex);
 
-		// mHeadImage is checked because this handler can run after OnDestroy has cleared the
-		// field.
+		// mHeadImage is checked because OnDestroy clears the field; it removes this handler
+		// first.
 		if(sprite != null && mHeadImage != null)
 			mHeadImage.sprite = sprite;
 

@@ -35,6 +35,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AProfilePageLeftWithoutItsBackButtonDoesNotStopALaterRename()
+        {
+            using (Client c = LobbyTests.InLobby(5))
+            {
+                c.Do("click GameList/m_RightButton");
+                Assert.True(c.RunUntil(() => c.Shows("GameList/5/m_OnlySelectShowGo[0]")));
+                c.Do("click GameList/5");
+                Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/DuominoRoomPageVertical/mContent/2/mRoomPageItemButton")));
+                c.Do("click PlayerInfo/mHeadButton");
+                Assert.True(c.Shows(Profile));
+                // The room's scene replaces the lobby while the profile page is still open.
+                c.Do("click DyUIRoot/DuominoRoomPageVertical/mContent/2/mRoomPageItemButton");
+                Assert.True(c.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "5"));
+                c.Do("click Table/mBackButton");
+                Assert.True(c.RunUntil(() => c.Shows("GameList/m_RightButton")));
+
+                c.Do("click PlayerInfo/mHeadButton");
+                c.Do("click " + Profile + "/mEditButton");
+                c.Do("type " + Profile + "/mNameInputField Frankie");
+                Assert.True(c.RunUntil(() => c.Server.State.Accounts["frank01"].Nick == "Frankie"));
+                Assert.True(c.RunUntil(() => c.Text("PlayerInfo/mNameText") == "Frankie"));
+            }
+        }
+
+        [Fact]
         public void ThePasswordFormChecksEachFieldBeforeItSends()
         {
             using (Client c = LobbyTests.InLobby(4))
