@@ -38,8 +38,8 @@ public class UINetPing : MonoBehaviour
     private int mLevel4 = 460;
 
     /// <summary>
-    /// Polls the same Ping object every mCurFlashingRate seconds; once isDone, its time is reused
-    /// on each later tick.
+    /// Polls the Ping object every mCurFlashingRate seconds; once isDone, its time is shown and a
+    /// new Ping to the same ip replaces it.
     /// </summary>
     private IEnumerator PingIp()
     {
@@ -52,6 +52,8 @@ public class UINetPing : MonoBehaviour
                 mCurPing = mPing.time;
 
                 this.UpdateNetPing(mPing.time);
+                mPing.DestroyPing();
+                mPing = new Ping(mCurIp);
             }
         }
     }
@@ -96,6 +98,12 @@ public class UINetPing : MonoBehaviour
 
     private void OnDisable()
     {
+        // OnEnable starts a new Ping and loop.
+        StopAllCoroutines();
+        if (mPing != null)
+        {
+            mPing.DestroyPing();
+        }
     }
 
     private void OnEnable()

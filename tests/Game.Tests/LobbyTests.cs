@@ -104,6 +104,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheNetworkStatusPingsAgainAfterEachAnswer()
+        {
+            using (Client c = InLobby(4))
+            {
+                UINetPing widget = Host.Program.Find("NetPing").GetComponent<UINetPing>();
+                System.Reflection.FieldInfo field = typeof(UINetPing).GetField("mPing", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                Ping first = (Ping)field.GetValue(widget);
+                Assert.True(c.RunUntil(() => first.isDone, 0.25f, 200, 25));
+                Assert.True(c.RunUntil(() => field.GetValue(widget) != first, 0.25f, 12));
+            }
+        }
+
+        [Fact]
         public void AGameStillRunningKeepsTheOtherGamesClosed()
         {
             using (Client c = InLobby(4, 5))
