@@ -412,5 +412,6 @@ public partial class Boot : LMMonoSingleton<Boot>
         {
             UnityEngine.Debug.LogError(" postData is null !!! ");
         }
+        postData.Dispose();
     }
 }

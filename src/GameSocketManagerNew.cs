@@ -474,9 +474,8 @@ public static partial class GameSocketManager
         {
             if (mark)
             {
-                // mark sends the text as bytes in the platform's default encoding instead of as a
-                // text frame.
-                byte[] bre = System.Text.Encoding.Default.GetBytes(jst);
+                // mark sends the text as UTF-8 bytes instead of as a text frame.
+                byte[] bre = System.Text.Encoding.UTF8.GetBytes(jst);
                 MessageSocket.Send(bre);
             }
             else

@@ -49,6 +49,7 @@ public class UILogo : MonoBehaviour {
         } else {
             Debug.LogError(" postData is null !!! ");
         }
+        postData.Dispose();
     }
 
     void OnDestroy() {

@@ -32,9 +32,14 @@ public class UIUrlAds : MonoBehaviour {
 		WWW postData = new WWW(url);
 		yield return postData;
 			
-		mShowImg.texture = postData.texture;
-		// The spinner is hidden once the request has finished.
-		mCircle.gameObject.SetActive(false);
+		// The image is shown and the spinner hidden only when the request succeeded.
+		if (postData.error != null) {
+			Debug.LogError(postData.error);
+		} else {
+			mShowImg.texture = postData.texture;
+			mCircle.gameObject.SetActive(false);
+		}
+		postData.Dispose();
 	}
 
 	private void CloseBtn() {
