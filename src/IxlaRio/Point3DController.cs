@@ -235,6 +235,7 @@ namespace IxlaRio
                 m_FakeCardInMid[i].SetActive(true);
             }
 
+            _curFakeCardInMidShowCount = _curFakeCardInMidMaxCount;
             showRealCard(false);
         }
 
@@ -677,13 +678,15 @@ namespace IxlaRio
         {
             if (m_TableChipPoolCountText != null)
             {
-                // The total is padded to nine digits, then separators are inserted at positions 3
-                // and 7, so 12345 becomes 000,012,345. Values longer than nine digits are grouped
-                // from the left.
+                // The total is padded to nine digits, then a separator goes before every three
+                // digits from the right, so 12345 becomes 000,012,345 and 1234567890 becomes
+                // 1,234,567,890.
                 System.Text.StringBuilder _sb =
                     new System.Text.StringBuilder(WTotalChip.ToString().PadLeft(9, '0')); //補足9位數(千萬)
-                _sb.Insert(3, ',');
-                _sb.Insert(7, ',');
+                for (int i = _sb.Length - 3; i > 0; i -= 3)
+                {
+                    _sb.Insert(i, ',');
+                }
                 m_TableChipPoolCountText.text = _sb.ToString();
             }
         }
@@ -1438,16 +1441,13 @@ namespace IxlaRio
                 {
                     chipHeapArray[i] = leftValueTemp % _CHIPS_HEAP_CLIP_[i];
 
-                    // An exact multiple of the clip fills this heap with the full clip value, and
-                    // maxHeapCount is not advanced for it.
+                    // An exact multiple of the clip fills this heap with the full clip value.
                     if (chipHeapArray[i] <= 0)
                     {
                         chipHeapArray[i] = _CHIPS_HEAP_CLIP_[i];
                     }
-                    else
-                    {
-                        maxHeapCount = i + 1;
-                    }
+
+                    maxHeapCount = i + 1;
                 }
                 else
                 {
@@ -1457,8 +1457,8 @@ namespace IxlaRio
                 leftValueTemp -= chipHeapArray[i];
             }
 
-            // maxHeapCount stays -1 when every computed heap was an exact multiple, so this path
-            // logs the value and returns no heaps.
+            // maxHeapCount stays -1 only when no heap was computed, so this path logs the value and
+            // returns no heaps.
             if (maxHeapCount == -1)
             {
                 Debug.LogError("error at calc heap array: " + chipValue);

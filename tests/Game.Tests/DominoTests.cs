@@ -309,7 +309,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheChipSplitTheTileMeshesThePotSlotsAndTheHandTypesFollowTheirRules()
+        public void TheChipSplitTheTileMeshesThePotSlotsThePileAndTheHandTypesFollowTheirRules()
         {
             using (Client c = InRoom())
             {
@@ -335,6 +335,14 @@ namespace Game.Tests
                 table.setTablePoolChips(0, 50);
                 Assert.True(c.RunUntil(() => Text3D("m_SendChipsItems[0]/m_ValueText") == Money(100)));
                 Assert.Equal(Money(50), Text3D("m_PoolChipsItems[0]/m_ValueText"));
+                table.setTablePoolChips(1, 100000);
+                Assert.True(c.Shows(T + "m_PoolChipsItems[1]/m_ChipItems[4] mesh=m_ChipsMesh[13]"));
+
+                table.clearFakeCardInMid(16);
+                table.setFakeCardInMid();
+                Assert.Equal(16, Pile());
+                table.clearFakeCardInMid(16);
+                Assert.Equal(0, Pile());
 
                 Assert.Equal(LocManager.GetInstance().GetText(KEY.KEY_GAME5_WIN_TYPE_SIX_GOD), CardTypeJudgeLogic.judge(new[] { 33, 33, 33, 33 }));
                 Assert.Equal(LocManager.GetInstance().GetText(KEY.KEY_GAME5_WIN_TYPE_TWIN_SERIES), CardTypeJudgeLogic.judge(new[] { 11, 22, 44, 0 }));
