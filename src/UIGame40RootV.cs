@@ -688,7 +688,7 @@ public class UIGame40Root : MonoBehaviour
         {
             // The 4D/3D/2D group is added at most once, however many of the ids 0, 1 and 2 the
             // room list holds.
-            if (options.Contains("4D/3D/2D"))
+            if (options.Contains("4D/3D/2D KOMBINASI"))
             {
                 return;
             }
@@ -730,10 +730,8 @@ public class UIGame40Root : MonoBehaviour
         double money = 0;
         for (int i = 0; i < gameStatus.roomLists.Length; i++)
         {
-            // This matches the dropdown position against roomType, not the game id; with QUICK BET
-            // at row 0, row and type line up only by coincidence. If nothing matches, 0 is
-            // returned.
-            if (currentItem == gameStatus.roomLists[i].roomType)
+            // The current game id is matched against roomType. If nothing matches, 0 is returned.
+            if (curGameId == gameStatus.roomLists[i].roomType)
             {
                 for (int j = 0; j < gameStatus.roomLists[i].specailOdds.Length; j++)
                 {
@@ -763,7 +761,7 @@ public class UIGame40Root : MonoBehaviour
         double disNum = 0;
         for (int i = 0; i < gameStatus.roomLists.Length; i++)
         {
-            if (currentItem == gameStatus.roomLists[i].roomType)
+            if (curGameId == gameStatus.roomLists[i].roomType)
             {
                 for (int j = 0; j < gameStatus.roomLists[i].specailOdds.Length; j++)
                 {
@@ -973,7 +971,7 @@ public class UIGame40Root : MonoBehaviour
         LotteryProto.roomOdds info = new LotteryProto.roomOdds();
         for (int i = 0; i < gameStatus.roomLists.Length; i++)
         {
-            if (currentItem == gameStatus.roomLists[i].roomType)
+            if (curGameId == gameStatus.roomLists[i].roomType)
             {
                 for (int j = 0; j < gameStatus.roomLists[i].odds.Length; j++)
                 {
