@@ -127,6 +127,7 @@ public class UIGame4Player : MonoBehaviour
         }
         else
         {
+            Clear();
             if (mPokerRootObj != null)
             {
                 mPokerRootObj.gameObject.SetActive(false);
@@ -251,7 +252,7 @@ public class UIGame4Player : MonoBehaviour
     {
         // The two slots swap only when the one being hidden is currently active; when neither is
         // active, nothing changes, so a seat that holds a player keeps both hidden.
-        if (pVisible)
+        if (!pVisible)
         {
             if ((mInviteRootObj != null) && (mInviteRootObj.gameObject.activeSelf == true))
             {             

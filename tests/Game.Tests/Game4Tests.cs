@@ -128,7 +128,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ASeatIsTakenWithTheKeypadsCoinsAndTheOthersShowTheInvite()
+        public void ASeatIsTakenWithTheKeypadsCoinsTheOthersShowTheInviteAndAnEmptiedSeatForgetsItsPlayer()
         {
             using (Client c = AtTable())
             {
@@ -138,6 +138,18 @@ namespace Game.Tests
                 Assert.True(c.RunUntil(() => LoginManager.GetInstance().bxj().coin == 3800));
                 Assert.True(c.Shows(R + "/mGame4PlayerArray[1]/mInviteRootObj/mInviteButton"));
                 Assert.False(c.Shows(R + "/mGame4PlayerArray[1]/mSitdownRootObj"));
+
+                UIGame4Player other = Host.Program.Find(R + "/mGame4PlayerArray[1]").GetComponent<UIGame4Player>();
+                other.SetInviteButtonVisible(false);
+                Assert.True(c.Shows(R + "/mGame4PlayerArray[1]/mSitdownRootObj") && !c.Shows(R + "/mGame4PlayerArray[1]/mInviteRootObj"));
+                other.SetInviteButtonVisible(true);
+                Assert.True(c.Shows(R + "/mGame4PlayerArray[1]/mInviteRootObj") && !c.Shows(R + "/mGame4PlayerArray[1]/mSitdownRootObj"));
+
+                UIGame4Player mine = Host.Program.Find(R + "/mGame4PlayerArray[0]").GetComponent<UIGame4Player>();
+                Assert.Same(mine, UIGame4Root.Get().GetPlayerByDataId("7"));
+                mine.SetPlayer(null, 4, "1");
+                Assert.Null(UIGame4Root.Get().GetPlayerByDataId("7"));
+                Assert.Equal(string.Empty, mine.GetName());
             }
         }
 
