@@ -788,9 +788,9 @@ public class UIGame14ChatPage : MonoBehaviour
                 HistoryRecordSS(text, i, moveItem);
             }
         }
-        // The content height is at least 563. For example, 5 entries give 450, which stays at 563.
-        // 10 entries give 800, which is at least 563, so the height is 10 * 70 + 10 = 710.
-        mPlayerRootObj.GetComponent<RectTransform>().sizeDelta = new Vector2(300, (mShowContentList.Count * 70 + 100 < 563) ? 563 : mShowContentList.Count * 70 + 10);
+        // The content height is at least 563. For example, 5 entries give 360, which stays at 563.
+        // 10 entries give 10 * 70 + 10 = 710, which is at least 563, so the height is 710.
+        mPlayerRootObj.GetComponent<RectTransform>().sizeDelta = new Vector2(300, (mShowContentList.Count * 70 + 10 < 563) ? 563 : mShowContentList.Count * 70 + 10);
     }
 
     public void UpdateEmojView()
@@ -844,9 +844,9 @@ public class UIGame14ChatPage : MonoBehaviour
                 HistoryRecordText(text, i, moveItem);
             }
         }
-        // For example, 12 entries give 1420, which is at least 920, so the height is 12 * 110 + 10
-        // = 1330.
-        mPlayerRootObjS.GetComponent<RectTransform>().sizeDelta = new Vector2(300, (mShowContentList.Count * 110 + 100 < 920) ? 920 : mShowContentList.Count * 110 + 10);
+        // For example, 12 entries give 12 * 110 + 10 = 1330, which is at least 920, so the height
+        // is 1330.
+        mPlayerRootObjS.GetComponent<RectTransform>().sizeDelta = new Vector2(300, (mShowContentList.Count * 110 + 10 < 920) ? 920 : mShowContentList.Count * 110 + 10);
     }
 
     /// <summary>
@@ -900,7 +900,7 @@ public class UIGame14ChatPage : MonoBehaviour
                 HistoryRecordText(moveText, i, entry);
             }
         }
-        int height = mShowContentList.Count * 110 + 100 < 920 ? 920 : mShowContentList.Count * 110 + 10;
+        int height = mShowContentList.Count * 110 + 10 < 920 ? 920 : mShowContentList.Count * 110 + 10;
         mPlayerRootObjS.GetComponent<RectTransform>().sizeDelta = new Vector2(300, height);
     }
 
@@ -981,16 +981,16 @@ public class UIGame14ChatPage : MonoBehaviour
         // In landscape, the content is scrolled so the last rows fill the 560-unit view. For
         // example, 10 entries give 700 - 560 = 140, and 8 or fewer stay at 0.
         mPlayerRootObj.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, count * 70 > 560 ? count * 70 - 560 : 0);
-        // In portrait, the content position uses the same formula as its height in UpdateEmojView.
-        // For example, 3 entries give 430, which is below 920, so the position is 920.
-        mPlayerRootObjS.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, count * 110 + 100 < 920 ? 920 : count * 110 + 10);
+        // In portrait, the last rows fill the 920-unit view the same way. For example, 10
+        // entries give 1100 - 920 = 180, and 8 or fewer stay at 0.
+        mPlayerRootObjS.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, count * 110 > 920 ? count * 110 - 920 : 0);
     }
 
     private void BottomContentT()
     {
         int count = mShowContentList.Count;
         mPlayerRootObj.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, count * 70 > 560 ? count * 70 - 560 : 0);
-        mPlayerRootObjS.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, count * 110 + 100 < 920 ? 920 : count * 110 + 10);
+        mPlayerRootObjS.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, count * 110 > 920 ? count * 110 - 920 : 0);
     }
 
     #region 旧页面
@@ -1046,7 +1046,7 @@ public class UIGame14ChatPage : MonoBehaviour
                 HistoryRecordSS(text, i, moveItem);
             }
         }
-        mPlayerRootObj.GetComponent<RectTransform>().sizeDelta = new Vector2(300, (mShowContentList.Count * 70 + 100 < 563) ? 563 : mShowContentList.Count * 70 + 10);
+        mPlayerRootObj.GetComponent<RectTransform>().sizeDelta = new Vector2(300, (mShowContentList.Count * 70 + 10 < 563) ? 563 : mShowContentList.Count * 70 + 10);
     }
 
     private void HistoryRecordS(UIBig2CardItem item, int index, string card)

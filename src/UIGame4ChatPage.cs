@@ -105,8 +105,6 @@ public class UIGame4ChatPage : MonoBehaviour {
         mCloseMask.onClick.AddListener(onClickCloseButton);
         mCloseButton.onClick.AddListener(onClickCloseButton);
 
-        // This listener is not removed in OnDisable, unlike the close button listeners, so each
-        // re-enable adds another one.
         mTapBarChat.onValueChanged.AddListener(TapBarChatValueChanged);
     }
 
@@ -233,6 +231,7 @@ public class UIGame4ChatPage : MonoBehaviour {
     {
         mCloseMask.onClick.RemoveListener(onClickCloseButton);
         mCloseButton.onClick.RemoveListener(onClickCloseButton);
+        mTapBarChat.onValueChanged.RemoveListener(TapBarChatValueChanged);
     }
 
     void onClickCloseButton()

@@ -222,6 +222,7 @@ namespace IxlaRio
         {
             mCloseMask.onClick.RemoveListener(OnClickCloseButton);
             mCloseButton.onClick.RemoveListener(OnClickCloseButton);
+            mTapBarChat.onValueChanged.RemoveListener(OnSwitchTapBarChat);
         }
 
         private void SetTapContentShow()
