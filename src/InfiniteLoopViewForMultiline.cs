@@ -125,7 +125,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
                     }
                     else
                     {
-                        num = sizeDelta.y / (float)m_iConstraintCount / 2f;
+                        num = sizeDelta.x / (float)m_iConstraintCount / 2f;
                         num2 = m_fXFixedValue;
                     }
                     int num3 = 1;

@@ -68,9 +68,9 @@ namespace SpecialForUI
         /// <returns></returns>
         protected virtual bool CheckChipsIsOpen()
         {
-            // With no stored value, the default equals mr.xa (chips), so an unset key
-            // counts as the switch being on.
-            int val = PlayerPrefs.GetInt(mr.wz, mr.xa);
+            // With no stored value, the default equals mr.xb (coins), so an unset key
+            // counts as the switch being off.
+            int val = PlayerPrefs.GetInt(mr.wz, mr.xb);
             return val == mr.xa;
         }
     }

@@ -61,9 +61,9 @@ namespace SpecialForUI
         /// <returns></returns>
         protected virtual bool CheckChipsIsOpen()
         {
-            int val = PlayerPrefs.GetInt(mr.wz, mr.xa);
-            // The result is true when the stored value equals mr.xa (chips), which is also the
-            // default for a missing key.
+            int val = PlayerPrefs.GetInt(mr.wz, mr.xb);
+            // The result is true when the stored value equals mr.xa (chips); a missing key reads
+            // as mr.xb (coins), the switch being off.
             return val == mr.xa;
         }
     }

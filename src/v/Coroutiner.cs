@@ -29,7 +29,7 @@ namespace v {
 
         public static void StartEX(IEnumerator _coroutine)
         {
-            _instance.StartCoroutine(_coroutine);
+            Start(_coroutine);
         }
 
         public static void StopEX(IEnumerator _coroutine)

@@ -102,15 +102,44 @@ namespace Game.Tests
         public void CoroutinerStartsAndStopsCoroutinesFromPlainCode()
         {
             EngineLoop.Reset();
-            int[] counts = new int[2];
+            int[] counts = new int[3];
             IEnumerator second = Count(counts, 1);
-            v.Coroutiner.Start(Count(counts, 0));
             v.Coroutiner.StartEX(second);
+            v.Coroutiner.Start(Count(counts, 0));
+            GameObject.Find("Coroutiner").GetComponent<CoroutinerInstance>().StartEX(Count(counts, 2));
             for (int i = 0; i < 3; i++) EngineLoop.Frame(0.1f);
-            Assert.Equal(new[] { 4, 4 }, counts);
+            Assert.Equal(new[] { 4, 4, 4 }, counts);
             v.Coroutiner.StopEX(second);
             for (int i = 0; i < 3; i++) EngineLoop.Frame(0.1f);
-            Assert.Equal(new[] { 7, 4 }, counts);
+            Assert.Equal(new[] { 7, 4, 7 }, counts);
+        }
+
+        [Fact]
+        public void ChipsSwitchShowsItsListOnlyForAChipsAccount()
+        {
+            EngineLoop.Reset();
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid().ToString("N"));
+            string[] spec = { "SpecialForUI.UISpecialChangeScp", "m_ShowLst[1]", "m_HideLst[1]" };
+            GameObject before = PrefabFactory.Build("switch", spec, false);
+            EngineLoop.Frame(0.1f);
+            Assert.False(before.transform.Find("m_ShowLst[0]").gameObject.activeSelf);
+            Assert.True(before.transform.Find("m_HideLst[0]").gameObject.activeSelf);
+            PlayerPrefs.SetInt(mr.wz, mr.xa);
+            GameObject chips = PrefabFactory.Build("switch", spec, false);
+            EngineLoop.Frame(0.1f);
+            Assert.True(chips.transform.Find("m_ShowLst[0]").gameObject.activeSelf);
+            Assert.False(chips.transform.Find("m_HideLst[0]").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void AVerticalListOfTwoColumnsSpacesThemOverItsWidth()
+        {
+            EngineLoop.Reset();
+            GameObject list = PrefabFactory.Build("GameList", new[] { "InfiniteLoopViewForMultiline", "4/InfiniteLoopViewItem", "5/InfiniteLoopViewItem", "6/InfiniteLoopViewItem", "7/InfiniteLoopViewItem", ".m_iConstraintCount=2", ".m_enSliderFace=Vertical" }, false);
+            list.GetComponent<RectTransform>().sizeDelta = new Vector2(400f, 100f);
+            for (int i = 0; i < 3; i++) EngineLoop.Frame(0.1f);
+            foreach (string item in new[] { "4", "5", "6", "7" })
+                Assert.Equal(100f, Mathf.Abs(list.transform.Find(item).localPosition.x), 3);
         }
     }
 }
