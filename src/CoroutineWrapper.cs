@@ -55,12 +55,12 @@ public class CoroutineWrapper<resultType>
             }
             catch (System.Exception ex)
             {
-                // With no finishDelegate the exception is dropped without logging.
+                // Logged in any case; with no finishDelegate nothing else reports it.
+                Debug.LogError("Coroutine Exceprion:" + ex);
                 if (finishDelegate != null)
                 {
                     CoroutineResult result = new CoroutineResult();
                     result.strErrMsg = ex.Message;
-                    Debug.LogError("Coroutine Exceprion:" + ex);
                     finishDelegate(result);
                 }
                 break;

@@ -45,6 +45,7 @@ public class SelectManager : MonoBehaviour
 			OrderCards();
 			//清除选择的列表
 			CradAarry.Clear();
+			AarryType.Clear();
 		}
 	}
 	public void CradSelect(Transform mik)
@@ -96,8 +97,9 @@ public class SelectManager : MonoBehaviour
 			fingerUp = false;
 			OrderCards();
 			// The clear happens after OrderCards so the tweens are started on the cards just
-			// released; AarryType is not cleared here and keeps growing.
+			// released.
 			CradAarry.Clear();
+			AarryType.Clear();
 		}
 	}
 	public void CradSelect_tap(Transform a)

@@ -224,8 +224,11 @@ public class TextAnimationtest : MonoBehaviour
             curNum = statNum;
         }
         this.targetNum = targetNum;
-        // The previous coroutine is not stopped, so two overlapping calls both roll the same
-        // texts.
+        // A roll still running is stopped, so only the new one steps the texts.
+        if (coroutine != null)
+        {
+            StopCoroutine(coroutine);
+        }
         coroutine = StartCoroutine(NuberAni(isAdd));
     }
 

@@ -45,9 +45,8 @@ public class UGUIScrollTurnBtnScp : MonoBehaviour {
 
             // -1 means the page count has not changed since the last check, so nothing is rebuilt.
             if (preCountPage != -1) {
-                // If the content fits in one view the buttons are hidden. A count of 0, meaning
-                // neither direction is enabled, is treated as changed pages.
-                if (preCountPage == 1) {
+                // If the content fits in one view, or is empty, the buttons are hidden.
+                if (preCountPage <= 1) {
                     HideTurnBtn();
                     _pageIndex = 0;
                     _pageTotal = 1;

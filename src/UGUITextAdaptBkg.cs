@@ -41,7 +41,7 @@ public class UGUITextAdaptBkg : MonoBehaviour {
     private float m_CurTime;
     private float m_BkgOffsetValue;
 
-    void FixedUpdate()
+    void Update()
     {
         // Checks are throttled to one every m_MonitorTime seconds of real time, so they keep
         // running when timeScale is 0.
