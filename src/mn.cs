@@ -64,7 +64,7 @@ public partial class mn
         for (int i = 0; i < mn.openedPages.Count; i++)
         {
             // Exact name match only; unlike the close methods, a path ending is not accepted.
-            if (mn.openedPages[i].name.Equals(name))
+            if (mn.openedPages[i] != null && mn.openedPages[i].name.Equals(name))
             {
                 return true;
             }
