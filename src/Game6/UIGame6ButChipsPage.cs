@@ -134,10 +134,10 @@ namespace Game6
             // full balance and zero amount rather than clamping.
             if (mCurChips + curBuyChips > -1)
             { //如果數據不超出最小值
-                if (enCurType == ENCurType.CoinIn)
+                if (enCurType != ENCurType.CoinOut)
                 {
                     //余额現金  筹码余额  剩余倍数  同余的情况
-                    if ((mAllChips % curBuyChips) * mCurMultipe != 1)
+                    if (mAllChips >= curBuyChips * mCurMultipe && (mAllChips % curBuyChips) * mCurMultipe != 1)
                     {
                         // In CoinIn the amount counts units and cash costs the ratio per unit.
                         // With unit 100 and ratio 10, one add gives amount 100 and cash minus
@@ -147,19 +147,20 @@ namespace Game6
                     }
                     else
                     {
-                        int chouma = Mathf.FloorToInt(mAllChips / oneCashCoin); //向下取整
+                        // The cash left buys the whole units it covers, each unit at the ratio.
+                        int chouma = Mathf.FloorToInt(mAllChips / (oneCashCoin * mCurMultipe)); //向下取整
                         if (chouma > 0)
                         {
                             int yue = chouma * oneCashCoin;
                             mCurChips += yue;
-                            mAllChips -= yue;
+                            mAllChips -= yue * mCurMultipe;
                         }
                     }
                 }
                 else
                 {
                     //余额現金  筹码余额  剩余倍数  同余的情况
-                    if ((mAllChips % curBuyChips) * mCurMultipe != 1)
+                    if (mAllChips >= curBuyChips * mCurMultipe && (mAllChips % curBuyChips) * mCurMultipe != 1)
                     {
                         // In CoinOut the amount and the balance both move by step times ratio.
                         // With unit 100 and ratio 10, one add gives amount 1000 and balance minus
@@ -175,7 +176,7 @@ namespace Game6
                         if (chouma > 0)
                         {
                             int yue = chouma * mCurMultipe;
-                            mCurChips += chouma;
+                            mCurChips += yue;
                             mAllChips -= yue;
                         }
                     }

@@ -88,12 +88,14 @@ namespace Game6
 		}
 
         /// <summary>
-        /// Only the tween is stopped here; the onWhirlEvent handler added in Start stays
-        /// subscribed.
+        /// The tween is stopped and the onWhirlEvent handler added in Start is removed.
         /// </summary>
         protected virtual void OnDestroy()
         {
             StopTween();
+            UIGame6PositionChange positionChange = LMMonoSingleton<UIGame6PositionChange>.GetInstanceWithoutCreate();
+            if (positionChange != null)
+                positionChange.onWhirlEvent -= CallDotween;
         }
 
         void StopTween()

@@ -67,17 +67,18 @@ namespace Game6
 				mOkButton.gameObject.SetActive(false);
 				mCancelButton.gameObject.SetActive(false);
 				mSingleOkButton.gameObject.SetActive(true);
+				mCloseButton.gameObject.SetActive(true);
 			}
 			else if(enMessageBoxType == MESSAGE_BOX_TYPE.enMessageBoxType_OK_CACNEL)
 			{
 				mOkButton.gameObject.SetActive(true);
 				mCancelButton.gameObject.SetActive(true);
 				mSingleOkButton.gameObject.SetActive(false);
+				mCloseButton.gameObject.SetActive(true);
 			}
 			else if(enMessageBoxType == MESSAGE_BOX_TYPE.enMessageBoxType_OK_NO_CLOSE)
 			{
-				// No branch sets the close button active again, so once this type hides it, it
-				// stays hidden on this instance.
+				// The other types show the close button again.
 				mOkButton.gameObject.SetActive(false);
 				mCancelButton.gameObject.SetActive(false);
 				mSingleOkButton.gameObject.SetActive(true);

@@ -290,6 +290,12 @@ namespace Game6
                 //没有动画直接设置
                 for (int i = 0; i < targetGo.Length; i++)
                 {
+                    // A move still running would land later on its older target, so it is killed.
+                    if (mButtonFlyDic.ContainsKey(targetGo[i].name))
+                    {
+                        mButtonFlyDic[targetGo[i].name].Kill();
+                        mButtonFlyDic.Remove(targetGo[i].name);
+                    }
                     targetGo[i].transform.localPosition = new Vector3(targetOffset, targetGo[i].transform.localPosition.y);
                 }
 

@@ -199,6 +199,41 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheExchangeTakesNoMoreThanTheBalanceAndAnOtherTypeCountsAsCoinIn()
+        {
+            using (Client c = InRoom())
+            {
+                // Unit 10, ratio 10: a step out takes 100 chips, a step in costs 100 cash.
+                Push(c, 6, "{\"credit\":50,\"cash\":450}");
+                Assert.True(c.RunUntil(() => c.Text("Table/mCreditText") == Money(50)));
+                c.Do("click " + Bar + "mCoinBtnRoot/mCoinOutButton");
+                Frames(c);
+                c.Do("click " + Chips + "mAddOneButton");
+                Assert.Equal("50", c.Text(Chips + "mBuyCountText"));
+                Assert.Equal("Coin: " + Money(0), c.Text(Chips + "mCashText"));
+                c.Do("click " + Chips + "mConfirmButton");
+                Assert.True(Sent(c, 7, "5"));
+
+                c.Do("click " + Bar + "mCoinBtnRoot/mConvertButton");
+                Frames(c);
+                c.Do("click " + Chips + "mAddTenButton");
+                c.Do("click " + Chips + "mAddOneButton");
+                Assert.Equal("40", c.Text(Chips + "mBuyCountText"));
+                Assert.Equal("Cash: " + Money(50), c.Text(Chips + "mCashText"));
+                c.Do("click " + Chips + "mConfirmButton");
+                Assert.True(Sent(c, 6, "4"));
+
+                c.Do("click " + Bar + "mCoinBtnRoot/mConvertButton");
+                Frames(c);
+                Host.Program.Find("DyUIRoot/Game6BuyChipsPage").GetComponent<UIGame6ButChipsPage>().OpenBuyChipPage(10, 10, 5000, 0);
+                c.Do("click " + Chips + "mAddOneButton");
+                Assert.Equal("Cash: " + Money(4900), c.Text(Chips + "mCashText"));
+                c.Do("click " + Chips + "mConfirmButton");
+                Assert.True(Sent(c, 6, "1"));
+            }
+        }
+
+        [Fact]
         public void TheAnswersDealShowTheResultAndTheBallAndARefusalOpensTheMessagePage()
         {
             using (Client c = InRoom())
@@ -253,6 +288,8 @@ namespace Game.Tests
                 c.Do("click " + Tishi + "mSingleOkButton");
                 Assert.Equal(GAME_MSGBOX_BTN_TYPE.OK, got);
                 Assert.True(c.Shows(Tishi + "mSingleOkButton"));
+                c.Do("click " + Bar + "mFullCahRoot/mFullHouseBtn");
+                Assert.True(c.Shows(Tishi + "mCloseButton") && c.Shows(Tishi + "mOkButton"));
 
                 Transform root = page.transform.Find("Root");
                 try
