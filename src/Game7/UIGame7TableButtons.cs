@@ -190,8 +190,14 @@ namespace Game7
                         // Here the index only changes when the lowering tween completes. StopTween
                         // uses Kill(false), which does not fire OnComplete, so a tween stopped
                         // early leaves CurJumpedChipsBtnIndex on the old chip.
-                        LetBetChipMoveY(mBetChipsButtonsK[CurJumpedChipsBtnIndex], 0.0f).OnComplete(() =>
+                        // This completion replaces LetBetChipMoveY's own, so it also lands the chip
+                        // and takes the tween off the list.
+                        UnityEngine.UI.Button lowered = mBetChipsButtonsK[CurJumpedChipsBtnIndex];
+                        Tweener lowerTw = null;
+                        lowerTw = LetBetChipMoveY(lowered, 0.0f).OnComplete(() =>
                         {
+                            lowered.transform.localPosition = new Vector3(lowered.transform.localPosition.x, 0.0f);
+                            BtnTweenerLst.Remove(lowerTw);
                             if (CurJumpedChipsBtnIndex == mBetChipsButtonsK.Length - 1)
                             {
                                 // Leaving the custom slot puts its label back to "?", so
@@ -208,8 +214,9 @@ namespace Game7
                         mInputChips.OpenPage();
                         mInputChips.gameObject.SetActive(true);
                     }
-                    else
+                    else if (curIndex < OneChips.Length - 1)
                     {
+                        // A "?" slot past the chips given to Init keeps the current amount.
                         UIGame7Root.Instance.SetOneChips(OneChips[curIndex]);
                     }
                 }
@@ -459,7 +466,7 @@ namespace Game7
                 int index = i;
                 // The gold argument is read from OneChips when clicked, so a later
                 // Init/UpdateChips changes what it passes.
-                mBetChipsButtonsK[index].onClick.AddListener(() => OnBetChipsButtonClick(true, mBetChipsButtonsK[index], OneChips[index], index));
+                mBetChipsButtonsK[index].onClick.AddListener(() => OnBetChipsButtonClick(true, mBetChipsButtonsK[index], index < OneChips.Length ? OneChips[index] : -1, index));
             }
             mConfirmButtonH.onClick.AddListener(HandleConfirmButtonClick);
             mConfirmButtonV.onClick.AddListener(HandleConfirmButtonClick);
@@ -587,6 +594,8 @@ namespace Game7
                     else
                     {
                         mBetChipsButtonsK[i].GetComponentInChildren<Text>().text = OneChips[i] + "";
+                        mBetChipsButtonsK[i].GetComponentInChildren<Image>().color = Color.white;
+                        mBetChipsButtonsK[i].enabled = true;
                         UIGame7Config.AutoFixTextSize(mBetChipsButtonsK[i].GetComponentInChildren<Text>(), 18);
                     }
                     // Chips below the table's minimum are greyed out (RGB 116/255) and disabled,

@@ -57,19 +57,19 @@ namespace Game7
         /// </summary>
         private void StopTween()
         {
-            DOTween.Kill(TableTweenersH[0]);
-            DOTween.Kill(TableTweenersH[1]);
-            DOTween.Kill(TableTweenersH[2]);
-            DOTween.Kill(TableTweenersV[0]);
-            DOTween.Kill(TableTweenersV[1]);
-            DOTween.Kill(TableTweenersV[2]);
+            TableTweenersH[0]?.Kill();
+            TableTweenersH[1]?.Kill();
+            TableTweenersH[2]?.Kill();
+            TableTweenersV[0]?.Kill();
+            TableTweenersV[1]?.Kill();
+            TableTweenersV[2]?.Kill();
 
-            DOTween.Kill(TableChipsTweenersH[0]);
-            DOTween.Kill(TableChipsTweenersH[1]);
-            DOTween.Kill(TableChipsTweenersH[2]);
-            DOTween.Kill(TableChipsTweenersV[0]);
-            DOTween.Kill(TableChipsTweenersV[1]);
-            DOTween.Kill(TableChipsTweenersV[2]);
+            TableChipsTweenersH[0]?.Kill();
+            TableChipsTweenersH[1]?.Kill();
+            TableChipsTweenersH[2]?.Kill();
+            TableChipsTweenersV[0]?.Kill();
+            TableChipsTweenersV[1]?.Kill();
+            TableChipsTweenersV[2]?.Kill();
         }
 
         private void OnDestroy()

@@ -55,14 +55,14 @@ namespace DG.Tweening
             return Make(null, () => startValue, setter, endValue, duration, Mathf.LerpUnclamped);
         }
 
-        /// <summary>Kills every live tween that is the given object, or whose target it is; returns how many.</summary>
-        public static int Kill(object targetOrTween, bool complete = false)
+        /// <summary>Kills every live tween whose target is the given object (a tween is no target); returns how many.</summary>
+        public static int Kill(object targetOrId, bool complete = false)
         {
-            if (targetOrTween == null) return 0;
+            if (targetOrId == null) return 0;
             int n = 0;
             foreach (Tween t in tweens.ToArray())
             {
-                if (!t.active || !(ReferenceEquals(t, targetOrTween) || ReferenceEquals(t.target, targetOrTween))) continue;
+                if (!t.active || !ReferenceEquals(t.target, targetOrId)) continue;
                 t.Kill(complete);
                 n++;
             }

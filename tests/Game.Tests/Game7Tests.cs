@@ -12,11 +12,13 @@ namespace Game.Tests
     {
         const string B = "Game7Root/mTableButtons/";
 
-        /// <summary>A client in roulette room 1, 2 or 3 (24, 36, 50 numbers; smallest bet 1K, 10K, 100K), betting open if asked.</summary>
-        static Client InRoom(string room, bool betting = true)
+        /// <summary>A client in roulette room 1, 2 or 3 (24, 36, 50 numbers; smallest bet 1K, 10K, 100K), betting open if asked; chips replace the room's chips.</summary>
+        static Client InRoom(string room, bool betting = true, int[] chips = null)
         {
             Client c = LobbyTests.InLobby(7);
             c.Server.State.Accounts["frank01"].Coin = 1000000;
+            var fill = GameServer.Lobby.EnterBodies["7"];
+            if (chips != null) GameServer.Lobby.EnterBodies["7"] = (s, r, a, b) => { fill(s, r, a, b); b["chips"] = new System.Text.Json.Nodes.JsonArray(Array.ConvertAll(chips, v => (System.Text.Json.Nodes.JsonNode)v)); };
             LobbyManager.GetInstance().EnterRoomRequest("7", room, -1L);
             Assert.True(c.RunUntil(() => UIGame7Root.Instance != null && UIGame7Root.Instance.CurAllBlind != null));
             if (betting) Push(c, 101, "\"logicSeq\":4");
@@ -180,6 +182,43 @@ namespace Game.Tests
                 Assert.Equal(15f, Chip(2).transform.localPosition.y);
                 Assert.Equal(0f, Chip(6).transform.localPosition.y);
                 Assert.Equal(10000, UIGame7Root.Instance.CurOneChips);
+            }
+        }
+
+        [Fact]
+        public void ChipButtonsPastTheRoomsChipsAreCustomSlotsThatKeepTheAmount()
+        {
+            using (Client c = InRoom("1", true, new[] { 1000, 5000, 10000, 50000 }))
+            {
+                Assert.Equal("?", c.Text(B + "mBetChipsButtonsK[4]/Label"));
+                foreach (int i in new[] { 4, 5 })
+                {
+                    c.Do("click " + B + "mBetChipsButtonsK[" + i + "]");
+                    c.RunUntil(() => false, 1f / 30f, 3);
+                    Assert.Equal(1000, UIGame7Root.Instance.CurOneChips);
+                    Assert.Equal(15f, Chip(i).transform.localPosition.y);
+                }
+                c.Do("click " + B + "mBetChipsButtonsK[6]");
+                Assert.True(c.Shows(B + "mInputChips"));
+            }
+        }
+
+        [Fact]
+        public void AResultDuringTheTiltTurnsTheTableFlatWithoutShowingTheTiltsFrames()
+        {
+            using (Client c = InRoom("1"))
+            {
+                string frame = "Game7Root/mTableChips/mTableFrameGoH";
+                c.Server.Push("{\"cmd\":10,\"gameid\":\"7\",\"subcmd\":102,\"body\":{\"logicSeq\":5}}");
+                Assert.True(c.RunUntil(() => UIGame7Root.Instance.LogicSeq == 5, 0.001f));
+                c.RunUntil(() => false, 0.05f, 3);
+                c.Server.Push("{\"cmd\":10,\"gameid\":\"7\",\"subcmd\":103,\"body\":{\"logicSeq\":6,\"number\":3,\"coin\":1000000}}");
+                Assert.True(c.RunUntil(() => UIGame7Root.Instance.LogicSeq == 6, 0.001f));
+                bool tilted = false;
+                c.RunUntil(() => { tilted |= c.Shows(frame); return false; }, 0.05f, 12);
+                Assert.False(tilted);
+                Assert.True(c.Shows("Game7Root/mTableChips/mTableMaskGo"));
+                Assert.Equal(0f, Host.Program.Find("Game7Root/mTableChips/mTableImgH").transform.localEulerAngles.x, 1);
             }
         }
 
