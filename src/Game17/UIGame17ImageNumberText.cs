@@ -27,6 +27,7 @@ namespace Game17
             set
             {
                 SetValue(value);
+                _text = value;
             }
         }
         [SerializeField] Image[] m_TextImgChilds = null;

@@ -201,11 +201,12 @@ namespace Game17 {
 			// Unparsable text starts the count from 0.
 			long.TryParse(target.text, out _curNum);
 			curTweener = DOTween.To((x) => {
-				// The tween runs on a float, so large jackpots lose precision and the final text
-				// may differ slightly from targetNum.
+				// The tween runs on a float, so large jackpots lose precision on the way; the
+				// completion writes targetNum exactly.
 				long _curStrNumLong = (long)Mathf.Floor(x);
 				target.text = _curStrNumLong.ToString();
 			}, _curNum, targetNum, Game17Global.SlotMachineCheckResultOffTime).OnComplete(() => {
+				target.text = targetNum.ToString();
 				curTweener = null;
 			});
 			return curTweener;

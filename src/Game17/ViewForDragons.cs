@@ -254,8 +254,8 @@ namespace Game17 {
 			var singleDelta = _items[0].gameObject.GetComponent<RectTransform>().sizeDelta.x;
 			this._scrollContent.sizeDelta = new Vector2(this._totalCount * singleDelta, m_ContenHeight);
 			// Pages are spread evenly over 0..1; e.g. 5 items give a step of 0.25 and positions 0,
-			// 0.25, 0.5, 0.75, 1. A single item divides by zero.
-			this._normalizedForOneOffset = 1.0f / (this._totalCount - 1);
+			// 0.25, 0.5, 0.75, 1. A single item takes a step of 1 and sits at 0.
+			this._normalizedForOneOffset = 1.0f / Mathf.Max(1, this._totalCount - 1);
 
 			this._normalizedForPage = new float[_items.Length];
 			for (int idx = 0; idx < _items.Length; idx++) {

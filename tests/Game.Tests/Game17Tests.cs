@@ -122,6 +122,9 @@ namespace Game.Tests
                 Assert.Equal("890", digits(bottom.transform));
                 Assert.False(bottom.transform.Find("m_CommaRightGo").gameObject.activeSelf);
 
+                c.Server.Push("{\"cmd\":10,\"gameid\":\"17\",\"subcmd\":6,\"body\":{\"units\":[{\"gameId\":\"17\",\"playerCnt\":3,\"privateData\":\"{\\\"grandJackpot\\\":123456789,\\\"majorJackPot\\\":87654321}\"}]}}");
+                Assert.True(c.RunUntil(() => top.GetComponent<Game17.UIGame17ImageNumberText>().text == "123456789" && bottom.text == "87654321", 0.1f, 40));
+
                 bottom.paddedText = "42";
                 Assert.Equal("000000042", string.Concat(Enumerable.Range(0, 9).Select(i => bottom.transform.Find("m_TextImgChilds[" + i + "]").GetComponent<Image>().sprite.name[16])));
             }
