@@ -82,7 +82,7 @@ namespace Game21
             }
 
             /// <summary>
-            /// Sets the images to a_ShowColor at once and fades them to a_HideColor over
+            /// Sets the images to a_HideColor at once and fades them to a_ShowColor over
             /// m_UIChangeTime. The returned tweens go to the caller for tracking.
             /// </summary>
             public Tweener[] ActShow(Color a_ShowColor, Color a_HideColor)
@@ -90,8 +90,8 @@ namespace Game21
                 Tweener[] tws = new Tweener[m_BgImg.Count];
                 for (int i = 0; i < m_BgImg.Count; ++i)
                 {
-                    m_BgImg[i].color = a_ShowColor;
-                    tws[i] = m_BgImg[i].DOColor(a_HideColor, Game21Config.m_UIChangeTime);
+                    m_BgImg[i].color = a_HideColor;
+                    tws[i] = m_BgImg[i].DOColor(a_ShowColor, Game21Config.m_UIChangeTime);
                 }
                 return tws;
             }
@@ -733,8 +733,7 @@ namespace Game21
 
         /// <summary>
         /// Cross-fades two levels over m_UIChangeTime. Both levels are 1-based. The new level's
-        /// images go from m_BGShowCol to m_BGHideCol and the old one's the other way, matching the
-        /// order of ActShow/ActHide arguments.
+        /// images go from m_BGHideCol to m_BGShowCol and the old one's the other way.
         /// </summary>
         internal IEnumerator JumpBgSinger(int a_CurLevel, int a_OldLevel)
         {
@@ -742,8 +741,8 @@ namespace Game21
             a_OldLevel--;
             _aniTwLst.AddRange(m_ImageForLevel[a_CurLevel].ActShow(m_BGShowCol, m_BGHideCol));
             _aniTwLst.AddRange(m_ImageForLevelV[a_CurLevel].ActShow(m_BGShowCol, m_BGHideCol));
-            _aniTwLst.AddRange(m_ImageForLevel[a_OldLevel].ActHide(m_BGHideCol, m_BGShowCol));
-            _aniTwLst.AddRange(m_ImageForLevelV[a_OldLevel].ActHide(m_BGHideCol, m_BGShowCol));
+            _aniTwLst.AddRange(m_ImageForLevel[a_OldLevel].ActHide(m_BGShowCol, m_BGHideCol));
+            _aniTwLst.AddRange(m_ImageForLevelV[a_OldLevel].ActHide(m_BGShowCol, m_BGHideCol));
             yield return new WaitForSeconds(Game21Config.m_UIChangeTime);
             // The tweens are done by now, so only the list is emptied and nothing is killed.
             _aniTwLst.Clear();
@@ -1126,8 +1125,8 @@ namespace Game21
             a_OldLevel--;
             _aniTwLst.AddRange(m_ImageForLevel[a_Level].ActShow(m_BGShowCol, m_BGHideCol));
             _aniTwLst.AddRange(m_ImageForLevelV[a_Level].ActShow(m_BGShowCol, m_BGHideCol));
-            _aniTwLst.AddRange(m_ImageForLevel[a_OldLevel].ActHide(m_BGHideCol, m_BGShowCol));
-            _aniTwLst.AddRange(m_ImageForLevelV[a_OldLevel].ActHide(m_BGHideCol, m_BGShowCol));
+            _aniTwLst.AddRange(m_ImageForLevel[a_OldLevel].ActHide(m_BGShowCol, m_BGHideCol));
+            _aniTwLst.AddRange(m_ImageForLevelV[a_OldLevel].ActHide(m_BGShowCol, m_BGHideCol));
             yield return new WaitForSeconds(Game21Config.m_UIChangeTime);
             _aniTwLst.Clear();
         }

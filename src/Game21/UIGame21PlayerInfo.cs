@@ -355,10 +355,10 @@ namespace Game21
             // drops the remainder.
             _chipsCountForShow = _curChipsCount / UIGame21Root.Get().GetChipsRate();
             
-            // The old value is read back from the landscape text with commas stripped, so the roll
-            // starts from what is on screen. If parsing fails, chipsNum is 0 and the roll starts
-            // from zero. The portrait text rolls from this same start value.
-            long.TryParse(m_PlayerChipsText.text.Replace(",", string.Empty), System.Globalization.NumberStyles.Number, null, out var chipsNum);
+            // The old value is read back from the landscape text (the portrait one when there is
+            // none) with commas stripped, so the roll starts from what is on screen. If parsing
+            // fails, chipsNum is 0 and the roll starts from zero. Both texts roll from this value.
+            long.TryParse((m_PlayerChipsText ? m_PlayerChipsText : m_PlayerChipsTextV).text.Replace(",", string.Empty), System.Globalization.NumberStyles.Number, null, out var chipsNum);
             if (m_PlayerChipsText)
             {
                 _textJumpTweener = m_PlayerChipsText.DoTextNumber(chipsNum, _chipsCountForShow).OnComplete(new TweenCallback(OnChipsJumpComplete));
