@@ -170,12 +170,12 @@ namespace Game6
                     }
                     else
                     {
-                        // Integer division of the balance by the ratio already truncates, so this
-                        // is the whole number of ratio-sized pieces left.
-                        int chouma = Mathf.FloorToInt(mAllChips / mCurMultipe); //向下取整
+                        // Integer division of the balance by the unit already truncates, so this
+                        // is the whole number of units left, which go out one for one.
+                        int chouma = Mathf.FloorToInt(mAllChips / oneCashCoin); //向下取整
                         if (chouma > 0)
                         {
-                            int yue = chouma * mCurMultipe;
+                            int yue = chouma * oneCashCoin;
                             mCurChips += yue;
                             mAllChips -= yue;
                         }
