@@ -21,6 +21,7 @@ namespace Game.Tests
             if (chips != null) GameServer.Lobby.EnterBodies["7"] = (s, r, a, b) => { fill(s, r, a, b); b["chips"] = new System.Text.Json.Nodes.JsonArray(Array.ConvertAll(chips, v => (System.Text.Json.Nodes.JsonNode)v)); };
             LobbyManager.GetInstance().EnterRoomRequest("7", room, -1L);
             Assert.True(c.RunUntil(() => UIGame7Root.Instance != null && UIGame7Root.Instance.CurAllBlind != null));
+            GameServer.Lobby.EnterBodies["7"] = fill;
             if (betting) Push(c, 101, "\"logicSeq\":4");
             return c;
         }
