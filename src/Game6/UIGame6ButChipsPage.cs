@@ -130,9 +130,10 @@ namespace Game6
                     curBuyChips = 0 * oneCashCoin;
                     break;
             }
-            // Only a result below zero fails this test; the step then resets the dialog to the
-            // full balance and zero amount rather than clamping.
-            if (mCurChips + curBuyChips > -1)
+            // Only a result below zero fails this test (in CoinOut the amount moves by the step
+            // times the ratio); the step then resets the dialog to the full balance and zero
+            // amount rather than clamping.
+            if (mCurChips + (enCurType == ENCurType.CoinOut ? curBuyChips * mCurMultipe : curBuyChips) > -1)
             { //如果數據不超出最小值
                 if (enCurType != ENCurType.CoinOut)
                 {

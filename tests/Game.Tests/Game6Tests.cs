@@ -211,6 +211,10 @@ namespace Game.Tests
                 c.Do("click " + Chips + "mAddOneButton");
                 Assert.Equal("50", c.Text(Chips + "mBuyCountText"));
                 Assert.Equal("Coin: " + Money(0), c.Text(Chips + "mCashText"));
+                c.Do("click " + Chips + "mReduceOneButton");
+                Assert.Equal("0", c.Text(Chips + "mBuyCountText"));
+                Assert.Equal("Coin: " + Money(50), c.Text(Chips + "mCashText"));
+                c.Do("click " + Chips + "mAddOneButton");
                 c.Do("click " + Chips + "mConfirmButton");
                 Assert.True(Sent(c, 7, "5"));
 
