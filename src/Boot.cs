@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using v;
+using Coroutines;
 using System;
 using UnityEngine.UI;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using v;
+using Coroutines;
 
 public class CoroutinerInstance : MonoBehaviour
 {

@@ -104,12 +104,12 @@ namespace Game.Tests
             EngineLoop.Reset();
             int[] counts = new int[3];
             IEnumerator second = Count(counts, 1);
-            v.Coroutiner.StartEX(second);
-            v.Coroutiner.Start(Count(counts, 0));
+            Coroutines.Coroutiner.StartEX(second);
+            Coroutines.Coroutiner.Start(Count(counts, 0));
             GameObject.Find("Coroutiner").GetComponent<CoroutinerInstance>().StartEX(Count(counts, 2));
             for (int i = 0; i < 3; i++) EngineLoop.Frame(0.1f);
             Assert.Equal(new[] { 4, 4, 4 }, counts);
-            v.Coroutiner.StopEX(second);
+            Coroutines.Coroutiner.StopEX(second);
             for (int i = 0; i < 3; i++) EngineLoop.Frame(0.1f);
             Assert.Equal(new[] { 7, 4, 7 }, counts);
         }

@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 
-namespace v {
+namespace Coroutines {
     public class Coroutiner {
 
         private static GameObject _coroutinerGameObject = null;
@@ -22,7 +22,7 @@ namespace v {
                 Object.DontDestroyOnLoad(_coroutinerGameObject);
                 _instance = _coroutinerGameObject.AddComponent(typeof (CoroutinerInstance)) as CoroutinerInstance;
             }
-            // The coroutine runs on the shared host, so it stops when Stop or StopAndDestroy
+            // The coroutine runs on the shared host, so it stops when StopAndDestroy
             // destroys that object, and a later Start makes a new one.
             return _instance.StartCoroutine(_coroutine);
         }
@@ -44,31 +44,6 @@ namespace v {
                 Object.Destroy(_coroutinerGameObject);
                 _coroutinerGameObject = null;
             }
-        }
-
-        public static void Stop()
-        {
-            if (_coroutinerGameObject != null)
-            {
-                Object.Destroy(_coroutinerGameObject);
-                _coroutinerGameObject = null;
-            }
-        }
-
-        public static Coroutine Call(IEnumerator _coroutine)
-        {
-            if (_coroutinerGameObject == null)
-            {
-                _coroutinerGameObject = new GameObject("Coroutiner");
-                GameObject monosingle = GameObject.Find("MonoSingletonRoot");
-                if (monosingle != null)
-                {
-                    _coroutinerGameObject.transform.parent = monosingle.transform;
-                }
-                Object.DontDestroyOnLoad(_coroutinerGameObject);
-                _instance = _coroutinerGameObject.AddComponent(typeof(CoroutinerInstance)) as CoroutinerInstance;
-            }
-            return _instance.StartCoroutine(_coroutine);
         }
     }
 }
