@@ -36,17 +36,7 @@ public class CoroutinerInstance : MonoBehaviour
 
     }
 
-    public IEnumerator CoroutineWrapperEx(IEnumerator c)
-    {
-        yield return base.StartCoroutine(c);
-    }
-
-    public Coroutine Call(IEnumerator _coroutine)
-    {
-        return base.StartCoroutine(CoroutineWrapperEx(_coroutine));
-    }
-
-    public void StopCallEx(IEnumerator _coroutine)
+    public void StopEX(IEnumerator _coroutine)
     {
         base.StopCoroutine(_coroutine);
     }
