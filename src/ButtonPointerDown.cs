@@ -7,26 +7,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class ButtonPointerDown : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointerUpHandler
 {
-	/// <summary>
-	/// Lets code raise the up event by hand, reaching the same listeners as a real pointer release.
-	/// </summary>
-	public void OnPointUpTest(PointerEventData eventData)
-	{
-		if (onPointUp != null)
-		{
-			onPointUp(eventData);
-		}
-	}
-
-	public void OnPointerDown(PointerEventData a)
-	{
-		if (onPointDown != null)
-		{
-			onPointDown(a);
-		}
-	}
-
-	public void OnPointerDownTest(PointerEventData eventData)
+	public void OnPointerDown(PointerEventData eventData)
 	{
 		if (onPointDown != null)
 		{
@@ -34,23 +15,15 @@ public class ButtonPointerDown : MonoBehaviour, IPointerDownHandler, IDragHandle
 		}
 	}
 
-	public void OnPointerUp(PointerEventData a)
+	public void OnPointerUp(PointerEventData eventData)
 	{
 		if (onPointUp != null)
 		{
-			onPointUp(a);
+			onPointUp(eventData);
 		}
 	}
 
-	public void OnDrag(PointerEventData a)
-	{
-		if (onDrag != null)
-		{
-			onDrag(a);
-		}
-	}
-
-	public void OnDragTest(PointerEventData eventData)
+	public void OnDrag(PointerEventData eventData)
 	{
 		if (onDrag != null)
 		{
@@ -67,5 +40,5 @@ public class ButtonPointerDown : MonoBehaviour, IPointerDownHandler, IDragHandle
 
 	public OnEvent onPointUp;
 
-	public delegate void OnEvent(PointerEventData a);
+	public delegate void OnEvent(PointerEventData eventData);
 }
