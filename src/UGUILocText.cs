@@ -41,11 +41,6 @@ public class UGUILocText : MonoBehaviour
     {
         UpdateText();
     }
-    public void SetText(int locId)
-    {
-        locID = locId;
-        UpdateText();
-    }
     /// <summary>
     /// Refreshing in both OnEnable and Start covers a manager that becomes ready between the two
     /// calls.
@@ -60,31 +55,6 @@ public class UGUILocText : MonoBehaviour
     public void Set(KEY key)
     {
         locID = (int)key;
-        UpdateText();
-    }
-    public void SetLocIDType()
-    {
-        string text = string.Empty;
-        if (locID > 0)
-        {
-            text = LMMonoSingleton<LocManager>.GetInstance().GetText((KEY)locID);
-        }
-        else
-        {
-            text = LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
-        }
-        if (text != null && text.Length > 0)
-        {
-            GetComponent<Text>().text = text.Replace("<br>", "\n");
-        }
-        else
-        {
-            GetComponent<Text>().text = string.Empty;
-        }
-    }
-    public void SetLocIDType(KEY _id)
-    {
-        locID = (int)_id;
         UpdateText();
     }
     public void SetLocID(int id)
