@@ -66,38 +66,11 @@ public class UIDropDown : MonoBehaviour
         }
         
     }
-    public static string GetCurLanguage()
-    {
-        string language = PlayerPrefs.GetString(mr.KEY_LAG, string.Empty);
-        if (string.IsNullOrEmpty(language))
-        {
-            if (Application.systemLanguage == SystemLanguage.Indonesian)
-                language = "IN";
-            else if (Application.systemLanguage == SystemLanguage.Thai)
-                language = "TH";
-            else
-                language = "EN";
-        }
-
-        return language;
-    }
     public static t GetLanguageType()
     {
         string language = GetLanguage();
         // Starts as Indonesian, so a saved string that is none of "EN", "TH" or "IN" yields the
         // Indonesian type, not English.
-        t type = t.KEY_IN;
-        switch (language)
-        {
-            case "EN": type = t.KEY_EN; break;
-            case "TH": type = t.KEY_TH; break;
-            case "IN": type = t.KEY_IN; break;
-        }
-        return type;
-    }
-    public static t GetCurLanguageType()
-    {
-        string language = GetLanguage();
         t type = t.KEY_IN;
         switch (language)
         {
@@ -166,47 +139,11 @@ public class UIDropDown : MonoBehaviour
         mListViewGo.SetActive(true);
     }
 
-    void ShowList1()
-    {
-        hideImageBtn.gameObject.SetActive(true);
-        RectTransform listRect = mListViewGo.GetComponent<RectTransform>();
-        if (valueLists.Count == 0)
-        {
-            listRect.sizeDelta = new Vector2(listRect.sizeDelta.x, mListViewEmptyHeight);
-        }
-        else
-        {
-            for (int index = 0; index < valueLists.Count; index++)
-            {
-                Transform item = GameObject.Instantiate(mItemPrefab, mListViewGo.transform).transform;
-                item.localPosition = new Vector3(0, -mItemHeight * index, 0);
-                SetItemState(item, index);
-            }
-            listRect.sizeDelta = new Vector2(listRect.sizeDelta.x, mItemHeight * valueLists.Count);
-        }
-        mListViewGo.SetActive(true);
-    }
-
-    public void AddData(string value)
-    {
-        if (valueLists == null) valueLists = new List<string>();
-        valueLists?.Add(value);
-        if (mCurText.text == string.Empty)
-        {
-            mCurText.text = value;
-        }
-    }
-
     public void ClearValue()
     {
         if (valueLists == null) valueLists = new List<string>();
         valueLists?.Clear();
         mCurText.text = string.Empty;
-    }
-
-    void Awake1()
-    {
-
     }
 
     void Awake()
@@ -221,35 +158,6 @@ public class UIDropDown : MonoBehaviour
     }
 
 
-    public void ClearData()
-    {
-        if (valueLists == null) valueLists = new List<string>();
-        valueLists?.Clear();
-        mCurText.text = string.Empty;
-    }
-    
-    void HideList1()
-    {
-        hideImageBtn.gameObject.SetActive(false);
-        for (int index = 0; index < mListViewGo.transform.childCount; index++)
-        {
-            int i = index;
-            mListViewGo.transform.GetChild(index).GetComponent<Button>().onClick.RemoveListener(delegate { OnSelected(mListViewGo.transform.GetChild(i).gameObject); });
-            Destroy(mListViewGo.transform.GetChild(index).gameObject);
-        }
-        mListViewGo.SetActive(false);
-    }
-
-    private void OnDestroy1()
-    {
-        mDropDownBtn = null;
-        mDropDownImgBtn = null;
-        mListViewGo = null;
-        mItemPrefab = null;
-        mCurText = null;
-        hideImageBtn = null;
-    }
-    
     private void OnDestroy()
     {
         mDropDownBtn = null;
@@ -269,27 +177,6 @@ public class UIDropDown : MonoBehaviour
         // The outside-tap catcher starts hidden until the list opens.
         hideImageBtn.gameObject.SetActive(false);
     }
-    void OnEnable1()
-    {
-        mDropDownBtn.onClick.AddListener(OnShowList);
-        mDropDownImgBtn.onClick.AddListener(OnShowList);
-        hideImageBtn.onClick.AddListener(OnShowList);
-        hideImageBtn.gameObject.SetActive(false);
-    }
-    private void OnDisable1()
-    {
-        mDropDownBtn.onClick.RemoveListener(OnShowList);
-        mDropDownImgBtn.onClick.RemoveListener(OnShowList);
-        hideImageBtn.onClick.RemoveListener(OnShowList);
-    }
-
-    private void OnShowList1()
-    {
-        if (mListViewGo.activeSelf)
-            HideList();
-        else
-            ShowList();
-    }
 
     void OnSelected(GameObject itemGo)
     {
@@ -307,41 +194,6 @@ public class UIDropDown : MonoBehaviour
         {
             // Reports the index of the first option equal to the chosen text, so with duplicates
             // the earliest position is sent.
-            for (int i = 0; i < valueLists.Count; i++)
-            {
-                if (mCurText.text == valueLists[i])
-                {
-                    onItemEvent(i);
-                    return;
-                }
-            }
-        }
-    }
-
-    void SetItemState1(Transform itemTrans, int index)
-    {
-        Transform itemGo = itemTrans;
-        Image checkMark = itemGo.Find("Item_Checkmark").GetComponent<Image>();
-        itemGo.GetComponentInChildren<Text>().text = valueLists[index];
-        if (valueLists[index] == mCurText.text)
-            checkMark.enabled = true;
-        else
-            checkMark.enabled = false;
-        itemGo.GetComponent<Button>().onClick.AddListener(delegate { OnSelected(itemGo.gameObject); });
-        itemGo.name = index + string.Empty;
-        itemGo.gameObject.SetActive(true);
-    }
-
-    void OnSelected1(GameObject itemGo)
-    {
-        mCurText.text = itemGo.transform.Find("Item_Text").GetComponent<Text>().text;
-        if (onValueChange != null)
-        {
-            onValueChange(mCurText.text);
-        }
-        HideList();
-        if (onItemEvent != null)
-        {
             for (int i = 0; i < valueLists.Count; i++)
             {
                 if (mCurText.text == valueLists[i])

@@ -359,7 +359,7 @@ public class UILoginPage : MonoBehaviour
 
     void OnEnable()
     {
-        var originLanguage = UIDropDown.GetCurLanguage();
+        var originLanguage = UIDropDown.GetLanguage();
         mSettingDropdown.mCurText.text = originLanguage;
         if (mRegisterButton != null)
             mRegisterButton.onClick.AddListener(onRegisterButtonClick);
@@ -382,7 +382,7 @@ public class UILoginPage : MonoBehaviour
 
     public void RegetLanguageDropdown()
     {
-        var originLanguage = UIDropDown.GetCurLanguage();
+        var originLanguage = UIDropDown.GetLanguage();
 
         var mList = LocManager.GetInstance().GetLocalizationItemList();
         mSettingDropdown.onItemEvent = onLanguageItemSelected;
