@@ -4,7 +4,7 @@ using System.Text;
 using UnityEngine;
 
 /// <summary>The languages a text table has a column for.</summary>
-public enum t
+public enum LanguageType
 {
     KEY_EN,
     KEY_TH,

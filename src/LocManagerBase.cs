@@ -11,7 +11,7 @@ abstract class LocManagerBase
     /// </summary>
     abstract internal mr.a GetGameName();
 
-    abstract internal string GetText(int id, t type);
+    abstract internal string GetText(int id, LanguageType type);
 
     abstract internal string GetSoundName(int id);
 }

@@ -22,7 +22,7 @@ internal class SymbolPoolLocManager : LocManagerBase
     return "xx";
   }
 
-  internal override string GetText(int id, t language)
+  internal override string GetText(int id, LanguageType language)
   {
     // Text ids are matched by mID, not by position, so gaps in the table are allowed.
     int index = this.languageItems.FindIndex(item => item.mID == id);
@@ -30,11 +30,11 @@ internal class SymbolPoolLocManager : LocManagerBase
     {
       switch (language)
       {
-        case t.KEY_EN:
+        case LanguageType.KEY_EN:
           return this.languageItems[index].enValue;
-        case t.KEY_TH:
+        case LanguageType.KEY_TH:
           return this.languageItems[index].thValue;
-        case t.KEY_IN:
+        case LanguageType.KEY_IN:
           return this.languageItems[index].inValue;
       }
     }

@@ -66,17 +66,17 @@ public class UIDropDown : MonoBehaviour
         }
         
     }
-    public static t GetLanguageType()
+    public static LanguageType GetLanguageType()
     {
         string language = GetLanguage();
         // Starts as Indonesian, so a saved string that is none of "EN", "TH" or "IN" yields the
         // Indonesian type, not English.
-        t type = t.KEY_IN;
+        LanguageType type = LanguageType.KEY_IN;
         switch (language)
         {
-            case "EN": type = t.KEY_EN; break;
-            case "TH": type = t.KEY_TH; break;
-            case "IN": type = t.KEY_IN; break;
+            case "EN": type = LanguageType.KEY_EN; break;
+            case "TH": type = LanguageType.KEY_TH; break;
+            case "IN": type = LanguageType.KEY_IN; break;
         }
         return type;
     }

@@ -257,9 +257,9 @@ namespace Game.Tests
             {
                 SymbolPoolLocManager tables = new SymbolPoolLocManager();
                 tables.Init();
-                Assert.Equal("ห้ามังกร", tables.GetText((int)KEY.KEY_GAME17NEW_TITLE, t.KEY_TH));
-                Assert.Equal("Pemain", tables.GetText(2, t.KEY_IN));
-                Assert.Equal(string.Empty, tables.GetText(6, t.KEY_EN));
+                Assert.Equal("ห้ามังกร", tables.GetText((int)KEY.KEY_GAME17NEW_TITLE, LanguageType.KEY_TH));
+                Assert.Equal("Pemain", tables.GetText(2, LanguageType.KEY_IN));
+                Assert.Equal(string.Empty, tables.GetText(6, LanguageType.KEY_EN));
                 Assert.Equal("FIVEDRAGON_CLICK_SPIN", tables.GetSoundName((int)SoundManager.Game17Sound.FIVEDRAGON_CLICK_SPIN));
                 Assert.Equal("xx", tables.GetSoundName(3));
                 Assert.Equal(7, tables.GetSymbolCount());
