@@ -25,7 +25,7 @@ public class TextAnimationtest : MonoBehaviour
 
     private int curNum;
     private int targetNum;
-    public void PlayCenterNumber(int num)
+    public void SetTargetNum(int num)
     {
         targetNum = num;
     }
@@ -86,18 +86,6 @@ public class TextAnimationtest : MonoBehaviour
         mJumpTweenerLst.Add(tweener);
         return tweener;
     }
-    private Tween SetTarget(Text target, float toY, float toTime)
-    {
-        var tweener = DG.Tweening.DOTween.To(() =>
-        {
-            return target.rectTransform.anchoredPosition;
-        }, (x) =>
-        {
-            target.rectTransform.anchoredPosition = x;
-        }, new Vector2(target.rectTransform.anchoredPosition.x, toY), toTime).SetEase(Ease.Linear);
-        mJumpTweenerLst.Add(tweener);
-        return tweener;
-    }
 
 
     Coroutine coroutine;
@@ -125,7 +113,7 @@ public class TextAnimationtest : MonoBehaviour
 
     }
 
-    private IEnumerator NuberAni(bool isAdd)
+    private IEnumerator NumberAniRoutine(bool isAdd)
     {
         while (true)
         {
@@ -165,63 +153,12 @@ public class TextAnimationtest : MonoBehaviour
         }
     }
 
-    private IEnumerator NumberAniRoutine(bool isAdd)
-    {
-        return NuberAni(isAdd);
-    }
-
-
-    void SwitchText1(int num, bool isAdd)
-    {
-        //切换中间显示的数值
-        mCurText.text = num.ToString();
-        if (isAdd)
-        {
-            //叠加数值
-            if (num + 1 > 9)
-            {
-                num = 0;
-            }
-            else
-            {
-                num++;
-            }
-        }
-        else
-        {
-            if (num - 1 < 0)
-            {
-                num = 9;
-            }
-            else
-            {
-                num--;
-            }
-        }
-        //切换正在显示数据文本
-        mTargetText.text = num.ToString();
-
-        //上下位置复位
-        mCurText.rectTransform.anchoredPosition = new Vector2(mCurText.rectTransform.anchoredPosition.x, 0);
-        //上下位置设置  加/减
-        mTargetText.rectTransform.anchoredPosition = new Vector2(mTargetText.rectTransform.anchoredPosition.x, (isAdd ? 1 : -1) * textHeigh);
-
-        //跳动动画
-        JumpAni(mCurText, (isAdd ? -1 : 1) * textHeigh, mJumpDelay);
-        JumpAni(mTargetText, 0, mJumpDelay);
-    }
-
-    public void SetcurNum(int num)
-    {
-        targetNum = num;
-    }
-
-    public void NewAni(int statNum, int targetNum, bool isAdd, bool isCoin = true)
+    public void PlayNumberAni(int startNum, int targetNum, bool isAdd, bool isCoin = true)
     {
         // With isCoin false the roll continues from the digit left by the last run.
         if (isCoin)
         {
-            curNum = statNum;
+            curNum = startNum;
         }
         this.targetNum = targetNum;
         // A roll still running is stopped, so only the new one steps the texts.
@@ -229,14 +166,7 @@ public class TextAnimationtest : MonoBehaviour
         {
             StopCoroutine(coroutine);
         }
-        coroutine = StartCoroutine(NuberAni(isAdd));
+        coroutine = StartCoroutine(NumberAniRoutine(isAdd));
     }
-
-    public void PlayNumberAni(int statNum, int targetNum, bool isAdd, bool isCoin = true)
-    {
-        NewAni(statNum, targetNum, isAdd, isCoin);
-    }
-
-
 
 }
