@@ -12,17 +12,6 @@ namespace UI.Extension
         public Gradient gradientColor = new Gradient();
         public bool isVertical = true;
         public bool isMultiplyTextColor;
-        /// <summary>
-        /// Scales each channel as (a*b)&gt;&gt;8. For example, 255*255&gt;&gt;8 gives 254, so full
-        /// white drops slightly below full.
-        /// </summary>
-        public static Color32 MultiplyColor(Color32 color, Color32 factor) {
-            color.r = (byte)((color.r * factor.r) >> 8);
-            color.g = (byte)((color.g * factor.g) >> 8);
-            color.b = (byte)((color.b * factor.b) >> 8);
-            color.a = (byte)((color.a * factor.a) >> 8);
-            return color;
-        }
         private UIVertex ApplyColor(ref UIVertex vertex, Color color)
         {
             if (isMultiplyTextColor)
@@ -41,7 +30,7 @@ namespace UI.Extension
             {
                 return;
             }
-            Vert(vh);
+            ModifyVertices(vh);
         }
         private UIVertex LerpVertex(UIVertex from, UIVertex to, float t)
         {
@@ -68,13 +57,7 @@ namespace UI.Extension
         protected TextGradientColor()
         {
         }
-        public void ModifyGradientMesh(VertexHelper vh) {
-            if (!IsActive()) {
-                return;
-            }
-            Vert(vh);
-        }
-        void Vert(VertexHelper vh)
+        void ModifyVertices(VertexHelper vh)
         {
 
             List<UIVertex> vertexsList = new List<UIVertex>(vh.currentVertCount);
@@ -166,6 +149,10 @@ namespace UI.Extension
                 i += count;
             }
         }
+        /// <summary>
+        /// Scales each channel as (a*b)&gt;&gt;8. For example, 255*255&gt;&gt;8 gives 254, so full
+        /// white drops slightly below full.
+        /// </summary>
         public static Color32 Multiply(Color32 lhs, Color32 rhs)
         {
             lhs.r = (byte)((lhs.r * rhs.r) >> 8);
