@@ -26,9 +26,4 @@ public class UIDropDownList : MonoBehaviour
     {
 
     }
-
-    void Init1()
-    {
-
-    }
 }
