@@ -37,11 +37,11 @@ public sealed class UISpecialChangeImgScp : MonoBehaviour
         // keep their serialized sprites.
         if (LMMonoSingleton<LoginManager>.GetInstance().LoginSucceed())
         {
-            UpDate();
+            ApplySprites();
         }
     }
 
-    private void UpDate()
+    private void ApplySprites()
     {
         // The array needs at least five entries in this order: background, table 0, table 1,
         // chair, vertical background. A shorter array throws.

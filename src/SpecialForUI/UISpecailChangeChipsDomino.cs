@@ -33,10 +33,10 @@ namespace SpecialForUI
         protected virtual void Start()
         {
             _isChange = CheckIsChange();
-            UpDate();
+            ApplyChange();
         }
 
-        protected virtual void UpDate()
+        protected virtual void ApplyChange()
         {
             // Every entry in both lists must be non-null, or ForEach throws partway and leaves the
             // rest in their old state.

@@ -28,7 +28,7 @@ namespace SpecialForUI
         protected override void Start()
         {
             base.Start();
-            // Plans a second UpDate after frame start+3, so it runs on the first frame past that,
+            // Plans a second ApplyChange after frame start+3, so it runs on the first frame past that,
             // for example frame 104 if Start ran on frame 100.
             _invokeTime = Time.frameCount + 3;
         }
@@ -39,13 +39,13 @@ namespace SpecialForUI
             if(_invokeTime != 0 && _invokeTime < Time.frameCount)
             {
                 _invokeTime = 0;
-                UpDate();
+                ApplyChange();
             }
         }
 
-        protected override void UpDate()
+        protected override void ApplyChange()
         {
-            base.UpDate();
+            base.ApplyChange();
 
             // If any of the three references is missing, the sprite is left alone, but the base
             // show/hide still ran.

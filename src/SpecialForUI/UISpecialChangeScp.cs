@@ -34,10 +34,10 @@ namespace SpecialForUI
             // Read only once here, so a later change to the stored value has no effect until the
             // object starts again.
             _isChange = CheckIsChange();
-            UpDate();
+            ApplyChange();
         }
 
-        protected virtual void UpDate()
+        protected virtual void ApplyChange()
         {
             m_ShowLst.ForEach(a => { a.SetActive(_isChange); });
             m_HideLst.ForEach(a => { a.SetActive(!_isChange); });
