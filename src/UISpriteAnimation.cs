@@ -45,7 +45,7 @@ public class UISpriteAnimation : MonoBehaviour
     /// <summary>
     /// 播放动画
     /// </summary>
-    public void AnimtionPlayOrPause()
+    public void Resume()
     {
         if (!IsPlaying)
         {
@@ -61,7 +61,7 @@ public class UISpriteAnimation : MonoBehaviour
     /// <summary>
     /// Index must lie in 0..FrameCount-1; frame callback runs after the sprite is set.
     /// </summary>
-    private void DrawGuessIndex(int index)
+    private void DrawFrame(int index)
     {
         if (mImage == null)
         {
@@ -81,7 +81,7 @@ public class UISpriteAnimation : MonoBehaviour
     /// <summary>
     /// Plays backward with ping-pong off.
     /// </summary>
-    public void AnimationSetting()
+    public void PlayBackward()
     {
         IsPlaying = true;
         Foward = false;
@@ -125,7 +125,7 @@ public class UISpriteAnimation : MonoBehaviour
     public void Stop()
     {
         mIndex = 0;
-        DrawGuessIndex(mIndex);
+        DrawFrame(mIndex);
         IsPlaying = false;
     }
 
@@ -148,24 +148,24 @@ public class UISpriteAnimation : MonoBehaviour
     {
         mSetNativeSize = setNativeSize;
         mIndex = 0;
-        DrawGuessIndex(mIndex);
+        DrawFrame(mIndex);
         IsPlaying = true;
         Foward = true;
         AutoPlay = true;
         startToEndToStart = false;
     }
 
-    public void ContinueDraw()
+    public void PlayFromStart()
     {
         mIndex = 0;
-        DrawGuessIndex(mIndex);
+        DrawFrame(mIndex);
         Play();
     }
 
     public void MoveLast()
     {
         mIndex = SpriteFrames.Count - 1;
-        DrawGuessIndex(mIndex);
+        DrawFrame(mIndex);
         IsPlaying = false;
     }
 
@@ -248,15 +248,15 @@ public class UISpriteAnimation : MonoBehaviour
                     return;
                 }
             }
-            DrawGuessIndex(mIndex);
+            DrawFrame(mIndex);
         }
     }
 
-    public void InitNotAutoNativeSize(bool setNativeSize = true)
+    public void InitPingPong(bool setNativeSize = true)
     {
         mSetNativeSize = setNativeSize;
         mIndex = 0;
-        DrawGuessIndex(mIndex);
+        DrawFrame(mIndex);
         IsPlaying = true;
         Foward = true;
         AutoPlay = true;

@@ -64,7 +64,7 @@ public class UISpriteAnimationPro : MonoBehaviour
     {
         // With an empty list this becomes -1 and indexing throws.
         mIndex = SpriteFrames.Count - 1;
-        DrawGuessIndex(mIndex);
+        DrawFrame(mIndex);
         IsPlaying = false;
     }
 
@@ -92,7 +92,7 @@ public class UISpriteAnimationPro : MonoBehaviour
     /// <summary>
     /// 播放动画
     /// </summary>
-    public void AnimtionPlayOrPause()
+    public void Resume()
     {
         if (!IsPlaying)
         {
@@ -109,7 +109,7 @@ public class UISpriteAnimationPro : MonoBehaviour
         Foward = false;
     }
 
-    private void DrawGuessIndex(int index)
+    private void DrawFrame(int index)
     {
         if (mImage == null)
         {
@@ -126,10 +126,10 @@ public class UISpriteAnimationPro : MonoBehaviour
         }
     }
 
-    public void ContinueDraw()
+    public void PlayFromStart()
     {
         mIndex = 0;
-        DrawGuessIndex(mIndex);
+        DrawFrame(mIndex);
         Play();
     }
 
@@ -139,7 +139,7 @@ public class UISpriteAnimationPro : MonoBehaviour
     public void Stop()
     {
         mIndex = 0;
-        DrawGuessIndex(mIndex);
+        DrawFrame(mIndex);
         IsPlaying = false;
     }
 
@@ -214,7 +214,7 @@ public class UISpriteAnimationPro : MonoBehaviour
                     return;
                 }
             }
-            DrawGuessIndex(mIndex);
+            DrawFrame(mIndex);
         }
     }
 
@@ -223,11 +223,11 @@ public class UISpriteAnimationPro : MonoBehaviour
         mImage = GetComponent<Image>();
     }
 
-    public void InitNotAutoNativeSize(bool setNativeSize = true)
+    public void Init(bool setNativeSize = true)
     {
         mSetNativeSize = setNativeSize;
         mIndex = 0;
-        DrawGuessIndex(mIndex);
+        DrawFrame(mIndex);
         IsPlaying = true;
         Foward = true;
         AutoPlay = true;

@@ -53,7 +53,7 @@ namespace Game.Tests
             }, 5));
             Assert.Equal(new[] { 0, 1, 2, 1, 0, 1 }, Run<UISpriteAnimation>((a, s, shown) =>
             {
-                a.FPS = 10; a.Loop = true; a.SpriteFrames = s; a.curDelegete = shown.Add; a.InitNotAutoNativeSize();
+                a.FPS = 10; a.Loop = true; a.SpriteFrames = s; a.curDelegete = shown.Add; a.InitPingPong();
             }, 5));
             Assert.Equal(new[] { 1, 2, 1, 0, 1 }, Run<UISpriteAnimationPro>((a, s, shown) =>
             {
