@@ -136,10 +136,10 @@ internal class InfiniteLoopView : MonoBehaviour {
 			for (int i = 0; i < LoginManager.GetInstance().vxe().Length; i++)
 			{
 				string mongolName = LoginManager.GetInstance().vxe()[i].ToString();
-				InfiniteLoopViewItem InfiniteLoopViewItem = m_ItemLst.Find(hero => hero.gameObject.name.CompareTo(mongolName) == 0);
-				if (InfiniteLoopViewItem != null)
+				InfiniteLoopViewItem item = m_ItemLst.Find(hero => hero.gameObject.name.CompareTo(mongolName) == 0);
+				if (item != null)
 				{
-					InfiniteLoopViewItem.SetActiveForNewStatus(true);
+					item.SetActiveForNewStatus(true);
 				}
 			}
 		}
@@ -532,8 +532,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 	/// <returns>current item ratio depth value</returns>
 	protected float GetItemDepthRatio(float offsetIndex, float offsetValue)
 	{
-		float value = m_DepthCurve.Evaluate(offsetIndex + offsetValue);
-		return value;
+		return m_DepthCurve.Evaluate(offsetIndex + offsetValue);
 	}
 
 
@@ -545,8 +544,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 	/// <returns>current item position value</returns>
 	protected float GetItemPosition(float offsetIndex, float offsetValue)
 	{
-		float value = m_PositionCurve.Evaluate(offsetIndex + offsetValue) * _fTotalHorizontalWIdth;
-		return value;
+		return m_PositionCurve.Evaluate(offsetIndex + offsetValue) * _fTotalHorizontalWIdth;
 	}
 
 	/// <summary>
@@ -557,8 +555,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 	/// <returns>current item ratio scale value</returns>
 	protected float GetItemScaleRatio(float offsetIndex, float offsetValue)
 	{
-		float value = m_ScaleCurve.Evaluate(offsetIndex + offsetValue);
-		return value;
+		return m_ScaleCurve.Evaluate(offsetIndex + offsetValue);
 	}
 
 	/// <summary>
