@@ -39,37 +39,37 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
     }
 
     /// <summary>
-    /// Walks from the current item in steps of iD, wrapping at both ends, to the first item whose
+    /// Walks from the current item by step, wrapping at both ends, to the first item whose
     /// column ID differs from the current one; returns -1 when a full lap finds only the current
     /// column.
     /// </summary>
-    private int GetOtherIndex(int iD)
+    private int GetOtherIndex(int step)
     {
-        int index1 = _curItem.GetIndex() + iD;
+        int index = _curItem.GetIndex() + step;
         while (true)
         {
-            if (index1 < 0)
+            if (index < 0)
             {
-                index1 = m_ItemLst.Count - 1;
+                index = m_ItemLst.Count - 1;
             }
-            if (index1 >= m_ItemLst.Count)
+            if (index >= m_ItemLst.Count)
             {
-                index1 = 0;
+                index = 0;
             }
-            if (m_ItemLst[index1].GetID() != _curItem.GetID())
+            if (m_ItemLst[index].GetID() != _curItem.GetID())
             {
                 break;
             }
             // Stepping past the wrap point can skip the end check on the next pass only because
             // the bounds checks run first at the top of the loop.
-            index1 = iD + index1;
-            if (index1 == _curItem.GetIndex())
+            index = step + index;
+            if (index == _curItem.GetIndex())
             {
-                index1 = -1;
+                index = -1;
                 break;
             }
         }
-        return index1;
+        return index;
     }
 
     internal override void SwipperMoveCallback(Vector2 delta)
@@ -112,36 +112,36 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
                 // count has changed.
                 if (_fYAxisValueForPerGroup == null)
                 {
-                    float num = 0f;
-                    float num2 = 0f;
+                    float rowStep = 0f;
+                    float centerValue = 0f;
                     _fYAxisValueForPerGroup = new float[m_iConstraintCount];
                     Vector2 sizeDelta = GetComponent<RectTransform>().sizeDelta;
                     if (m_enSliderFace == Direction.Horizontal)
                     {
                         // Rows sit half of an even share of the height apart, e.g. height 300 with
                         // 3 rows gives a step of 50 around the fixed value.
-                        num = sizeDelta.y / (float)m_iConstraintCount / 2f;
-                        num2 = m_fYFixedValue;
+                        rowStep = sizeDelta.y / (float)m_iConstraintCount / 2f;
+                        centerValue = m_fYFixedValue;
                     }
                     else
                     {
-                        num = sizeDelta.x / (float)m_iConstraintCount / 2f;
-                        num2 = m_fXFixedValue;
+                        rowStep = sizeDelta.x / (float)m_iConstraintCount / 2f;
+                        centerValue = m_fXFixedValue;
                     }
-                    int num3 = 1;
-                    int num4 = m_iConstraintCount / 2;
-                    int num5 = -1;
+                    int firstPair = 1;
+                    int pairCount = m_iConstraintCount / 2;
+                    int slot = -1;
                     // An odd row count puts one row on the fixed value and pairs the rest above
-                    // and below it; an even count leaves the centre empty, so num5 starts at -1.
+                    // and below it; an even count leaves the centre empty, so slot starts at -1.
                     if (m_iConstraintCount % 2 != 0)
                     {
-                        num5 = 0;
-                        _fYAxisValueForPerGroup[0] = num2;
+                        slot = 0;
+                        _fYAxisValueForPerGroup[0] = centerValue;
                     }
-                    for (int i = num3; i <= num4; i++)
+                    for (int i = firstPair; i <= pairCount; i++)
                     {
-                        _fYAxisValueForPerGroup[++num5] = num2 + num * (float)i;
-                        _fYAxisValueForPerGroup[++num5] = num2 - num * (float)i;
+                        _fYAxisValueForPerGroup[++slot] = centerValue + rowStep * (float)i;
+                        _fYAxisValueForPerGroup[++slot] = centerValue - rowStep * (float)i;
                     }
                     // Sorts in descending order so index 0 is the highest offset and matches the
                     // first item of each column.
@@ -153,34 +153,34 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
                 {
                     MongolListHandler();
                 }
-                int num6 = m_ItemLst.Count;
-                if (num6 > 0)
+                int slotCount = m_ItemLst.Count;
+                if (slotCount > 0)
                 {
                     // An odd item count is rounded up so the scroll spacing matches what an even
                     // number of slots would give.
-                    if (m_iConstraintCount > 1 && num6 % 2 != 0)
+                    if (m_iConstraintCount > 1 && slotCount % 2 != 0)
                     {
-                        num6++;
+                        slotCount++;
                     }
                     // Spacing per slot, rounded to four decimals, e.g. 8 items gives 0.125.
-                    _fFactor = (float)Mathf.RoundToInt(1f / (float)num6 * 10000f) * 0.0001f;
+                    _fFactor = (float)Mathf.RoundToInt(1f / (float)slotCount * 10000f) * 0.0001f;
                     // Chosen centre slot: with an even count this is the lower of the two middle
                     // slots, e.g. 3 for 8.
-                    _iCurIndex = num6 / 2;
-                    if (num6 % 2 == 0)
+                    _iCurIndex = slotCount / 2;
+                    if (slotCount % 2 == 0)
                     {
-                        _iCurIndex = num6 / 2 - 1;
+                        _iCurIndex = slotCount / 2 - 1;
                     }
-                    int num7 = 0;
+                    int countIndex = 0;
                     // Walks backwards so the last item gets the highest value, _iCurIndex *
                     // _fFactor, and values fall by one step per item.
                     for (int j = m_ItemLst.Count - 1; j >= 0; j--)
                     {
                         m_ItemLst[j].SetIndex(j);
-                        m_ItemLst[j].SetScrollBarValue(_fFactor * (float)(_iCurIndex - num7));
+                        m_ItemLst[j].SetScrollBarValue(_fFactor * (float)(_iCurIndex - countIndex));
                         m_ItemLst[j].SetActiveForOnlySelectElement(false);
                         m_ItemLst[j].SetInfiniteLoopView(this);
-                        num7++;
+                        countIndex++;
                     }
                     if (m_iConstraintCount > 0)
                     {
@@ -202,11 +202,11 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
                     m_ItemSortedLst = new List<InfiniteLoopViewItem>(m_ItemLst.ToArray());
                     if (m_enSliderFace == Direction.Horizontal)
                     {
-                        _fTotalHorizontalWIdth = m_fXIntervalWidth * (float)num6 / (float)m_iConstraintCount;
+                        _fTotalHorizontalWIdth = m_fXIntervalWidth * (float)slotCount / (float)m_iConstraintCount;
                     }
                     else
                     {
-                        _fTotalHorizontalWIdth = m_fYIntervalWidth * (float)num6 / (float)m_iConstraintCount;
+                        _fTotalHorizontalWIdth = m_fYIntervalWidth * (float)slotCount / (float)m_iConstraintCount;
                     }
                     _curItem = m_ItemLst[m_iStartIndex];
                     // Scroll position that puts the start item at 0.5, the middle of the range.
