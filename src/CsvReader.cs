@@ -59,8 +59,8 @@ public class CsvReader : Mono.Csv.CsvFileCommon, IDisposable
             if (this.currentLine[this.currentPos] == this.Quote)
             {
                 // For example, in "a""b" the pair "" yields one quote, giving a"b.
-                int num = this.currentPos + 1;
-                if (num >= this.currentLine.Length || this.currentLine[num] != this.Quote)
+                int nextPos = this.currentPos + 1;
+                if (nextPos >= this.currentLine.Length || this.currentLine[nextPos] != this.Quote)
                 {
                     break;
                 }
@@ -110,7 +110,7 @@ public class CsvReader : Mono.Csv.CsvFileCommon, IDisposable
                 }
             }
             string item;
-            int num = 0;
+            int columnCount = 0;
             do
             {
                 if (this.currentPos < this.currentLine.Length && this.currentLine[this.currentPos] == this.Quote)
@@ -121,15 +121,15 @@ public class CsvReader : Mono.Csv.CsvFileCommon, IDisposable
                 {
                     item = this.ReadUnquotedColumn();
                 }
-                if (num < columns.Count)
+                if (columnCount < columns.Count)
                 {
-                    columns[num] = item;
+                    columns[columnCount] = item;
                 }
                 else
                 {
                     columns.Add(item);
                 }
-                num++;
+                columnCount++;
                 // currentLine is null when a quoted field ran to end of input. Otherwise step past
                 // the delimiter. A trailing delimiter then yields an empty last column: a, gives
                 // "a" and "".
@@ -140,9 +140,9 @@ public class CsvReader : Mono.Csv.CsvFileCommon, IDisposable
                 this.currentPos++;
             }
             while (this.currentLine != null);
-            if (num < columns.Count)
+            if (columnCount < columns.Count)
             {
-                columns.RemoveRange(num, columns.Count - num);
+                columns.RemoveRange(columnCount, columns.Count - columnCount);
             }
             return true;
         }
@@ -187,15 +187,15 @@ public class CsvReader : Mono.Csv.CsvFileCommon, IDisposable
     /// </summary>
     private string ReadUnquotedColumn()
     {
-        int num = this.currentPos;
+        int startPos = this.currentPos;
         this.currentPos = this.currentLine.IndexOf(this.Delimiter, this.currentPos);
         if (this.currentPos == -1)
         {
             this.currentPos = this.currentLine.Length;
         }
-        if (this.currentPos > num)
+        if (this.currentPos > startPos)
         {
-            return this.currentLine.Substring(num, this.currentPos - num);
+            return this.currentLine.Substring(startPos, this.currentPos - startPos);
         }
         return string.Empty;
     }
