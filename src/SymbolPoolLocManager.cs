@@ -53,11 +53,11 @@ internal class SymbolPoolLocManager : LocManagerBase
   /// </summary>
   public string[] GetSymbolInfo(SymbolType symbol)
   {
-    int num = (int) symbol;
+    int row = (int) symbol;
 
     // Entry order in the returned array is fixed; callers read fields by position, with the
     // shorthand first and the symbol list last.
-    if (num < this.symbolItems.Count)
+    if (row < this.symbolItems.Count)
       return new string[9]
       {
         this.symbolItems[(int) symbol].mShorthand,
@@ -71,7 +71,7 @@ internal class SymbolPoolLocManager : LocManagerBase
         this.symbolItems[(int) symbol].mSymbols
       };
     // Null signals a symbol outside the table.
-    return (string[]) null;
+    return null;
   }
 
   /// <summary>
@@ -107,7 +107,7 @@ internal class SymbolPoolLocManager : LocManagerBase
   {
     if ((int) reel < this.reelProbabilityItems.Count)
       return this.reelProbabilityItems[(int) reel];
-    return (Dragon_ReelProbabilityNewItem) null;
+    return null;
   }
 
   public int GetSymbolCount()
