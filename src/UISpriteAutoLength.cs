@@ -8,8 +8,8 @@ public class UISpriteAutoLength : MonoBehaviour
     private void Update()
     {
         // The Canvas lookup has no effect on the scale.
-        var vv = transform.parent.GetComponent<Canvas>();
-        if (vv)
+        var canvas = transform.parent.GetComponent<Canvas>();
+        if (canvas)
         {
         }
         // The Y scale is set each frame to X times height/width, e.g. 1920x1080 with X 1 gives Y
