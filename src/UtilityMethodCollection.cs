@@ -19,13 +19,11 @@ static class UtilityMethodCollection
 		{
 			// A long count runs 3 s and a short one 0.25 s.
 			float _time = isLong ? UtilityMethodCollection.BIG_WIN_TIME_LONG : UtilityMethodCollection.BIG_WIN_TIME_FAST;
-			DG.Tweening.Tweener tweener =  DOTween.To(() => from, x => {
+			return DOTween.To(() => from, x => {
 				// DOTween passes interpolated long values, so every frame shows a whole formatted
 				// number.
 				target.text = UtilityMethodCollection.ToMoneyString((double)x);
 			}, to, _time);
-
-			return tweener;
 		}
 
 		
@@ -61,10 +59,8 @@ internal static void OpenBankPage(bool IsCashType)
 
 		internal static long ToLong(this float value)
 		{
-			long _res = 0;
 			// The cast truncates toward zero: 2.9f gives 2 and -2.9f gives -2.
-			_res = (long)value;
-			return _res;
+			return (long)value;
 		}
 
   internal static void SetGameFixSpeed(bool isFixSpeed)
@@ -105,11 +101,9 @@ internal static void OpenBankPage(bool IsCashType)
 		
 	  internal static DG.Tweening.Tweener DoImageNumber(this Game17.UIGame17ImageNumberText target, long from, long to, float duration)
 		{
-			DG.Tweening.Tweener tweener =  DOTween.To(() => from, x => {
+			return DOTween.To(() => from, x => {
 				target.text = x.ToString();
 			}, to, duration);
-
-			return tweener;
 		}
 
 	  /// <summary>One linear turn of the target, 360 degrees in a second; onComplete runs when it ends.</summary>
@@ -125,9 +119,7 @@ internal static void OpenBankPage(bool IsCashType)
 
 		internal static long ToLong(this double value)
 		{
-			long _res = 0;
-			_res = (long)value;
-			return _res;
+			return (long)value;
 		}
 
 	  internal static readonly int DEFAULT_COUNT = 3;
