@@ -9,26 +9,26 @@ using UMP;
 /// Queues player log messages and delivers only those whose level equals the chosen level to
 /// subscribers, pumped by a coroutine on the owning MonoBehaviour.
 /// </summary>
-public class ClipDecorator
+public class ClipPlayerLogs
 {
     private MonoBehaviour owner;
     private ClipPlayerDesktop player;
-    private Queue<Logging> messages;
+    private Queue<LogEntry> messages;
     private IEnumerator processRoutine;
     private LoggingCategory logLevel;
-    private event Action<Logging> logReceived;
+    private event Action<LogEntry> logReceived;
 
     /// <summary>
-    /// Returned by GetLastLog and ReadLastLog; nothing here assigns it, so both return an empty
+    /// Returned by GetLastLog; nothing here assigns it, so it returns an empty
     /// string.
     /// </summary>
     private string lastLog = string.Empty;
 
-    internal ClipDecorator(MonoBehaviour owner, ClipPlayerDesktop player)
+    internal ClipPlayerLogs(MonoBehaviour owner, ClipPlayerDesktop player)
     {
         this.owner = owner;
         this.player = player;
-        messages = new Queue<Logging>();
+        messages = new Queue<LogEntry>();
     }
 
     /// <summary>
@@ -40,18 +40,10 @@ public class ClipDecorator
         if (logReceived != null)
         {
             Delegate[] invocationList = logReceived.GetInvocationList();
-            foreach (Action<Logging> listener in invocationList)
+            foreach (Action<LogEntry> listener in invocationList)
             {
                 logReceived -= listener;
             }
-        }
-    }
-
-    public void RemoveListener(Action<Logging> listener)
-    {
-        if (logReceived != null)
-        {
-            logReceived -= listener;
         }
     }
 
@@ -77,7 +69,7 @@ public class ClipDecorator
         }
     }
 
-    public void AddLogListener(Action<Logging> listener)
+    public void AddLogListener(Action<LogEntry> listener)
     {
         logReceived += listener;
     }
@@ -87,7 +79,7 @@ public class ClipDecorator
         return lastLog;
     }
 
-    public void RemoveLogListener(Action<Logging> listener)
+    public void RemoveLogListener(Action<LogEntry> listener)
     {
         if (logReceived != null)
         {
@@ -96,7 +88,7 @@ public class ClipDecorator
     }
 
     /// <summary>
-    /// Clears messages left from a previous session first, so anything queued by Add or Push before
+    /// Clears messages left from a previous session first, so anything queued by Add before
     /// this call is lost.
     /// </summary>
     public void StartListening()
@@ -115,33 +107,28 @@ public class ClipDecorator
     {
         // Dequeue happens before the filter, so a message that does not match is discarded rather
         // than kept for a later level change.
-        Logging logging = messages.Dequeue();
+        LogEntry entry = messages.Dequeue();
         // The match is exact, not a threshold: with the level set to Warning, Error messages are
         // dropped too.
-        if (logging != null && logging.GetLevel() == logLevel && logReceived != null)
+        if (entry != null && entry.GetLevel() == logLevel && logReceived != null)
         {
-            logReceived.Invoke(logging);
+            logReceived.Invoke(entry);
         }
-    }
-
-    public LoggingCategory ReadLogLevel()
-    {
-        return logLevel;
     }
 
     /// <summary>
     /// Returns null when the player has no message, so callers must check before enqueuing.
     /// </summary>
-    private Logging ReadNativeLog()
+    private LogEntry ReadNativeLog()
     {
         string text = player.GetLastLogMessage();
         if (!string.IsNullOrEmpty(text))
         {
-            int num = player.GetLastLogLevel();
+            int nativeLevel = player.GetLastLogLevel();
             LoggingCategory logType = LoggingCategory.Debug;
             // Native level 3 maps to Error and 4 to Warning; every other value, including unknown
             // ones, falls back to Debug.
-            switch (num)
+            switch (nativeLevel)
             {
                 case 3:
                     logType = LoggingCategory.Error;
@@ -150,29 +137,9 @@ public class ClipDecorator
                     logType = LoggingCategory.Warning;
                     break;
             }
-            return new Logging(logType, text);
+            return new LogEntry(logType, text);
         }
         return null;
-    }
-
-    /// <summary>
-    /// Behaves the same as RemoveAllListeners.
-    /// </summary>
-    public void ClearListeners()
-    {
-        if (logReceived != null)
-        {
-            Delegate[] invocationList = logReceived.GetInvocationList();
-            foreach (Action<Logging> listener in invocationList)
-            {
-                logReceived -= listener;
-            }
-        }
-    }
-
-    public void AddListener(Action<Logging> listener)
-    {
-        logReceived += listener;
     }
 
     /// <summary>
@@ -180,59 +147,12 @@ public class ClipDecorator
     /// </summary>
     internal void Add(LoggingCategory level, string message)
     {
-        messages.Enqueue(new Logging(level, message));
+        messages.Enqueue(new LogEntry(level, message));
     }
 
     public LoggingCategory GetLogLevel()
     {
         return logLevel;
-    }
-
-    /// <summary>
-    /// Behaves the same as Add.
-    /// </summary>
-    internal void Push(LoggingCategory level, string message)
-    {
-        messages.Enqueue(new Logging(level, message));
-    }
-
-    public void ChangeLogLevel(LoggingCategory level)
-    {
-        logLevel = level;
-    }
-
-    /// <summary>
-    /// Behaves the same as StartListening.
-    /// </summary>
-    public void RestartListening()
-    {
-        messages.Clear();
-        if (processRoutine != null)
-        {
-            owner.StopCoroutine(processRoutine);
-        }
-        processRoutine = ProcessQueue();
-        owner.StartCoroutine(processRoutine);
-    }
-
-    /// <summary>
-    /// Behaves the same as FlushMessages.
-    /// </summary>
-    public void Flush()
-    {
-        if (processRoutine != null)
-        {
-            owner.StopCoroutine(processRoutine);
-        }
-        while (messages.Count > 0)
-        {
-            DispatchNext();
-        }
-    }
-
-    public string ReadLastLog()
-    {
-        return lastLog;
     }
 
     /// <summary>
@@ -245,10 +165,10 @@ public class ClipDecorator
         {
             // Only one native message is fetched per pass, so a burst of messages between frames
             // is seen as just the latest one the player reports.
-            Logging logging = ReadNativeLog();
-            if (logging != null)
+            LogEntry entry = ReadNativeLog();
+            if (entry != null)
             {
-                messages.Enqueue(logging);
+                messages.Enqueue(entry);
             }
             if (messages.Count > 0)
             {
@@ -264,15 +184,10 @@ public class ClipDecorator
     /// <summary>
     /// Immutable log entry: level and message are set only through the constructor.
     /// </summary>
-    public class Logging
+    public class LogEntry
     {
         private string message;
         private LoggingCategory level;
-
-        public LoggingCategory ReadLevel()
-        {
-            return level;
-        }
 
         public string GetMessage()
         {
@@ -289,7 +204,7 @@ public class ClipDecorator
             return level;
         }
 
-        public Logging(LoggingCategory level, string message)
+        public LogEntry(LoggingCategory level, string message)
         {
             SetMessage(message);
             SetLevel(level);
@@ -299,19 +214,13 @@ public class ClipDecorator
         {
             level = value;
         }
-
-        public string ReadMessage()
-        {
-            return message;
-        }
     }
 }
 
 /// <summary>
-/// Chooses the native player for the current platform and forwards every call to it. Many members
-/// exist under two names with the same behaviour.
+/// Chooses the native player for the current platform and forwards every call to it.
 /// </summary>
-public class ClipLogger : IClipPlayer, IClipAudioTracks, IClipSpuTracks
+public class ClipMediaPlayer : IClipPlayer, IClipAudioTracks, IClipSpuTracks
 {
     private object nativePlayer;
     private IClipPlayer player;
@@ -327,7 +236,7 @@ public class ClipLogger : IClipPlayer, IClipAudioTracks, IClipSpuTracks
     /// Clones another instance: builds a new native player with the source's rendering objects and
     /// options, then copies data source, events, mute, volume and playback rate.
     /// </summary>
-    public ClipLogger(MonoBehaviour owner, ClipLogger source)
+    public ClipMediaPlayer(MonoBehaviour owner, ClipMediaPlayer source)
         : this(owner, source.GetRenderingObjects(), source.GetOptions())
     {
         // A null or empty data source is not copied, so the new player starts without one.
@@ -346,45 +255,9 @@ public class ClipLogger : IClipPlayer, IClipAudioTracks, IClipSpuTracks
         player.SetPlaybackRate(source.GetPlaybackRate());
     }
 
-    public float ReadPlaybackRate()
-    {
-        return player.GetPlaybackRate();
-    }
-
-    public bool LoadSubtitleFile(Uri path)
-    {
-        if (spuTracks != null)
-        {
-            return spuTracks.SetSubtitleFile(path);
-        }
-        return false;
-    }
-
-    public void ChangeSpuTrack(ClipTrackInfo track)
-    {
-        if (spuTracks != null)
-        {
-            spuTracks.SetSpuTrack(track);
-        }
-    }
-
-    public ClipTrackInfo[] ReadSpuTracks()
-    {
-        if (spuTracks != null)
-        {
-            return spuTracks.GetSpuTracks();
-        }
-        return null;
-    }
-
     public int GetFramesCounter()
     {
         return player.GetFramesCounter();
-    }
-
-    public void RegisterListener(IClipListener listener)
-    {
-        player.AddMediaListener(listener);
     }
 
     public int GetVolume()
@@ -407,16 +280,6 @@ public class ClipLogger : IClipPlayer, IClipAudioTracks, IClipSpuTracks
         return player.GetDataSource();
     }
 
-    public object ReadStateValue()
-    {
-        return player.GetStateValue();
-    }
-
-    public ClipPlayerState ReadState()
-    {
-        return player.GetState();
-    }
-
     public void Pause()
     {
         player.Pause();
@@ -437,24 +300,9 @@ public class ClipLogger : IClipPlayer, IClipAudioTracks, IClipSpuTracks
         player.Release();
     }
 
-    public int ReadVolume()
-    {
-        return player.GetVolume();
-    }
-
     public ClipOptions GetOptions()
     {
         return player.GetOptions();
-    }
-
-    public ClipEventManager ReadEventManager()
-    {
-        return player.GetEventManager();
-    }
-
-    public void ChangePlaybackRate(float rate)
-    {
-        player.SetPlaybackRate(rate);
     }
 
     public bool IsBuffering()
@@ -467,49 +315,16 @@ public class ClipLogger : IClipPlayer, IClipAudioTracks, IClipSpuTracks
         return player.IsReady();
     }
 
-    public string ReadInfo(bool detailed)
-    {
-        return player.GetInfo(detailed);
-    }
-
-    public ClipLogger(MonoBehaviour owner, GameObject[] renderingObjects)
+    public ClipMediaPlayer(MonoBehaviour owner, GameObject[] renderingObjects)
         : this(owner, renderingObjects, null)
     {
     }
 
-    public void StopPlayback(bool deleteTarget)
-    {
-        player.Stop(deleteTarget);
-    }
-
-    public void ChangeRenderingObjects(GameObject[] renderingObjects)
-    {
-        player.SetRenderingObjects(renderingObjects);
-    }
-
     public long Length => player.Length;
-
-    public ClipOptions ReadOptions()
-    {
-        return player.GetOptions();
-    }
 
     public void SetRenderingObjects(GameObject[] renderingObjects)
     {
         player.SetRenderingObjects(renderingObjects);
-    }
-
-    public void ChangeAudioTrack(ClipTrackInfo track)
-    {
-        if (audioTracks != null)
-        {
-            audioTracks.SetAudioTrack(track);
-        }
-    }
-
-    public void UnregisterListener(IClipListener listener)
-    {
-        player.RemoveMediaListener(listener);
     }
 
     /// <summary>
@@ -532,11 +347,6 @@ public class ClipLogger : IClipPlayer, IClipAudioTracks, IClipSpuTracks
     public float GetFrameRate()
     {
         return player.GetFrameRate();
-    }
-
-    public void ChangeMute(bool mute)
-    {
-        player.SetMute(mute);
     }
 
     public float GetPosition()
@@ -572,19 +382,9 @@ public class ClipLogger : IClipPlayer, IClipAudioTracks, IClipSpuTracks
         return null;
     }
 
-    public long ReadLength()
-    {
-        return player.Length;
-    }
-
     public ClipEventManager GetEventManager()
     {
         return player.GetEventManager();
-    }
-
-    public int ReadFramesCounter()
-    {
-        return player.GetFramesCounter();
     }
 
     public ClipTrackInfo GetSpuTrack()
@@ -609,29 +409,9 @@ public class ClipLogger : IClipPlayer, IClipAudioTracks, IClipSpuTracks
         return player.GetInfo(detailed);
     }
 
-    public void ChangeVolume(int volume)
-    {
-        player.SetVolume(volume);
-    }
-
-    public bool StartPlayback()
-    {
-        return player.Play();
-    }
-
     public ClipPlayerState GetState()
     {
         return player.GetState();
-    }
-
-    public void ChangeTime(long time)
-    {
-        player.SetTime(time);
-    }
-
-    public bool ReadIsBuffering()
-    {
-        return player.IsBuffering();
     }
 
     public void Prepare()
@@ -653,11 +433,6 @@ public class ClipLogger : IClipPlayer, IClipAudioTracks, IClipSpuTracks
         return player.Play();
     }
 
-    public void PausePlayback()
-    {
-        player.Pause();
-    }
-
     public void SetAudioTrack(ClipTrackInfo track)
     {
         if (audioTracks != null)
@@ -671,16 +446,11 @@ public class ClipLogger : IClipPlayer, IClipAudioTracks, IClipSpuTracks
         player.SetPosition(position);
     }
 
-    public GameObject[] ReadRenderingObjects()
-    {
-        return player.GetRenderingObjects();
-    }
-
     /// <summary>
     /// On a platform not listed below, nativePlayer stays null, player is never set, and every
     /// forwarded call then throws NullReferenceException.
     /// </summary>
-    public ClipLogger(MonoBehaviour owner, GameObject[] renderingObjects, ClipOptions options)
+    public ClipMediaPlayer(MonoBehaviour owner, GameObject[] renderingObjects, ClipOptions options)
     {
         switch (UMPSettings.GetPlatform())
         {
@@ -747,11 +517,6 @@ public class ClipLogger : IClipPlayer, IClipAudioTracks, IClipSpuTracks
         }
     }
 
-    public int ReadVideoWidth()
-    {
-        return player.GetVideoWidth();
-    }
-
     public void SetDataSource(string path)
     {
         player.SetDataSource(path);
@@ -762,53 +527,14 @@ public class ClipLogger : IClipPlayer, IClipAudioTracks, IClipSpuTracks
         return player.GetMute();
     }
 
-    public bool ReadIsPlaying()
-    {
-        return player.IsPlaying();
-    }
-
     public byte[] GetFramePixels()
     {
         return player.GetFramePixels();
     }
 
-    public void ChangeDataSource(string path)
-    {
-        player.SetDataSource(path);
-    }
-
-    public int ReadVideoHeight()
-    {
-        return player.GetVideoHeight();
-    }
-
-    public void ChangePosition(float position)
-    {
-        player.SetPosition(position);
-    }
-
-    public ClipTrackInfo[] ReadAudioTracks()
-    {
-        if (audioTracks != null)
-        {
-            return audioTracks.GetAudioTracks();
-        }
-        return null;
-    }
-
-    public void ReleasePlayer()
-    {
-        player.Release();
-    }
-
     public GameObject[] GetRenderingObjects()
     {
         return player.GetRenderingObjects();
-    }
-
-    public void StopPlayback()
-    {
-        Stop(true);
     }
 
     /// <summary>
@@ -820,26 +546,6 @@ public class ClipLogger : IClipPlayer, IClipAudioTracks, IClipSpuTracks
         return nativePlayer;
     }
 
-    public float ReadFrameRate()
-    {
-        return player.GetFrameRate();
-    }
-
-    public float ReadPosition()
-    {
-        return player.GetPosition();
-    }
-
-    public Vector2 ReadVideoSize()
-    {
-        return new Vector2((float)GetVideoWidth(), (float)GetVideoHeight());
-    }
-
-    public string ReadDataSource()
-    {
-        return player.GetDataSource();
-    }
-
     public long GetTime()
     {
         return player.GetTime();
@@ -848,21 +554,6 @@ public class ClipLogger : IClipPlayer, IClipAudioTracks, IClipSpuTracks
     public void SetMute(bool mute)
     {
         player.SetMute(mute);
-    }
-
-    public long ReadTime()
-    {
-        return player.GetTime();
-    }
-
-    public bool ReadMute()
-    {
-        return player.GetMute();
-    }
-
-    public bool ReadIsReady()
-    {
-        return player.IsReady();
     }
 
     public void SetTime(long time)
@@ -879,25 +570,6 @@ public class ClipLogger : IClipPlayer, IClipAudioTracks, IClipSpuTracks
         return null;
     }
 
-    public byte[] ReadFramePixels()
-    {
-        return player.GetFramePixels();
-    }
-
-    public void PreparePlayer()
-    {
-        player.Prepare();
-    }
-
-    public ClipTrackInfo ReadAudioTrack()
-    {
-        if (audioTracks != null)
-        {
-            return audioTracks.GetAudioTrack();
-        }
-        return null;
-    }
-
     public void RemoveMediaListener(IClipListener listener)
     {
         player.RemoveMediaListener(listener);
@@ -906,20 +578,6 @@ public class ClipLogger : IClipPlayer, IClipAudioTracks, IClipSpuTracks
     public void SetVolume(int volume)
     {
         player.SetVolume(volume);
-    }
-
-    public ClipTrackInfo ReadSpuTrack()
-    {
-        if (spuTracks != null)
-        {
-            return spuTracks.GetSpuTrack();
-        }
-        return null;
-    }
-
-    public object ReadPlayer()
-    {
-        return nativePlayer;
     }
 
     public int GetVideoHeight()
