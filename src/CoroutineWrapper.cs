@@ -32,8 +32,8 @@ public class CoroutineWrapper<resultType>
                     // with result at its default and strErrMsg null.
                     if (finishDelegate != null)
                     {
-                        CoroutineResult _newRt = new CoroutineResult();
-                        finishDelegate(_newRt);
+                        CoroutineResult emptyResult = new CoroutineResult();
+                        finishDelegate(emptyResult);
                     }
                     break;
                 }
