@@ -22,7 +22,7 @@ internal class SymbolPoolLocManager : LocManagerBase
     return "xx";
   }
 
-  internal override string GetText(int id, t language)
+  internal override string GetText(int id, LanguageType language)
   {
     // Text ids are matched by mID, not by position, so gaps in the table are allowed.
     int index = this.languageItems.FindIndex(item => item.mID == id);
@@ -30,11 +30,11 @@ internal class SymbolPoolLocManager : LocManagerBase
     {
       switch (language)
       {
-        case t.KEY_EN:
+        case LanguageType.KEY_EN:
           return this.languageItems[index].enValue;
-        case t.KEY_TH:
+        case LanguageType.KEY_TH:
           return this.languageItems[index].thValue;
-        case t.KEY_IN:
+        case LanguageType.KEY_IN:
           return this.languageItems[index].inValue;
       }
     }
@@ -53,11 +53,11 @@ internal class SymbolPoolLocManager : LocManagerBase
   /// </summary>
   public string[] GetSymbolInfo(SymbolType symbol)
   {
-    int num = (int) symbol;
+    int row = (int) symbol;
 
     // Entry order in the returned array is fixed; callers read fields by position, with the
     // shorthand first and the symbol list last.
-    if (num < this.symbolItems.Count)
+    if (row < this.symbolItems.Count)
       return new string[9]
       {
         this.symbolItems[(int) symbol].mShorthand,
@@ -71,7 +71,7 @@ internal class SymbolPoolLocManager : LocManagerBase
         this.symbolItems[(int) symbol].mSymbols
       };
     // Null signals a symbol outside the table.
-    return (string[]) null;
+    return null;
   }
 
   /// <summary>
@@ -107,7 +107,7 @@ internal class SymbolPoolLocManager : LocManagerBase
   {
     if ((int) reel < this.reelProbabilityItems.Count)
       return this.reelProbabilityItems[(int) reel];
-    return (Dragon_ReelProbabilityNewItem) null;
+    return null;
   }
 
   public int GetSymbolCount()
