@@ -40,7 +40,7 @@ public partial class Boot
     public void Restart()
     {
         GameSocketManager.CloseSocket();
-        mn.bas(mn.sn);
+        PageManager.ClosePage(PageManager.WaitTipsPagePath);
         ClientStateMachine.ChangeState("CStateLaunch");
     }
 }

@@ -133,7 +133,7 @@ public partial class Boot : LMMonoSingleton<Boot>
         // just logged.
         if (e.Message.Notification != null && e.Message.Notification.Body != null && e.Message.Notification.Body != string.Empty)
         {
-            GameObject page = mn.bax(mn.sz, false);
+            GameObject page = PageManager.bax(PageManager.NotificationTopTipsPagePath, false);
             if (page != null)
             {
                 NotificationTopTipsPage notificationJump = page.GetComponent<NotificationTopTipsPage>();
@@ -323,9 +323,9 @@ public partial class Boot : LMMonoSingleton<Boot>
         {
             // Opens the waiting page only if it is not cached already, so two copies are never
             // stacked.
-            if (!mn.bat(System.IO.Path.GetFileName(mn.sn)))
+            if (!PageManager.IsPageOpen(System.IO.Path.GetFileName(PageManager.WaitTipsPagePath)))
             {
-                mn.bax(mn.sn, false);
+                PageManager.bax(PageManager.WaitTipsPagePath, false);
             }
             GameSocketManager.isReconnect = true;
         }
@@ -336,7 +336,7 @@ public partial class Boot : LMMonoSingleton<Boot>
         // On the login screen the waiting page is removed whether or not the connection succeeded.
         if (ClientStateMachine.GetLastState() == "CStateLogin")
         {
-            mn.bas(mn.sn);
+            PageManager.ClosePage(PageManager.WaitTipsPagePath);
         }
 
         if (success)
@@ -378,7 +378,7 @@ public partial class Boot : LMMonoSingleton<Boot>
     //http请求回调
     private void OnPostData(string data)
     {
-        GameObject page = mn.bax(mn.sq, false);
+        GameObject page = PageManager.bax(PageManager.AnnouncementPagePath, false);
         if (page != null)
         {
             UIAnnouncementPage accountPage = page.GetComponent<UIAnnouncementPage>();

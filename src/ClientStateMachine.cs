@@ -44,7 +44,7 @@ public class ClientStateMachine {
             if (enterbody != null) {
                 string gameid = enterbody.gameid;
                 if (!LMMonoSingleton<GameManager>.GetInstance().IsHaveGame(gameid)) {
-                    mn.bas(mn.sn);
+                    PageManager.ClosePage(PageManager.WaitTipsPagePath);
                     string text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_LOAD_SCENE_ERROR);
                     text = text.Replace("{GAMENAME}", mr.bee(gameid));
                     text = text.Replace("{HC}", "\n");
@@ -74,7 +74,7 @@ public class ClientStateMachine {
             if (enterbody != null) {
                 string gameid = enterbody.gameid;
                 if (!LMMonoSingleton<GameManager>.GetInstance().IsHaveGame(gameid)) {
-                    mn.bas(mn.sn);
+                    PageManager.ClosePage(PageManager.WaitTipsPagePath);
                     string text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_LOAD_SCENE_ERROR);
                     text = text.Replace("{GAMENAME}", mr.bee(gameid));
                     text = text.Replace("{HC}", "\n");

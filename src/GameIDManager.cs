@@ -292,7 +292,7 @@ public class GameIDManager : MonoBehaviour
 			UIGame40Root.GetInstance().ShowTips(LocManager.GetInstance().GetText(KEY.KEY_LOTTERY_BET_EMPTY));
 			return;
 		}
-		mn.uyx(matchid.CMD_GAME_MESSAGE, "40", SUBCMD_SEND_BET, JsonUtility.ToJson(bet));
+		PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, "40", SUBCMD_SEND_BET, JsonUtility.ToJson(bet));
 	}
 
 	/// <summary>

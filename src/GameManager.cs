@@ -31,12 +31,12 @@ public partial class GameManager : LMMonoSingleton<GameManager>
         switch (type)
         {
             case ENMESSAGETYPE.enType_Box:
-                if (mn.bau().CompareTo(mn.zt()) == 0)
-                    mn.bas(mn.zt());
+                if (PageManager.GetTopPageName().CompareTo(PageManager.GetMessageBoxPagePath()) == 0)
+                    PageManager.ClosePage(PageManager.GetMessageBoxPagePath());
                 break;
             case ENMESSAGETYPE.enType_Tip:
-                if (mn.bau().CompareTo(mn.zx()) == 0)
-                    mn.bas(mn.zx());
+                if (PageManager.GetTopPageName().CompareTo(PageManager.GetTipsPagePath()) == 0)
+                    PageManager.ClosePage(PageManager.GetTipsPagePath());
                 break;
             default:
                 break;
@@ -84,8 +84,8 @@ public partial class GameManager : LMMonoSingleton<GameManager>
     {
         // The page is closed before it is opened again, so its content and callback are set afresh
         // each time.
-        mn.bas(mn.zt());
-        GameObject gameObject = mn.bax(mn.zt(), false);
+        PageManager.ClosePage(PageManager.GetMessageBoxPagePath());
+        GameObject gameObject = PageManager.bax(PageManager.GetMessageBoxPagePath(), false);
         if (gameObject != null)
         {
             UIMessageBoxPage uiMsgBox = gameObject.GetComponent<UIMessageBoxPage>();
@@ -101,12 +101,12 @@ public partial class GameManager : LMMonoSingleton<GameManager>
     /// </summary>
     private static void OnMessageCallBack(GAME_MSGBOX_BTN_TYPE msgBox)
     {
-        mn.bas(mn.zt());
+        PageManager.ClosePage(PageManager.GetMessageBoxPagePath());
     }
 
     private static void ShowTip(string keyValue)
     {
-        GameObject gameObject = mn.bax(mn.zx(), false);
+        GameObject gameObject = PageManager.bax(PageManager.GetTipsPagePath(), false);
         if (gameObject != null)
         {
             UITipsPage uiTip = gameObject.GetComponent<UITipsPage>();

@@ -242,7 +242,7 @@ public static partial class GameSocketManager
                     }
                     if (ClientStateMachine.GetLastState() == "CStateHome")
                     {
-                        mn.bas(mn.sn);
+                        PageManager.ClosePage(PageManager.WaitTipsPagePath);
                     }
                 }
                 isReconnect = false;
@@ -258,7 +258,7 @@ public static partial class GameSocketManager
         {
             if (ClientStateMachine.GetLastState() == "CStateLogin")
             {
-                GameObject obj = mn.bax(mn.zx(), false);
+                GameObject obj = PageManager.bax(PageManager.GetTipsPagePath(), false);
                 if (obj != null)
                 {
                     UITipsPage page = obj.GetComponent<UITipsPage>();
@@ -317,7 +317,7 @@ public static partial class GameSocketManager
     {
         if (ClientStateMachine.GetLastState() == "CStateLogin")
         {
-            GameObject obj = mn.bax(mn.zx(), false);
+            GameObject obj = PageManager.bax(PageManager.GetTipsPagePath(), false);
             if (obj != null)
             {
                 UITipsPage page = obj.GetComponent<UITipsPage>();
@@ -560,7 +560,7 @@ public static partial class GameSocketManager
                 {
                     Debug.LogError("goToLogin:" + goToLogin + ":" + Time.realtimeSinceStartup);
                     bNeedReConnect = false;
-                    mn.bas(mn.sn);
+                    PageManager.ClosePage(PageManager.WaitTipsPagePath);
                     ClientStateMachine.ChangeState("CStateLogin", false);
                 }
                 return;
@@ -585,7 +585,7 @@ public static partial class GameSocketManager
                     {
                         if ("CStateLogin" != ClientStateMachine.GetLastState())
                         {
-                            mn.bas(mn.sn);
+                            PageManager.ClosePage(PageManager.WaitTipsPagePath);
                             LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE);
 
                             ClientStateMachine.ChangeState("CStateLogin", false);
@@ -610,9 +610,9 @@ public static partial class GameSocketManager
                 && ClientStateMachine.GetLastState() != "CStateLogin")
             {
                 // Return to the main page while reconnecting.
-                if (!mn.bat(System.IO.Path.GetFileName(mn.sn)))
+                if (!PageManager.IsPageOpen(System.IO.Path.GetFileName(PageManager.WaitTipsPagePath)))
                 {
-                    mn.bax(mn.sn, false);
+                    PageManager.bax(PageManager.WaitTipsPagePath, false);
                 }
                 Debug.Log("lastGetHeartBeatTime" + lastGetHeartBeatTime + ":" + Time.realtimeSinceStartup);
                 StartReconnect(true);

@@ -31,7 +31,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     /// <summary>Asks to enter a room of a game; takeCoin -1 takes what the room asks for.</summary>
     public void EnterRoomRequest(string gameId, string roomId, long takeCoin)
     {
-        mn.bax(mn.sn, false);
+        PageManager.bax(PageManager.WaitTipsPagePath, false);
         CS_CMD_ROOM_ENTER request = new CS_CMD_ROOM_ENTER();
         request.cmd = (int)matchid.CMD_ROOM_ENTER;
         request.body = new CS_CMD_ROOM_ENTER_body();
@@ -126,7 +126,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     /// <summary>An entered room is kept (its game's root is told of its new status) and its game's scene loaded; a refusal shows the server's error.</summary>
     private void OnRoomEnter(JsonTextMessage message)
     {
-        mn.bas(mn.sn);
+        PageManager.ClosePage(PageManager.WaitTipsPagePath);
         SC_CMD_ROOM_ENTER response = message.Parse<SC_CMD_ROOM_ENTER>();
         if (response.body.result)
         {

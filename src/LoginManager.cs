@@ -124,8 +124,8 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
         }
         else
         {
-          mn.bas(mn.sn);
-          GameObject boxObject = mn.bax(mn.zt(), false);
+          PageManager.ClosePage(PageManager.WaitTipsPagePath);
+          GameObject boxObject = PageManager.bax(PageManager.GetMessageBoxPagePath(), false);
           if (boxObject != null)
           {
             UIMessageBoxPage box = boxObject.GetComponent<UIMessageBoxPage>();
@@ -139,7 +139,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
               }
               else
               {
-                mn.bas(mn.zt());
+                PageManager.ClosePage(PageManager.GetMessageBoxPagePath());
                 GameManager.ShowInfoBox(response.body.errmsg, GameManager.ENMESSAGETYPE.enType_Box, string.Empty);
               }
             }
@@ -234,7 +234,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     public void vyl(string gameId)
     {
-      mn.bax(mn.sn, false);
+      PageManager.bax(PageManager.WaitTipsPagePath, false);
       CS_CMD_QUERY_CURRENTFIXROOM request = new CS_CMD_QUERY_CURRENTFIXROOM();
       request.cmd = 46;
       request.body = new CS_CMD_QUERY_CURRENTFIXROOM_body();
@@ -247,7 +247,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
     {
       Debug.LogError("APPiD:" + UnityEngine.Application.identifier);
       LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
-      mn.bax(mn.sn, false);
+      PageManager.bax(PageManager.WaitTipsPagePath, false);
       CS_CMD_LOGIN request = new CS_CMD_LOGIN();
       request.cmd = 1;
       request.body = new CS_CMD_LOGIN_body();
@@ -323,7 +323,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
     public void vyj()
     {
       LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
-      mn.bax(mn.sm, false);
+      PageManager.bax(PageManager.NetTipsPagePath, false);
       CS_GET_URL_AD cs_GET_URL_AD = new CS_GET_URL_AD();
       cs_GET_URL_AD.appId = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
       cs_GET_URL_AD.cmd = 83;
@@ -342,7 +342,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       Debug.LogError("applicationFocus:" + hasFocus + ":" + focusTime + ":" + Time.realtimeSinceStartup);
       if (hasFocus && focusTime > 0f && Time.realtimeSinceStartup - focusTime > 200f && ClientStateMachine.GetLastState() != "CStateLogin")
       {
-        mn.bax(mn.sm, false);
+        PageManager.bax(PageManager.NetTipsPagePath, false);
       }
     }
 
@@ -422,7 +422,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
     {
       Debug.LogError("APPiD:" + UnityEngine.Application.identifier);
       LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
-      mn.bax(mn.sn, false);
+      PageManager.bax(PageManager.WaitTipsPagePath, false);
       CS_CMD_LOGIN request = new CS_CMD_LOGIN();
       request.cmd = 1;
       request.body = new CS_CMD_LOGIN_body();
@@ -485,7 +485,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
     public void bxp()
     {
       LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
-      mn.bax(mn.sm, false);
+      PageManager.bax(PageManager.NetTipsPagePath, false);
       CS_GET_URL_AD cs_GET_URL_AD = new CS_GET_URL_AD();
       cs_GET_URL_AD.appId = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
       cs_GET_URL_AD.cmd = 83;
@@ -620,7 +620,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     public void bxq(string account, string password, string email, string phone)
     {
-      mn.bax(mn.sn, false);
+      PageManager.bax(PageManager.WaitTipsPagePath, false);
       registerAccount = account;
       registerPassword = password;
       CS_CMD_REGISTER request = new CS_CMD_REGISTER();
@@ -698,7 +698,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     public void vyk(string account, string password, string email, string phone)
     {
-      mn.bax(mn.sn, false);
+      PageManager.bax(PageManager.WaitTipsPagePath, false);
       registerAccount = account;
       registerPassword = password;
       CS_CMD_REGISTER request = new CS_CMD_REGISTER();
@@ -729,7 +729,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     public void bxr(string gameId)
     {
-      mn.bax(mn.sn, false);
+      PageManager.bax(PageManager.WaitTipsPagePath, false);
       CS_CMD_QUERY_CURRENTFIXROOM request = new CS_CMD_QUERY_CURRENTFIXROOM();
       request.cmd = 46;
       request.body = new CS_CMD_QUERY_CURRENTFIXROOM_body();
@@ -760,7 +760,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     private void OnUpdateConfirmed(GAME_MSGBOX_BTN_TYPE result)
     {
-      mn.bas(mn.zt());
+      PageManager.ClosePage(PageManager.GetMessageBoxPagePath());
       UnityEngine.Application.OpenURL(updateUrl);
     }
 
@@ -796,7 +796,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     private void ShowAnnouncement(string text)
     {
-      GameObject pageObject = mn.bax(mn.sq, false);
+      GameObject pageObject = PageManager.bax(PageManager.AnnouncementPagePath, false);
       if (pageObject != null)
       {
         UIAnnouncementPage page = pageObject.GetComponent<UIAnnouncementPage>();
@@ -823,14 +823,14 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     private void OnGetUrlAd(JsonTextMessage message)
     {
-      mn.bas(mn.sm);
+      PageManager.ClosePage(PageManager.NetTipsPagePath);
       if (message != null)
       {
         SC_GET_URL_AD response = JsonUtility.FromJson<SC_GET_URL_AD>(message.Json);
         isGetAdUrl = true;
         if (response.isShow && response.url != null && response.url != string.Empty)
         {
-          GameObject adObject = mn.bax(mn.sy, false);
+          GameObject adObject = PageManager.bax(PageManager.UrlAdsPagePath, false);
           if (adObject != null)
           {
             adObject.GetComponent<UIUrlAds>().LoadUrl(response.url);
@@ -846,13 +846,13 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     private void OnRegister(JsonTextMessage message)
     {
-      mn.bas(mn.sn);
+      PageManager.ClosePage(PageManager.WaitTipsPagePath);
       if (message != null)
       {
         SC_CMD_REGISTER response = message.Parse<SC_CMD_REGISTER>();
         if (response.body.result)
         {
-          GameObject tipsObject = mn.bax(mn.zx(), false);
+          GameObject tipsObject = PageManager.bax(PageManager.GetTipsPagePath(), false);
           if (tipsObject != null)
           {
             UITipsPage tips = tipsObject.GetComponent<UITipsPage>();
@@ -861,7 +861,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
               tips.ShowUITips(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_REGISTER_SUCCESS), 1f);
             }
           }
-          mn.bas(mn.si);
+          PageManager.ClosePage(PageManager.RegisterPagePath);
           PlayerPrefs.SetString(mr.wv, registerAccount);
           PlayerPrefs.SetString(mr.ww, registerPassword);
           UILoginPage.GetInstance().OnLoginError(registerAccount, registerPassword);
@@ -886,13 +886,13 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     private void OnGameList(JsonTextMessage message)
     {
-      mn.bas(mn.sm);
+      PageManager.ClosePage(PageManager.NetTipsPagePath);
       if (message != null)
       {
         SC_CMD_GAMELIST response = JsonUtility.FromJson<SC_CMD_GAMELIST>(message.Json);
         if (response != null)
         {
-          mn.bas(mn.sn);
+          PageManager.ClosePage(PageManager.WaitTipsPagePath);
           mGameListBody = response.body;
           if (!bwv())
           {
@@ -939,7 +939,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     private void OnQueryCurrentFixRoom(JsonTextMessage message)
     {
-      mn.bas(mn.sn);
+      PageManager.ClosePage(PageManager.WaitTipsPagePath);
       if (message != null)
       {
         SC_CMD_QUERY_CURRENTFIXROOM response = JsonUtility.FromJson<SC_CMD_QUERY_CURRENTFIXROOM>(message.Json);

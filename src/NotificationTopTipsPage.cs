@@ -32,7 +32,7 @@ public class NotificationTopTipsPage : MonoBehaviour {
             closeTime = -1;
             var tweener = mRootImage.rectTransform.DOAnchorPosY(0, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad);
             tweener.OnComplete(() => {
-                mn.bas(mn.sz);
+                PageManager.ClosePage(PageManager.NotificationTopTipsPagePath);
             });
         }
     }
@@ -49,7 +49,7 @@ public class NotificationTopTipsPage : MonoBehaviour {
         SoundManager.GetInstance().PlaySound(SoundManager.BET_CLICK);
         var tweener = mRootImage.rectTransform.DOAnchorPosY(0, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad);
         tweener.OnComplete(() => {
-            mn.bas(mn.sz);
+            PageManager.ClosePage(PageManager.NotificationTopTipsPagePath);
         });
     }
 

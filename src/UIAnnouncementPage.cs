@@ -29,7 +29,7 @@ public class UIAnnouncementPage : MonoBehaviour
         Debug.Log("关闭公告");
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.GameAudioType.HALL_OK);
 
-        mn.bas(mn.sq);
+        PageManager.ClosePage(PageManager.AnnouncementPagePath);
     }
 
     private void OnEnable()
@@ -41,7 +41,7 @@ public class UIAnnouncementPage : MonoBehaviour
 
     public void RequestRulesNews()
     {
-        mn.bax(mn.sn, false);
+        PageManager.bax(PageManager.WaitTipsPagePath, false);
         CS_CMD_RULES_NEWS msg = new CS_CMD_RULES_NEWS();
         msg.cmd = 66;
         msg.body = new CS_CMD_RULES_NEWS_body();
@@ -78,8 +78,8 @@ public class UIAnnouncementPage : MonoBehaviour
         Debug.Log("关闭公告");
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.GameAudioType.HALL_OK);
 
-        mn.bas(mn.sq);
-        mn.bax(mn.sn, false);
+        PageManager.ClosePage(PageManager.AnnouncementPagePath);
+        PageManager.bax(PageManager.WaitTipsPagePath, false);
 
         // If lobby info is already loaded, go straight into the game. Otherwise request the player
         // profile first.
@@ -107,7 +107,7 @@ public class UIAnnouncementPage : MonoBehaviour
     public void OnRulesNewsReceived(JsonTextMessage rmsg)
     {
         // The loading page closes even when no message arrived.
-        mn.bas(mn.sn);
+        PageManager.ClosePage(PageManager.WaitTipsPagePath);
         if (rmsg != null)
         {
             SC_CMD_RULES_NEWS news = rmsg.Parse<SC_CMD_RULES_NEWS>();

@@ -25,6 +25,6 @@ public class UIBankPageForVertical : MonoBehaviour
 
     private void OnCloseClick()
     {
-        mn.bas(gameObject.name);
+        PageManager.ClosePage(gameObject.name);
     }
 }

@@ -45,14 +45,14 @@ public class UIBig2GameMoveItem : MonoBehaviour
             // "*1/3/Pass".
             if (partMsg[0] == "*1")
             {
-                head.sprite = mn.baz(int.Parse(partMsg[1]));
+                head.sprite = PageManager.GetHeadSprite(int.Parse(partMsg[1]));
                 playMove.text = partMsg[2];
             }
             else
             {
                 // Otherwise field 0 must parse as an int icon index; int.Parse throws on
                 // non-numeric text.
-                head.sprite = mn.baz(int.Parse(partMsg[0]));
+                head.sprite = PageManager.GetHeadSprite(int.Parse(partMsg[0]));
                 playMove.text = partMsg[1];
             }
         }

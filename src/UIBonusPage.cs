@@ -53,6 +53,6 @@ public class UIBonusPage : MonoBehaviour
         Debug.Log("关闭Bonus");
         SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
         // Closing goes through UiMgr rather than deactivating this object directly.
-        mn.bas(mn.sp);
+        PageManager.ClosePage(PageManager.BonusPagePath);
     }
 }

@@ -29,7 +29,7 @@ public class UIBig2CardItem : MonoBehaviour
         name = num.ToString();
         mCurNum = num;
         string[] part = card.Split('?');
-        mHeadImage.sprite = mn.baz(int.Parse(part[0]));
+        mHeadImage.sprite = PageManager.GetHeadSprite(int.Parse(part[0]));
         string[] cards = part[1].Split(',');
         string text = string.Empty;
         for (int i = 0; i < mCardImages.Length; i++)

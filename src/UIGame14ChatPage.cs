@@ -468,7 +468,7 @@ public class UIGame14ChatPage : MonoBehaviour
 
     static void OnPageHideComplete()
     {
-        mn.bas(mn.uv);
+        PageManager.ClosePage(PageManager.Game14ChatPageName);
     }
 
     /// <summary>
@@ -671,7 +671,7 @@ public class UIGame14ChatPage : MonoBehaviour
 
     private static void OnPageHideCompleteS()
     {
-        mn.bas(mn.uv);
+        PageManager.ClosePage(PageManager.Game14ChatPageName);
     }
 
     static void OnPageShowCompleteS()
@@ -727,7 +727,7 @@ public class UIGame14ChatPage : MonoBehaviour
 
     public void OpenCommonEmoJItem(GameObject go, string id)
     {
-        mn.bas(mn.uv);
+        PageManager.ClosePage(PageManager.Game14ChatPageName);
         LMMonoSingleton<LobbyManager>.GetInstance().SendChatMsg(false, id);
     }
 
@@ -916,7 +916,7 @@ public class UIGame14ChatPage : MonoBehaviour
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bm.BigTwo_Close));
 
-        mn.bas(mn.uv);
+        PageManager.ClosePage(PageManager.Game14ChatPageName);
         LMMonoSingleton<LobbyManager>.GetInstance().SendChatMsg(true, itemId);
     }
 
@@ -1159,12 +1159,12 @@ public class UIGame14ChatPage : MonoBehaviour
 
     private static void OnPageHideCompleteT()
     {
-        mn.bas(mn.uv);
+        PageManager.ClosePage(PageManager.Game14ChatPageName);
     }
 
     private static void OnPageHideCompleteTS()
     {
-        mn.bas(mn.uv);
+        PageManager.ClosePage(PageManager.Game14ChatPageName);
     }
 
     /// <summary>
@@ -1218,13 +1218,13 @@ public class UIGame14ChatPage : MonoBehaviour
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bm.BigTwo_Close));
 
-        mn.bas(mn.uv);
+        PageManager.ClosePage(PageManager.Game14ChatPageName);
         LMMonoSingleton<LobbyManager>.GetInstance().SendChatMsg(true, itemId);
     }
 
     public void OpenCommonEmoJItemS(GameObject go, string id)
     {
-        mn.bas(mn.uv);
+        PageManager.ClosePage(PageManager.Game14ChatPageName);
         LMMonoSingleton<LobbyManager>.GetInstance().SendChatMsg(false, id);
     }
 }

@@ -63,7 +63,7 @@ public class UIGame14Root : MonoBehaviour
     private void OpenChatPage()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
-        GameObject page = mn.bax(mn.uv, false);
+        GameObject page = PageManager.bax(PageManager.Game14ChatPageName, false);
         if (page != null)
         {
             page.GetComponent<UIGame14ChatPage>().SetOpenData(mMoveList, mChatPageIsChat);

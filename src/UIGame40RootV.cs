@@ -149,7 +149,7 @@ public class UIGame40Root : MonoBehaviour
         {
             if (sc.isReconnect)
             {
-                GameObject tipsObj = mn.bax(mn.zx(), false);
+                GameObject tipsObj = PageManager.bax(PageManager.GetTipsPagePath(), false);
                 if (tipsObj != null)
                 {
                     UITipsPage tips = tipsObj.GetComponent<UITipsPage>();
@@ -519,7 +519,7 @@ public class UIGame40Root : MonoBehaviour
         if (pin.isOk)
         {
             allGame[currentItem].GetComponent<GameIDManager>().CancelCreateTitem();
-            var uigame = mn.bax(mn.wa, false);
+            var uigame = PageManager.bax(PageManager.LotteryBetListName, false);
             if (uigame != null)
             {
                 var comp = uigame.GetComponent<UILotteryDetailsPage>();
@@ -608,7 +608,7 @@ public class UIGame40Root : MonoBehaviour
 
     public void ShowTips(string msg)
     {
-        GameObject tipsObj = mn.bax(mn.zx(), false);
+        GameObject tipsObj = PageManager.bax(PageManager.GetTipsPagePath(), false);
         if (tipsObj != null)
         {
             UITipsPage tips = tipsObj.GetComponent<UITipsPage>();
@@ -621,7 +621,7 @@ public class UIGame40Root : MonoBehaviour
 
     public void ShowTipsText(string msg)
     {
-        GameObject tipsObj = mn.bax(mn.zx(), false);
+        GameObject tipsObj = PageManager.bax(PageManager.GetTipsPagePath(), false);
         if (tipsObj != null)
         {
             UITipsPage tips = tipsObj.GetComponent<UITipsPage>();

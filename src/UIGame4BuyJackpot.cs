@@ -262,14 +262,14 @@ public class UIGame4BuyJackpot : MonoBehaviour
     private void InnerSendBuyJackpotValue(int buyjackpotValue)
     {
         string body = JsonUtility.ToJson(new CS_SUBS_BUY_JACKPOT() { jackpotVal = buyjackpotValue });
-        mn.uyx(matchid.CMD_GAME_MESSAGE, "4", 6, body);
+        PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, "4", 6, body);
     }
 
     private void ShowTip(string content)
     {
         // If the tips page or its UITipsPage component is missing, the message is dropped without
         // notice.
-        GameObject pageObj = mn.bax(mn.zx(), false);
+        GameObject pageObj = PageManager.bax(PageManager.GetTipsPagePath(), false);
         if (pageObj != null)
         {
             UITipsPage normalTipPage = pageObj.GetComponent<UITipsPage>();

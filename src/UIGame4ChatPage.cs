@@ -132,7 +132,7 @@ public class UIGame4ChatPage : MonoBehaviour {
     public void OnClickConstanItem(GameObject sender, string msg)
     {
         SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
-        mn.bas(mn.zv());
+        PageManager.ClosePage(PageManager.GetGame4ChatPagePath());
         LobbyManager.GetInstance().SendChatMsg(false, msg);
     }
 
@@ -223,7 +223,7 @@ public class UIGame4ChatPage : MonoBehaviour {
 
     public void OnClickEmoItem(GameObject sender, string msg)
     {
-        mn.bas(mn.zv());
+        PageManager.ClosePage(PageManager.GetGame4ChatPagePath());
         LobbyManager.GetInstance().SendChatMsg(true, msg);
     }
 
@@ -241,13 +241,13 @@ public class UIGame4ChatPage : MonoBehaviour {
         {
             mRootImage.rectTransform.DOAnchorPosY(-244, 0.4f).SetEase(Ease.OutExpo).OnComplete(() =>
             {
-                mn.bas(mn.zv());
+                PageManager.ClosePage(PageManager.GetGame4ChatPagePath());
             });
         }
         else
         {
             // The panel is destroyed only after the slide-out animation completes.
-            mRootImage.rectTransform.DOAnchorPosX(-778, 0.25f).SetEase(Ease.OutExpo).OnComplete(() => { mn.bas(mn.zv()); });
+            mRootImage.rectTransform.DOAnchorPosX(-778, 0.25f).SetEase(Ease.OutExpo).OnComplete(() => { PageManager.ClosePage(PageManager.GetGame4ChatPagePath()); });
         }
     }
 

@@ -995,7 +995,7 @@ public class UIGame4Player : MonoBehaviour
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.bm.topDownHuaChang);
         //添加金币
         long playerCoin = LMMonoSingleton<LoginManager>.GetInstance().bxj().coin;
-        GameObject tkPage = mn.bax(mn.bac(), false);
+        GameObject tkPage = PageManager.bax(PageManager.GetTakeCoinPagePath(), false);
         if (tkPage != null)
         {
             UITakeCoinPage takePage = tkPage.GetComponent<UITakeCoinPage>();

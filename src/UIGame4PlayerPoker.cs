@@ -34,7 +34,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
     {
         int icon;
         int.TryParse(pMember.icon, out icon);
-        mHeadImage.sprite = mn.baz(icon);
+        mHeadImage.sprite = PageManager.GetHeadSprite(icon);
         mNameText.text = pMember.name;
         SetChip(pMember.jetton);
     }
@@ -45,7 +45,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
         SendCard();
         int icon;
         int.TryParse(pMember.icon, out icon);
-        mHeadImage.sprite = mn.baz(icon);
+        mHeadImage.sprite = PageManager.GetHeadSprite(icon);
         mNameText.text = pMember.name;
         mChipText.text = string.Empty;
         mSendCardAnimation.ShowCards(pMember.handCards, true, 0f);

@@ -174,7 +174,7 @@ public partial class UIGame4Root : MonoBehaviour
     {
         //先弹jackpot的界面
         Debug.LogError("showJackPotWin");
-        GameObject jackpotWinPage = mn.bax(mn.sw, false);
+        GameObject jackpotWinPage = PageManager.bax(PageManager.WinJackpotPagePath, false);
         if (jackpotWinPage != null)
         {
             UIGame4WinJackpotPage winJackpotPage = jackpotWinPage.GetComponent<UIGame4WinJackpotPage>();
@@ -305,7 +305,7 @@ public partial class UIGame4Root : MonoBehaviour
         int myChair = LobbyManager.GetInstance().GetMyChair();
         if (myChair >= 0)
         {
-            mn.bas(mn.bab());
+            PageManager.ClosePage(PageManager.GetGame4ProfilePagePath());
         }
     }
 
@@ -364,7 +364,7 @@ public partial class UIGame4Root : MonoBehaviour
         Debug.Log("===========ProcessGameStatus=============:" + gameStatus.gameStatus);
         ChatFaPai();
 
-        mn.bas(mn.sw);
+        PageManager.ClosePage(PageManager.WinJackpotPagePath);
 
         mCheckCardTimeText.text = String.Empty;
         mCheckCardEndTime = 0;
@@ -373,7 +373,7 @@ public partial class UIGame4Root : MonoBehaviour
         SetBackPot();
 
         mAddChipsButton.gameObject.SetActive(false);
-        mn.bas(mn.sj);
+        PageManager.ClosePage(PageManager.Game4ConfirmPagePath);
         // Clears the playing flag on every seat; seats still in the hand get it back from
         // chairStatusList further down.
         CancleAllOpenOpenCard();
@@ -829,7 +829,7 @@ public partial class UIGame4Root : MonoBehaviour
         // changes.
         if (iChairId < 0)
         {
-            GameObject pkb = mn.bax(mn.zt(), false);
+            GameObject pkb = PageManager.bax(PageManager.GetMessageBoxPagePath(), false);
             if (pkb != null)
             {
                 UIMessageBoxPage pkbp = pkb.GetComponent<UIMessageBoxPage>();
@@ -839,7 +839,7 @@ public partial class UIGame4Root : MonoBehaviour
                         LocManager.GetInstance().GetText(KEY.KEY_GAME4_SITDOWN_FAIL_CONTENT),
                         new GameCallback(delegate (GAME_MSGBOX_BTN_TYPE type)
                         {
-                            mn.bas(mn.zt());
+                            PageManager.ClosePage(PageManager.GetMessageBoxPagePath());
                         }));
                 }
             }
@@ -1005,7 +1005,7 @@ public partial class UIGame4Root : MonoBehaviour
             mChatAnimator.Play("ui_quan", 0, 0.0f);
         }
 
-        GameObject obj = mn.bax(mn.zv(), false);
+        GameObject obj = PageManager.bax(PageManager.GetGame4ChatPagePath(), false);
         if (obj != null)
         {
             UIGame4ChatPage[] pages = obj.GetComponentsInChildren<UIGame4ChatPage>();

@@ -31,6 +31,6 @@ public class UIGame4WinJackpotPage : MonoBehaviour
 
     private void Close()
     {
-        mn.bas(gameObject.name);
+        PageManager.ClosePage(gameObject.name);
     }
 }

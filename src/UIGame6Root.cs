@@ -78,7 +78,7 @@ public class UIGame6Root : MonoBehaviour
         {
             GameSocketManager.AddMessageHandle(GameId, (int)sub, OnAnswer);
         }
-        mRulesButton.onClick.AddListener(() => mn.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_RULERPAGE));
+        mRulesButton.onClick.AddListener(() => PageManager.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_RULERPAGE));
         mBackButton.onClick.AddListener(OnBack);
     }
 
@@ -124,7 +124,7 @@ public class UIGame6Root : MonoBehaviour
 
     private void Send(SubCmd sub, string data)
     {
-        mn.uyx(matchid.CMD_GAME_MESSAGE, GameId, (int)sub, data);
+        PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, GameId, (int)sub, data);
     }
 
     /// <summary>Sends a bet or fold (the bar passes its sub-command) when the machine holds chips.</summary>
@@ -153,7 +153,7 @@ public class UIGame6Root : MonoBehaviour
     {
         OpenMessage(MESSAGE_BOX_TYPE.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME6_FULLHOUSE_ASK), b =>
         {
-            mn.bas(UIGame6Config.S_GAME6_TISHIPAGE);
+            PageManager.ClosePage(UIGame6Config.S_GAME6_TISHIPAGE);
             if (b == GAME_MSGBOX_BTN_TYPE.OK)
             {
                 Send(SubCmd.FullHouse, string.Empty);
@@ -164,7 +164,7 @@ public class UIGame6Root : MonoBehaviour
     /// <summary>The chip exchange: cash into chips (coin in), or the machine's chips out (coin out).</summary>
     public void ClickOpenExChangeEvent(ChangeType type)
     {
-        GameObject page = mn.bax(UIGame6Config.S_GAME6_CHIPSPAGE, false);
+        GameObject page = PageManager.bax(UIGame6Config.S_GAME6_CHIPSPAGE, false);
         page.GetComponent<UIGame6ButChipsPage>().OpenBuyChipPage(mRatio, mUnit, type == ChangeType.ToChip ? Cash() : mCredit, type == ChangeType.ToChip ? 1 : 2);
     }
 
@@ -181,7 +181,7 @@ public class UIGame6Root : MonoBehaviour
 
     public void ShowInsuffiientText(string text)
     {
-        mn.bax(UIGame6Config.S_GAME6_TIPSPAGE, false).GetComponent<UIGame6TipsPage>().OpenTipsPage(text);
+        PageManager.bax(UIGame6Config.S_GAME6_TIPSPAGE, false).GetComponent<UIGame6TipsPage>().OpenTipsPage(text);
     }
 
     /// <summary>The part of a broadcast that is for game 6.</summary>
@@ -192,7 +192,7 @@ public class UIGame6Root : MonoBehaviour
 
     private void OpenMessage(MESSAGE_BOX_TYPE type, string text, GameCallback callback)
     {
-        GameObject page = mn.bax(UIGame6Config.S_GAME6_TISHIPAGE, false);
+        GameObject page = PageManager.bax(UIGame6Config.S_GAME6_TISHIPAGE, false);
         page.GetComponent<UIGame6TishiPage>().OpenMessageBox(type, LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_NOTICE_TITLE), text, callback);
     }
 
@@ -210,7 +210,7 @@ public class UIGame6Root : MonoBehaviour
         {
             int key;
             string text = int.TryParse(body.errmsg, out key) ? LMMonoSingleton<LocManager>.GetInstance().GetText((KEY)key) : body.errmsg;
-            OpenMessage(MESSAGE_BOX_TYPE.enMessageBoxType_OK, text, b => mn.bas(UIGame6Config.S_GAME6_TISHIPAGE));
+            OpenMessage(MESSAGE_BOX_TYPE.enMessageBoxType_OK, text, b => PageManager.ClosePage(UIGame6Config.S_GAME6_TISHIPAGE));
             return;
         }
         if (body.credit >= 0)

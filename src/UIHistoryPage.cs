@@ -171,7 +171,7 @@ public class UIHistoryPage : MonoBehaviour
     {
         Debug.Log("关闭历史");
         SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
-        mn.bas(mn.sr);
+        PageManager.ClosePage(PageManager.HistoryPagePath);
     }
 
     void HistoryPageItemArrayOnClick(GameObject go, UnityEngine.EventSystems.PointerEventData ped)
@@ -224,7 +224,7 @@ public class UIHistoryPage : MonoBehaviour
         //重新设置一次监听
         LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveListener((int)GlobalEvent.GameHistory, HandleQueryHistoryEvent);
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddListener((int)GlobalEvent.GameHistory, HandleQueryHistoryEvent);
-        mn.bax(mn.sn, false);
+        PageManager.bax(PageManager.WaitTipsPagePath, false);
 
         ClientProto.CS_CMD_QUERY_GAMEHISTORY myself = new ClientProto.CS_CMD_QUERY_GAMEHISTORY();
         // The command number and game id are sent verbatim; the reply arrives as

@@ -73,6 +73,6 @@ public class UIIxlaRioHallPage : MonoBehaviour
 
     private void OnCloseClick()
     {
-        mn.bas(gameObject.name);
+        PageManager.ClosePage(gameObject.name);
     }
 }

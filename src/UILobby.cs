@@ -25,7 +25,7 @@ public class UILobby : MonoBehaviour
     private void OnMailClick()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
-        mn.bax(mn.zz(), false);
+        PageManager.bax(PageManager.GetMailPagePath(), false);
     }
 
     /// <summary>Why a game sent the player back, once, as the login page shows why he came back to it.</summary>
@@ -55,9 +55,9 @@ public class UILobby : MonoBehaviour
             case "5": lys(-10); break;
             case "6": lyt(-10); break;
             case "7": lyu(-10); break;
-            case "17": mn.bax(mn.uz, false); break;
-            case "21": OpenRoomPage(mn.bam(), "21", -10); break;
-            case "14": OpenRoomPage(mn.bam(), "14", -10); break;
+            case "17": PageManager.bax(PageManager.SlotMachineRoomInLobbyPath, false); break;
+            case "21": OpenRoomPage(PageManager.GetRoomPagePath(), "21", -10); break;
+            case "14": OpenRoomPage(PageManager.GetRoomPagePath(), "14", -10); break;
             case "100": lym(); break;
             default: Debug.LogError("no lobby entry for game " + gameId); break;
         }
@@ -66,25 +66,25 @@ public class UILobby : MonoBehaviour
     /// <summary>The room page of Texas hold'em; roomType -10 lists every type.</summary>
     public void lyr(int roomType)
     {
-        OpenRoomPage(mn.bam(), "4", roomType);
+        OpenRoomPage(PageManager.GetRoomPagePath(), "4", roomType);
     }
 
     /// <summary>The room page of domino.</summary>
     public void lys(int roomType)
     {
-        OpenRoomPage(mn.bak(), "5", roomType);
+        OpenRoomPage(PageManager.GetDominoRoomPagePath(), "5", roomType);
     }
 
     /// <summary>The room page of game 6.</summary>
     public void lyt(int roomType)
     {
-        OpenRoomPage(mn.bal(), "6", roomType);
+        OpenRoomPage(PageManager.GetSevenPokerRoomPageName(), "6", roomType);
     }
 
     /// <summary>The room page of roulette.</summary>
     public void lyu(int roomType)
     {
-        OpenRoomPage(mn.bam(), "7", roomType);
+        OpenRoomPage(PageManager.GetRoomPagePath(), "7", roomType);
     }
 
     /// <summary>The lottery has one room: it is entered at once.</summary>
@@ -95,7 +95,7 @@ public class UILobby : MonoBehaviour
 
     private void OpenRoomPage(string path, string gameId, int roomType)
     {
-        GameObject page = mn.bax(path, false);
+        GameObject page = PageManager.bax(path, false);
         if (page != null && page.GetComponent<UIIxlaRioHallPage>() != null)
         {
             page.GetComponent<UIIxlaRioHallPage>().Open(gameId, roomType);

@@ -30,7 +30,7 @@ public class UILogin : MonoBehaviour
                     showTestWord.text = string.Empty;
                 }
 
-                mn.bax(mn.NAME_UI_LOGIN, false);
+                PageManager.bax(PageManager.NAME_UI_LOGIN, false);
 
                 // A null or empty ip means offline play, and no server connection is made.
                 if (ipData.ip == null || ipData.ip == string.Empty)

@@ -36,7 +36,7 @@ public class UILoginPage : MonoBehaviour
     //打开MessageBox
     private void openMessageBox(MESSAGE_BOX_TYPE _messageBoxType, string _title, string _messageText, GameCallback _closeCallback = null)
     {
-        GameObject obj = mn.bax(mn.zt(), false);
+        GameObject obj = PageManager.bax(PageManager.GetMessageBoxPagePath(), false);
         if (obj != null)
         {
             UIMessageBoxPage uIMessageBoxPage = obj.GetComponent<UIMessageBoxPage>();
@@ -66,7 +66,7 @@ public class UILoginPage : MonoBehaviour
         
         if (LoginManager.GetInstance().mBackLoginReason != string.Empty && LoginManager.GetInstance().mBackLoginReason != null)
         {
-            GameObject obj = mn.bax(mn.zt(), false);
+            GameObject obj = PageManager.bax(PageManager.GetMessageBoxPagePath(), false);
             if (obj != null)
             {
                 UIMessageBoxPage uIMessageBoxPage = obj.GetComponent<UIMessageBoxPage>();
@@ -177,7 +177,7 @@ public class UILoginPage : MonoBehaviour
 
     private void openEscapeMessage()
     {
-        mEscapeMessageBox = mn.bax(mn.zt(), false);
+        mEscapeMessageBox = PageManager.bax(PageManager.GetMessageBoxPagePath(), false);
         UIMessageBoxPage uIMessageBoxPage = mEscapeMessageBox.GetComponent<UIMessageBoxPage>();
         if (uIMessageBoxPage != null)
         {
@@ -189,7 +189,7 @@ public class UILoginPage : MonoBehaviour
     {
         yield return new WaitForSeconds(_delay);
 
-        mn.bas(mn.sn);
+        PageManager.ClosePage(PageManager.WaitTipsPagePath);
 
         LoginManager.GetInstance().vyi(mUserNameInputField.text, mPasswordInputField.text, true);
     }
@@ -199,14 +199,14 @@ public class UILoginPage : MonoBehaviour
         mUserNameInputField.text = username;
         mPasswordInputField.text = password;
 
-        mn.bax(mn.sn, false);
+        PageManager.bax(PageManager.WaitTipsPagePath, false);
 
         StartCoroutine(  delayLogin(0f) );
     }
 
     void kick(GAME_MSGBOX_BTN_TYPE _msgBtnType)
     {
-        mn.bas(mn.zt());
+        PageManager.ClosePage(PageManager.GetMessageBoxPagePath());
     }
 
     private void onLoginButtonClick()
@@ -214,7 +214,7 @@ public class UILoginPage : MonoBehaviour
         ForceToLower();
         if (GameSocketManager.GetConnectStatus() != enConnectStatus.enConnectStatus_Connected)
         {
-            mn.bax(mn.sm, false);
+            PageManager.bax(PageManager.NetTipsPagePath, false);
             GameSocketManager.ReconnectSvr();
             return;
         }
@@ -246,14 +246,14 @@ public class UILoginPage : MonoBehaviour
     {
         if (GameSocketManager.GetConnectStatus() != enConnectStatus.enConnectStatus_Connected)
         {
-            mn.bax(mn.sm, false);
+            PageManager.bax(PageManager.NetTipsPagePath, false);
             GameSocketManager.ReconnectSvr();
             return;
         }
         SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON); //播放音效
         if (!mRegisterPage)
         {
-            GameObject obj = mn.bax(mn.si, false);
+            GameObject obj = PageManager.bax(PageManager.RegisterPagePath, false);
             if (obj != null)
             {
                 UIRegisterPage uIRegisterPage = obj.GetComponent<UIRegisterPage>();
@@ -416,7 +416,7 @@ public class UILoginPage : MonoBehaviour
 
         if (_msgBtnType == GAME_MSGBOX_BTN_TYPE.CANCEL)
         {
-            mn.bas(mn.zt());
+            PageManager.ClosePage(PageManager.GetMessageBoxPagePath());
         }
     }
 }

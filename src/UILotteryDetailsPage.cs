@@ -19,7 +19,7 @@ public class UILotteryDetailsPage : MonoBehaviour
 
     void Awake()
     {
-        mCloseButton.onClick.AddListener(delegate { mn.bas(mn.wa); });
+        mCloseButton.onClick.AddListener(delegate { PageManager.ClosePage(PageManager.LotteryBetListName); });
     }
 
     public void setUIData(LotteryProto.SC_SUBS_SEND_BET bet)

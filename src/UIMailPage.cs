@@ -144,7 +144,7 @@ public class UIMailPage : MonoBehaviour {
     private void OnCMD_QUERY_MAILBOX(JsonTextMessage tag) {
         // Every reply closes the ReloadMails progress bar first, even when the packet is null, so
         // the bar never stays up after an answer.
-        mn.bas(mn.sn);
+        PageManager.ClosePage(PageManager.WaitTipsPagePath);
         if (null != tag) {
 
             ClientProto.SC_CMD_QUERY_MAILBOX data = tag.Parse<ClientProto.SC_CMD_QUERY_MAILBOX>();
@@ -170,7 +170,7 @@ public class UIMailPage : MonoBehaviour {
         }
     }
     private void OnCMD_READ_MAIL(JsonTextMessage tag) {
-        mn.bas(mn.sn);
+        PageManager.ClosePage(PageManager.WaitTipsPagePath);
 
         if (null != tag) {
 
@@ -202,7 +202,7 @@ public class UIMailPage : MonoBehaviour {
                     }
 
                     string readDelteOk = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_BANK_READ_DELETE_OK);
-                    GameObject tempObj = mn.bax(mn.zx(), false);
+                    GameObject tempObj = PageManager.bax(PageManager.GetTipsPagePath(), false);
                     if (null != tempObj) {
                         UITipsPage tips = tempObj.GetComponent<UITipsPage>();
                         if (null != tips) {
@@ -228,17 +228,17 @@ public class UIMailPage : MonoBehaviour {
 
     private void OnCMD_SEND_MAIL(JsonTextMessage tag) {
         Debug.LogError("sendMail");
-        mn.bas(mn.sn);
+        PageManager.ClosePage(PageManager.WaitTipsPagePath);
 
         if (null != tag) {
 
             ClientProto.SC_CMD_SEND_MAIL data = tag.Parse<ClientProto.SC_CMD_SEND_MAIL>();
             if (data.body.result) {
                 //关闭发送邮件界面
-                mn.bas(mn.baa());
+                PageManager.ClosePage(PageManager.GetSendMailPagePath());
 
                 string sendSucText = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_BANK_SEND_MAIL_OK);
-                GameObject tempObj = mn.bax(mn.zx(), false);
+                GameObject tempObj = PageManager.bax(PageManager.GetTipsPagePath(), false);
                 if (null != tempObj) {
                     UITipsPage tips = tempObj.GetComponent<UITipsPage>();
                     if (null != tips) {
@@ -258,7 +258,7 @@ public class UIMailPage : MonoBehaviour {
     }
 
     private void _OnReceiveReq_Mail(object result) {
-        mn.bas(mn.sn);
+        PageManager.ClosePage(PageManager.WaitTipsPagePath);
     }
 
 
@@ -273,7 +273,7 @@ public class UIMailPage : MonoBehaviour {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
 
         //关闭邮件界面
-        mn.bas(mn.zz());
+        PageManager.ClosePage(PageManager.GetMailPagePath());
     }
 
     private void _OnClickInboxButton() {
@@ -317,7 +317,7 @@ public class UIMailPage : MonoBehaviour {
         ReadMail(mNowReadMail.mailid, false);
 
         // The bar starts after the request is sent; OnCMD_READ_MAIL ends it.
-        mn.bax(mn.sn, false);
+        PageManager.bax(PageManager.WaitTipsPagePath, false);
 
     }
     /// <summary>
@@ -332,7 +332,7 @@ public class UIMailPage : MonoBehaviour {
     void _OnClickSendButton() {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
         Debug.Log("发送");
-        GameObject tempObj = mn.bax(mn.baa(), false);
+        GameObject tempObj = PageManager.bax(PageManager.GetSendMailPagePath(), false);
         if (tempObj != null) {
             UISendMailPage sendPage = tempObj.GetComponent<UISendMailPage>();
             if (null != sendPage) {
@@ -372,7 +372,7 @@ public class UIMailPage : MonoBehaviour {
 
         // The bar is ended by OnCMD_QUERY_MAILBOX, so each query must get a reply or the bar
         // stays.
-        mn.bax(mn.sn, false);
+        PageManager.bax(PageManager.WaitTipsPagePath, false);
 
         ClientProto.CS_CMD_QUERY_MAILBOX mReq = new ClientProto.CS_CMD_QUERY_MAILBOX();
         // Command ids: 39 is the mailbox query here and 40 the read/delete command; they must

@@ -79,7 +79,7 @@ public class UIMailPageItemForVertical : MonoBehaviour
     {
         // The waiting indicator is shown before sending, so the reply to command 40 is what has to
         // clear it.
-        mn.bax(mn.sn, false);
+        PageManager.bax(PageManager.WaitTipsPagePath, false);
         ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
         cs.cmd = 40;
         cs.body = new ClientProto.CS_CMD_READ_MAIL_body();
@@ -96,7 +96,7 @@ public class UIMailPageItemForVertical : MonoBehaviour
     /// </summary>
     private void DeleteMail_PrivateName111()
     {
-        mn.bax(mn.sn, false);
+        PageManager.bax(PageManager.WaitTipsPagePath, false);
         ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
         cs.cmd = 40;
         cs.body = new ClientProto.CS_CMD_READ_MAIL_body();
@@ -140,7 +140,7 @@ public class UIMailPageItemForVertical : MonoBehaviour
     /// </summary>
     private void ReadMail()
     {
-        mn.bax(mn.sn, false);
+        PageManager.bax(PageManager.WaitTipsPagePath, false);
         ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
         cs.cmd = 40;
         cs.body = new ClientProto.CS_CMD_READ_MAIL_body();
@@ -248,7 +248,7 @@ public class UIMailPageItemForVertical : MonoBehaviour
 
     private void ReadMail_PrivateName111()
     {
-        mn.bax(mn.sn, false);
+        PageManager.bax(PageManager.WaitTipsPagePath, false);
         ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
         cs.cmd = 40;
         cs.body = new ClientProto.CS_CMD_READ_MAIL_body();

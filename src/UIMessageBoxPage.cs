@@ -62,7 +62,7 @@ public class UIMessageBoxPage : MonoBehaviour
         }
         else
         {
-            mn.bas(gameObject.name);
+            PageManager.ClosePage(gameObject.name);
         }
     }
 }

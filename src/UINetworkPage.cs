@@ -39,7 +39,7 @@ public class UINetworkPage : MonoBehaviour
         {
             this.mCurTime = Time.time;
             Debug.LogError("abc");
-            mn.bax(mn.sm, false);
+            PageManager.bax(PageManager.NetTipsPagePath, false);
         }
     }
 }

@@ -61,7 +61,7 @@ public class UIPlayerInfo : MonoBehaviour
             {
                 spriteIndex = int.Parse(icon);
             }
-            var spriteBg = mn.baz(spriteIndex);
+            var spriteBg = PageManager.GetHeadSprite(spriteIndex);
             if (spriteBg != null)
             {
                 mHeadImage.sprite = spriteBg;
@@ -84,7 +84,7 @@ public class UIPlayerInfo : MonoBehaviour
     {
         Debug.Log("弹出用户详情");
         SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
-        var mProfileObj = mn.bax(mn.zw(), false);
+        var mProfileObj = PageManager.bax(PageManager.GetProfilePagePath(), false);
         if (mProfileObj != null)
         {
             var panel = mProfileObj.GetComponent<UIProfilePage>();
@@ -118,7 +118,7 @@ public class UIPlayerInfo : MonoBehaviour
             mNameText.text = accountBaseInfo.name;
         }
         // Runs even when accountBaseInfo is null, falling back to sprite 0.
-        var spriteBg = mn.baz(spriteIndex);
+        var spriteBg = PageManager.GetHeadSprite(spriteIndex);
         if (spriteBg != null && mHeadImage != null)
         {
             mHeadImage.sprite = spriteBg;

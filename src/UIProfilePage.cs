@@ -90,7 +90,7 @@ public class UIProfilePage : MonoBehaviour
 		}
 
 
-		Sprite sprite = mn.baz(headindex);
+		Sprite sprite = PageManager.GetHeadSprite(headindex);
 
 		// mHeadImage is checked because OnDestroy clears the field; it removes this handler
 		// first.
@@ -107,7 +107,7 @@ public class UIProfilePage : MonoBehaviour
 		 // shutdown.
 		 if(LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate()!=null)
 			LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener((int)GlobalEvent.OnProfileChange, ProfileChangeEvent);
-	    mn.bas(mn.zw());
+	    PageManager.ClosePage(PageManager.GetProfilePagePath());
 	}
 
 	private void OnEdit()
@@ -169,7 +169,7 @@ public class UIProfilePage : MonoBehaviour
 			// 请输入旧密码
 		}
 
-		GameObject _object = mn.bax(mn.zx(), false);
+		GameObject _object = PageManager.bax(PageManager.GetTipsPagePath(), false);
 		if(_object != null)
 		{
 			UITipsPage toast = _object.GetComponent<UITipsPage>();
@@ -229,7 +229,7 @@ public class UIProfilePage : MonoBehaviour
 			mNameInputField.text = accountInfo.name;
 		}
 
-		Sprite sprite = mn.baz(headindex);
+		Sprite sprite = PageManager.GetHeadSprite(headindex);
 
 		if(sprite != null && mHeadImage != null)
 			mHeadImage.sprite = sprite;
@@ -288,7 +288,7 @@ public class UIProfilePage : MonoBehaviour
 			}
 		}
 
-		Sprite mHeadIcon = mn.baz(headindex);
+		Sprite mHeadIcon = PageManager.GetHeadSprite(headindex);
 
 		if(mHeadIcon != null)
 		{
@@ -300,7 +300,7 @@ public class UIProfilePage : MonoBehaviour
 		Debug.Log ("MyheadTexure:" + mHeadImage.sprite.texture);
 		Debug.Log ("MyheadTexure2:" + mHeadImage.sprite.texture.name);
 
-		Sprite[] mHeadIcons = mn.bba();
+		Sprite[] mHeadIcons = PageManager.GetHeadSprites();
 		for (int i = 0; i < mHeadIcons.Length; i++)
 		{
 			GameObject m_Object  = Instantiate(mHeadItemPrefab);

@@ -41,7 +41,7 @@ public class UIRoomFivePage : MonoBehaviour
 
     private void Awake()
     {
-        mCloseButton.onClick.AddListener(() => mn.bas(gameObject.name));
+        mCloseButton.onClick.AddListener(() => PageManager.ClosePage(gameObject.name));
     }
 
     /// <summary>Asks the server for the rooms of a game; roomType -10 asks for every type.</summary>

@@ -32,7 +32,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     private void Start()
     {
         m_DragonView.MyStart();
-        mn.uyx(matchid.CMD_GAME_MESSAGE, GameDragonId, (int)Game17.Game17Global.SubCmd.SLOT_INFO, string.Empty);
+        PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, GameDragonId, (int)Game17.Game17Global.SubCmd.SLOT_INFO, string.Empty);
     }
 
     private void OnDestroy()
@@ -47,7 +47,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     /// <summary>Opens the new dragon game's room list of a room type.</summary>
     internal void OpenSpecTypeRoom(int roomType)
     {
-        GameObject page = mn.baq(mr.a.FiveDragonNew, mn.a.RoomPage);
+        GameObject page = PageManager.OpenGamePage(mr.a.FiveDragonNew, PageManager.GamePage.RoomPage);
         if (page != null)
         {
             page.GetComponent<Game17New.UIRoomDragonNewPage>().Open(roomType);
@@ -67,6 +67,6 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     private void OnCloseClick()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
-        mn.bas(gameObject.name);
+        PageManager.ClosePage(gameObject.name);
     }
 }

@@ -25,7 +25,7 @@ public class UISendMailPage : MonoBehaviour
     private void OnSendClick()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
-        mn.bax(mn.sn, false);
+        PageManager.bax(PageManager.WaitTipsPagePath, false);
         ClientProto.CS_CMD_SEND_MAIL request = new ClientProto.CS_CMD_SEND_MAIL();
         request.cmd = (int)matchid.CMD_SEND_MAIL;
         request.body = new ClientProto.CS_CMD_SEND_MAIL_body();
@@ -38,6 +38,6 @@ public class UISendMailPage : MonoBehaviour
     private void OnBackClick()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
-        mn.bas(mn.baa());
+        PageManager.ClosePage(PageManager.GetSendMailPagePath());
     }
 }

@@ -74,7 +74,7 @@ public class UITakeCoinPage : MonoBehaviour
         {
             TexaspokerProto.CS_SUBS_ADD_CHIPS add = new TexaspokerProto.CS_SUBS_ADD_CHIPS();
             add.jetton = mTakeCoin;
-            mn.uyx(matchid.CMD_GAME_MESSAGE, mGameId, 16, JsonUtility.ToJson(add));
+            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, mGameId, 16, JsonUtility.ToJson(add));
         }
         else
         {
@@ -92,6 +92,6 @@ public class UITakeCoinPage : MonoBehaviour
 
     private void Close()
     {
-        mn.bas(gameObject.name);
+        PageManager.ClosePage(gameObject.name);
     }
 }

@@ -17,6 +17,6 @@ public class UITipsPage : MonoBehaviour
     IEnumerator CloseAfter(float seconds)
     {
         yield return new WaitForSeconds(seconds);
-        mn.bas(gameObject.name);
+        PageManager.ClosePage(gameObject.name);
     }
 }

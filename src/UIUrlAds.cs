@@ -43,6 +43,6 @@ public class UIUrlAds : MonoBehaviour {
 	}
 
 	private void CloseBtn() {
-		mn.bas(mn.sy);
+		PageManager.ClosePage(PageManager.UrlAdsPagePath);
 	}
 }

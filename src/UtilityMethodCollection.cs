@@ -35,7 +35,7 @@ internal static void OpenBankPage(bool IsCashType)
     // use the Wlunix page.
     if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
     {
-        GameObject bank = mn.bax(mn.ta, false);
+        GameObject bank = PageManager.bax(PageManager.BankPageVerticalPath, false);
         if (bank != null)
         {
             UIBankPageForVertical bankview = bank.GetComponent<UIBankPageForVertical>();
@@ -47,7 +47,7 @@ internal static void OpenBankPage(bool IsCashType)
     }
     else
     {
-        GameObject bank = mn.bax(mn.ta, false);
+        GameObject bank = PageManager.bax(PageManager.BankPageVerticalPath, false);
         if (bank != null)
         {
             UIBankPageForVertical bankview = bank.GetComponent<UIBankPageForVertical>();

@@ -116,7 +116,7 @@ namespace Game17
         private void SendRound(Game17Global.SubCmd cmd)
         {
             spinning = true;
-            mn.uyx(matchid.CMD_GAME_MESSAGE, UIRoomSlotMachine.GameDragonId, (int)cmd, bets[betIndex].ToString());
+            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, UIRoomSlotMachine.GameDragonId, (int)cmd, bets[betIndex].ToString());
             ShowRound();
         }
 
@@ -243,26 +243,26 @@ namespace Game17
 
         internal void switchRuleInfo()
         {
-            if (mn.bat(mn.vb))
+            if (PageManager.IsPageOpen(PageManager.UIGame17RulePageName))
             {
-                mn.bas(mn.vb);
+                PageManager.ClosePage(PageManager.UIGame17RulePageName);
             }
             else
             {
-                mn.bax(mn.vb, false);
+                PageManager.bax(PageManager.UIGame17RulePageName, false);
             }
         }
 
         /// <summary>Asks the server for the wallet again; its coin change refreshes the coins.</summary>
         internal void RecoveryForClient()
         {
-            mn.uyx(matchid.CMD_GAME_MESSAGE, UIRoomSlotMachine.GameDragonId, (int)Game17Global.SubCmd.REFRESH, string.Empty);
+            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, UIRoomSlotMachine.GameDragonId, (int)Game17Global.SubCmd.REFRESH, string.Empty);
         }
 
         /// <summary>Leaves the room for the lobby.</summary>
         internal void ExitGame()
         {
-            mn.uyx(matchid.CMD_GAME_MESSAGE, UIRoomSlotMachine.GameDragonId, (int)Game17Global.SubCmd.LEAVE, string.Empty);
+            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, UIRoomSlotMachine.GameDragonId, (int)Game17Global.SubCmd.LEAVE, string.Empty);
             LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
             ClientStateMachine.ChangeState("CStateHome");
         }

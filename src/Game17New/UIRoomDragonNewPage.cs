@@ -62,7 +62,7 @@ namespace Game17New
 		void OnCloseClick()
 		{
 			LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
-			mn.bas(gameObject.name);
+			PageManager.ClosePage(gameObject.name);
 		}
 	}
 }

@@ -1054,7 +1054,7 @@ namespace Game21
         private void OnRuleBtnClick()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.LMString.BIRDSPARTY_BUTTON_CLICL));
-            mn.bax(mn.vp, false);
+            PageManager.bax(PageManager.UIGame21RulePageName, false);
         }
 
         private void OpenRuleHelp()

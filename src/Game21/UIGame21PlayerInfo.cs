@@ -73,7 +73,7 @@ namespace Game21
             if (iconText == null || (iconText != null && iconText.Length == 0)) num = 0;
             else num = int.Parse(iconText);
 
-            Sprite sprite = mn.baz(num);
+            Sprite sprite = PageManager.GetHeadSprite(num);
             // If no sprite exists for the number, both images keep their previous sprite. Portrait
             // is only updated when the landscape image exists.
             if (sprite != null && m_PlayerHeadImg != null)
@@ -410,7 +410,7 @@ namespace Game21
             if (iconText == null || (iconText != null && iconText.Length == 0)) num = 0;
             else num = int.Parse(iconText);
 
-            Sprite sprite = mn.baz(num);
+            Sprite sprite = PageManager.GetHeadSprite(num);
             if (sprite != null && m_PlayerHeadImg != null)
             {
                 m_PlayerHeadImg.sprite = sprite;

@@ -76,7 +76,7 @@ namespace Game21
         private void OnBack()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
-            mn.uyx(matchid.CMD_GAME_MESSAGE, GAME_ID, SUB_LEAVE, string.Empty);
+            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, GAME_ID, SUB_LEAVE, string.Empty);
             LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
             ClientStateMachine.ChangeState("CStateHome");
         }
@@ -103,7 +103,7 @@ namespace Game21
             m_ForUI.SetBet(_bets[_betIndex]);
             CS_BET bet = new CS_BET();
             bet.bet = _bets[_betIndex];
-            mn.uyx(matchid.CMD_GAME_MESSAGE, GAME_ID, SUB_BET, JsonUtility.ToJson(bet));
+            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, GAME_ID, SUB_BET, JsonUtility.ToJson(bet));
         }
 
         /// <summary>The win rolls up on the HUD, the balance on the player info; the free game's trigger, count and win show.</summary>

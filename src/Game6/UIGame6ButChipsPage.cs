@@ -241,7 +241,7 @@ namespace Game6
         #region UI事件
         private void HandleCloseEvent()
         {
-            mn.bas(UIGame6Config.S_GAME6_CHIPSPAGE);
+            PageManager.ClosePage(UIGame6Config.S_GAME6_CHIPSPAGE);
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game6Sounds.SevenPoker_CLOSE));
         }
         /// <summary>

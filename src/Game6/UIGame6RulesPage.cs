@@ -28,7 +28,7 @@ namespace Game6
     		SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game6Sounds.SevenPoker_CLICK));
     		// Closes by toggling the panel through the lobby manager under its config key, not by
     		// deactivating this object.
-    		mn.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_RULERPAGE);
+    		PageManager.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_RULERPAGE);
     	}
     	
     	private void P4ToP3()

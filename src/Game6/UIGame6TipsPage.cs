@@ -19,7 +19,7 @@ namespace Game6
 			// the panel first starts.
 			if (Time.time - mStartPlayTime > mCloseCD)
 			{
-				mn.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_TIPSPAGE);
+				PageManager.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_TIPSPAGE);
 			}
 		}
 		

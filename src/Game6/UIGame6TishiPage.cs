@@ -93,7 +93,7 @@ namespace Game6
 		private void HandleCloseEvent()
 		{
 			SoundManager.GetInstance().PlaySoundByKey(SoundManager.Game6Sounds.SevenPoker_CLICK);
-			mn.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_TISHIPAGE);
+			PageManager.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_TISHIPAGE);
 		}
 
 		private void HandleSingleOkEvent()

@@ -285,7 +285,7 @@ namespace Game7
             CS_BET bet = new CS_BET();
             bet.cells = cells.ToArray();
             bet.chips = chips.ToArray();
-            mn.uyx(matchid.CMD_GAME_MESSAGE, GAME_ID, (int)SubCmd.Bet, JsonUtility.ToJson(bet));
+            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, GAME_ID, (int)SubCmd.Bet, JsonUtility.ToJson(bet));
             mTableButtons.SetEndBetButtonShow();
         }
 
@@ -321,7 +321,7 @@ namespace Game7
 
         public void SendLeaveRequest()
         {
-            mn.uyx(matchid.CMD_GAME_MESSAGE, GAME_ID, (int)SubCmd.Leave, string.Empty);
+            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, GAME_ID, (int)SubCmd.Leave, string.Empty);
         }
 
         /// <summary>Asks for the History ("历史") or Statistics ("统计") tab's data; a marks the tab at once.</summary>
@@ -331,7 +331,7 @@ namespace Game7
             {
                 mTableButtons.ShowDataClickImg(a);
             }
-            mn.uyx(matchid.CMD_GAME_MESSAGE, GAME_ID, (int)(a == "历史" ? SubCmd.History : SubCmd.Statistics), string.Empty);
+            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, GAME_ID, (int)(a == "历史" ? SubCmd.History : SubCmd.Statistics), string.Empty);
         }
 
         public void HandlePayoutClick()
@@ -348,7 +348,7 @@ namespace Game7
 
         public void ShowTips(string a, float b)
         {
-            GameObject page = mn.bax(mn.zx(), false);
+            GameObject page = PageManager.bax(PageManager.GetTipsPagePath(), false);
             if (page != null)
             {
                 page.GetComponent<UITipsPage>().ShowUITips(a, b);

@@ -306,7 +306,7 @@ namespace IxlaRio
                 JsonUtility.ToJson(new CS_SUBS_SHOW_LAST_CARD());
             // 16 is passed as the sub-command id for the show-last-card request, with an empty
             // payload object as JSON.
-            mn.uyx(matchid.CMD_GAME_MESSAGE, RootForIxlaRio.Get().mGameID, 16, json);
+            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, RootForIxlaRio.Get().mGameID, 16, json);
         }
 
         internal void resetXPosAndRotate(int index, bool isAnimation = false)
@@ -352,7 +352,7 @@ namespace IxlaRio
         {
             var json =
                 JsonUtility.ToJson(new CS_SUBS_SHOW_LAST_CARD());
-            mn.uyx(matchid.CMD_GAME_MESSAGE, RootForIxlaRio.Get().mGameID, 16, json);
+            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, RootForIxlaRio.Get().mGameID, 16, json);
         }
 
         /// <summary>

@@ -138,7 +138,7 @@ public class RootForIxlaRio : MonoBehaviour
         {
             SC_SUBS_PLAYER_STANDUP standUp = new SC_SUBS_PLAYER_STANDUP();
             standUp.chair = myChair;
-            mn.uyx(matchid.CMD_GAME_MESSAGE, mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_STAND_UP, JsonUtility.ToJson(standUp));
+            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_STAND_UP, JsonUtility.ToJson(standUp));
         }
         LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
         ClientStateMachine.ChangeState("CStateHome");
@@ -148,7 +148,7 @@ public class RootForIxlaRio : MonoBehaviour
     private void OnChatClick()
     {
         SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLICK));
-        GameObject page = mn.bax(mn.bai(), false);
+        GameObject page = PageManager.bax(PageManager.GetGame5ChatPagePath(), false);
         if (page != null)
         {
             foreach (IxlaRio.UIPointChatPage twin in page.GetComponentsInChildren<IxlaRio.UIPointChatPage>())
@@ -249,7 +249,7 @@ public class RootForIxlaRio : MonoBehaviour
     /// <summary>A short notice over the table.</summary>
     internal void ooj(string text)
     {
-        mn.bax(mn.th, false).GetComponent<UITipsPage>().ShowUITips(text, 2f);
+        PageManager.bax(PageManager.Game5TopTipsPagePath, false).GetComponent<UITipsPage>().ShowUITips(text, 2f);
     }
 
     /// <summary>The player's turn as last told: what a call and a raise cost.</summary>
@@ -264,7 +264,7 @@ public class RootForIxlaRio : MonoBehaviour
         CS_SUBS_SEND_BET bet = new CS_SUBS_SEND_BET();
         bet.betState = (int)state;
         bet.bet = state == TPBetState.enTPBetState_CALL ? mCurOp.callValue : state == TPBetState.enTPBetState_RAISE ? mCurOp.raiseValue : 0;
-        mn.uyx(matchid.CMD_GAME_MESSAGE, mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_SEND_BET, JsonUtility.ToJson(bet));
+        PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_SEND_BET, JsonUtility.ToJson(bet));
         SeatOf(mCurOp.chair).ResetPokerState();
     }
 
@@ -492,14 +492,14 @@ public class RootForIxlaRio : MonoBehaviour
 
     private void OnJackpotWin(SC_SUBS_JACKPOT_WIN win)
     {
-        mn.bax(mn.tk, false).GetComponent<UIPointWinJackpotPage>().showLottery(win.winJetton, 5f);
+        PageManager.bax(PageManager.Game5WinJackpotPagePath, false).GetComponent<UIPointWinJackpotPage>().showLottery(win.winJetton, 5f);
     }
 
     /// <summary>The jackpot page, with the room's tiers and the tier bought in this hand.</summary>
     private void OnJackpotClick()
     {
         SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLICK));
-        UIGamePointBuyJackpot buy = mn.bax(mn.tf, false).GetComponent<UIGamePointBuyJackpot>();
+        UIGamePointBuyJackpot buy = PageManager.bax(PageManager.Game5JackpotPagePath, false).GetComponent<UIGamePointBuyJackpot>();
         buy.Init();
         buy.UsePointCount(mRoom.jackpotTiers[0], mRoom.jackpotTiers[1], mRoom.jackpotTiers[2]);
         buy.RefreshBuyJackpotMoney(mBuyJackpot);

@@ -47,7 +47,7 @@ namespace IxlaRio
         /// <summary>
         /// 动态实例化
         /// </summary>
-        public static GameObject InstantiateObject(GameObject prefab) =>  mn.bay(prefab);
+        public static GameObject InstantiateObject(GameObject prefab) =>  PageManager.InstantiatePage(prefab);
         public static void SetActive(GameObject go) => go.SetActive(true);
 
         #region 以前的代码

@@ -78,13 +78,13 @@ namespace IxlaRio
         public void OnClickEmotionItem(GameObject item, string content)
         {
             SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLOSE));
-            mn.bas(mn.bai());
+            PageManager.ClosePage(PageManager.GetGame5ChatPagePath());
             LobbyManager.GetInstance().SendChatMsg(true, content);
         }
 
         public void OnClickShortMsgItem(GameObject item, string content)
         {
-            mn.bas(mn.bai());
+            PageManager.ClosePage(PageManager.GetGame5ChatPagePath());
             LobbyManager.GetInstance().SendChatMsg(false, content);
         }
 
@@ -264,14 +264,14 @@ namespace IxlaRio
             {
                 mRootImage.rectTransform.DOAnchorPosY(-_widthOrHeight, 0.4f).SetEase(Ease.OutQuad).OnComplete(delegate ()
                 {
-                    mn.bas(mn.bai());
+                    PageManager.ClosePage(PageManager.GetGame5ChatPagePath());
                 });
             }
             else
             {
                 mRootImage.rectTransform.DOAnchorPosX(-_widthOrHeight1, 0.25f).SetEase(Ease.OutQuad).OnComplete(delegate ()
                 {
-                    mn.bas(mn.bai());
+                    PageManager.ClosePage(PageManager.GetGame5ChatPagePath());
                 });
             }
         }

@@ -751,7 +751,7 @@ namespace IxlaRio
             LMMonoSingleton<SoundManager>.GetInstance ( ) . PlaySound ( LMMonoSingleton<LocManager>.GetInstance ( ) . getSoundName ( SoundManager.PointSoundRes.DOMINO_CLICK ) ) ;
 
             long iUserMoney = LMMonoSingleton<LoginManager>.GetInstance ( ) . bxj ( ) . coin ;
-            GameObject pageObj = mn . bax ( mn . bac ( ) , false ) ;
+            GameObject pageObj = PageManager . bax ( PageManager . GetTakeCoinPagePath ( ) , false ) ;
             if ( pageObj != null )
                 {
                 UITakeCoinPage tBuy = pageObj . GetComponent<UITakeCoinPage> ( ) ;

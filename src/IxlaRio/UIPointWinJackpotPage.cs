@@ -90,7 +90,7 @@ namespace IxlaRio
 
         IEnumerator close (float delayTime) {
             yield return new WaitForSeconds (delayTime);
-            mn.bas (mn.bau ());
+            PageManager.ClosePage (PageManager.GetTopPageName ());
         }
 
         void OnDestroy(){

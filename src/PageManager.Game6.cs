@@ -1,15 +1,15 @@
-public partial class mn
+public partial class PageManager
 {
     /// <summary>Closes the page of a prefab path when it is open, else opens it.</summary>
     public static void OpenOrCloseOpenPanel(string path)
     {
-        if (mn.bat(path.Substring(path.LastIndexOf('/') + 1)))
+        if (PageManager.IsPageOpen(path.Substring(path.LastIndexOf('/') + 1)))
         {
-            mn.bas(path);
+            PageManager.ClosePage(path);
         }
         else
         {
-            mn.bax(path, false);
+            PageManager.bax(path, false);
         }
     }
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class mn
+public partial class PageManager
 {
     /// <summary>The login page the login scene opens.</summary>
     public static string NAME_UI_LOGIN = "Prefabs/UI/LoginPage";
@@ -14,21 +14,21 @@ public partial class mn
         if (!multiple)
         {
             string name = path.Substring(path.LastIndexOf('/') + 1);
-            for (int i = 0; i < mn.openedPages.Count; i++)
+            for (int i = 0; i < PageManager.openedPages.Count; i++)
             {
-                if (mn.openedPages[i] != null && mn.openedPages[i].name.Equals(name))
+                if (PageManager.openedPages[i] != null && PageManager.openedPages[i].name.Equals(name))
                 {
-                    return mn.openedPages[i];
+                    return PageManager.openedPages[i];
                 }
             }
         }
-        return mn.bay(Resources.Load<GameObject>(path));
+        return PageManager.InstantiatePage(Resources.Load<GameObject>(path));
     }
 
     /// <summary>Opens a page of a game's page table; the game's type names the page in the log.</summary>
     public static GameObject baw(string path, string gameType)
     {
         Debug.Log("Open " + gameType + " page : " + path);
-        return mn.bax(path, false);
+        return PageManager.bax(path, false);
     }
 }
