@@ -14,25 +14,25 @@ public static class MessageSocket
 	{
 		add
 		{
-			MessageSocket.NotifyHandler a = MessageSocket.notified;
-			MessageSocket.NotifyHandler a2;
+			MessageSocket.NotifyHandler current = MessageSocket.notified;
+			MessageSocket.NotifyHandler previous;
 			do
 			{
-				a2 = a;
-				a = System.Threading.Interlocked.CompareExchange<MessageSocket.NotifyHandler>(ref MessageSocket.notified, (MessageSocket.NotifyHandler)Delegate.Combine(a2, value), a);
+				previous = current;
+				current = System.Threading.Interlocked.CompareExchange<MessageSocket.NotifyHandler>(ref MessageSocket.notified, (MessageSocket.NotifyHandler)Delegate.Combine(previous, value), current);
 			}
-			while (a != a2);
+			while (current != previous);
 		}
 		remove
 		{
-			MessageSocket.NotifyHandler a = MessageSocket.notified;
-			MessageSocket.NotifyHandler a2;
+			MessageSocket.NotifyHandler current = MessageSocket.notified;
+			MessageSocket.NotifyHandler previous;
 			do
 			{
-				a2 = a;
-				a = System.Threading.Interlocked.CompareExchange<MessageSocket.NotifyHandler>(ref MessageSocket.notified, (MessageSocket.NotifyHandler)Delegate.Remove(a2, value), a);
+				previous = current;
+				current = System.Threading.Interlocked.CompareExchange<MessageSocket.NotifyHandler>(ref MessageSocket.notified, (MessageSocket.NotifyHandler)Delegate.Remove(previous, value), current);
 			}
-			while (a != a2);
+			while (current != previous);
 		}
 	}
 
@@ -40,25 +40,25 @@ public static class MessageSocket
 	{
 		add
 		{
-			MessageSocket.BinaryHandler a = MessageSocket.binaryReceived;
-			MessageSocket.BinaryHandler a2;
+			MessageSocket.BinaryHandler current = MessageSocket.binaryReceived;
+			MessageSocket.BinaryHandler previous;
 			do
 			{
-				a2 = a;
-				a = System.Threading.Interlocked.CompareExchange<MessageSocket.BinaryHandler>(ref MessageSocket.binaryReceived, (MessageSocket.BinaryHandler)Delegate.Combine(a2, value), a);
+				previous = current;
+				current = System.Threading.Interlocked.CompareExchange<MessageSocket.BinaryHandler>(ref MessageSocket.binaryReceived, (MessageSocket.BinaryHandler)Delegate.Combine(previous, value), current);
 			}
-			while (a != a2);
+			while (current != previous);
 		}
 		remove
 		{
-			MessageSocket.BinaryHandler a = MessageSocket.binaryReceived;
-			MessageSocket.BinaryHandler a2;
+			MessageSocket.BinaryHandler current = MessageSocket.binaryReceived;
+			MessageSocket.BinaryHandler previous;
 			do
 			{
-				a2 = a;
-				a = System.Threading.Interlocked.CompareExchange<MessageSocket.BinaryHandler>(ref MessageSocket.binaryReceived, (MessageSocket.BinaryHandler)Delegate.Remove(a2, value), a);
+				previous = current;
+				current = System.Threading.Interlocked.CompareExchange<MessageSocket.BinaryHandler>(ref MessageSocket.binaryReceived, (MessageSocket.BinaryHandler)Delegate.Remove(previous, value), current);
 			}
-			while (a != a2);
+			while (current != previous);
 		}
 	}
 
@@ -66,25 +66,25 @@ public static class MessageSocket
 	{
 		add
 		{
-			MessageSocket.TextHandler c = MessageSocket.textReceived;
-			MessageSocket.TextHandler c2;
+			MessageSocket.TextHandler current = MessageSocket.textReceived;
+			MessageSocket.TextHandler previous;
 			do
 			{
-				c2 = c;
-				c = System.Threading.Interlocked.CompareExchange<MessageSocket.TextHandler>(ref MessageSocket.textReceived, (MessageSocket.TextHandler)Delegate.Combine(c2, value), c);
+				previous = current;
+				current = System.Threading.Interlocked.CompareExchange<MessageSocket.TextHandler>(ref MessageSocket.textReceived, (MessageSocket.TextHandler)Delegate.Combine(previous, value), current);
 			}
-			while (c != c2);
+			while (current != previous);
 		}
 		remove
 		{
-			MessageSocket.TextHandler c = MessageSocket.textReceived;
-			MessageSocket.TextHandler c2;
+			MessageSocket.TextHandler current = MessageSocket.textReceived;
+			MessageSocket.TextHandler previous;
 			do
 			{
-				c2 = c;
-				c = System.Threading.Interlocked.CompareExchange<MessageSocket.TextHandler>(ref MessageSocket.textReceived, (MessageSocket.TextHandler)Delegate.Remove(c2, value), c);
+				previous = current;
+				current = System.Threading.Interlocked.CompareExchange<MessageSocket.TextHandler>(ref MessageSocket.textReceived, (MessageSocket.TextHandler)Delegate.Remove(previous, value), current);
 			}
-			while (c != c2);
+			while (current != previous);
 		}
 	}
 
@@ -92,25 +92,25 @@ public static class MessageSocket
 	{
 		add
 		{
-			MessageSocket.ErrorHandler d = MessageSocket.errorOccurred;
-			MessageSocket.ErrorHandler d2;
+			MessageSocket.ErrorHandler current = MessageSocket.errorOccurred;
+			MessageSocket.ErrorHandler previous;
 			do
 			{
-				d2 = d;
-				d = System.Threading.Interlocked.CompareExchange<MessageSocket.ErrorHandler>(ref MessageSocket.errorOccurred, (MessageSocket.ErrorHandler)Delegate.Combine(d2, value), d);
+				previous = current;
+				current = System.Threading.Interlocked.CompareExchange<MessageSocket.ErrorHandler>(ref MessageSocket.errorOccurred, (MessageSocket.ErrorHandler)Delegate.Combine(previous, value), current);
 			}
-			while (d != d2);
+			while (current != previous);
 		}
 		remove
 		{
-			MessageSocket.ErrorHandler d = MessageSocket.errorOccurred;
-			MessageSocket.ErrorHandler d2;
+			MessageSocket.ErrorHandler current = MessageSocket.errorOccurred;
+			MessageSocket.ErrorHandler previous;
 			do
 			{
-				d2 = d;
-				d = System.Threading.Interlocked.CompareExchange<MessageSocket.ErrorHandler>(ref MessageSocket.errorOccurred, (MessageSocket.ErrorHandler)Delegate.Remove(d2, value), d);
+				previous = current;
+				current = System.Threading.Interlocked.CompareExchange<MessageSocket.ErrorHandler>(ref MessageSocket.errorOccurred, (MessageSocket.ErrorHandler)Delegate.Remove(previous, value), current);
 			}
-			while (d != d2);
+			while (current != previous);
 		}
 	}
 
@@ -129,7 +129,7 @@ public static class MessageSocket
 		if (MessageSocket.socket.error != null && MessageSocket.socket.error.Length > 0)
 		{
 			string text = MessageSocket.socket.error;
-			MessageSocket.socket.pct();
+			MessageSocket.socket.Close();
 			MessageSocket.socket = null;
 			if (MessageSocket.errorOccurred != null)
 			{
@@ -154,7 +154,7 @@ public static class MessageSocket
 			// read in this call.
 			if (MessageSocket.useBinary)
 			{
-				byte[] array = MessageSocket.socket.pcs();
+				byte[] array = MessageSocket.socket.ReceiveBinary();
 				if (array == null)
 				{
 					break;
@@ -166,7 +166,7 @@ public static class MessageSocket
 			}
 			else
 			{
-				string text2 = MessageSocket.socket.pcp();
+				string text2 = MessageSocket.socket.ReceiveText();
 				if (text2 == null)
 				{
 					break;
@@ -188,7 +188,7 @@ public static class MessageSocket
 		MessageSocket.Close();
 		MessageSocket.useBinary = binary;
 		MessageSocket.opened = false;
-		MessageSocket.socket = new vv(url);
+		MessageSocket.socket = new WebSocketConnection(url);
 	}
 
 	/// <summary>
@@ -198,7 +198,7 @@ public static class MessageSocket
 	{
 		if (MessageSocket.socket != null)
 		{
-			MessageSocket.socket.pct();
+			MessageSocket.socket.Close();
 		}
 		MessageSocket.socket = null;
 	}
@@ -212,7 +212,7 @@ public static class MessageSocket
 		if (MessageSocket.socket.error != null && MessageSocket.socket.error.Length > 0)
 		{
 			string text = MessageSocket.socket.error;
-			MessageSocket.socket.pct();
+			MessageSocket.socket.Close();
 			MessageSocket.socket = null;
 			if (MessageSocket.errorOccurred != null)
 			{
@@ -220,7 +220,7 @@ public static class MessageSocket
 			}
 			return;
 		}
-		MessageSocket.socket.pco(message);
+		MessageSocket.socket.SendText(message);
 	}
 
 	public static void Send(byte[] data)
@@ -228,7 +228,7 @@ public static class MessageSocket
 		if (MessageSocket.socket.error != null && MessageSocket.socket.error.Length > 0)
 		{
 			string text = MessageSocket.socket.error;
-			MessageSocket.socket.pct();
+			MessageSocket.socket.Close();
 			MessageSocket.socket = null;
 			if (MessageSocket.errorOccurred != null)
 			{
@@ -236,7 +236,7 @@ public static class MessageSocket
 			}
 			return;
 		}
-		MessageSocket.socket.pcr(data);
+		MessageSocket.socket.SendBinary(data);
 	}
 
 	private static MessageSocket.BinaryHandler binaryReceived;
@@ -245,7 +245,7 @@ public static class MessageSocket
 
 	private static MessageSocket.ErrorHandler errorOccurred;
 
-	private static vv socket;
+	private static WebSocketConnection socket;
 
 	private static bool useBinary;
 

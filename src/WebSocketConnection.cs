@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 /// A WebSocket connection whose messages wait in queues until they are read on the frame;
 /// error holds the reason once the connection failed or closed.
 /// </summary>
-public class vv
+public class WebSocketConnection
 {
     private readonly ClientWebSocket socket = new ClientWebSocket();
     private readonly ConcurrentQueue<string> texts = new ConcurrentQueue<string>();
@@ -18,7 +18,7 @@ public class vv
     public volatile string error;
     public volatile bool connected;
 
-    public vv(string url)
+    public WebSocketConnection(string url)
     {
         Task.Run(() => Run(url));
     }
@@ -66,25 +66,25 @@ public class vv
     }
 
     /// <summary>The next text message, or null.</summary>
-    public string pcp()
+    public string ReceiveText()
     {
         string text;
         return texts.TryDequeue(out text) ? text : null;
     }
 
     /// <summary>The next binary message, or null.</summary>
-    public byte[] pcs()
+    public byte[] ReceiveBinary()
     {
         byte[] data;
         return binaries.TryDequeue(out data) ? data : null;
     }
 
-    public void pco(string message)
+    public void SendText(string message)
     {
         Send(new ArraySegment<byte>(Encoding.UTF8.GetBytes(message)), WebSocketMessageType.Text);
     }
 
-    public void pcr(byte[] data)
+    public void SendBinary(byte[] data)
     {
         Send(new ArraySegment<byte>(data), WebSocketMessageType.Binary);
     }
@@ -114,7 +114,7 @@ public class vv
     }
 
     /// <summary>Closes the connection; reading goes on returning what is queued.</summary>
-    public void pct()
+    public void Close()
     {
         if (error == null)
         {
