@@ -345,7 +345,7 @@ public partial class Boot : LMMonoSingleton<Boot>
             // The ad URL is fetched at most once, and only from the login screen.
             if (ClientStateMachine.GetLastState() == "CStateLogin" && !LoginManager.isGetAdUrl)//非登录状态下 不需要在登录 
             {
-                LoginManager.GetInstance().vyj();
+                LoginManager.GetInstance().RequestUrlAd();
             }
         }
     }

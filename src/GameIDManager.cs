@@ -254,7 +254,7 @@ public class GameIDManager : MonoBehaviour
 	{
 		betMoney = money;
 		WriteAllCoinData.writeMoney(betText, money);
-		int coin = (int)LoginManager.GetInstance().bxj().coin;
+		int coin = (int)LoginManager.GetInstance().GetAccountBaseInfo().coin;
 		WriteAllCoinData.writeMoney(discText, (long)UIGame40Root.GetInstance().calcDiscount(coin, money));
 	}
 

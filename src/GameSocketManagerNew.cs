@@ -278,8 +278,8 @@ public static partial class GameSocketManager
         msg.cmd = 0x34;
         msg.body = new ClientProto.CS_CMD_RECONNECT_LOGIN_body();
         msg.body.gameid = "4";
-        msg.body.playerId = LMMonoSingleton<LoginManager>.GetInstance().bxj().id;
-        msg.body.token = LMMonoSingleton<LoginManager>.GetInstance().bxj().token;
+        msg.body.playerId = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id;
+        msg.body.token = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().token;
         string sendstr = JsonUtility.ToJson(msg);
         // Arms the 3-second wait in UpdateSocketMessage. Resetting the heartbeat record delays the
         // next heartbeat.

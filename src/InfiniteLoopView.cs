@@ -131,11 +131,11 @@ internal class InfiniteLoopView : MonoBehaviour {
 		});
 
 		//沒有Mongol資訊則不執行
-		if (LoginManager.GetInstance().vxe() != null)
+		if (LoginManager.GetInstance().GetNewIconGameIds() != null)
 		{
-			for (int i = 0; i < LoginManager.GetInstance().vxe().Length; i++)
+			for (int i = 0; i < LoginManager.GetInstance().GetNewIconGameIds().Length; i++)
 			{
-				string mongolName = LoginManager.GetInstance().vxe()[i].ToString();
+				string mongolName = LoginManager.GetInstance().GetNewIconGameIds()[i].ToString();
 				InfiniteLoopViewItem InfiniteLoopViewItem = m_ItemLst.Find(hero => hero.gameObject.name.CompareTo(mongolName) == 0);
 				if (InfiniteLoopViewItem != null)
 				{
@@ -145,7 +145,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 		}
 
 		//Start
-		string startName = LoginManager.GetInstance().bwq().ToString();
+		string startName = LoginManager.GetInstance().GetCenterGameId().ToString();
 		// FindIndex gives -1 when no item has that name. Init clamps the result to 0 afterwards.
 		m_iStartIndex = m_ItemLst.FindIndex(hero => hero.name.CompareTo(startName) == 0);		//尋找啟始Mongol
 	}
@@ -155,7 +155,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 	{
 
 		// With no list or an empty list, every item is kept.
-		if(LoginManager.GetInstance().bwm() == null || LoginManager.GetInstance().bwm().Length == 0)
+		if(LoginManager.GetInstance().GetGameIds() == null || LoginManager.GetInstance().GetGameIds().Length == 0)
 			return;
 
 		InfiniteLoopViewItem[] loops = GetComponentsInChildren<InfiniteLoopViewItem>();
@@ -170,10 +170,10 @@ internal class InfiniteLoopView : MonoBehaviour {
 				if(loops[i].gameObject.name == "17")
 				{
 					keepMongol = false;
-					for(int j = 0; j < LoginManager.GetInstance().bwm().Length; j++)
+					for(int j = 0; j < LoginManager.GetInstance().GetGameIds().Length; j++)
 					{
-						if(LoginManager.GetInstance().bwm()[j] == 17 || LoginManager.GetInstance().bwm()[j] == 18 || 
-							LoginManager.GetInstance().bwm()[j] == 19 || LoginManager.GetInstance().bwm()[j] == 20 || LoginManager.GetInstance().bwm()[j] == 21)
+						if(LoginManager.GetInstance().GetGameIds()[j] == 17 || LoginManager.GetInstance().GetGameIds()[j] == 18 || 
+							LoginManager.GetInstance().GetGameIds()[j] == 19 || LoginManager.GetInstance().GetGameIds()[j] == 20 || LoginManager.GetInstance().GetGameIds()[j] == 21)
 						{
 							keepMongol = true;
 							break;
@@ -184,9 +184,9 @@ internal class InfiniteLoopView : MonoBehaviour {
 					loops[i].gameObject.name != "7" && !loops[i].gameObject.name.EndsWith("_dontdestroy"))
 				{
 					keepMongol = false;
-					for(int j = 0; j < LoginManager.GetInstance().bwm().Length; j++)
+					for(int j = 0; j < LoginManager.GetInstance().GetGameIds().Length; j++)
 					{
-						if(LoginManager.GetInstance().bwm()[j].ToString().Equals(loops[i].gameObject.name))
+						if(LoginManager.GetInstance().GetGameIds()[j].ToString().Equals(loops[i].gameObject.name))
 						{
 							keepMongol = true;
 							break;

@@ -9,7 +9,7 @@ public partial class LobbyManager
         {
             return -1;
         }
-        string id = LMMonoSingleton<LoginManager>.GetInstance().bxj().id;
+        string id = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id;
         foreach (RoomMember member in mRoomEnter.memberlist)
         {
             if (member.id == id)

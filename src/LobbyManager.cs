@@ -62,13 +62,13 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     /// <summary>Asks to rename the account, keeping its avatar.</summary>
     public void RequestChangeProfile(string name)
     {
-        SendProfile(name, LMMonoSingleton<LoginManager>.GetInstance().bxj().icon);
+        SendProfile(name, LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().icon);
     }
 
     /// <summary>Asks to change the account's avatar, keeping its name.</summary>
     public void RequestChangeProfileIndex(string icon)
     {
-        SendProfile(LMMonoSingleton<LoginManager>.GetInstance().bxj().name, icon);
+        SendProfile(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name, icon);
     }
 
     private void SendProfile(string name, string icon)
@@ -100,7 +100,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
             GameManager.ShowInfoBox(body.errmsg, GameManager.ENMESSAGETYPE.enType_Box, string.Empty);
             return;
         }
-        AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+        AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
         account.name = body.name;
         account.icon = body.icon;
         GlobalEventNotify.GetInstance().Notify((int)GlobalEvent.OnProfileChange, null);

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 {
-    internal bool bei;
+    internal bool useStorePage3;
     private string registerAccount;
     private string registerPassword;
     private AudioClip firstClip;
@@ -82,22 +82,17 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       return currentSkin;
     }
 
-    public bool vxo()
-    {
-      return showChatGame5;
-    }
-
-    public SC_CMD_SERVERLIST_body bxm()
+    public SC_CMD_SERVERLIST_body GetServerListBody()
     {
       return mServerListBody;
     }
 
-    internal string bwe()
+    internal string GetUpdateUrl()
     {
       return updateUrl;
     }
 
-    internal void bwg(string url)
+    internal void SetGameDownloadUrlBase(string url)
     {
       gameDownloadUrlBase = url;
     }
@@ -107,7 +102,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       if (message != null)
       {
         SC_CMD_LOGIN response = JsonUtility.FromJson<SC_CMD_LOGIN>(message.Json);
-        bwg(response.body.gameDownloadUrlBase);
+        SetGameDownloadUrlBase(response.body.gameDownloadUrlBase);
         if (response.body.result)
         {
           mAccountBaseInfo = response.body.data;
@@ -119,7 +114,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
           SetNewIconGameIds(response.body.newIconGameId);
           SetCenterGameId(response.body.centerGameId);
           PlayerPrefs.SetString(mr.wy, response.body.logoUrl);
-          PlayerPrefs.SetInt(mr.wz, bws() ? mr.xa : mr.xb);
+          PlayerPrefs.SetInt(mr.wz, IsChips() ? mr.xa : mr.xb);
           GlobalEventNotify.GetInstance().Notify((int)GlobalEvent.SC_LOGINSUCC, null);
         }
         else
@@ -149,12 +144,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       }
     }
 
-    internal bool vxk()
-    {
-      return isExtendedSkin;
-    }
-
-    public AccountBaseInfo bxj()
+    public AccountBaseInfo GetAccountBaseInfo()
     {
       return mAccountBaseInfo;
     }
@@ -176,7 +166,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       return false;
     }
 
-    public string bwi()
+    public string GetSkinAppId()
     {
       if (GetSkin() != SkinType.None)
       {
@@ -206,7 +196,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       if (skin == SkinType.None && skinAppIds != null)
       {
         string[] ids = skinAppIds;
-        if ((object)identifierMatcher == null)
+        if (identifierMatcher == null)
         {
           identifierMatcher = new System.Predicate<string>(MatchesIdentifier);
         }
@@ -226,24 +216,13 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       return skin;
     }
 
-    public void bxk(long coin)
+    public void SetAllCoin(long coin)
     {
       Debug.LogError("SetAllCoin:" + coin);
       mAccountBaseInfo.coin = coin;
     }
 
-    public void vyl(string gameId)
-    {
-      PageManager.bax(PageManager.WaitTipsPagePath, false);
-      CS_CMD_QUERY_CURRENTFIXROOM request = new CS_CMD_QUERY_CURRENTFIXROOM();
-      request.cmd = 46;
-      request.body = new CS_CMD_QUERY_CURRENTFIXROOM_body();
-      request.body.gameid = gameId;
-      string json = JsonUtility.ToJson(request);
-      GameSocketManager.Send(json, false);
-    }
-
-    public void vyi(string account, string password, bool loginTwice = false)
+    public void SendLogin(string account, string password, bool loginTwice = false)
     {
       Debug.LogError("APPiD:" + UnityEngine.Application.identifier);
       LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
@@ -265,7 +244,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       GameSocketManager.Send(json, false);
     }
 
-    internal int[] vxe()
+    internal int[] GetNewIconGameIds()
     {
       return newIconGameIds;
     }
@@ -280,17 +259,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       return GetSkin() == SkinType.Huanpi_12;
     }
 
-    public AccountBaseInfo vyd()
-    {
-      return mAccountBaseInfo;
-    }
-
-    public SC_CMD_GAMELIST_body vyf()
-    {
-      return mGameListBody;
-    }
-
-    public SC_CMD_GAMELIST_body bxl()
+    public SC_CMD_GAMELIST_body GetGameListBody()
     {
       return mGameListBody;
     }
@@ -315,12 +284,12 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       return GetSkin() == SkinType.Huanpi_6;
     }
 
-    internal int bwq()
+    internal int GetCenterGameId()
     {
       return centerGameId;
     }
 
-    public void vyj()
+    public void RequestUrlAd()
     {
       LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
       PageManager.bax(PageManager.NetTipsPagePath, false);
@@ -331,7 +300,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       GameSocketManager.Send(json, false);
     }
 
-    public void vyh(AudioClip first, AudioClip second)
+    public void SetClips(AudioClip first, AudioClip second)
     {
       SetFirstClip(first);
       SetSecondClip(second);
@@ -355,15 +324,6 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_QUERY_CURRENTFIXROOM, new GameSocketManager.JsonTextStringMsg(OnQueryCurrentFixRoom));
       GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_ASSET_CHG, new GameSocketManager.JsonTextStringMsg(OnAssetChanged));
       GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_GET_URL_AD, new GameSocketManager.JsonTextStringMsg(OnGetUrlAd));
-    }
-
-    public void bxs()
-    {
-      CS_LANGUAGE_CHOOSE cS_LANGUAGE_CHOOSE = new CS_LANGUAGE_CHOOSE();
-      cS_LANGUAGE_CHOOSE.cmd = 102;
-      cS_LANGUAGE_CHOOSE.language = UIDropDown.GetLanguage();
-      string json = JsonUtility.ToJson(cS_LANGUAGE_CHOOSE);
-      GameSocketManager.Send(json, false);
     }
 
     public void Init()
@@ -418,46 +378,12 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     }
 
-    public void bxo(string account, string password, bool loginTwice = false)
-    {
-      Debug.LogError("APPiD:" + UnityEngine.Application.identifier);
-      LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
-      PageManager.bax(PageManager.WaitTipsPagePath, false);
-      CS_CMD_LOGIN request = new CS_CMD_LOGIN();
-      request.cmd = 1;
-      request.body = new CS_CMD_LOGIN_body();
-      request.body.account = account;
-      request.body.password = password;
-      request.body.version = version;
-      request.body.isLoginTwice = loginTwice;
-      request.body.deviceToken = Boot.getInstance().DeviceToken;
-      request.body.appId = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
-      request.body.website = isDownLoadFromWebSite;
-      request.body.media = "android";
-      request.body.language = UIDropDown.GetLanguage();
-      Debug.LogError("loginReq.body.deviceToken:" + request.body.deviceToken);
-      string json = JsonUtility.ToJson(request);
-      GameSocketManager.Send(json, false);
-    }
-
-    public bool vwz()
-    {
-        if(1 <= (int)(GetSkin()) && (int)(GetSkin()) < 26)
-        {
-                return true;
-        }
-        else
-        {
-                return false;
-        }
-    }
-
-    public int[] bwm()
+    public int[] GetGameIds()
     {
       return gameIds;
     }
 
-    public bool bwj()
+    public bool IsHuanpi()
     {
         if (1 <= (int)(GetSkin()) && (int)(GetSkin()) < 26)
         {
@@ -467,12 +393,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
         return false;
     }
 
-    internal int vxg()
-    {
-      return centerGameId;
-    }
-
-    internal bool vwt()
+    internal bool HasExtraOption()
     {
       return extraOption;
     }
@@ -482,35 +403,15 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       gameIds = ids;
     }
 
-    public void bxp()
-    {
-      LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
-      PageManager.bax(PageManager.NetTipsPagePath, false);
-      CS_GET_URL_AD cs_GET_URL_AD = new CS_GET_URL_AD();
-      cs_GET_URL_AD.appId = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
-      cs_GET_URL_AD.cmd = 83;
-      string json = JsonUtility.ToJson(cs_GET_URL_AD);
-      GameSocketManager.Send(json, false);
-    }
-
-    public string vwy()
-    {
-      if (GetSkin() != SkinType.None)
-      {
-        return skinAppId;
-      }
-      return string.Empty;
-    }
-
     private void OnAssetChanged(JsonTextMessage message)
     {
-      bxk(message.Parse<SC_CMD_ASSET_CHG>().body.coin);
+      SetAllCoin(message.Parse<SC_CMD_ASSET_CHG>().body.coin);
       GlobalEventNotify.GetInstance().Notify((int)GlobalEvent.UpdataAccountCoin, null);
     }
 
-    public bool vxm()
+    public bool IsShowCashierWithSkinCheck()
     {
-      if (showCashier && bwk())
+      if (showCashier && IsSkin11Copy())
       {
         return true;
       }
@@ -522,84 +423,17 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       return GetSkin() == SkinType.Huanpi_16;
     }
 
-    public void vys()
-    {
-      LMMonoSingleton<GameManager>.GetInstance().FirstLogin = true;
-      LMMonoSingleton<GameManager>.GetInstance().playerData = mw.enFunc_Default;
-      ClientStateMachine.ChangeState("CStateHome", false);
-      LMMonoSingleton<LoginManager>.GetInstance().bxr("4");
-    }
-
-    public bool bwy()
+    public bool IsShowChatGame5()
     {
       return showChatGame5;
     }
 
-    public bool vxi()
-    {
-      return isChips;
-    }
-
-    public SC_CMD_SERVERLIST_body vyg()
-    {
-      return mServerListBody;
-    }
-
-    public AudioClip bwa()
+    public AudioClip GetSecondClip()
     {
       return secondClip;
     }
 
-    public void vxx()
-    {
-      registerAccount = null;
-      registerPassword = null;
-      mAccountBaseInfo = null;
-      mGameListBody = null;
-      mServerListBody = null;
-      RegisterHandlers();
-      IsSkin5 = IsHuanpi5();
-      IsSkin6 = IsHuanpi6();
-      if (IsHuanpi5() || IsHuanpi6() || IsHuanpi12() || IsHuanpi15() || IsHuanpi16())
-      {
-        IsVerticalMode = true;
-      }
-      else
-      {
-        IsVerticalMode = false;
-      }
-
-      //設定固定 直式
-      IsVerticalMode = true;
-
-      if (IsHuanpi12())
-      {
-        IsSkin12 = true;
-      }
-      else
-      {
-        IsSkin12 = false;
-      }
-      if (IsHuanpi11())
-      {
-        IsSkin11 = true;
-      }
-      else
-      {
-        IsSkin11 = false;
-      }
-      IsBankRequireRule = true;
-      if (18 <= (int)(GetSkin()) && (int)(GetSkin()) <= 25)
-      {
-        SetExtendedSkin(true);
-      }
-      else
-      {
-        SetExtendedSkin(false);
-      }
-    }
-
-    public void vym()
+    public void SendLanguageChoice()
     {
       CS_LANGUAGE_CHOOSE cS_LANGUAGE_CHOOSE = new CS_LANGUAGE_CHOOSE();
       cS_LANGUAGE_CHOOSE.cmd = 102;
@@ -613,12 +447,12 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       focusTime = Time.realtimeSinceStartup;
     }
 
-    internal string vwv()
+    internal string GetGameDownloadUrlBase()
     {
       return gameDownloadUrlBase;
     }
 
-    public void bxq(string account, string password, string email, string phone)
+    public void SendRegister(string account, string password, string email, string phone)
     {
       PageManager.bax(PageManager.WaitTipsPagePath, false);
       registerAccount = account;
@@ -639,20 +473,9 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       GameSocketManager.Send(json, false);
     }
 
-    public void bxn(AudioClip first, AudioClip second)
-    {
-      SetFirstClip(first);
-      SetSecondClip(second);
-    }
-
-    public bool bwk()
+    public bool IsSkin11Copy()
     {
       return IsHuanpi11Copy();
-    }
-
-    public bool vxl()
-    {
-      return showCashier;
     }
 
     private void SetNewIconGameIds(int[] ids)
@@ -660,7 +483,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       newIconGameIds = ids;
     }
 
-    public static bool bxg()
+    public static bool IsHuanpi22()
     {
       return GetSkin() == SkinType.Huanpi_22;
     }
@@ -681,7 +504,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       secondClip = clip;
     }
 
-    public bool vxn()
+    public bool IsShowChat()
     {
       return showChat;
     }
@@ -691,30 +514,9 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       return GetSkin() == SkinType.Huanpi_5;
     }
 
-    public bool bwv()
+    public bool IsShowCashier()
     {
       return showCashier;
-    }
-
-    public void vyk(string account, string password, string email, string phone)
-    {
-      PageManager.bax(PageManager.WaitTipsPagePath, false);
-      registerAccount = account;
-      registerPassword = password;
-      CS_CMD_REGISTER request = new CS_CMD_REGISTER();
-      request.cmd = 2;
-      request.body = new CS_CMD_REGISTER_body();
-      request.body.account = account;
-      request.body.password = password;
-      request.body.email = email;
-      request.body.phone = phone;
-      request.body.website = isDownLoadFromWebSite;
-      request.body.appid = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
-      request.body.version = version;
-      request.body.media = "android";
-      request.body.language = UIDropDown.GetLanguage();
-      string json = JsonUtility.ToJson(request);
-      GameSocketManager.Send(json, false);
     }
 
     private void SetIsChips(bool value)
@@ -722,12 +524,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       isChips = value;
     }
 
-    public bool bwx()
-    {
-      return showChat;
-    }
-
-    public void bxr(string gameId)
+    public void QueryCurrentFixRoom(string gameId)
     {
       PageManager.bax(PageManager.WaitTipsPagePath, false);
       CS_CMD_QUERY_CURRENTFIXROOM request = new CS_CMD_QUERY_CURRENTFIXROOM();
@@ -743,19 +540,9 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       return GetSkin() == SkinType.Huanpi_11;
     }
 
-    internal string bwf()
-    {
-      return gameDownloadUrlBase;
-    }
-
     private void SetCenterGameId(int id)
     {
       centerGameId = id;
-    }
-
-    internal bool bwd()
-    {
-      return extraOption;
     }
 
     private void OnUpdateConfirmed(GAME_MSGBOX_BTN_TYPE result)
@@ -764,7 +551,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       UnityEngine.Application.OpenURL(updateUrl);
     }
 
-    public bool bws()
+    public bool IsChips()
     {
       return isChips;
     }
@@ -786,12 +573,12 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       return mAccountBaseInfo == null;
     }
 
-    public void bxy()
+    public void EnterHome()
     {
       LMMonoSingleton<GameManager>.GetInstance().FirstLogin = true;
       LMMonoSingleton<GameManager>.GetInstance().playerData = mw.enFunc_Default;
       ClientStateMachine.ChangeState("CStateHome", false);
-      LMMonoSingleton<LoginManager>.GetInstance().bxr("4");
+      LMMonoSingleton<LoginManager>.GetInstance().QueryCurrentFixRoom("4");
     }
 
     private void ShowAnnouncement(string text)
@@ -807,18 +594,9 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       }
     }
 
-    internal bool bwu()
+    internal bool IsExtendedSkin()
     {
       return isExtendedSkin;
-    }
-
-    public bool bww()
-    {
-      if (showCashier && bwk())
-      {
-        return true;
-      }
-      return showCashier;
     }
 
     private void OnGetUrlAd(JsonTextMessage message)
@@ -837,11 +615,6 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
           }
         }
       }
-    }
-
-    internal int[] bwo()
-    {
-      return newIconGameIds;
     }
 
     private void OnRegister(JsonTextMessage message)
@@ -874,11 +647,6 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       }
     }
 
-    internal void vww(string url)
-    {
-      gameDownloadUrlBase = url;
-    }
-
     private void SetFirstClip(AudioClip clip)
     {
       firstClip = clip;
@@ -894,7 +662,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
         {
           PageManager.ClosePage(PageManager.WaitTipsPagePath);
           mGameListBody = response.body;
-          if (!bwv())
+          if (!IsShowCashier())
           {
             if (LMMonoSingleton<LobbyManager>.GetInstance().bjy() != null)
             {
@@ -902,7 +670,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
             }
             else
             {
-              LMMonoSingleton<LoginManager>.GetInstance().bxy();
+              LMMonoSingleton<LoginManager>.GetInstance().EnterHome();
             }
           }
           else if (UnityEngine.Application.identifier == NORMAL_APP_LIVE_ID && UnityEngine.Application.platform != RuntimePlatform.WindowsPlayer)
@@ -913,12 +681,12 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
             }
             else
             {
-              LMMonoSingleton<LoginManager>.GetInstance().bxy();
+              LMMonoSingleton<LoginManager>.GetInstance().EnterHome();
             }
           }
-          else if (bws() || IsHuanpi12() || IsHuanpi11() || IsHuanpi5() || IsHuanpi6() || IsHuanpi15() || IsHuanpi16())
+          else if (IsChips() || IsHuanpi12() || IsHuanpi11() || IsHuanpi5() || IsHuanpi6() || IsHuanpi15() || IsHuanpi16())
           {
-            LMMonoSingleton<LoginManager>.GetInstance().bxy();
+            LMMonoSingleton<LoginManager>.GetInstance().EnterHome();
           }
           else
           {
@@ -930,11 +698,6 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
           Debug.LogError("Actor is not create !!!");
         }
       }
-    }
-
-    internal string vwu()
-    {
-      return updateUrl;
     }
 
     private void OnQueryCurrentFixRoom(JsonTextMessage message)
@@ -952,34 +715,9 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       }
     }
 
-    public static bool vxw()
-    {
-      return GetSkin() == SkinType.Huanpi_22;
-    }
-
-    public AudioClip bvy()
+    public AudioClip GetFirstClip()
     {
       return firstClip;
-    }
-
-    public AudioClip vwq()
-    {
-      return secondClip;
-    }
-
-    public int[] vxc()
-    {
-      return gameIds;
-    }
-
-    public AudioClip vwo()
-    {
-      return firstClip;
-    }
-
-    public bool vxa()
-    {
-      return IsHuanpi11Copy();
     }
 
     private void OnServerList(JsonTextMessage message)
@@ -996,12 +734,6 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
           Debug.LogError("Actor is not create !!!");
         }
       }
-    }
-
-    public void vye(long coin)
-    {
-      Debug.LogError("SetAllCoin:" + coin);
-      mAccountBaseInfo.coin = coin;
     }
 
     private enum SkinType

@@ -443,15 +443,15 @@ public partial class PageManager
     [SpecialName]
     public static string GetStoreOrBankPagePath()
     {
-        // The store branch is checked first. Within it, the bei flag outranks bwu, and StorePage
+        // The store branch is checked first. Within it, the useStorePage3 flag outranks IsExtendedSkin, and StorePage
         // is the fallback. Only outside that branch does the bank rule flag pick the bank page.
-        if (LMMonoSingleton<LoginManager>.GetInstance().bws())
+        if (LMMonoSingleton<LoginManager>.GetInstance().IsChips())
         {
-            if (LMMonoSingleton<LoginManager>.GetInstance().bei)
+            if (LMMonoSingleton<LoginManager>.GetInstance().useStorePage3)
             {
                 return "Prefabs/Special/StorePage3";
             }
-            if (LMMonoSingleton<LoginManager>.GetInstance().bwu())
+            if (LMMonoSingleton<LoginManager>.GetInstance().IsExtendedSkin())
             {
                 return "Prefabs/Special/StorePage2";
             }

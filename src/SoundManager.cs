@@ -291,7 +291,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		if (this.customBgmState == -1)
 		{
 			this.customBgmState = 1;
-			if (LMMonoSingleton<LoginManager>.GetInstance().bwj())
+			if (LMMonoSingleton<LoginManager>.GetInstance().IsHuanpi())
 			{
 				this.customBgmState = 0;
 			}
@@ -299,7 +299,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		// The editor on Windows always tries the custom track, whatever the cached state.
 		if (this.customBgmState == 0 || Application.platform == RuntimePlatform.WindowsEditor)
 		{
-			audioClip = (b ? null : LMMonoSingleton<LoginManager>.GetInstance().bvy());
+			audioClip = (b ? null : LMMonoSingleton<LoginManager>.GetInstance().GetFirstClip());
 		}
 		int @int = PlayerPrefs.GetInt(mr.wu, 0);
 		if (audioClip != null)

@@ -89,7 +89,7 @@ public class UIAnnouncementPage : MonoBehaviour
         }
         else
         {
-            LMMonoSingleton<LoginManager>.GetInstance().bxy();
+            LMMonoSingleton<LoginManager>.GetInstance().EnterHome();
         }
     }
     public void ShowAnnouncement(string a)

@@ -18,7 +18,7 @@ public class UIBankPageForVertical : MonoBehaviour
     public void OpenBankPage(bool isCashType, bool showBalance, string notice, bool fromGame = false)
     {
         mTitleText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(isCashType ? KEY.KEY_BANK_CASH : KEY.KEY_BANK_COIN);
-        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
         mBalanceText.text = showBalance && account != null ? UtilityMethodCollection.ToMoneyString((double)account.coin) : string.Empty;
         mNoticeText.text = notice;
     }

@@ -164,9 +164,9 @@ public class UIGame40Root : MonoBehaviour
             mLogicSeq = gameStatus.logicSeq;
             curCountryId = gameStatus.countryType;
 
-            myCoin.text = UtilityMethodCollection.ToMoneyString((double)LoginManager.GetInstance().bxj().coin);
+            myCoin.text = UtilityMethodCollection.ToMoneyString((double)LoginManager.GetInstance().GetAccountBaseInfo().coin);
 
-            myName.text = LoginManager.GetInstance().bxj().name;
+            myName.text = LoginManager.GetInstance().GetAccountBaseInfo().name;
 
             // A reload replaces the rows and games instead of adding them again; the game shown stays shown.
             bool shown = currentItem < allGame.Count && allGame[currentItem].activeSelf;
@@ -485,7 +485,7 @@ public class UIGame40Root : MonoBehaviour
             // A jetton of -999999999 or lower is treated as no coin update.
             if (operation.jetton > -999999999)
             {
-                LoginManager.GetInstance().bxk(operation.jetton);
+                LoginManager.GetInstance().SetAllCoin(operation.jetton);
             }
             LobbyManager.GetInstance().bjz(null);
 

@@ -185,7 +185,7 @@ public class UIGame4BuyJackpot : MonoBehaviour
     void _OnMoney1ButtonClick()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
-        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
         if (account != null)
         {
             long userCoin = account.coin;
@@ -206,7 +206,7 @@ public class UIGame4BuyJackpot : MonoBehaviour
     void _OnMoney2ButtonClick()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
-        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
         if (account != null)
         {
             long userCoin = account.coin;
@@ -283,7 +283,7 @@ public class UIGame4BuyJackpot : MonoBehaviour
     private void _OnMoney3ButtonClick()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
-        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
         if (account != null)
         {
             long userCoin = account.coin;

@@ -229,7 +229,7 @@ public class UIGame4Player : MonoBehaviour
             // a minimum of 500, a player holding 999 coins gets no arrow and a player holding 1000
             // gets it. The button stays enabled either way, so the coin check on click is what can
             // refuse a sit-down.
-            if (LMMonoSingleton<LoginManager>.GetInstance().bxj().coin < UIGame4Root.Get().GetRoomMinGold() * 2)
+            if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < UIGame4Root.Get().GetRoomMinGold() * 2)
             {                
                 mSitdownButton.enabled = true;
                 // Find returns null if the sit-down root has no child named "jiantou", and this
@@ -984,7 +984,7 @@ public class UIGame4Player : MonoBehaviour
         SC_CMD_ROOM_ENTER_body roomEnterInfo = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
         FixRoomTexasInfo tempFixRoomInfo = JsonUtility.FromJson<FixRoomTexasInfo>(roomEnterInfo.roomInfo.fixRoomPrivate);
         // With too few coins, only a notice is shown and no buy-in page opens.
-        if (LMMonoSingleton<LoginManager>.GetInstance().bxj().coin < tempFixRoomInfo.minGold)
+        if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < tempFixRoomInfo.minGold)
         {
             //提示
             UIGame4Root.Get().ShowTextNotify(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
@@ -994,7 +994,7 @@ public class UIGame4Player : MonoBehaviour
         Debug.Log("坐下:" + mChairID);
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.bm.topDownHuaChang);
         //添加金币
-        long playerCoin = LMMonoSingleton<LoginManager>.GetInstance().bxj().coin;
+        long playerCoin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
         GameObject tkPage = PageManager.bax(PageManager.GetTakeCoinPagePath(), false);
         if (tkPage != null)
         {

@@ -181,7 +181,7 @@ public partial class UIGame4Root : MonoBehaviour
             if (winJackpotPage != null)
             {
                 SoundManager.GetInstance().PlaySound("Texas_gold");
-                UIGame4Player player = GetPlayerByDataId(LoginManager.GetInstance().bxj().id);
+                UIGame4Player player = GetPlayerByDataId(LoginManager.GetInstance().GetAccountBaseInfo().id);
                 winJackpotPage.SetJackpotValue(jackpotRes.winJetton, 3f, OwnerId, player);
             }
         }
@@ -497,7 +497,7 @@ public partial class UIGame4Root : MonoBehaviour
             // has an id but lost that flag.
             if (mIsGameStart)
             {
-                ClientProto.AccountBaseInfo localPlayer = LoginManager.GetInstance().bxj();
+                ClientProto.AccountBaseInfo localPlayer = LoginManager.GetInstance().GetAccountBaseInfo();
                 for (int i = 0; i < mGamePlayerList.Count; i++)
                 {
                     if (mGamePlayerList[i].CheckId() && !mGamePlayerList[i].IsPlaying() && mGamePlayerList[i].GetID() == localPlayer.id)
@@ -890,7 +890,7 @@ public partial class UIGame4Root : MonoBehaviour
         }
         else
         {
-            ClientProto.AccountBaseInfo account = LoginManager.GetInstance().bxj();
+            ClientProto.AccountBaseInfo account = LoginManager.GetInstance().GetAccountBaseInfo();
             if (account.id == jinru.id)
             {
                 ProcessPlayerLayout(LobbyManager.GetInstance().bjy());

@@ -119,7 +119,7 @@ public class UIGame6Root : MonoBehaviour
 
     private long Cash()
     {
-        return LMMonoSingleton<LoginManager>.GetInstance().bxj().coin;
+        return LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
     }
 
     private void Send(SubCmd sub, string data)
@@ -219,7 +219,7 @@ public class UIGame6Root : MonoBehaviour
         }
         if (body.cash >= 0)
         {
-            LMMonoSingleton<LoginManager>.GetInstance().bxk(body.cash);
+            LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(body.cash);
         }
         if (body.cards != null)
         {

@@ -47,7 +47,7 @@ public class UILogin : MonoBehaviour
     void Start()
     {
         LoginManager loginManager = LMMonoSingleton<LoginManager>.GetInstance();
-        loginManager.vyh(mLobbyBGMClip, mGameBGMClip);
+        loginManager.SetClips(mLobbyBGMClip, mGameBGMClip);
         // A missing key reads as 0, so sound starts muted until the preference is set to a nonzero
         // value.
         int value = PlayerPrefs.GetInt(mr.PlayerPrefsKey_SoundEnable, 0);

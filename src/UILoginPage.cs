@@ -134,7 +134,7 @@ public class UILoginPage : MonoBehaviour
         _install = this;
         mVersionText.text = "1.0." + LoginManager.version + (LoginManager.isDownLoadFromWebSite ? "p" : string.Empty);
 
-        if (LoginManager.IsSkin11 || LoginManager.IsSkin12 || LoginManager.GetInstance().vwz())
+        if (LoginManager.IsSkin11 || LoginManager.IsSkin12 || LoginManager.GetInstance().IsHuanpi())
         {
             mRegisterButton.gameObject.SetActive(false);
         }
@@ -172,7 +172,7 @@ public class UILoginPage : MonoBehaviour
         {
             _text.UpdateText();
         }
-        LoginManager.GetInstance().vym();
+        LoginManager.GetInstance().SendLanguageChoice();
     }
 
     private void openEscapeMessage()
@@ -191,7 +191,7 @@ public class UILoginPage : MonoBehaviour
 
         PageManager.ClosePage(PageManager.WaitTipsPagePath);
 
-        LoginManager.GetInstance().vyi(mUserNameInputField.text, mPasswordInputField.text, true);
+        LoginManager.GetInstance().SendLogin(mUserNameInputField.text, mPasswordInputField.text, true);
     }
 
     public void OnLoginError(string username, string password)
@@ -238,7 +238,7 @@ public class UILoginPage : MonoBehaviour
                 PlayerPrefs.SetString(mr.wv, mUserNameInputField.text);
                 PlayerPrefs.SetString(mr.ww, mPasswordInputField.text);
             }
-            LoginManager.GetInstance().vyi(mUserNameInputField.text, mPasswordInputField.text, false);
+            LoginManager.GetInstance().SendLogin(mUserNameInputField.text, mPasswordInputField.text, false);
         }
     }
 

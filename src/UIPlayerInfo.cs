@@ -22,7 +22,7 @@ public class UIPlayerInfo : MonoBehaviour
 
     private void OnAccountCoinChangedHandler(int id, object data)
     {
-        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().bxj();
+        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
         if (accountBaseInfo != null)
         {
             long tempS = accountBaseInfo.coin;
@@ -38,7 +38,7 @@ public class UIPlayerInfo : MonoBehaviour
 
     private void Start()
     {
-        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().bxj();
+        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
         if (accountBaseInfo != null)
         {
             string name = accountBaseInfo.name;//昵称
@@ -102,7 +102,7 @@ public class UIPlayerInfo : MonoBehaviour
     {
         //头像显示
         int spriteIndex = 0;
-        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().bxj();
+        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
         if (accountBaseInfo != null)
         {
             string icon = accountBaseInfo.icon;//图标索引

@@ -58,7 +58,7 @@ public class UIProfilePage : MonoBehaviour
 		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddListener ((int)GlobalEvent.OnProfileChange, ProfileChangeEvent);
 		UpdateHeadImage();
 
-		ClientProto.AccountBaseInfo m_AccountInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+		ClientProto.AccountBaseInfo m_AccountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
 		if(m_AccountInfo != null)
 		{
 			mNameInputField.text = m_AccountInfo.name;
@@ -73,7 +73,7 @@ public class UIProfilePage : MonoBehaviour
 	void ProfileChangeEvent(int eventtype,object arg)
 	{
 		int headindex = 0;//默认头像
-		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
 		if(accountInfo != null)
 		{
 			string iconname =  accountInfo.icon;
@@ -212,7 +212,7 @@ public class UIProfilePage : MonoBehaviour
 	private void  OnProfileChange(int eventType,object arg)
 	{
 		int headindex = 0;//默认头像
-		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
 
 		if(accountInfo != null)
 		{
@@ -274,7 +274,7 @@ public class UIProfilePage : MonoBehaviour
 	private void UpdateHeadImage()
 	{
 		int headindex = 0;//默认头像
-		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
 		if(accountInfo != null)
 		{
 			string iconname =  accountInfo.icon;

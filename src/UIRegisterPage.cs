@@ -154,7 +154,7 @@ public class UIRegisterPage : MonoBehaviour {
 				mNoticeString,
 				callback);
 		} else {
-			LoginManager.GetInstance().bxq(mUserNameInputField.text,
+			LoginManager.GetInstance().SendRegister(mUserNameInputField.text,
 				mPasswordInputField.text,
 				mEmailInputField.text,
 				mPhoneInputField.text);

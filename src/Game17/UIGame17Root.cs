@@ -131,7 +131,7 @@ namespace Game17
             {
                 autoRunning = false;
             }
-            LMMonoSingleton<LoginManager>.GetInstance().bxk(body.coin);
+            LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(body.coin);
             OnCoinChanged(0, null);
             ShowWin(body.win);
             m_Button.SetBetBtnVisible(body.win > 0);
@@ -194,7 +194,7 @@ namespace Game17
 
         private void OnCoinChanged(int eventId, object param)
         {
-            m_CoinText.text = UtilityMethodCollection.ToMoneyString((double)LMMonoSingleton<LoginManager>.GetInstance().bxj().coin);
+            m_CoinText.text = UtilityMethodCollection.ToMoneyString((double)LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);
         }
 
         internal void setCurBetStateFromLocal(int index)

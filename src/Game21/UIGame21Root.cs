@@ -44,7 +44,7 @@ namespace Game21
         private void Start()
         {
             Game21Proto.RoomInfo room = LMMonoSingleton<LobbyManager>.GetInstance().bjy().game21;
-            AccountBaseInfo me = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+            AccountBaseInfo me = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
             _chipsRate = room.chipsRate > 0 ? room.chipsRate : 1;
             _bets = room.bets ?? _bets;
             _level = room.level;
@@ -118,7 +118,7 @@ namespace Game21
             }
             m_ForUI.SetPeriodeId(body.periodeId);
             m_ForUI.JumpCoin(body.win);
-            LMMonoSingleton<LoginManager>.GetInstance().bxk(body.coin);
+            LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(body.coin);
             m_PlayerInfo.SetServerChips(body.coin);
             m_PlayerInfo.ApplyServerChips(true);
             if (body.freeTrigger > 0)

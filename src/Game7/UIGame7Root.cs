@@ -89,7 +89,7 @@ namespace Game7
             mTableButtons.Init(CurAllBlind);
             mTableButtons.HideButtons(false);
             mFloatBoxText.gameObject.SetActive(false);
-            SetCoin(LMMonoSingleton<LoginManager>.GetInstance().bxj().coin);
+            SetCoin(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);
             foreach (SubCmd cmd in Enum.GetValues(typeof(SubCmd)))
             {
                 GameSocketManager.AddMessageHandle(GAME_ID, (int)cmd, OnMessage);
@@ -133,7 +133,7 @@ namespace Game7
 
         private void SetCoin(long coin)
         {
-            LMMonoSingleton<LoginManager>.GetInstance().bxk(coin);
+            LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(coin);
             mCoinText.text = UtilityMethodCollection.ToMoneyString((double)coin);
         }
 

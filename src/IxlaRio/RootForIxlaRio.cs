@@ -282,7 +282,7 @@ public class RootForIxlaRio : MonoBehaviour
         Array.Resize(ref members, members.Length + 1);
         members[members.Length - 1] = body.member;
         enter.memberlist = members;
-        if (body.member.id == LMMonoSingleton<LoginManager>.GetInstance().bxj().id)
+        if (body.member.id == LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id)
         {
             RebuildSeats();
             return;

@@ -138,7 +138,7 @@ namespace IxlaRio
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLICK));
 
-            var userdata = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+            var userdata = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
             if (userdata != null)
             {
                 var currentMoney = userdata.coin;
@@ -158,7 +158,7 @@ namespace IxlaRio
         private void OnClick1000Button()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLICK));
-            var userdata = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+            var userdata = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
             if(userdata != null)
             {
                 var currentMoney = userdata.coin;
@@ -175,7 +175,7 @@ namespace IxlaRio
         private void OnClick2000Button()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLICK));
-            var userdata = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+            var userdata = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
             if (userdata != null)
             {
                 var currentMoney = userdata.coin;

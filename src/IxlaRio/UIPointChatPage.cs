@@ -121,7 +121,7 @@ namespace IxlaRio
         //初始化本页面
         public void InitPointChatPage(List<string> gameMoveStrList, bool isShowChat)
         {
-            if (!LoginManager.GetInstance().bwy())
+            if (!LoginManager.GetInstance().IsShowChatGame5())
             {
                 isShowChat = false;
                 mTapBarChat.gameObject.SetActive(false);

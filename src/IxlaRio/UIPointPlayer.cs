@@ -740,7 +740,7 @@ namespace IxlaRio
             DominoProto.FixRoomTexasInfo fixRoom = JsonUtility . FromJson<DominoProto.FixRoomTexasInfo> ( tRoomEnter . roomInfo . fixRoomPrivate ) ;
             // Buy-in check. When the coin is below the room's minGold, the shortage message shows
             // and the method returns before the click sound plays or the take-coin page opens.
-            if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . bxj ( ) . coin < fixRoom . minGold )
+            if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . GetAccountBaseInfo ( ) . coin < fixRoom . minGold )
                 {
                 RootForIxlaRio . Get ( ) . ooj ( LMMonoSingleton<LocManager>.GetInstance ( ) . GetText ( KEY.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH ) ) ;
                 return ;
@@ -750,7 +750,7 @@ namespace IxlaRio
 
             LMMonoSingleton<SoundManager>.GetInstance ( ) . PlaySound ( LMMonoSingleton<LocManager>.GetInstance ( ) . getSoundName ( SoundManager.PointSoundRes.DOMINO_CLICK ) ) ;
 
-            long iUserMoney = LMMonoSingleton<LoginManager>.GetInstance ( ) . bxj ( ) . coin ;
+            long iUserMoney = LMMonoSingleton<LoginManager>.GetInstance ( ) . GetAccountBaseInfo ( ) . coin ;
             GameObject pageObj = PageManager . bax ( PageManager . GetTakeCoinPagePath ( ) , false ) ;
             if ( pageObj != null )
                 {
@@ -1677,7 +1677,7 @@ namespace IxlaRio
             if ( mSitdownRootObj != null )
                 {
                 mSitdownRootObj . gameObject . SetActive ( true ) ;
-                if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . bxj ( ) . coin < RootForIxlaRio . Get ( ) . omh ( ) * 2 )
+                if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . GetAccountBaseInfo ( ) . coin < RootForIxlaRio . Get ( ) . omh ( ) * 2 )
                     {
                     mSitdownButton . enabled = true ;
                     }
@@ -1764,7 +1764,7 @@ namespace IxlaRio
                 // Showing the sit-down root also re-enables its button, whatever the coin compared
                 // against twice omh() turns out to be.
                 mSitdownRootObj . gameObject . SetActive ( true ) ;
-                if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . bxj ( ) . coin < RootForIxlaRio . Get ( ) . omh ( ) * 2 )
+                if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . GetAccountBaseInfo ( ) . coin < RootForIxlaRio . Get ( ) . omh ( ) * 2 )
                     {
                     mSitdownButton . enabled = true ;
                     }

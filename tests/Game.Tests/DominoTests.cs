@@ -80,16 +80,16 @@ namespace Game.Tests
                 Assert.False(c.Shows("Table/PlayerInfo_0 (2)"));
                 Assert.Equal(16, Pile());
 
-                LoginManager.GetInstance().bxk(50);
+                LoginManager.GetInstance().SetAllCoin(50);
                 c.Do("click Table/PlayerInfo_0 (1)/mSitdownButton");
                 Assert.Equal(LocManager.GetInstance().GetText(KEY.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH), c.Text("DyUIRoot/Game5TopTipsPage/mTipsText"));
                 Assert.False(c.Shows("DyUIRoot/TakeCoinPageForVertical"));
 
-                LoginManager.GetInstance().bxk(5000);
+                LoginManager.GetInstance().SetAllCoin(5000);
                 SitDown(c, 1, "99999");
                 Assert.True(c.RunUntil(() => c.Shows(Me + "mNameText")));
                 Assert.Equal(1, c.CountReceived("\"chair\":1,\"takeCoin\":5000"));
-                Assert.Equal(0, LoginManager.GetInstance().bxj().coin);
+                Assert.Equal(0, LoginManager.GetInstance().GetAccountBaseInfo().coin);
                 Assert.Equal(Money(5000), c.Text(Me + "mChipText"));
                 Assert.Equal("frank01", Text3D("m_PlayerInfoItems[0]/m_NameText"));
                 Assert.Equal(Money(5000), Text3D("m_PlayerChipsItems[0]/m_ValueText"));
@@ -103,7 +103,7 @@ namespace Game.Tests
                 Assert.Equal("gina001", c.Text("Table/PlayerInfo_0 (3)/mUIGame4PlayerPokerGame/mNameText"));
                 Assert.Equal("gina001", Text3D("m_PlayerInfoItems[3]/m_NameText"));
 
-                LoginManager.GetInstance().bxk(5000);
+                LoginManager.GetInstance().SetAllCoin(5000);
                 SitDown(c, 5, "200");
                 Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/MessageBoxPageVertical/mMessageText")));
                 Assert.Equal(LocManager.GetInstance().GetText(KEY.KEY_GAME5_SEAT_TAKEN), c.Text("DyUIRoot/MessageBoxPageVertical/mMessageText"));
@@ -237,7 +237,7 @@ namespace Game.Tests
                 const string P = "DyUIRoot/Game5JackpotPage/";
                 c.Do("click Table/mJackpotButton");
                 Assert.Equal(new[] { Money(50), Money(100), Money(200) }, new[] { c.Text(P + "m500Text"), c.Text(P + "m1000Text"), c.Text(P + "m2000Text") });
-                LoginManager.GetInstance().bxk(60);
+                LoginManager.GetInstance().SetAllCoin(60);
                 c.Do("click " + P + "m1000Button");
                 Assert.Equal(LocManager.GetInstance().GetText(KEY.KEY_GAME5_BUY_JACKPOT_TIPS_0), c.Text("DyUIRoot/TipsPageVertical/mTipsText"));
                 c.Do("click " + P + "m500Button");

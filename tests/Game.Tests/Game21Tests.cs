@@ -167,7 +167,7 @@ namespace Game.Tests
                 Assert.True(c.RunUntil(() => c.Text(Hud + "m_WinText") == "WIN " + UtilityMethodCollection.ToMoneyString(600.0)));
                 Assert.Equal("Periode: 123", c.Text(Hud + "m_PeriodeIdTextV"));
                 Assert.True(c.RunUntil(() => c.Text(Info + "m_PlayerChipsText") == UtilityMethodCollection.ToMoneyString(5600.0)));
-                Assert.Equal(5600, LoginManager.GetInstance().bxj().coin);
+                Assert.Equal(5600, LoginManager.GetInstance().GetAccountBaseInfo().coin);
                 Assert.True(c.Shows(Hud + "m_RootForFreeTrigger"));
                 Assert.True(c.RunUntil(() => c.Shows(Hud + "m_FreeTriggerTextV")));
                 Assert.Equal("5", Host.Program.Find(Hud + "m_FreeTriggerTextV").GetComponent<Game17.UIGame17ImageNumberText>().text);

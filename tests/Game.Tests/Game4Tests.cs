@@ -135,7 +135,7 @@ namespace Game.Tests
                 SitDown(c, 4, "1200");
                 Assert.Equal(Money(1200), T(c, Seat(0) + "/mChipText"));
                 Assert.Equal(1, c.CountReceived("\"chair\":4,\"takeCoin\":1200"));
-                Assert.True(c.RunUntil(() => LoginManager.GetInstance().bxj().coin == 3800));
+                Assert.True(c.RunUntil(() => LoginManager.GetInstance().GetAccountBaseInfo().coin == 3800));
                 Assert.True(c.Shows(R + "/mGame4PlayerArray[1]/mInviteRootObj/mInviteButton"));
                 Assert.False(c.Shows(R + "/mGame4PlayerArray[1]/mSitdownRootObj"));
 
@@ -179,7 +179,7 @@ namespace Game.Tests
         {
             using (Client c = AtTable())
             {
-                LoginManager.GetInstance().bxj().coin = 50;
+                LoginManager.GetInstance().GetAccountBaseInfo().coin = 50;
                 c.Do("click " + R + "/mGame4PlayerArray[1]/mSitdownRootObj/mSitdownButton");
                 Assert.True(c.RunUntil(() => c.Shows(Tip)));
                 Assert.Equal(Text(KEY.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH), T(c, Tip));
@@ -308,7 +308,7 @@ namespace Game.Tests
                 Push(c, 6, "{'result':true,'jackpotVal':0}");
                 Assert.True(c.RunUntil(() => !c.Shows(J + "/m1000CheckImg")));
 
-                LoginManager.GetInstance().bxj().coin = 30;
+                LoginManager.GetInstance().GetAccountBaseInfo().coin = 30;
                 c.Do("click " + J + "/m2000Button");
                 Assert.Equal(Text(KEY.KEY_GAME4_BUY_JACKPOT_TIPS_0), T(c, Tip));
                 Run(c, 0.3f);

@@ -109,7 +109,7 @@ namespace Game.Tests
             using (Client c = InRoom("gina001"))
             {
                 Assert.Equal(Money(0), c.Text("Table/mCreditText"));
-                Assert.Equal(Money(LoginManager.GetInstance().bxj().coin), c.Text("Table/mCashText"));
+                Assert.Equal(Money(LoginManager.GetInstance().GetAccountBaseInfo().coin), c.Text("Table/mCashText"));
                 Push(c, 8, "{\"credit\":150,\"cash\":4000,\"win\":60,\"sport\":20}");
                 Assert.True(c.RunUntil(() => c.Text("Table/mCreditText") == Money(150)));
                 Assert.Equal(Money(4000), c.Text("Table/mCashText"));

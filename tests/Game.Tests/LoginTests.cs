@@ -47,7 +47,7 @@ namespace Game.Tests
                 FillRegister(c, "alice01", "secret", "secret", null);
                 Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/AnnouncementPage/mYesButton")));
                 Assert.True(c.Server.State.Accounts.ContainsKey("alice01"));
-                Assert.Equal("alice01", LoginManager.GetInstance().bxj().name);
+                Assert.Equal("alice01", LoginManager.GetInstance().GetAccountBaseInfo().name);
                 Assert.Equal(c.Server.State.RulesNews, c.Text("DyUIRoot/AnnouncementPage/mContentText"));
                 Assert.Contains("\"deviceToken\":\"" + Firebase.Messaging.FirebaseMessaging.Token + "\"", c.Received.Find(r => r.Contains("\"cmd\":1,")));
                 c.Do("click DyUIRoot/AnnouncementPage/mYesButton");
@@ -101,7 +101,7 @@ namespace Game.Tests
                 Assert.True(c.RunUntil(() => c.Shows(Box + "/mMessageText")));
                 Assert.Equal(LocManager.GetInstance().GetText(KEY.KEY_LOGIN_PASSWORD_ERROR), c.Text(Box + "/mMessageText"));
                 Assert.Equal("CStateLogin", ClientStateMachine.GetLastState());
-                Assert.Null(LoginManager.GetInstance().bxj());
+                Assert.Null(LoginManager.GetInstance().GetAccountBaseInfo());
             }
         }
 
@@ -141,7 +141,7 @@ namespace Game.Tests
             using (Client c = Started(s => s.Accounts["erin01"] = new GameServer.Account { Name = "erin01", Password = "pw" }))
             {
                 Login(c, "erin01", "pw");
-                Assert.True(c.RunUntil(() => LoginManager.GetInstance().bxj() != null));
+                Assert.True(c.RunUntil(() => LoginManager.GetInstance().GetAccountBaseInfo() != null));
                 EngineLoop.Reset();
                 c.Start();
                 Assert.True(c.RunUntil(() => c.Shows(Page) && Host.Program.Find(Page + "/mPasswordInputField").GetComponent<UnityEngine.UI.InputField>().text.Length > 0));

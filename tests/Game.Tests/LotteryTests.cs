@@ -211,11 +211,11 @@ namespace Game.Tests
                 c.Server.Push(leave.Replace("RESULT", "false").Replace("ID", "7"));
                 c.RunUntil(() => false, 1f / 30f, 10);
                 Assert.Equal("40", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-                Assert.Equal(5000, LoginManager.GetInstance().bxj().coin);
+                Assert.Equal(5000, LoginManager.GetInstance().GetAccountBaseInfo().coin);
 
                 c.Server.Push(leave.Replace("RESULT", "true").Replace("ID", "7"));
                 Assert.True(c.RunUntil(() => c.Shows("GameList/m_RightButton")));
-                Assert.Equal(4321, LoginManager.GetInstance().bxj().coin);
+                Assert.Equal(4321, LoginManager.GetInstance().GetAccountBaseInfo().coin);
                 Assert.True(c.RunUntil(() => c.Shows(Box)));
                 Assert.Equal(LocManager.GetInstance().GetText(KEY.KEY_ROOM_COIN_NOT_ENOUGH), c.Text(Box + "/mMessageText"));
                 c.Do("click " + Box + "/mOkButton");
