@@ -26,7 +26,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
 
     }
 
-    public static void ShowInfoBox(string keyValue, ENMESSAGETYPE type, string borxNotice = "")
+    public static void ShowInfoBox(string keyValue, ENMESSAGETYPE type, string prefix = "")
     {
         switch (type)
         {
@@ -41,10 +41,10 @@ public partial class GameManager : LMMonoSingleton<GameManager>
             default:
                 break;
         }
-        string strLableKey = LMMonoSingleton<LocManager>.GetInstance().GetText(global::KEY.KEY_NOTICE_TITLE);
+        string strTitle = LMMonoSingleton<LocManager>.GetInstance().GetText(global::KEY.KEY_NOTICE_TITLE);
 
         // Key "0" leaves the text empty, so a caller can show only the prefix passed in
-        // borxNotice.
+        // as prefix.
         string strTxt = string.Empty;
         if (keyValue != "0")
         {
@@ -64,13 +64,13 @@ public partial class GameManager : LMMonoSingleton<GameManager>
 
         // The prefix goes before the resolved text, so "Error: " with "Server busy" shows "Error:
         // Server busy".
-        if (!string.IsNullOrEmpty(borxNotice))
-            strTxt = borxNotice + strTxt;
+        if (!string.IsNullOrEmpty(prefix))
+            strTxt = prefix + strTxt;
 
         switch (type)
         {
             case ENMESSAGETYPE.enType_Box:
-                ShowMessageBox(strLableKey, strTxt);
+                ShowMessageBox(strTitle, strTxt);
                 break;
             case ENMESSAGETYPE.enType_Tip:
                 ShowTip(strTxt);
@@ -143,46 +143,46 @@ public partial class GameManager : LMMonoSingleton<GameManager>
     private void GetGameList()
     {
         string packageName = Application.identifier; //获取到包体的名称
-        // The tables are searched in a fixed order and the first match wins. An index found in bgl
-        // or bgo is still used to pick from bgi, so those arrays must keep their order in step
+        // The tables are searched in a fixed order and the first match wins. An index found in LiveAppIds
+        // or OtherAppIds is still used to pick from GameLists, so those arrays must keep their order in step
         // with it.
-        for (int i = 0; i < nc.bej.Length; i++)
+        for (int i = 0; i < NormalBuildGames.AppIds.Length; i++)
         {
-            if (nc.bej[i].CompareTo(packageName) == 0)
+            if (NormalBuildGames.AppIds[i].CompareTo(packageName) == 0)
             {
-                InitGameSetting(i, nc.bgi);
+                InitGameSetting(i, NormalBuildGames.GameLists);
                 return;
             }
         }
-        for (int i = 0; i < nc.bgl.Length; i++)
+        for (int i = 0; i < NormalBuildGames.LiveAppIds.Length; i++)
         {
-            if (nc.bgl[i].CompareTo(packageName) == 0)
+            if (NormalBuildGames.LiveAppIds[i].CompareTo(packageName) == 0)
             {
-                InitGameSetting(i, nc.bgi);
-                return;
-            }
-        }
-
-        for (int i = 0; i < nd.bej.Length; i++)
-        {
-            if (nd.bej[i].CompareTo(packageName) == 0)
-            {
-                InitGameSetting(i, nd.bgi);
-                return;
-            }
-        }
-        for (int i = 0; i < nd.bgo.Length; i++)
-        {
-            if (nd.bgo[i].CompareTo(packageName) == 0)
-            {
-                InitGameSetting(i, nd.bgi);
+                InitGameSetting(i, NormalBuildGames.GameLists);
                 return;
             }
         }
 
-        // An unknown package falls back to the first game list of nd.bgi, so m_strListGame is
+        for (int i = 0; i < SkinBuildGames.AppIds.Length; i++)
+        {
+            if (SkinBuildGames.AppIds[i].CompareTo(packageName) == 0)
+            {
+                InitGameSetting(i, SkinBuildGames.GameLists);
+                return;
+            }
+        }
+        for (int i = 0; i < SkinBuildGames.OtherAppIds.Length; i++)
+        {
+            if (SkinBuildGames.OtherAppIds[i].CompareTo(packageName) == 0)
+            {
+                InitGameSetting(i, SkinBuildGames.GameLists);
+                return;
+            }
+        }
+
+        // An unknown package falls back to the first game list of SkinBuildGames.GameLists, so m_strListGame is
         // never left null after Init.
-        InitGameSetting(0, nd.bgi);
+        InitGameSetting(0, SkinBuildGames.GameLists);
     }
 
     internal bool IsHaveGame(string newGamePath) {
