@@ -113,7 +113,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
           SetIsChips(response.body.isChips);
           SetNewIconGameIds(response.body.newIconGameId);
           SetCenterGameId(response.body.centerGameId);
-          PlayerPrefs.SetString(mr.wy, response.body.logoUrl);
+          PlayerPrefs.SetString(mr.KEY_LOGO_URL, response.body.logoUrl);
           PlayerPrefs.SetInt(mr.wz, IsChips() ? mr.xa : mr.xb);
           GlobalEventNotify.GetInstance().Notify((int)GlobalEvent.SC_LOGINSUCC, null);
         }
@@ -635,8 +635,8 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
             }
           }
           PageManager.ClosePage(PageManager.RegisterPagePath);
-          PlayerPrefs.SetString(mr.wv, registerAccount);
-          PlayerPrefs.SetString(mr.ww, registerPassword);
+          PlayerPrefs.SetString(mr.KEY_LOGIN_USER_NAME, registerAccount);
+          PlayerPrefs.SetString(mr.KEY_LOGIN_PASSWORD, registerPassword);
           UILoginPage.GetInstance().OnLoginError(registerAccount, registerPassword);
           UILoginPage.GetInstance().DisableRegisterPage();
         }

@@ -41,22 +41,22 @@ public partial class SoundManager
         }
     }
 
-    /// <summary>Whether effects are muted (PlayerPrefs mr.wt).</summary>
+    /// <summary>Whether effects are muted (PlayerPrefs mr.KEY_SOUND_EFFECT_MUTE).</summary>
     public bool CheckEffIsMute()
     {
-        return PlayerPrefs.GetInt(mr.wt, 0) != 0;
+        return PlayerPrefs.GetInt(mr.KEY_SOUND_EFFECT_MUTE, 0) != 0;
     }
 
     /// <summary>Mutes effects: the playing ones stop and no new one plays.</summary>
     public void MuteEff()
     {
-        PlayerPrefs.SetInt(mr.wt, 1);
+        PlayerPrefs.SetInt(mr.KEY_SOUND_EFFECT_MUTE, 1);
         StopAllSounds();
     }
 
     public void UnmuteEff()
     {
-        PlayerPrefs.SetInt(mr.wt, 0);
+        PlayerPrefs.SetInt(mr.KEY_SOUND_EFFECT_MUTE, 0);
     }
 
     /// <summary>The sounds follow the game's speed.</summary>
@@ -77,42 +77,42 @@ public partial class SoundManager
         }
     }
 
-    private void cab()
+    private void RegisterGameAudioTypes()
     {
         RegisterSounds(typeof(GameAudioType));
     }
 
-    private void cac()
+    private void RegisterSoundTacts()
     {
         RegisterSounds(typeof(SoundTact));
     }
 
-    private void cad()
+    private void RegisterBgmTypes()
     {
         RegisterSounds(typeof(BgmType));
     }
 
-    private void cae()
+    private void RegisterGame4Sounds()
     {
         RegisterSounds(typeof(bm));
     }
 
-    private void caf()
+    private void RegisterGame6Sounds()
     {
         RegisterSounds(typeof(Game6Sounds));
     }
 
-    private void cag()
+    private void RegisterGame7Sounds()
     {
         RegisterSounds(typeof(bt));
     }
 
-    private void cah()
+    private void RegisterGame17Sounds()
     {
         RegisterSounds(typeof(Game17Sound));
     }
 
-    private void cao()
+    private void RegisterLMStrings()
     {
         RegisterSounds(typeof(LMString));
     }

@@ -140,14 +140,14 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 	/// </summary>
 	public void PlaySoundOn(AudioSource audioSource, string text)
 	{
-		int @int = PlayerPrefs.GetInt(mr.wt, 0);
-		if (@int == 0)
+		int effectMute = PlayerPrefs.GetInt(mr.KEY_SOUND_EFFECT_MUTE, 0);
+		if (effectMute == 0)
 		{
 			if (this.audioClips.ContainsKey(text))
 			{
 				audioSource.clip = this.audioClips[text];
 				audioSource.loop = false;
-				audioSource.mute = ((@int > 0) ? true : false);
+				audioSource.mute = ((effectMute > 0) ? true : false);
 				audioSource.Play();
 			}
 			else
@@ -157,26 +157,26 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		}
 	}
 
-	public void ChangeBgm(string a)
+	public void ChangeBgm(string clipName)
 	{
-		if (string.IsNullOrEmpty(a))
+		if (string.IsNullOrEmpty(clipName))
 		{
 			return;
 		}
-		if (!this.audioClips.ContainsKey(a))
+		if (!this.audioClips.ContainsKey(clipName))
 		{
 			return;
 		}
 		// Requesting the clip already assigned does nothing, leaving playback position untouched.
-		if (this.audioSources[0].clip != this.audioClips[a])
+		if (this.audioSources[0].clip != this.audioClips[clipName])
 		{
 			// Swaps the track but keeps the earlier playing or paused state: a paused music source
 			// stays paused on the new clip.
 			bool isPlaying = this.audioSources[0].isPlaying;
-			int @int = PlayerPrefs.GetInt(mr.wu, 0);
-			this.audioSources[0].clip = this.audioClips[a];
+			int musicMute = PlayerPrefs.GetInt(mr.KEY_SOUND_MUSIC_MUTE, 0);
+			this.audioSources[0].clip = this.audioClips[clipName];
 			this.audioSources[0].loop = true;
-			this.audioSources[0].mute = ((@int == 0) ? false : true);
+			this.audioSources[0].mute = ((musicMute == 0) ? false : true);
 			this.audioSources[0].Play();
 			if (isPlaying)
 			{
@@ -191,8 +191,8 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 
 	public void PlaySound(string text)
 	{
-		int @int = PlayerPrefs.GetInt(mr.wt, 0);
-		if (@int == 0)
+		int effectMute = PlayerPrefs.GetInt(mr.KEY_SOUND_EFFECT_MUTE, 0);
+		if (effectMute == 0)
 		{
 			if (this.audioClips.ContainsKey(text))
 			{
@@ -202,14 +202,14 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 				{
 					this.audioSources[1].clip = this.audioClips[text];
 					this.audioSources[1].loop = false;
-					this.audioSources[1].mute = ((@int > 0) ? true : false);
+					this.audioSources[1].mute = ((effectMute > 0) ? true : false);
 					this.audioSources[1].Play();
 				}
 				else
 				{
 					this.audioSources[2].clip = this.audioClips[text];
 					this.audioSources[2].loop = false;
-					this.audioSources[2].mute = ((@int > 0) ? true : false);
+					this.audioSources[2].mute = ((effectMute > 0) ? true : false);
 					this.audioSources[2].Play();
 				}
 			}
@@ -226,8 +226,8 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 	/// </summary>
 	public void PlayLoopSound(string text)
 	{
-		int @int = PlayerPrefs.GetInt(mr.wt, 0);
-		if (@int == 0)
+		int effectMute = PlayerPrefs.GetInt(mr.KEY_SOUND_EFFECT_MUTE, 0);
+		if (effectMute == 0)
 		{
 			if (this.audioClips.ContainsKey(text))
 			{
@@ -235,7 +235,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 				{
 					this.audioSources[1].clip = this.audioClips[text];
 					this.audioSources[1].loop = true;
-					this.audioSources[1].mute = ((@int > 0) ? true : false);
+					this.audioSources[1].mute = ((effectMute > 0) ? true : false);
 					this.audioSources[1].Play();
 					SoundManager.loopCount++;
 				}
@@ -243,7 +243,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 				{
 					this.audioSources[2].clip = this.audioClips[text];
 					this.audioSources[2].loop = true;
-					this.audioSources[2].mute = ((@int > 0) ? true : false);
+					this.audioSources[2].mute = ((effectMute > 0) ? true : false);
 					this.audioSources[2].Play();
 					SoundManager.loopCount++;
 				}
@@ -281,9 +281,9 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 	}
 
 	/// <summary>
-	/// b true skips the login manager's custom clip and forces the named built-in track.
+	/// ignoreCustom true skips the login manager's custom clip and forces the named built-in track.
 	/// </summary>
-	public void PlayBgm(string a, bool b = false)
+	public void PlayBgm(string clipName, bool ignoreCustom = false)
 	{
 		AudioClip audioClip = null;
 		// -1 means not yet decided; the login check runs once and 0 enables the custom track from
@@ -299,14 +299,14 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		// The editor on Windows always tries the custom track, whatever the cached state.
 		if (this.customBgmState == 0 || Application.platform == RuntimePlatform.WindowsEditor)
 		{
-			audioClip = (b ? null : LMMonoSingleton<LoginManager>.GetInstance().GetFirstClip());
+			audioClip = (ignoreCustom ? null : LMMonoSingleton<LoginManager>.GetInstance().GetFirstClip());
 		}
-		int @int = PlayerPrefs.GetInt(mr.wu, 0);
+		int musicMute = PlayerPrefs.GetInt(mr.KEY_SOUND_MUSIC_MUTE, 0);
 		if (audioClip != null)
 		{
 			this.audioSources[0].clip = audioClip;
 			this.audioSources[0].loop = true;
-			this.audioSources[0].mute = ((@int == 0) ? false : true);
+			this.audioSources[0].mute = ((musicMute == 0) ? false : true);
 			this.audioSources[0].Play();
 		}
 		else
@@ -316,16 +316,16 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 			{
 				return;
 			}
-			if (this.audioClips.ContainsKey(a))
+			if (this.audioClips.ContainsKey(clipName))
 			{
-				this.audioSources[0].clip = this.audioClips[a];
+				this.audioSources[0].clip = this.audioClips[clipName];
 				this.audioSources[0].loop = true;
-				this.audioSources[0].mute = ((@int == 0) ? false : true);
+				this.audioSources[0].mute = ((musicMute == 0) ? false : true);
 				this.audioSources[0].Play();
 			}
 			else
 			{
-				Debug.LogError("bgName : " + a + " is not exist !!!");
+				Debug.LogError("bgName : " + clipName + " is not exist !!!");
 			}
 		}
 	}
@@ -337,8 +337,8 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 
 	public void RefreshBgmMute()
 	{
-		int @int = PlayerPrefs.GetInt(mr.wu, 0);
-		this.audioSources[0].mute = ((@int == 0) ? false : true);
+		int musicMute = PlayerPrefs.GetInt(mr.KEY_SOUND_MUSIC_MUTE, 0);
+		this.audioSources[0].mute = ((musicMute == 0) ? false : true);
 	}
 
 	public void StopBgm()
@@ -364,7 +364,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 	/// <summary>
 	/// Linear match against the game manager's list; a null list means nothing is ignored.
 	/// </summary>
-	private bool IsIgnoredSound(string a)
+	private bool IsIgnoredSound(string clipName)
 	{
 		string[] array = LMMonoSingleton<GameManager>.GetInstance().strListOtherGame;
 		bool result = false;
@@ -372,7 +372,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		{
 			for (int i = 0; i < array.Length; i++)
 			{
-				if (array[i].CompareTo(a) == 0)
+				if (array[i].CompareTo(clipName) == 0)
 				{
 					result = true;
 					break;
@@ -384,14 +384,14 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 
 	public void RegisterAll()
 	{
-		this.cab();
-		this.cac();
-		this.cad();
-		this.cae();
-		this.caf();
-		this.cag();
-		this.cah();
-		this.cao();
+		this.RegisterGameAudioTypes();
+		this.RegisterSoundTacts();
+		this.RegisterBgmTypes();
+		this.RegisterGame4Sounds();
+		this.RegisterGame6Sounds();
+		this.RegisterGame7Sounds();
+		this.RegisterGame17Sounds();
+		this.RegisterLMStrings();
 	}
 
 	private void OnDestroy()

@@ -58,8 +58,8 @@ public class UILoginPage : MonoBehaviour
         mUserNameInputField.onValueChanged.AddListener(onInputNameChange);
         if (mRemembermeToggle.isOn)
         {
-            mUserNameInputField.text    = PlayerPrefs.GetString(mr.wv, string.Empty);
-            mPasswordInputField.text    = PlayerPrefs.GetString(mr.ww, string.Empty);
+            mUserNameInputField.text    = PlayerPrefs.GetString(mr.KEY_LOGIN_USER_NAME, string.Empty);
+            mPasswordInputField.text    = PlayerPrefs.GetString(mr.KEY_LOGIN_PASSWORD, string.Empty);
         }
 
 
@@ -235,8 +235,8 @@ public class UILoginPage : MonoBehaviour
         {
             if (mRemembermeToggle.isOn)
             {
-                PlayerPrefs.SetString(mr.wv, mUserNameInputField.text);
-                PlayerPrefs.SetString(mr.ww, mPasswordInputField.text);
+                PlayerPrefs.SetString(mr.KEY_LOGIN_USER_NAME, mUserNameInputField.text);
+                PlayerPrefs.SetString(mr.KEY_LOGIN_PASSWORD, mPasswordInputField.text);
             }
             LoginManager.GetInstance().SendLogin(mUserNameInputField.text, mPasswordInputField.text, false);
         }
@@ -290,11 +290,11 @@ public class UILoginPage : MonoBehaviour
             var defaultOrientation = Screen.orientation;
             if ( defaultOrientation == ScreenOrientation.LandscapeLeft || defaultOrientation == ScreenOrientation.LandscapeRight )
             {
-                url = PlayerPrefs.GetString(mr.wy) + "?v=1";
+                url = PlayerPrefs.GetString(mr.KEY_LOGO_URL) + "?v=1";
             }
             else
             {
-                url = PlayerPrefs.GetString(mr.wy) + "?v=1";
+                url = PlayerPrefs.GetString(mr.KEY_LOGO_URL) + "?v=1";
             }
         }
 

@@ -16,12 +16,12 @@ public static class mr
     }
 
     /// <summary>Effects muted (1) or not (0).</summary>
-    public const string wt = "SoundEffectMute";
+    public const string KEY_SOUND_EFFECT_MUTE = "SoundEffectMute";
     /// <summary>Music muted (1) or not (0).</summary>
-    public const string wu = "SoundMusicMute";
+    public const string KEY_SOUND_MUSIC_MUTE = "SoundMusicMute";
     /// <summary>The account last registered or logged in with.</summary>
-    public const string wv = "LoginUserName";
-    public const string ww = "LoginPassword";
+    public const string KEY_LOGIN_USER_NAME = "LoginUserName";
+    public const string KEY_LOGIN_PASSWORD = "LoginPassword";
     /// <summary>Whether sound was left on (1) or off (0).</summary>
     public const string PlayerPrefsKey_SoundEnable = "SoundEnable";
     /// <summary>The language chosen on the login page.</summary>
@@ -29,7 +29,7 @@ public static class mr
     /// <summary>Whether the game runs at the fixed speed (1) or the normal one (0).</summary>
     public const string GAME_FIX_SPEED_KEY = "GameFixSpeed";
     /// <summary>The logo address of the login answer.</summary>
-    public const string wy = "LogoUrl";
+    public const string KEY_LOGO_URL = "LogoUrl";
     /// <summary>Whether the account plays with chips (xa) or coins (xb).</summary>
     public const string wz = "CoinMode";
     public const int xa = 1;

@@ -52,7 +52,7 @@ namespace Game.Tests
                 Assert.Contains("\"deviceToken\":\"" + Firebase.Messaging.FirebaseMessaging.Token + "\"", c.Received.Find(r => r.Contains("\"cmd\":1,")));
                 c.Do("click DyUIRoot/AnnouncementPage/mYesButton");
                 Assert.True(c.RunUntil(() => ClientStateMachine.GetLastState() == "CStateHome"));
-                Assert.Equal("alice01", PlayerPrefs.GetString(mr.wv));
+                Assert.Equal("alice01", PlayerPrefs.GetString(mr.KEY_LOGIN_USER_NAME));
             }
         }
 
