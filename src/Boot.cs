@@ -43,7 +43,7 @@ public partial class Boot : LMMonoSingleton<Boot>
         total
     }
 
-    static Boot _install;
+    static Boot _instance;
 
     private bool needChangeCanvasScaler = false;
 
@@ -81,7 +81,7 @@ public partial class Boot : LMMonoSingleton<Boot>
     void Awake()
     {
         // Stored before anything else so getInstance() returns this object from the first frame.
-        Boot._install = this;
+        Boot._instance = this;
 
         if (UnityEngine.Screen.width > UnityEngine.Screen.height)
         {
@@ -116,7 +116,7 @@ public partial class Boot : LMMonoSingleton<Boot>
     /// </summary>
     public static Boot getInstance()
     {
-        return Boot._install;
+        return Boot._instance;
     }
 
     public void OnTokenReceived(object sender, Firebase.Messaging.TokenReceivedEventArgs token)
@@ -351,14 +351,7 @@ public partial class Boot : LMMonoSingleton<Boot>
     }
     
     //启动HTTP请求
-    public void UpdateReqNet()
-    {
-        StartCoroutine(ReqDynamicConfig("http://203.0.113.10/server.dat"));
-        StartCoroutine(ReqDynamicConfig("http://203.0.113.11/server.dat"));
-    }
-
-    //开启强刚向请求动态配置
-    public void ReqNet()
+    public void RequestDynamicConfigs()
     {
         StartCoroutine(ReqDynamicConfig("http://203.0.113.10/server.dat"));
         StartCoroutine(ReqDynamicConfig("http://203.0.113.11/server.dat"));

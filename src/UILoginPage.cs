@@ -31,7 +31,7 @@ public class UILoginPage : MonoBehaviour
 
     private GameObject mEscapeMessageBox = null;
 
-    private static UILoginPage _install;
+    private static UILoginPage _instance;
 
     //打开MessageBox
     private void openMessageBox(MESSAGE_BOX_TYPE _messageBoxType, string _title, string _messageText, GameCallback _closeCallback = null)
@@ -49,7 +49,7 @@ public class UILoginPage : MonoBehaviour
 
     public static UILoginPage GetInstance()
     {
-        return _install;
+        return _instance;
     }
 
     void Start()
@@ -131,7 +131,7 @@ public class UILoginPage : MonoBehaviour
             }
         }
 
-        _install = this;
+        _instance = this;
         mVersionText.text = "1.0." + LoginManager.version + (LoginManager.isDownLoadFromWebSite ? "p" : string.Empty);
 
         if (LoginManager.IsSkin11 || LoginManager.IsSkin12 || LoginManager.GetInstance().IsHuanpi())
