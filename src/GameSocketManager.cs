@@ -23,13 +23,13 @@ public static partial class GameSocketManager
     /// Hands a received text message to the handler registered for its command, or a game
     /// message to the one registered for its game id and sub-command.
     /// </summary>
-    static void WebSocketOnMessage(string jst)
+    static void WebSocketOnMessage(string json)
     {
-        Debug.Log("Recv : " + jst);
+        Debug.Log("Recv : " + json);
         MessageHead head;
         try
         {
-            head = JsonUtility.FromJson<MessageHead>(jst);
+            head = JsonUtility.FromJson<MessageHead>(json);
         }
         catch (Exception e)
         {
@@ -38,7 +38,7 @@ public static partial class GameSocketManager
         }
         JsonTextMessage message = new JsonTextMessage();
         message.Command = (matchid)head.cmd;
-        message.Json = jst;
+        message.Json = json;
         JsonTextStringMsg handler = null;
         if (head.cmd == (int)matchid.CMD_GAME_MESSAGE)
         {

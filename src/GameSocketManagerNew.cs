@@ -11,9 +11,9 @@ using Random = UnityEngine.Random;
 /// </summary>
 public static partial class GameSocketManager
 {
-    public delegate void SocketSuccess(bool a);
-    public delegate void GameSocketError(string jss);
-    public delegate void JsonTextStringMsg(JsonTextMessage a);
+    public delegate void SocketSuccess(bool success);
+    public delegate void GameSocketError(string error);
+    public delegate void JsonTextStringMsg(JsonTextMessage message);
 
     public static void Init()
     {
@@ -143,26 +143,26 @@ public static partial class GameSocketManager
     /// <summary>
     /// 消息接收回调
     /// </summary>
-    public static void AddMessageHandle(string jst, int jstgc, JsonTextStringMsg msgDelegate)
+    public static void AddMessageHandle(string gameId, int subCmd, JsonTextStringMsg msgDelegate)
     {
         if (_dict_msg_handle != null && msgDelegate != null)
         {
-            if (!_dict_msg_handle.ContainsKey(jst))
+            if (!_dict_msg_handle.ContainsKey(gameId))
             {
-                _dict_msg_handle[jst] = new Dictionary<int, JsonTextStringMsg>();
+                _dict_msg_handle[gameId] = new Dictionary<int, JsonTextStringMsg>();
             }
-            // Handlers are keyed first by jst, then by jstgc; a later registration replaces an
+            // Handlers are keyed first by gameId, then by subCmd; a later registration replaces an
             // earlier one.
-            _dict_msg_handle[jst][jstgc] = msgDelegate;
+            _dict_msg_handle[gameId][subCmd] = msgDelegate;
         }
     }
 
-    public static void RemoveMessageHandle(string jst, int jstgc, JsonTextStringMsg msgDelegate)
+    public static void RemoveMessageHandle(string gameId, int subCmd, JsonTextStringMsg msgDelegate)
     {
-        if (_dict_msg_handle != null && msgDelegate != null && _dict_msg_handle.ContainsKey(jst))
+        if (_dict_msg_handle != null && msgDelegate != null && _dict_msg_handle.ContainsKey(gameId))
         {
             // Assumes the inner key may be absent: the indexer setter adds it with a null value.
-            _dict_msg_handle[jst][jstgc] = null;
+            _dict_msg_handle[gameId][subCmd] = null;
         }
     }
 
@@ -216,14 +216,14 @@ public static partial class GameSocketManager
     /// <summary>
     ///  socket连接打开处理
     /// </summary>
-    static void OnWebSocketOpen(string jst)
+    static void OnWebSocketOpen(string data)
     {
         // With no reconnect listener, only the login page shows a connect error, and the status is
         // left unchanged.
         if (OnReconnectStatus != null)
         {
             // An empty or null open payload means success; any other text means the open failed.
-            bool bSuccess = (jst == null || jst.Length == 0);
+            bool bSuccess = (data == null || data.Length == 0);
             if (bSuccess)
             {
                 Debug.LogError("bSuccess:" + lastGetHeartBeatTime);
@@ -285,7 +285,7 @@ public static partial class GameSocketManager
         // next heartbeat.
         bNeedReConnect = true;
         lastHeartBeatTimeRecord = Time.realtimeSinceStartup;
-        goToLogin = Time.realtimeSinceStartup + 3f;
+        goToLogin = Time.realtimeSinceStartup + reconnectTimeout;
         // Sent without logging the content, which holds the account token.
         GameSocketManager.SendInternal(sendstr, false, false);
     }
@@ -293,7 +293,7 @@ public static partial class GameSocketManager
     /// <summary>
     ///  socket收到消息
     /// </summary>
-    static void OnWebSocketRcvStringMsg(string jst)
+    static void OnWebSocketRcvStringMsg(string message)
     {
         // While isReConnecting is set, incoming messages are dropped and do not refresh the
         // heartbeat clock, so the silence timeout keeps running.
@@ -303,9 +303,9 @@ public static partial class GameSocketManager
         }
         // Any string message, even empty, counts as proof the link is alive.
         lastGetHeartBeatTime = Time.realtimeSinceStartup;
-        if (jst != null && jst.Length > 0)
+        if (message != null && message.Length > 0)
         {
-            WebSocketOnMessage(jst);
+            WebSocketOnMessage(message);
         }
         else
         {
@@ -459,28 +459,28 @@ public static partial class GameSocketManager
         GameSocketManager.Send(sendstr);
     }
 
-    public static void Send(string jst, bool mark = false)
+    public static void Send(string message, bool mark = false)
     {
-        SendInternal(jst, mark, true);
+        SendInternal(message, mark, true);
     }
 
-    private static void SendInternal(string jst, bool mark, bool logContent)
+    private static void SendInternal(string message, bool mark, bool logContent)
     {
         if (logContent)
         {
-            Debug.Log("Send : " + jst);
+            Debug.Log("Send : " + message);
         }
         try
         {
             if (mark)
             {
                 // mark sends the text as UTF-8 bytes instead of as a text frame.
-                byte[] bre = System.Text.Encoding.UTF8.GetBytes(jst);
-                MessageSocket.Send(bre);
+                byte[] bytes = System.Text.Encoding.UTF8.GetBytes(message);
+                MessageSocket.Send(bytes);
             }
             else
             {
-                MessageSocket.Send(jst);
+                MessageSocket.Send(message);
             }
         }
         catch (Exception e)
