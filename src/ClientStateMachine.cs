@@ -4,12 +4,12 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Static state machine: keeps named states in a table and a stack whose top is the running state.
-/// A requested change is held in nextState and applied on the next ProcessStateChange or Update
-/// call, unless immediate is set.
+/// A requested change is held in nextState and applied on the next Update call, unless
+/// immediate is set.
 /// </summary>
 public class ClientStateMachine {
-    private static Dictionary<string, ml> states = new Dictionary<string, ml>();
-    private static Stack<ml> stateStack = new Stack<ml>();
+    private static Dictionary<string, ClientState> states = new Dictionary<string, ClientState>();
+    private static Stack<ClientState> stateStack = new Stack<ClientState>();
     private static string nextState = null; 
     private static string lastState = null; 
     
@@ -23,16 +23,6 @@ public class ClientStateMachine {
         RemoveState("CStateGame");
     }
 
-    public static void RemoveAllStates()
-    {
-        RemoveState("CStateLaunch");
-        RemoveState("CStateLogo");
-        RemoveState("CStateDownload");
-        RemoveState("CStateLogin");
-        RemoveState("CStateHome");
-        RemoveState("CStateGame");
-    }
-    
     public static void ChangeState(string stateName, bool immediate = false) {
         if (stateName == null) return;
         nextState = stateName;
@@ -62,53 +52,17 @@ public class ClientStateMachine {
                 }
             }
         }
-        // Without immediate, the change waits for the next ProcessStateChange or Update.
+        // Without immediate, the change waits for the next Update.
         if (immediate) ChangeToNextState();
-    }
-
-    public static void SetNextState(string stateName, bool immediate = false) {
-        if (stateName == null) return;
-        nextState = stateName;
-        if (stateName == "CStateGame") {
-            ClientProto.SC_CMD_ROOM_ENTER_body enterbody = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
-            if (enterbody != null) {
-                string gameid = enterbody.gameid;
-                if (!LMMonoSingleton<GameManager>.GetInstance().IsHaveGame(gameid)) {
-                    PageManager.ClosePage(PageManager.WaitTipsPagePath);
-                    string text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_LOAD_SCENE_ERROR);
-                    text = text.Replace("{GAMENAME}", mr.bee(gameid));
-                    text = text.Replace("{HC}", "\n");
-                    if (lastState == "CStateLogin") {
-                        GameManager.ShowInfoBox(text, GameManager.ENMESSAGETYPE.enType_Box, string.Empty);
-                    } else {
-                        LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = text;
-                    }
-                    nextState = "CStateLogin";
-                    return;
-                }
-            }
-        }
-        if (immediate) ChangeToNextState();
-    }
-    
-    public static void ProcessStateChange()
-    {
-        if (nextState != null) {
-            ChangeToNextState();
-        }
-        ml cs = GetCurrentState();
-        if (cs != null) {
-            cs.yb();
-        }
     }
 
     public static void Update() {
         if (nextState != null) {
             ChangeToNextState();
         }
-        ml cs = GetCurrentState();
+        ClientState cs = GetCurrentState();
         if (cs != null) {
-            cs.yb();
+            cs.OnStateUpdate();
         }
     }
 
@@ -117,7 +71,7 @@ public class ClientStateMachine {
     /// the request is dropped and the stack stays unchanged.
     /// </summary>
     private static void ChangeToNextState() {
-        ml state = null;
+        ClientState state = null;
         states.TryGetValue(nextState, out state);
         lastState = nextState;
         nextState = null;
@@ -134,7 +88,7 @@ public class ClientStateMachine {
         }
     }
     
-    private static ml GetCurrentState() {
+    private static ClientState GetCurrentState() {
         if (stateStack.Count > 0) {
             return stateStack.Peek();
         }
@@ -144,18 +98,11 @@ public class ClientStateMachine {
     public static void ClearStack()
     {
         while (stateStack.Count > 0) {
-            stateStack.Pop().yd();
+            stateStack.Pop().OnStateExit();
         }
     }
 
-    public static void PopAllStates()
-    {
-        while (stateStack.Count > 0) {
-            stateStack.Pop().yd();
-        }
-    }
-    
-    internal static void AddState(string stateName, ml state) {
+    internal static void AddState(string stateName, ClientState state) {
         if (stateName == null || state == null) {
             return;
         }
@@ -164,7 +111,7 @@ public class ClientStateMachine {
         if (states.ContainsKey(stateName)) {
             return;
         }
-        state.xz();
+        state.OnStateInit();
         states.Add(stateName, state);
     }
     
@@ -173,59 +120,54 @@ public class ClientStateMachine {
         return lastState;
     }
 
-    public static string GetPreviousState()
-    {
-        return lastState;
-    }
-    
     private static void GotoState(string stateName) {
         if (stateName == null) {
             return;
         }
-        ml state;
+        ClientState state;
         if (!states.TryGetValue(stateName, out state)) {
             return;
         }
         PushState(state);
     }
     
-    private static ml RemoveState(string stateName)
+    private static ClientState RemoveState(string stateName)
     {
         if (stateName == null) {
             return null;
         }
-        ml state;
+        ClientState state;
         if (!states.TryGetValue(stateName, out state)) {
             return null;
         }
-        state.ya();
+        state.OnStateRemove();
         states.Remove(stateName);
         return state;
     }
     
-    private static void PushState(ml state) {
+    private static void PushState(ClientState state) {
         if (state == null) {
             return;
         }
         // The old top state is notified before the new state is pushed and entered.
         if (stateStack.Count > 0) {
-            stateStack.Peek().ye();
+            stateStack.Peek().OnStatePause();
         }
         stateStack.Push(state);
         state.OnStateEnter();
     }
     
-    private static ml PopState()
+    private static ClientState PopState()
     {
         if (stateStack.Count == 0) {
             return null;
         }
-        ml state = stateStack.Pop();
-        state.yd();
+        ClientState state = stateStack.Pop();
+        state.OnStateExit();
         // The state under the popped one is told it is on top again. ChangeToNextState then pushes
         // a new state over it right away.
         if (stateStack.Count > 0) {
-            stateStack.Peek().yf();
+            stateStack.Peek().OnStateResume();
         }
         return state;
     }

@@ -1,7 +1,7 @@
 using UnityEngine.SceneManagement;
 
 /// <summary>Start of the client: goes straight on to the logo.</summary>
-public class CStateLaunch : ml
+public class CStateLaunch : ClientState
 {
     public override void OnStateEnter()
     {
@@ -10,13 +10,13 @@ public class CStateLaunch : ml
 }
 
 /// <summary>The logo of the start scene reads the client config; once GameManager holds it the client goes on to login.</summary>
-public class CStateLogo : ml
+public class CStateLogo : ClientState
 {
     public override void OnStateEnter()
     {
     }
 
-    public override void yb()
+    public override void OnStateUpdate()
     {
         if (GameManager.GetInstance().josnConfigData != null)
         {
@@ -26,7 +26,7 @@ public class CStateLogo : ml
 }
 
 /// <summary>Resources ship with the client, so there is nothing to download: on to login.</summary>
-public class CStateDownload : ml
+public class CStateDownload : ClientState
 {
     public override void OnStateEnter()
     {
@@ -34,7 +34,7 @@ public class CStateDownload : ml
     }
 }
 
-public class CStateLogin : ml
+public class CStateLogin : ClientState
 {
     public override void OnStateEnter()
     {
@@ -43,7 +43,7 @@ public class CStateLogin : ml
     }
 }
 
-public class CStateHome : ml
+public class CStateHome : ClientState
 {
     public override void OnStateEnter()
     {
@@ -53,7 +53,7 @@ public class CStateHome : ml
 }
 
 /// <summary>Loads the scene of the entered room's game, named by its game id.</summary>
-public class CStateGame : ml
+public class CStateGame : ClientState
 {
     public override void OnStateEnter()
     {

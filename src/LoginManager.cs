@@ -637,7 +637,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
           PageManager.ClosePage(PageManager.RegisterPagePath);
           PlayerPrefs.SetString(mr.KEY_LOGIN_USER_NAME, registerAccount);
           PlayerPrefs.SetString(mr.KEY_LOGIN_PASSWORD, registerPassword);
-          UILoginPage.GetInstance().OnLoginError(registerAccount, registerPassword);
+          UILoginPage.GetInstance().LoginWithAccount(registerAccount, registerPassword);
           UILoginPage.GetInstance().DisableRegisterPage();
         }
         else

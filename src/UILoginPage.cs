@@ -72,7 +72,7 @@ public class UILoginPage : MonoBehaviour
                 UIMessageBoxPage uIMessageBoxPage = obj.GetComponent<UIMessageBoxPage>();
                 if (uIMessageBoxPage != null)
                 {
-                    uIMessageBoxPage.SetMsgBoxParam(MESSAGE_BOX_TYPE.enMessageBoxType_OK, LocManager.GetInstance().GetText(KEY.KEY_NOTICE_TITLE),LoginManager.GetInstance().mBackLoginReason, kick);
+                    uIMessageBoxPage.SetMsgBoxParam(MESSAGE_BOX_TYPE.enMessageBoxType_OK, LocManager.GetInstance().GetText(KEY.KEY_NOTICE_TITLE),LoginManager.GetInstance().mBackLoginReason, CloseMessageBox);
                 }
                 LoginManager.GetInstance().mBackLoginReason = string.Empty;
             }
@@ -194,7 +194,7 @@ public class UILoginPage : MonoBehaviour
         LoginManager.GetInstance().SendLogin(mUserNameInputField.text, mPasswordInputField.text, true);
     }
 
-    public void OnLoginError(string username, string password)
+    public void LoginWithAccount(string username, string password)
     {
         mUserNameInputField.text = username;
         mPasswordInputField.text = password;
@@ -204,7 +204,7 @@ public class UILoginPage : MonoBehaviour
         StartCoroutine(  delayLogin(0f) );
     }
 
-    void kick(GAME_MSGBOX_BTN_TYPE _msgBtnType)
+    void CloseMessageBox(GAME_MSGBOX_BTN_TYPE _msgBtnType)
     {
         PageManager.ClosePage(PageManager.GetMessageBoxPagePath());
     }
@@ -229,7 +229,7 @@ public class UILoginPage : MonoBehaviour
 
         if (textMessage != null && textMessage.Length > 1)
         {
-            openMessageBox(MESSAGE_BOX_TYPE.enMessageBoxType_OK, texttitle, textMessage, kick);
+            openMessageBox(MESSAGE_BOX_TYPE.enMessageBoxType_OK, texttitle, textMessage, CloseMessageBox);
         }
         else
         {
