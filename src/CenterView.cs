@@ -19,7 +19,7 @@ namespace UnityEngine.UI
         }
 
         /// <summary>Centres a page: at once, or sliding over a short time.</summary>
-        public void bbp(int index, bool immediately)
+        public void MoveToPage(int index, bool immediately)
         {
             mIndex = Mathf.Clamp(index, 0, mContent.childCount - 1);
             Vector2 target = new Vector2(-mIndex * mPageWidth, mContent.anchoredPosition.y);
@@ -34,31 +34,31 @@ namespace UnityEngine.UI
         }
 
         /// <summary>The centred page.</summary>
-        public GameObject bbi()
+        public GameObject GetCenterItem()
         {
             return mContent.GetChild(mIndex).gameObject;
         }
 
         /// <summary>Whether a page lies to the left.</summary>
-        public bool bbm()
+        public bool HasLeftPage()
         {
             return mIndex > 0;
         }
 
         /// <summary>Whether a page lies to the right.</summary>
-        public bool bbl()
+        public bool HasRightPage()
         {
             return mIndex < mContent.childCount - 1;
         }
 
-        public void bbo()
+        public void MoveLeft()
         {
-            bbp(mIndex - 1, false);
+            MoveToPage(mIndex - 1, false);
         }
 
-        public void bbn()
+        public void MoveRight()
         {
-            bbp(mIndex + 1, false);
+            MoveToPage(mIndex + 1, false);
         }
     }
 }

@@ -51,44 +51,44 @@ public class UILobby : MonoBehaviour
     {
         switch (gameId)
         {
-            case "4": lyr(-10); break;
-            case "5": lys(-10); break;
-            case "6": lyt(-10); break;
-            case "7": lyu(-10); break;
+            case "4": OpenTexasRooms(-10); break;
+            case "5": OpenDominoRooms(-10); break;
+            case "6": OpenGame6Rooms(-10); break;
+            case "7": OpenRouletteRooms(-10); break;
             case "17": PageManager.bax(PageManager.SlotMachineRoomInLobbyPath, false); break;
             case "21": OpenRoomPage(PageManager.GetRoomPagePath(), "21", -10); break;
             case "14": OpenRoomPage(PageManager.GetRoomPagePath(), "14", -10); break;
-            case "100": lym(); break;
+            case "100": EnterLottery(); break;
             default: Debug.LogError("no lobby entry for game " + gameId); break;
         }
     }
 
     /// <summary>The room page of Texas hold'em; roomType -10 lists every type.</summary>
-    public void lyr(int roomType)
+    public void OpenTexasRooms(int roomType)
     {
         OpenRoomPage(PageManager.GetRoomPagePath(), "4", roomType);
     }
 
     /// <summary>The room page of domino.</summary>
-    public void lys(int roomType)
+    public void OpenDominoRooms(int roomType)
     {
         OpenRoomPage(PageManager.GetDominoRoomPagePath(), "5", roomType);
     }
 
     /// <summary>The room page of game 6.</summary>
-    public void lyt(int roomType)
+    public void OpenGame6Rooms(int roomType)
     {
         OpenRoomPage(PageManager.GetSevenPokerRoomPageName(), "6", roomType);
     }
 
     /// <summary>The room page of roulette.</summary>
-    public void lyu(int roomType)
+    public void OpenRouletteRooms(int roomType)
     {
         OpenRoomPage(PageManager.GetRoomPagePath(), "7", roomType);
     }
 
     /// <summary>The lottery has one room: it is entered at once.</summary>
-    public void lym()
+    public void EnterLottery()
     {
         LMMonoSingleton<LobbyManager>.GetInstance().EnterRoomRequest("40", "1", -1L);
     }

@@ -9,9 +9,9 @@ using UnityEngine.UI;
 /// </summary>
 public class UITakeCoinInputNumPage : MonoBehaviour
 {
-	public delegate void a(long a);
+	public delegate void InputOkHandler(long amount);
 
-	public a onInputOk;
+	public InputOkHandler onInputOk;
 
 	[SerializeField]
 	private Button mCloseBtn;
@@ -30,7 +30,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
 
 	private long mNowNum;
 
-	public void wgx()
+	public void ResetNumber()
 	{
 		mNowNum = 0L;
 		UpdateNumText();
@@ -69,18 +69,6 @@ public class UITakeCoinInputNumPage : MonoBehaviour
 		}
 	}
 
-	public void wgw()
-	{
-		for (int i = 0; i < mNumberButton.Length; i++)
-		{
-			EventTriggerListener.GetListener(mNumberButton[i].gameObject).onClick += new EventTriggerListener.ClickHandler(OnNumberClick);
-		}
-		mCloseBtn.onClick.AddListener(OnCloseClick);
-		mOkBtn.onClick.AddListener(OnOkClick);
-		mDeleteBtn.onClick.AddListener(OnDeleteClick);
-		mNumText.text = string.Empty;
-	}
-
 	private void OnOkClick()
 	{
 		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
@@ -108,12 +96,6 @@ public class UITakeCoinInputNumPage : MonoBehaviour
 	{
 		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
 		base.gameObject.SetActive(false);
-	}
-
-	public void cdw()
-	{
-		mNowNum = 0L;
-		UpdateNumText();
 	}
 
 	public void Init()

@@ -59,7 +59,7 @@ public class UITakeCoinPage : MonoBehaviour
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
         mInputNumPage.gameObject.SetActive(true);
-        mInputNumPage.wgx();
+        mInputNumPage.ResetNumber();
     }
 
     private void OnInputOk(long pNum)

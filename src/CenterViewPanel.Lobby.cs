@@ -9,17 +9,17 @@ public partial class CenterViewPanel : MonoBehaviour
 	/// </summary>
 	private void OnClickLeft()
 	{
-		if (this._centerView.bbm())
+		if (this._centerView.HasLeftPage())
 		{
-			this._centerView.bbo();
+			this._centerView.MoveLeft();
 		}
 	}
 
 	private void OnClickRight()
 	{
-		if (this._centerView.bbl())
+		if (this._centerView.HasRightPage())
 		{
-			this._centerView.bbn();
+			this._centerView.MoveRight();
 		}
 	}
 
@@ -29,7 +29,7 @@ public partial class CenterViewPanel : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 		this._centerView = base.GetComponentInChildren<UnityEngine.UI.CenterView>();
 		this._centerView.Init();
-		this._centerView.bbp(this.initPageIndex, true);
+		this._centerView.MoveToPage(this.initPageIndex, true);
 		yield break;
 	}
 
@@ -38,38 +38,38 @@ public partial class CenterViewPanel : MonoBehaviour
 		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
 		// The selected item's GameObject name picks which lobby screen opens; a name not listed
 		// here only plays the click sound.
-		if (this._centerView.bbi().name == "4")
+		if (this._centerView.GetCenterItem().name == "4")
 		{
 			// Each branch skips the call when no lobby instance exists.
 			if (UILobby.Instance() != null)
 			{
-				UILobby.Instance().lyr(-10);
+				UILobby.Instance().OpenTexasRooms(-10);
 			}
 		}
-		else if (this._centerView.bbi().name == "5")
+		else if (this._centerView.GetCenterItem().name == "5")
 		{
 			if (UILobby.Instance() != null)
 			{
-				UILobby.Instance().lys(-10);
+				UILobby.Instance().OpenDominoRooms(-10);
 			}
 		}
-		else if (this._centerView.bbi().name == "100")
+		else if (this._centerView.GetCenterItem().name == "100")
 		{
 			if (UILobby.Instance() != null)
 			{
-				UILobby.Instance().lym();
+				UILobby.Instance().EnterLottery();
 			}
 		}
-		else if (this._centerView.bbi().name == "6")
+		else if (this._centerView.GetCenterItem().name == "6")
 		{
 			if (UILobby.Instance() != null)
 			{
-				UILobby.Instance().lyt(-10);
+				UILobby.Instance().OpenGame6Rooms(-10);
 			}
 		}
-		else if (this._centerView.bbi().name == "7" && UILobby.Instance() != null)
+		else if (this._centerView.GetCenterItem().name == "7" && UILobby.Instance() != null)
 		{
-			UILobby.Instance().lyu(-10);
+			UILobby.Instance().OpenRouletteRooms(-10);
 		}
 	}
 }
