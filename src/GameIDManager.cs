@@ -34,7 +34,7 @@ public class GameIDManager : MonoBehaviour
 	private string gameUniqueId;
 	private string dateStr;
 	/// <summary>
-	/// Both setters overwrite win text, player ID and time, and pin the time label to x = -50.
+	/// Overwrites win text, player ID and time, and pins the time label to x = -50.
 	/// </summary>
 	public virtual void SetSpinData(int winScore, string pid, string dtTxt)
 	{
@@ -44,23 +44,10 @@ public class GameIDManager : MonoBehaviour
 		dTimee.text = dtTxt;
 		dTimee.GetComponent<RectTransform>().anchoredPosition = new Vector2(-50, 0);
 	}
-	public virtual void UpDateNetData(int winS, string pid, string stimetr)
-	{
-		ctry.text = UtilityMethodCollection.ToMoneyString((double)winS);
-		pId.text = pid;
-		dTimee.text = stimetr;
-		dTimee.GetComponent<RectTransform>().anchoredPosition = new Vector2(-50, 0);
-	}
-
 	/// <summary>
 	/// Base hooks below do nothing; subclasses override the ones their game uses.
 	/// </summary>
 	public virtual void SetRoomType(int type)
-	{
-		curRoomType = type;
-	}
-
-	public virtual void ChangeRoomType(int type)
 	{
 		curRoomType = type;
 	}

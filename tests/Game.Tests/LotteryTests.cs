@@ -276,10 +276,10 @@ namespace Game.Tests
         [Fact]
         public void UnknownTypesGetTheDefaultLabels()
         {
-            Assert.Equal("4D/3D/2D", WriteAllCoinData.getPlayTypeText(99));
+            Assert.Equal("4D/3D/2D", WriteAllCoinData.getBetDetailPlayType(99));
             Assert.Equal("QUICK BET", WriteAllCoinData.getBetDetailPlayType(14));
             Assert.Equal(string.Empty, WriteAllCoinData.getLotteryType(99));
-            Assert.Equal("KOREA", WriteAllCoinData.getLotteryTypeText(3));
+            Assert.Equal("KOREA", WriteAllCoinData.getLotteryType(3));
         }
 
         [Fact]
