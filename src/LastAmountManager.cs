@@ -16,29 +16,29 @@ public class LastAmountManager : MonoBehaviour
 	private int[] pos3 = { -77, -2, 72 };
 	private int[] pos4 = { -113, -40, 35, 110 };
 	/// <summary>
-	/// Pads both numbers to num1 digits; example: NumTo(4, 37, 1205) compares "0037" with "1205"
+	/// Pads both numbers to digitCount digits; example: NumTo(4, 37, 1205) compares "0037" with "1205"
 	/// digit by digit.
 	/// </summary>
-	public void NumTo(int num1 = 4, int num2 = 0, int num3 = 9999)
+	public void NumTo(int digitCount = 4, int fromNum = 0, int toNum = 9999)
 	{
-		target = num3;
+		target = toNum;
 		// Equal start and end values skip the roll and close the panel at once through EndAni.
-		if (num2 == num3)
+		if (fromNum == toNum)
 		{
 			EndAni();
 			return;
 		}
 
 
-		char[] num3s = num3.ToString().PadLeft(num1, '0').ToCharArray();
-		char[] num2s = num2.ToString().PadLeft(num1, '0').ToCharArray();
+		char[] toDigits = toNum.ToString().PadLeft(digitCount, '0').ToCharArray();
+		char[] fromDigits = fromNum.ToString().PadLeft(digitCount, '0').ToCharArray();
 		for (int i = 0; i < localBouns.Length; i++)
 		{
 			localBouns[i].InitPos(false);
 		}
-		// Only 1 to 4 digits get positions; any other num1 leaves every counter where InitPos put
+		// Only 1 to 4 digits get positions; any other digitCount leaves every counter where InitPos put
 		// it.
-		switch (num1)
+		switch (digitCount)
 		{
 			case 1:
 				localBouns[0].SetPos(pos1);
@@ -61,13 +61,13 @@ public class LastAmountManager : MonoBehaviour
 			default:
 				break;
 		}
-		// Indexes localBouns and both digit arrays up to num1, so the array needs at least num1
-		// counters and neither number may have more than num1 digits.
-		for (int i = 0; i < num1; i++)
+		// Indexes localBouns and both digit arrays up to digitCount, so the array needs at least digitCount
+		// counters and neither number may have more than digitCount digits.
+		for (int i = 0; i < digitCount; i++)
 		{
-			if (num2s[i] != num3s[i])
+			if (fromDigits[i] != toDigits[i])
 			{
-				localBouns[i].PlayAni(int.Parse(num2s[i].ToString()), int.Parse(num3s[i].ToString()));
+				localBouns[i].PlayAni(int.Parse(fromDigits[i].ToString()), int.Parse(toDigits[i].ToString()));
 			}
 			else
 			{
@@ -104,23 +104,9 @@ public class LastAmountManager : MonoBehaviour
 	{
 
 	}
-	void EndAni1()
-	{
-		UIGame40Root.GetInstance().CloseLastAmount();
-	}
 	void StartAnii()
 	{
 	}
-
-	void FinshNum()
-	{
-		localBouns[0].InitNumhold(EndAni);
-	}
-	void OnFinish()
-	{
-		localBouns[0].InitPosBeseMax(EndAni);
-	}
-
 	void OnDisable()
 	{
 		localBouns[0].InitNumhold(EndAni);

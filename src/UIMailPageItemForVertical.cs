@@ -92,21 +92,6 @@ public class UIMailPageItemForVertical : MonoBehaviour
     }
 
     /// <summary>
-    /// Deletes the mail.
-    /// </summary>
-    private void DeleteMail_PrivateName111()
-    {
-        PageManager.bax(PageManager.WaitTipsPagePath, false);
-        ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
-        cs.cmd = 40;
-        cs.body = new ClientProto.CS_CMD_READ_MAIL_body();
-        cs.body.isRead = false;
-        cs.body.mailId = mMail.mailid;
-        string msg = JsonUtility.ToJson(cs);
-        GameSocketManager.Send(msg, false);
-    }
-
-    /// <summary>
     /// Ons the button_ click.
     /// </summary>
     private void OnButton_Click()
@@ -150,36 +135,6 @@ public class UIMailPageItemForVertical : MonoBehaviour
         GameSocketManager.Send(msg, false);
     }
 
-    public string GetItemID()
-    {
-        return mMail.mailid;
-    }
-
-    /// <summary>
-    /// 绑定监听事件
-    /// </summary>
-    private void AddListener()
-    {
-        mButton.onClick.AddListener(OnButton_Click);
-        mDelButton.onClick.AddListener(DeleteMail);
-        mReadButton.onClick.AddListener(ReadMail);
-    }
-
-    private void OnButton_Click_PrivateName111()
-    {
-        mMailPage.ReadMail(mMail, !mMail.isReaded && mIsInBox);
-    }
-
-    /// <summary>
-    /// 移除监听事件
-    /// </summary>
-    private void RemoveListener()
-    {
-        mButton.onClick.RemoveListener(OnButton_Click);
-        mDelButton.onClick.RemoveListener(DeleteMail);
-        mReadButton.onClick.RemoveListener(ReadMail);
-    }
-
     private void EventListen()
     { }
 
@@ -194,45 +149,6 @@ public class UIMailPageItemForVertical : MonoBehaviour
         mReadButton.onClick.RemoveListener(ReadMail);
     }
 
-    private void DisposeComponent()
-    {
-        mButton = null;
-        mContentDesText = null;
-        mDateDesText = null;
-        mDelButton = null;
-        mReadButton = null;
-    }
-
-    public void SetReaded_PrivateName111()
-    {
-        mMail.isReaded = true;
-        mRedImage.gameObject.SetActive(false);
-    }
-
-    /// <summary>
-    /// Initials the mail_ private name111.
-    /// </summary>
-    /// <param name="mail">Mail.</param>
-    /// <param name="mailPage">Mail page.</param>
-    /// <param name="isInBox"></param>
-    public void InitalMail_PrivateName111(ClientProto.MailItem mail, UIMailPage mailPage, bool isInBox)
-    {
-        mReadButton.gameObject.SetActive(false);
-        mMail = mail;
-        mMailPage = mailPage;
-        mIsInBox = isInBox;
-        mContentDesText.text = mail.title;
-        mDateDesText.text = mail.date;
-        if (mail.isReaded || !isInBox)
-        {
-            mRedImage.gameObject.SetActive(false);
-        }
-        else
-        {
-            mRedImage.gameObject.SetActive(true);
-        }
-    }
-
     /// <summary>
     /// 销毁
     /// </summary>
@@ -244,17 +160,5 @@ public class UIMailPageItemForVertical : MonoBehaviour
         mDateDesText = null;
         mDelButton = null;
         mReadButton = null;
-    }
-
-    private void ReadMail_PrivateName111()
-    {
-        PageManager.bax(PageManager.WaitTipsPagePath, false);
-        ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
-        cs.cmd = 40;
-        cs.body = new ClientProto.CS_CMD_READ_MAIL_body();
-        cs.body.isRead = true;
-        cs.body.mailId = mMail.mailid;
-        string msg = JsonUtility.ToJson(cs);
-        GameSocketManager.Send(msg, false);
     }
 } 
