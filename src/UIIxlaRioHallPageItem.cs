@@ -115,52 +115,6 @@ public class UIIxlaRioHallPageItem : MonoBehaviour
         mTableMemberCountText.text = mFixRoomInfo.curPlayerCount + "/" + mFixRoomInfo.maxPlayerCount;
     }
 
-    public void _RefreshShowMembercount()
-    {
-        mTableMemberCountText.text = mFixRoomInfo.curPlayerCount + "/" + mFixRoomInfo.maxPlayerCount;
-    }
-	public void _SetRoomItemShow(string gameID, UIIxlaRioHallPage.HallPageRoomInfo mFixRoomInfo)
-    {
-        this.mFixRoomInfo = mFixRoomInfo;
-        mGameID = gameID;
-        mRoomID = mFixRoomInfo.roomId;
-
-        mRoomtype = (E_RoomType)mFixRoomInfo.serverType;
-
-        int tempid = int.Parse(mRoomID);
-
-        string tempStr = string.Empty;
-        if (tempid < 10)
-        {
-            tempStr = "00" + tempid.ToString();
-        }
-        else if (tempid >= 10 && tempid < 100)
-        {
-            tempStr = "0" + tempid.ToString();
-        }
-        else
-        {
-            tempStr = tempid.ToString();
-        }
-        mIndexText.text = tempStr;
-
-        mTableMemberCountText.text = mFixRoomInfo.curPlayerCount + "/" + mFixRoomInfo.maxPlayerCount;
-
-        mBlindText.text = UtilityMethodCollection.ToMoneyString((double)mFixRoomInfo.smallBlind);
-
-        long tempMin = mFixRoomInfo.minCoin;
-        long tempMax = mFixRoomInfo.maxCoin;
-        mMinMaxText.text = UtilityMethodCollection.ToMoneyString((double)tempMin) + "/" + UtilityMethodCollection.ToMoneyString((double)tempMax);
-        if (mFixRoomInfo.isFastTable)
-        {
-            mFastImg.gameObject.SetActive(true);
-        }
-        else
-        {
-            mFastImg.gameObject.SetActive(false);
-        }
-    }
-
     private void OnEnable()
     {
         // Paired with OnDisable: the listener is added on each enable and removed on each disable,

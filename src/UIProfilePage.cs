@@ -129,7 +129,7 @@ public class UIProfilePage : MonoBehaviour
 	{
 		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.GameAudioType.HALL_OK);
 		 Debug.Log("提交密码修改");
-		 string password = string.Empty;
+		 string tipText = string.Empty;
 
 		if (mOldPasswordInputField.text != null && mOldPasswordInputField.text.Length > 0)
 		{
@@ -148,24 +148,24 @@ public class UIProfilePage : MonoBehaviour
 					}
 					else
 					{
-						password = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_OLD_AND_NEW);
+						tipText = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_OLD_AND_NEW);
 					}
 				}
 				else
 				{
-					password = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_CONFIRMPASS);
+					tipText = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_CONFIRMPASS);
 					//请确认新密码
 				}
 			}
 			else
 			{
-				password = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_NEWPASS);
+				tipText = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_NEWPASS);
 				// 请输入新密码
 			}
 		}
 		else
 		{
-			password = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_OLDPASS);
+			tipText = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_OLDPASS);
 			// 请输入旧密码
 		}
 
@@ -174,7 +174,7 @@ public class UIProfilePage : MonoBehaviour
 		{
 			UITipsPage toast = _object.GetComponent<UITipsPage>();
 			if(toast != null)
-				toast.ShowUITips(password,1.0f);
+				toast.ShowUITips(tipText,1.0f);
 		}
 	}
 
@@ -198,43 +198,6 @@ public class UIProfilePage : MonoBehaviour
         LMMonoSingleton<LobbyManager>.GetInstance ().RequestChangeProfileIndex(item.GetID().ToString ());
 	}
 
-
-	void SelectHeadItem(UIProfilePageItem item)
-	{
-		for (int i = 0; i < mRootObject.transform.childCount; i++)
-		{
-			mRootObject.transform.GetChild(i).GetComponent<UIProfilePageItem>().NotSelected();
-		}
-
-		item.Selected();
-		LMMonoSingleton<LobbyManager>.GetInstance ().RequestChangeProfileIndex(item.GetID().ToString ());
-	}
-	private void  OnProfileChange(int eventType,object arg)
-	{
-		int headindex = 0;//默认头像
-		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
-
-		if(accountInfo != null)
-		{
-			string iconname =  accountInfo.icon;
-			if(iconname == null ||( iconname != null && iconname.Length == 0))
-			{
-				headindex = 0;
-			}
-			else
-			{
-				headindex = int.Parse(iconname);
-			}
-
-			mNameInputField.text = accountInfo.name;
-		}
-
-		Sprite sprite = PageManager.GetHeadSprite(headindex);
-
-		if(sprite != null && mHeadImage != null)
-			mHeadImage.sprite = sprite;
-
-	}
 	/// <summary>
 	/// Fires on every onEndEdit, even when the name has not changed, so each edit sends a rename
 	/// request.
