@@ -16,4 +16,4 @@ public enum GlobalEvent
 }
 
 /// <summary>A listener of a GlobalEventNotify event: the event's id and its payload.</summary>
-public delegate void go(int eventId, object param);
+public delegate void GlobalEventHandler(int eventId, object param);

@@ -4,7 +4,7 @@ using UnityEngine;
 [StructLayout(LayoutKind.Sequential, Size = 1)]
 public struct DelegateSlot
 {
-	private go handlers;
+	private GlobalEventHandler handlers;
 
 	public void Clear()
 	{
@@ -22,12 +22,12 @@ public struct DelegateSlot
 		}
 	}
 
-	public void RemoveHandler(go handler)
+	public void RemoveHandler(GlobalEventHandler handler)
 	{
 		this.handlers -= handler;
 	}
 
-	public void AddHandler(go handler)
+	public void AddHandler(GlobalEventHandler handler)
 	{
 		this.handlers += handler;
 	}
@@ -56,7 +56,7 @@ public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
 		this.slots[eventId].Invoke(eventId, param);
 	}
 
-	public GlobalEventNotify AddListener(int eventId, go handler)
+	public GlobalEventNotify AddListener(int eventId, GlobalEventHandler handler)
 	{
 		this.slots[eventId].AddHandler(handler);
 		return this;
@@ -66,7 +66,7 @@ public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
 	{
 	}
 
-	public GlobalEventNotify RemoveListener(int eventId, go handler)
+	public GlobalEventNotify RemoveListener(int eventId, GlobalEventHandler handler)
 	{
 		this.slots[eventId].RemoveHandler(handler);
 		return this;

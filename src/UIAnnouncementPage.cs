@@ -92,7 +92,7 @@ public class UIAnnouncementPage : MonoBehaviour
             LMMonoSingleton<LoginManager>.GetInstance().EnterHome();
         }
     }
-    public void ShowAnnouncement(string a)
+    public void ShowAnnouncement(string text)
     {
         // This handler is removed only in OnDestroy, not when the page closes.
         GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_QUERY_RULES_NEWS, OnRulesNewsReceived);

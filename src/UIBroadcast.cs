@@ -182,7 +182,7 @@ public class UIBroadcast : MonoBehaviour
         mValueText = null;
     }
 
-    public void pushMarquee(string a)
+    public void pushMarquee(string message)
     {
     }
 }

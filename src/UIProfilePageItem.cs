@@ -34,9 +34,9 @@ public class UIProfilePageItem : MonoBehaviour {
 	/// Init must run before the first click. Until then the id is 0 and the callback is null, so a
 	/// click only plays the sound.
 	/// </summary>
-	public void Init(Sprite sprite, int id, OnHeadItemEvent evenjt)
+	public void Init(Sprite sprite, int id, OnHeadItemEvent onHeadItem)
 	{
-		this.onHeadItemEvent = evenjt;
+		this.onHeadItemEvent = onHeadItem;
 		mID = id;
 		mIconImage.sprite = sprite;
 		mIconMaskImage.sprite = sprite;

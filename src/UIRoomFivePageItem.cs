@@ -86,10 +86,10 @@ public class UIRoomFivePageItem : MonoBehaviour
     {
     }
 
-    public void OnhideBtn(bool iiss)
+    public void OnhideBtn(bool showBackground)
     {
         Image bkgImage = transform.Find("Bkg").GetComponent<Image>();
-        bkgImage.enabled = iiss;
+        bkgImage.enabled = showBackground;
     }
     /// <summary>
     /// Call again whenever the room data changes; it resets every label and the stored ids used by

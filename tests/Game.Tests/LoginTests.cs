@@ -124,7 +124,7 @@ namespace Game.Tests
             using (Client c = Started())
             {
                 List<object> events = new List<object>();
-                go listener = (id, param) => events.Add(id);
+                GlobalEventHandler listener = (id, param) => events.Add(id);
                 GlobalEventNotify.GetInstance().AddListener((int)GlobalEvent.CUR_LANGUAGE_CHANGE, listener);
                 c.Do("click " + Page + "/mSettingDropdown/mDropDownBtn");
                 c.Do("click " + Page + "/mSettingDropdown/mListViewGo/1");
