@@ -11,8 +11,7 @@ public class WriteAllCoinData : MonoBehaviour
     /// </summary>
     public static LotteryProto.roomOdds getRoomOdds(int _playType, int _subType)
     {
-        LotteryProto.roomOdds tmpData = new LotteryProto.roomOdds();
-        return tmpData;
+        return new LotteryProto.roomOdds();
     }
 
     public static string getBetDetailPlayType(int _playType)
