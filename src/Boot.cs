@@ -43,7 +43,7 @@ public partial class Boot : LMMonoSingleton<Boot>
         total
     }
 
-    static Boot _install;
+    static Boot _instance;
 
     private bool needChangeCanvasScaler = false;
 
@@ -81,7 +81,7 @@ public partial class Boot : LMMonoSingleton<Boot>
     void Awake()
     {
         // Stored before anything else so getInstance() returns this object from the first frame.
-        Boot._install = this;
+        Boot._instance = this;
 
         if (UnityEngine.Screen.width > UnityEngine.Screen.height)
         {
@@ -116,7 +116,7 @@ public partial class Boot : LMMonoSingleton<Boot>
     /// </summary>
     public static Boot getInstance()
     {
-        return Boot._install;
+        return Boot._instance;
     }
 
     public void OnTokenReceived(object sender, Firebase.Messaging.TokenReceivedEventArgs token)
@@ -133,7 +133,7 @@ public partial class Boot : LMMonoSingleton<Boot>
         // just logged.
         if (e.Message.Notification != null && e.Message.Notification.Body != null && e.Message.Notification.Body != string.Empty)
         {
-            GameObject page = mn.bax(mn.sz, false);
+            GameObject page = PageManager.bax(PageManager.NotificationTopTipsPagePath, false);
             if (page != null)
             {
                 NotificationTopTipsPage notificationJump = page.GetComponent<NotificationTopTipsPage>();
@@ -323,9 +323,9 @@ public partial class Boot : LMMonoSingleton<Boot>
         {
             // Opens the waiting page only if it is not cached already, so two copies are never
             // stacked.
-            if (!mn.bat(System.IO.Path.GetFileName(mn.sn)))
+            if (!PageManager.IsPageOpen(System.IO.Path.GetFileName(PageManager.WaitTipsPagePath)))
             {
-                mn.bax(mn.sn, false);
+                PageManager.bax(PageManager.WaitTipsPagePath, false);
             }
             GameSocketManager.isReconnect = true;
         }
@@ -336,7 +336,7 @@ public partial class Boot : LMMonoSingleton<Boot>
         // On the login screen the waiting page is removed whether or not the connection succeeded.
         if (ClientStateMachine.GetLastState() == "CStateLogin")
         {
-            mn.bas(mn.sn);
+            PageManager.ClosePage(PageManager.WaitTipsPagePath);
         }
 
         if (success)
@@ -345,20 +345,13 @@ public partial class Boot : LMMonoSingleton<Boot>
             // The ad URL is fetched at most once, and only from the login screen.
             if (ClientStateMachine.GetLastState() == "CStateLogin" && !LoginManager.isGetAdUrl)//非登录状态下 不需要在登录 
             {
-                LoginManager.GetInstance().vyj();
+                LoginManager.GetInstance().RequestUrlAd();
             }
         }
     }
     
     //启动HTTP请求
-    public void UpdateReqNet()
-    {
-        StartCoroutine(ReqDynamicConfig("http://203.0.113.10/server.dat"));
-        StartCoroutine(ReqDynamicConfig("http://203.0.113.11/server.dat"));
-    }
-
-    //开启强刚向请求动态配置
-    public void ReqNet()
+    public void RequestDynamicConfigs()
     {
         StartCoroutine(ReqDynamicConfig("http://203.0.113.10/server.dat"));
         StartCoroutine(ReqDynamicConfig("http://203.0.113.11/server.dat"));
@@ -378,7 +371,7 @@ public partial class Boot : LMMonoSingleton<Boot>
     //http请求回调
     private void OnPostData(string data)
     {
-        GameObject page = mn.bax(mn.sq, false);
+        GameObject page = PageManager.bax(PageManager.AnnouncementPagePath, false);
         if (page != null)
         {
             UIAnnouncementPage accountPage = page.GetComponent<UIAnnouncementPage>();

@@ -31,7 +31,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     /// <summary>Asks to enter a room of a game; takeCoin -1 takes what the room asks for.</summary>
     public void EnterRoomRequest(string gameId, string roomId, long takeCoin)
     {
-        mn.bax(mn.sn, false);
+        PageManager.bax(PageManager.WaitTipsPagePath, false);
         CS_CMD_ROOM_ENTER request = new CS_CMD_ROOM_ENTER();
         request.cmd = (int)matchid.CMD_ROOM_ENTER;
         request.body = new CS_CMD_ROOM_ENTER_body();
@@ -62,13 +62,13 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     /// <summary>Asks to rename the account, keeping its avatar.</summary>
     public void RequestChangeProfile(string name)
     {
-        SendProfile(name, LMMonoSingleton<LoginManager>.GetInstance().bxj().icon);
+        SendProfile(name, LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().icon);
     }
 
     /// <summary>Asks to change the account's avatar, keeping its name.</summary>
     public void RequestChangeProfileIndex(string icon)
     {
-        SendProfile(LMMonoSingleton<LoginManager>.GetInstance().bxj().name, icon);
+        SendProfile(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name, icon);
     }
 
     private void SendProfile(string name, string icon)
@@ -100,7 +100,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
             GameManager.ShowInfoBox(body.errmsg, GameManager.ENMESSAGETYPE.enType_Box, string.Empty);
             return;
         }
-        AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+        AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
         account.name = body.name;
         account.icon = body.icon;
         GlobalEventNotify.GetInstance().Notify((int)GlobalEvent.OnProfileChange, null);
@@ -126,7 +126,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     /// <summary>An entered room is kept (its game's root is told of its new status) and its game's scene loaded; a refusal shows the server's error.</summary>
     private void OnRoomEnter(JsonTextMessage message)
     {
-        mn.bas(mn.sn);
+        PageManager.ClosePage(PageManager.WaitTipsPagePath);
         SC_CMD_ROOM_ENTER response = message.Parse<SC_CMD_ROOM_ENTER>();
         if (response.body.result)
         {

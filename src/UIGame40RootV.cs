@@ -149,7 +149,7 @@ public class UIGame40Root : MonoBehaviour
         {
             if (sc.isReconnect)
             {
-                GameObject tipsObj = mn.bax(mn.zx(), false);
+                GameObject tipsObj = PageManager.bax(PageManager.GetTipsPagePath(), false);
                 if (tipsObj != null)
                 {
                     UITipsPage tips = tipsObj.GetComponent<UITipsPage>();
@@ -164,9 +164,9 @@ public class UIGame40Root : MonoBehaviour
             mLogicSeq = gameStatus.logicSeq;
             curCountryId = gameStatus.countryType;
 
-            myCoin.text = UtilityMethodCollection.ToMoneyString((double)LoginManager.GetInstance().bxj().coin);
+            myCoin.text = UtilityMethodCollection.ToMoneyString((double)LoginManager.GetInstance().GetAccountBaseInfo().coin);
 
-            myName.text = LoginManager.GetInstance().bxj().name;
+            myName.text = LoginManager.GetInstance().GetAccountBaseInfo().name;
 
             // A reload replaces the rows and games instead of adding them again; the game shown stays shown.
             bool shown = currentItem < allGame.Count && allGame[currentItem].activeSelf;
@@ -485,7 +485,7 @@ public class UIGame40Root : MonoBehaviour
             // A jetton of -999999999 or lower is treated as no coin update.
             if (operation.jetton > -999999999)
             {
-                LoginManager.GetInstance().bxk(operation.jetton);
+                LoginManager.GetInstance().SetAllCoin(operation.jetton);
             }
             LobbyManager.GetInstance().bjz(null);
 
@@ -519,7 +519,7 @@ public class UIGame40Root : MonoBehaviour
         if (pin.isOk)
         {
             allGame[currentItem].GetComponent<GameIDManager>().CancelCreateTitem();
-            var uigame = mn.bax(mn.wa, false);
+            var uigame = PageManager.bax(PageManager.LotteryBetListName, false);
             if (uigame != null)
             {
                 var comp = uigame.GetComponent<UILotteryDetailsPage>();
@@ -608,7 +608,7 @@ public class UIGame40Root : MonoBehaviour
 
     public void ShowTips(string msg)
     {
-        GameObject tipsObj = mn.bax(mn.zx(), false);
+        GameObject tipsObj = PageManager.bax(PageManager.GetTipsPagePath(), false);
         if (tipsObj != null)
         {
             UITipsPage tips = tipsObj.GetComponent<UITipsPage>();
@@ -621,7 +621,7 @@ public class UIGame40Root : MonoBehaviour
 
     public void ShowTipsText(string msg)
     {
-        GameObject tipsObj = mn.bax(mn.zx(), false);
+        GameObject tipsObj = PageManager.bax(PageManager.GetTipsPagePath(), false);
         if (tipsObj != null)
         {
             UITipsPage tips = tipsObj.GetComponent<UITipsPage>();

@@ -185,7 +185,7 @@ public class UIGame4BuyJackpot : MonoBehaviour
     void _OnMoney1ButtonClick()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
-        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
         if (account != null)
         {
             long userCoin = account.coin;
@@ -206,7 +206,7 @@ public class UIGame4BuyJackpot : MonoBehaviour
     void _OnMoney2ButtonClick()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
-        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
         if (account != null)
         {
             long userCoin = account.coin;
@@ -262,14 +262,14 @@ public class UIGame4BuyJackpot : MonoBehaviour
     private void InnerSendBuyJackpotValue(int buyjackpotValue)
     {
         string body = JsonUtility.ToJson(new CS_SUBS_BUY_JACKPOT() { jackpotVal = buyjackpotValue });
-        mn.uyx(matchid.CMD_GAME_MESSAGE, "4", 6, body);
+        PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, "4", 6, body);
     }
 
     private void ShowTip(string content)
     {
         // If the tips page or its UITipsPage component is missing, the message is dropped without
         // notice.
-        GameObject pageObj = mn.bax(mn.zx(), false);
+        GameObject pageObj = PageManager.bax(PageManager.GetTipsPagePath(), false);
         if (pageObj != null)
         {
             UITipsPage normalTipPage = pageObj.GetComponent<UITipsPage>();
@@ -283,7 +283,7 @@ public class UIGame4BuyJackpot : MonoBehaviour
     private void _OnMoney3ButtonClick()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
-        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
         if (account != null)
         {
             long userCoin = account.coin;

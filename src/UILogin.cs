@@ -30,7 +30,7 @@ public class UILogin : MonoBehaviour
                     showTestWord.text = string.Empty;
                 }
 
-                mn.bax(mn.NAME_UI_LOGIN, false);
+                PageManager.bax(PageManager.NAME_UI_LOGIN, false);
 
                 // A null or empty ip means offline play, and no server connection is made.
                 if (ipData.ip == null || ipData.ip == string.Empty)
@@ -47,7 +47,7 @@ public class UILogin : MonoBehaviour
     void Start()
     {
         LoginManager loginManager = LMMonoSingleton<LoginManager>.GetInstance();
-        loginManager.vyh(mLobbyBGMClip, mGameBGMClip);
+        loginManager.SetClips(mLobbyBGMClip, mGameBGMClip);
         // A missing key reads as 0, so sound starts muted until the preference is set to a nonzero
         // value.
         int value = PlayerPrefs.GetInt(mr.PlayerPrefsKey_SoundEnable, 0);

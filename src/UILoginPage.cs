@@ -31,12 +31,12 @@ public class UILoginPage : MonoBehaviour
 
     private GameObject mEscapeMessageBox = null;
 
-    private static UILoginPage _install;
+    private static UILoginPage _instance;
 
     //打开MessageBox
     private void openMessageBox(MESSAGE_BOX_TYPE _messageBoxType, string _title, string _messageText, GameCallback _closeCallback = null)
     {
-        GameObject obj = mn.bax(mn.zt(), false);
+        GameObject obj = PageManager.bax(PageManager.GetMessageBoxPagePath(), false);
         if (obj != null)
         {
             UIMessageBoxPage uIMessageBoxPage = obj.GetComponent<UIMessageBoxPage>();
@@ -49,7 +49,7 @@ public class UILoginPage : MonoBehaviour
 
     public static UILoginPage GetInstance()
     {
-        return _install;
+        return _instance;
     }
 
     void Start()
@@ -58,21 +58,21 @@ public class UILoginPage : MonoBehaviour
         mUserNameInputField.onValueChanged.AddListener(onInputNameChange);
         if (mRemembermeToggle.isOn)
         {
-            mUserNameInputField.text    = PlayerPrefs.GetString(mr.wv, string.Empty);
-            mPasswordInputField.text    = PlayerPrefs.GetString(mr.ww, string.Empty);
+            mUserNameInputField.text    = PlayerPrefs.GetString(mr.KEY_LOGIN_USER_NAME, string.Empty);
+            mPasswordInputField.text    = PlayerPrefs.GetString(mr.KEY_LOGIN_PASSWORD, string.Empty);
         }
 
 
         
         if (LoginManager.GetInstance().mBackLoginReason != string.Empty && LoginManager.GetInstance().mBackLoginReason != null)
         {
-            GameObject obj = mn.bax(mn.zt(), false);
+            GameObject obj = PageManager.bax(PageManager.GetMessageBoxPagePath(), false);
             if (obj != null)
             {
                 UIMessageBoxPage uIMessageBoxPage = obj.GetComponent<UIMessageBoxPage>();
                 if (uIMessageBoxPage != null)
                 {
-                    uIMessageBoxPage.SetMsgBoxParam(MESSAGE_BOX_TYPE.enMessageBoxType_OK, LocManager.GetInstance().GetText(KEY.KEY_NOTICE_TITLE),LoginManager.GetInstance().mBackLoginReason, kick);
+                    uIMessageBoxPage.SetMsgBoxParam(MESSAGE_BOX_TYPE.enMessageBoxType_OK, LocManager.GetInstance().GetText(KEY.KEY_NOTICE_TITLE),LoginManager.GetInstance().mBackLoginReason, CloseMessageBox);
                 }
                 LoginManager.GetInstance().mBackLoginReason = string.Empty;
             }
@@ -131,10 +131,10 @@ public class UILoginPage : MonoBehaviour
             }
         }
 
-        _install = this;
+        _instance = this;
         mVersionText.text = "1.0." + LoginManager.version + (LoginManager.isDownLoadFromWebSite ? "p" : string.Empty);
 
-        if (LoginManager.IsSkin11 || LoginManager.IsSkin12 || LoginManager.GetInstance().vwz())
+        if (LoginManager.IsSkin11 || LoginManager.IsSkin12 || LoginManager.GetInstance().IsHuanpi())
         {
             mRegisterButton.gameObject.SetActive(false);
         }
@@ -172,12 +172,12 @@ public class UILoginPage : MonoBehaviour
         {
             _text.UpdateText();
         }
-        LoginManager.GetInstance().vym();
+        LoginManager.GetInstance().SendLanguageChoice();
     }
 
     private void openEscapeMessage()
     {
-        mEscapeMessageBox = mn.bax(mn.zt(), false);
+        mEscapeMessageBox = PageManager.bax(PageManager.GetMessageBoxPagePath(), false);
         UIMessageBoxPage uIMessageBoxPage = mEscapeMessageBox.GetComponent<UIMessageBoxPage>();
         if (uIMessageBoxPage != null)
         {
@@ -189,24 +189,24 @@ public class UILoginPage : MonoBehaviour
     {
         yield return new WaitForSeconds(_delay);
 
-        mn.bas(mn.sn);
+        PageManager.ClosePage(PageManager.WaitTipsPagePath);
 
-        LoginManager.GetInstance().vyi(mUserNameInputField.text, mPasswordInputField.text, true);
+        LoginManager.GetInstance().SendLogin(mUserNameInputField.text, mPasswordInputField.text, true);
     }
 
-    public void OnLoginError(string username, string password)
+    public void LoginWithAccount(string username, string password)
     {
         mUserNameInputField.text = username;
         mPasswordInputField.text = password;
 
-        mn.bax(mn.sn, false);
+        PageManager.bax(PageManager.WaitTipsPagePath, false);
 
         StartCoroutine(  delayLogin(0f) );
     }
 
-    void kick(GAME_MSGBOX_BTN_TYPE _msgBtnType)
+    void CloseMessageBox(GAME_MSGBOX_BTN_TYPE _msgBtnType)
     {
-        mn.bas(mn.zt());
+        PageManager.ClosePage(PageManager.GetMessageBoxPagePath());
     }
 
     private void onLoginButtonClick()
@@ -214,7 +214,7 @@ public class UILoginPage : MonoBehaviour
         ForceToLower();
         if (GameSocketManager.GetConnectStatus() != enConnectStatus.enConnectStatus_Connected)
         {
-            mn.bax(mn.sm, false);
+            PageManager.bax(PageManager.NetTipsPagePath, false);
             GameSocketManager.ReconnectSvr();
             return;
         }
@@ -229,16 +229,16 @@ public class UILoginPage : MonoBehaviour
 
         if (textMessage != null && textMessage.Length > 1)
         {
-            openMessageBox(MESSAGE_BOX_TYPE.enMessageBoxType_OK, texttitle, textMessage, kick);
+            openMessageBox(MESSAGE_BOX_TYPE.enMessageBoxType_OK, texttitle, textMessage, CloseMessageBox);
         }
         else
         {
             if (mRemembermeToggle.isOn)
             {
-                PlayerPrefs.SetString(mr.wv, mUserNameInputField.text);
-                PlayerPrefs.SetString(mr.ww, mPasswordInputField.text);
+                PlayerPrefs.SetString(mr.KEY_LOGIN_USER_NAME, mUserNameInputField.text);
+                PlayerPrefs.SetString(mr.KEY_LOGIN_PASSWORD, mPasswordInputField.text);
             }
-            LoginManager.GetInstance().vyi(mUserNameInputField.text, mPasswordInputField.text, false);
+            LoginManager.GetInstance().SendLogin(mUserNameInputField.text, mPasswordInputField.text, false);
         }
     }
 
@@ -246,14 +246,14 @@ public class UILoginPage : MonoBehaviour
     {
         if (GameSocketManager.GetConnectStatus() != enConnectStatus.enConnectStatus_Connected)
         {
-            mn.bax(mn.sm, false);
+            PageManager.bax(PageManager.NetTipsPagePath, false);
             GameSocketManager.ReconnectSvr();
             return;
         }
         SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON); //播放音效
         if (!mRegisterPage)
         {
-            GameObject obj = mn.bax(mn.si, false);
+            GameObject obj = PageManager.bax(PageManager.RegisterPagePath, false);
             if (obj != null)
             {
                 UIRegisterPage uIRegisterPage = obj.GetComponent<UIRegisterPage>();
@@ -290,11 +290,11 @@ public class UILoginPage : MonoBehaviour
             var defaultOrientation = Screen.orientation;
             if ( defaultOrientation == ScreenOrientation.LandscapeLeft || defaultOrientation == ScreenOrientation.LandscapeRight )
             {
-                url = PlayerPrefs.GetString(mr.wy) + "?v=1";
+                url = PlayerPrefs.GetString(mr.KEY_LOGO_URL) + "?v=1";
             }
             else
             {
-                url = PlayerPrefs.GetString(mr.wy) + "?v=1";
+                url = PlayerPrefs.GetString(mr.KEY_LOGO_URL) + "?v=1";
             }
         }
 
@@ -416,7 +416,7 @@ public class UILoginPage : MonoBehaviour
 
         if (_msgBtnType == GAME_MSGBOX_BTN_TYPE.CANCEL)
         {
-            mn.bas(mn.zt());
+            PageManager.ClosePage(PageManager.GetMessageBoxPagePath());
         }
     }
 }

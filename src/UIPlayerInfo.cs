@@ -22,7 +22,7 @@ public class UIPlayerInfo : MonoBehaviour
 
     private void OnAccountCoinChangedHandler(int id, object data)
     {
-        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().bxj();
+        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
         if (accountBaseInfo != null)
         {
             long tempS = accountBaseInfo.coin;
@@ -38,7 +38,7 @@ public class UIPlayerInfo : MonoBehaviour
 
     private void Start()
     {
-        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().bxj();
+        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
         if (accountBaseInfo != null)
         {
             string name = accountBaseInfo.name;//昵称
@@ -61,7 +61,7 @@ public class UIPlayerInfo : MonoBehaviour
             {
                 spriteIndex = int.Parse(icon);
             }
-            var spriteBg = mn.baz(spriteIndex);
+            var spriteBg = PageManager.GetHeadSprite(spriteIndex);
             if (spriteBg != null)
             {
                 mHeadImage.sprite = spriteBg;
@@ -84,7 +84,7 @@ public class UIPlayerInfo : MonoBehaviour
     {
         Debug.Log("弹出用户详情");
         SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
-        var mProfileObj = mn.bax(mn.zw(), false);
+        var mProfileObj = PageManager.bax(PageManager.GetProfilePagePath(), false);
         if (mProfileObj != null)
         {
             var panel = mProfileObj.GetComponent<UIProfilePage>();
@@ -102,7 +102,7 @@ public class UIPlayerInfo : MonoBehaviour
     {
         //头像显示
         int spriteIndex = 0;
-        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().bxj();
+        AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
         if (accountBaseInfo != null)
         {
             string icon = accountBaseInfo.icon;//图标索引
@@ -118,7 +118,7 @@ public class UIPlayerInfo : MonoBehaviour
             mNameText.text = accountBaseInfo.name;
         }
         // Runs even when accountBaseInfo is null, falling back to sprite 0.
-        var spriteBg = mn.baz(spriteIndex);
+        var spriteBg = PageManager.GetHeadSprite(spriteIndex);
         if (spriteBg != null && mHeadImage != null)
         {
             mHeadImage.sprite = spriteBg;

@@ -58,7 +58,7 @@ public class UIProfilePage : MonoBehaviour
 		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddListener ((int)GlobalEvent.OnProfileChange, ProfileChangeEvent);
 		UpdateHeadImage();
 
-		ClientProto.AccountBaseInfo m_AccountInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+		ClientProto.AccountBaseInfo m_AccountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
 		if(m_AccountInfo != null)
 		{
 			mNameInputField.text = m_AccountInfo.name;
@@ -73,7 +73,7 @@ public class UIProfilePage : MonoBehaviour
 	void ProfileChangeEvent(int eventtype,object arg)
 	{
 		int headindex = 0;//默认头像
-		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
 		if(accountInfo != null)
 		{
 			string iconname =  accountInfo.icon;
@@ -90,7 +90,7 @@ public class UIProfilePage : MonoBehaviour
 		}
 
 
-		Sprite sprite = mn.baz(headindex);
+		Sprite sprite = PageManager.GetHeadSprite(headindex);
 
 		// mHeadImage is checked because OnDestroy clears the field; it removes this handler
 		// first.
@@ -107,7 +107,7 @@ public class UIProfilePage : MonoBehaviour
 		 // shutdown.
 		 if(LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate()!=null)
 			LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener((int)GlobalEvent.OnProfileChange, ProfileChangeEvent);
-	    mn.bas(mn.zw());
+	    PageManager.ClosePage(PageManager.GetProfilePagePath());
 	}
 
 	private void OnEdit()
@@ -129,7 +129,7 @@ public class UIProfilePage : MonoBehaviour
 	{
 		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.GameAudioType.HALL_OK);
 		 Debug.Log("提交密码修改");
-		 string password = string.Empty;
+		 string tipText = string.Empty;
 
 		if (mOldPasswordInputField.text != null && mOldPasswordInputField.text.Length > 0)
 		{
@@ -148,33 +148,33 @@ public class UIProfilePage : MonoBehaviour
 					}
 					else
 					{
-						password = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_OLD_AND_NEW);
+						tipText = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_OLD_AND_NEW);
 					}
 				}
 				else
 				{
-					password = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_CONFIRMPASS);
+					tipText = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_CONFIRMPASS);
 					//请确认新密码
 				}
 			}
 			else
 			{
-				password = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_NEWPASS);
+				tipText = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_NEWPASS);
 				// 请输入新密码
 			}
 		}
 		else
 		{
-			password = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_OLDPASS);
+			tipText = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_PROFILE_CHECK_OLDPASS);
 			// 请输入旧密码
 		}
 
-		GameObject _object = mn.bax(mn.zx(), false);
+		GameObject _object = PageManager.bax(PageManager.GetTipsPagePath(), false);
 		if(_object != null)
 		{
 			UITipsPage toast = _object.GetComponent<UITipsPage>();
 			if(toast != null)
-				toast.ShowUITips(password,1.0f);
+				toast.ShowUITips(tipText,1.0f);
 		}
 	}
 
@@ -198,43 +198,6 @@ public class UIProfilePage : MonoBehaviour
         LMMonoSingleton<LobbyManager>.GetInstance ().RequestChangeProfileIndex(item.GetID().ToString ());
 	}
 
-
-	void SelectHeadItem(UIProfilePageItem item)
-	{
-		for (int i = 0; i < mRootObject.transform.childCount; i++)
-		{
-			mRootObject.transform.GetChild(i).GetComponent<UIProfilePageItem>().NotSelected();
-		}
-
-		item.Selected();
-		LMMonoSingleton<LobbyManager>.GetInstance ().RequestChangeProfileIndex(item.GetID().ToString ());
-	}
-	private void  OnProfileChange(int eventType,object arg)
-	{
-		int headindex = 0;//默认头像
-		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
-
-		if(accountInfo != null)
-		{
-			string iconname =  accountInfo.icon;
-			if(iconname == null ||( iconname != null && iconname.Length == 0))
-			{
-				headindex = 0;
-			}
-			else
-			{
-				headindex = int.Parse(iconname);
-			}
-
-			mNameInputField.text = accountInfo.name;
-		}
-
-		Sprite sprite = mn.baz(headindex);
-
-		if(sprite != null && mHeadImage != null)
-			mHeadImage.sprite = sprite;
-
-	}
 	/// <summary>
 	/// Fires on every onEndEdit, even when the name has not changed, so each edit sends a rename
 	/// request.
@@ -274,7 +237,7 @@ public class UIProfilePage : MonoBehaviour
 	private void UpdateHeadImage()
 	{
 		int headindex = 0;//默认头像
-		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
 		if(accountInfo != null)
 		{
 			string iconname =  accountInfo.icon;
@@ -288,7 +251,7 @@ public class UIProfilePage : MonoBehaviour
 			}
 		}
 
-		Sprite mHeadIcon = mn.baz(headindex);
+		Sprite mHeadIcon = PageManager.GetHeadSprite(headindex);
 
 		if(mHeadIcon != null)
 		{
@@ -300,7 +263,7 @@ public class UIProfilePage : MonoBehaviour
 		Debug.Log ("MyheadTexure:" + mHeadImage.sprite.texture);
 		Debug.Log ("MyheadTexure2:" + mHeadImage.sprite.texture.name);
 
-		Sprite[] mHeadIcons = mn.bba();
+		Sprite[] mHeadIcons = PageManager.GetHeadSprites();
 		for (int i = 0; i < mHeadIcons.Length; i++)
 		{
 			GameObject m_Object  = Instantiate(mHeadItemPrefab);

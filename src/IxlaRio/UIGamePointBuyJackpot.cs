@@ -138,7 +138,7 @@ namespace IxlaRio
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLICK));
 
-            var userdata = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+            var userdata = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
             if (userdata != null)
             {
                 var currentMoney = userdata.coin;
@@ -158,7 +158,7 @@ namespace IxlaRio
         private void OnClick1000Button()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLICK));
-            var userdata = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+            var userdata = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
             if(userdata != null)
             {
                 var currentMoney = userdata.coin;
@@ -175,7 +175,7 @@ namespace IxlaRio
         private void OnClick2000Button()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLICK));
-            var userdata = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+            var userdata = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
             if (userdata != null)
             {
                 var currentMoney = userdata.coin;
@@ -286,7 +286,7 @@ namespace IxlaRio
             req.jackpotVal = buyJackpotMoney;
             string request = JsonUtility.ToJson(req);
             // Only the request is sent here; the UI changes when onCommAck receives the reply.
-            mn.uyx(matchid.CMD_GAME_MESSAGE, RootForIxlaRio.Get().mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_BUY_JACKPOT, request);
+            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, RootForIxlaRio.Get().mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_BUY_JACKPOT, request);
         }
 
         /******************其他************************/

@@ -78,13 +78,13 @@ namespace IxlaRio
         public void OnClickEmotionItem(GameObject item, string content)
         {
             SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLOSE));
-            mn.bas(mn.bai());
+            PageManager.ClosePage(PageManager.GetGame5ChatPagePath());
             LobbyManager.GetInstance().SendChatMsg(true, content);
         }
 
         public void OnClickShortMsgItem(GameObject item, string content)
         {
-            mn.bas(mn.bai());
+            PageManager.ClosePage(PageManager.GetGame5ChatPagePath());
             LobbyManager.GetInstance().SendChatMsg(false, content);
         }
 
@@ -121,7 +121,7 @@ namespace IxlaRio
         //初始化本页面
         public void InitPointChatPage(List<string> gameMoveStrList, bool isShowChat)
         {
-            if (!LoginManager.GetInstance().bwy())
+            if (!LoginManager.GetInstance().IsShowChatGame5())
             {
                 isShowChat = false;
                 mTapBarChat.gameObject.SetActive(false);
@@ -264,14 +264,14 @@ namespace IxlaRio
             {
                 mRootImage.rectTransform.DOAnchorPosY(-_widthOrHeight, 0.4f).SetEase(Ease.OutQuad).OnComplete(delegate ()
                 {
-                    mn.bas(mn.bai());
+                    PageManager.ClosePage(PageManager.GetGame5ChatPagePath());
                 });
             }
             else
             {
                 mRootImage.rectTransform.DOAnchorPosX(-_widthOrHeight1, 0.25f).SetEase(Ease.OutQuad).OnComplete(delegate ()
                 {
-                    mn.bas(mn.bai());
+                    PageManager.ClosePage(PageManager.GetGame5ChatPagePath());
                 });
             }
         }
