@@ -25,7 +25,7 @@ public class CardTypeJudgeLogic{
     /// Column 0 holds a card's tens digit and column 1 its ones digit. For example, 35 is stored as
     /// {3, 5}.
     /// </summary>
-    private static int[,] ComplexCards = new int[Originalcardlength, 2];
+    private static int[,] CardDigits = new int[Originalcardlength, 2];
 
     /// <summary>
 	/// 判断点牌的牌型
@@ -60,7 +60,7 @@ public class CardTypeJudgeLogic{
     {
         for (int i = 0; i < Originalcardlength; i++)
         {
-            if (ComplexCards[i, 0] + ComplexCards[i, 1] != 6)
+            if (CardDigits[i, 0] + CardDigits[i, 1] != 6)
             {
                 return false;
             }
@@ -75,7 +75,7 @@ public class CardTypeJudgeLogic{
     {
         for (int i = 0; i < Originalcardlength; i++)
         {
-            if (ComplexCards[i, 0] != ComplexCards[i, 1])
+            if (CardDigits[i, 0] != CardDigits[i, 1])
             {
                 return false;
             }
@@ -89,7 +89,7 @@ public class CardTypeJudgeLogic{
     /// </summary>
     private static bool is_big_series()
     {
-        return (getThisData(true) >= 39);
+        return (getDigitTotal(true) >= 39);
     }
 
     /// <summary>
@@ -97,25 +97,25 @@ public class CardTypeJudgeLogic{
     /// </summary>
     private static bool is_small_series()
     {
-        return (getThisData(false) <= 9);
+        return (getDigitTotal(false) <= 9);
     }
 
     /// <summary>
     /// When the flag is true, cards of 00 add nothing to the total. Since they add nothing either
     /// way, the flag does not change the sum.
     /// </summary>
-    private static int getThisData(bool something)
+    private static int getDigitTotal(bool skipDoubleZero)
     {
-        int tempNumber = 0;
+        int total = 0;
         for (int i = 0; i < Originalcardlength; i++)
         {
-            if (ComplexCards[i, 0] == 0 && ComplexCards[i, 1] == 0 && something)
+            if (CardDigits[i, 0] == 0 && CardDigits[i, 1] == 0 && skipDoubleZero)
             {
                 continue;
             }
-            tempNumber = tempNumber + ComplexCards[i, 0] + ComplexCards[i, 1];
+            total = total + CardDigits[i, 0] + CardDigits[i, 1];
         }
-        return tempNumber;
+        return total;
     }
 
     // 判断类型 - 六鬼之王，双龙，大顺子，小顺子
@@ -126,8 +126,8 @@ public class CardTypeJudgeLogic{
         // this one.
         for (int i = 0; i < Originalcardlength; i++)
         {
-            ComplexCards[i, 1] = 0;
-            ComplexCards[i, 0] = 0;
+            CardDigits[i, 1] = 0;
+            CardDigits[i, 0] = 0;
         }
         _cardsList.Clear();
         indexfour.Clear();
@@ -145,8 +145,8 @@ public class CardTypeJudgeLogic{
         // place are dropped; 123 becomes {2, 3}.
         for (int i = 0; i < Originalcardlength; i++)
         {
-            ComplexCards[i, 1] = Outcardnum[i] % 10;
-            ComplexCards[i, 0] = Outcardnum[i] / 10 % 10;
+            CardDigits[i, 1] = Outcardnum[i] % 10;
+            CardDigits[i, 0] = Outcardnum[i] / 10 % 10;
         }
 
         //六鬼之王在其他类型之前判断
