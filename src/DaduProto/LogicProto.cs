@@ -17,7 +17,7 @@ namespace DaduProto
 
 		public int waitTime;
 
-		public gt[] shortHistory;
+		public HistoryRound[] shortHistory;
 
 		public int logicSeq;
 	}
@@ -38,7 +38,7 @@ namespace DaduProto
 	[Serializable]
 	public class SC_SUBS_GAME_STOP_BET
 	{
-		public gs gameStatus;
+		public TableStatus gameStatus;
 
 		/// <summary>
 		/// Here gameUniqueId is a string, as in SC_SUBS_GAME_DEALING, but an int in
@@ -57,7 +57,7 @@ namespace DaduProto
 	[Serializable]
 	public class SC_SUBS_GAME_DEALING
 	{
-		public gs gameStatus;
+		public TableStatus gameStatus;
 
 		public string gameUniqueId;
 
@@ -234,7 +234,7 @@ namespace DaduProto
 
 		public int curOpAllSce;
 
-		public gt[] shortHistory;
+		public HistoryRound[] shortHistory;
 
 		public string vedioAddress;
 

@@ -4,7 +4,7 @@ using System;
 namespace DaduProto
 {
 	/// <summary>The table's status as the status messages send it (a number): betting, betting stopped, dealing.</summary>
-	public enum gs
+	public enum TableStatus
 	{
 		Bet,
 		StopBet,
@@ -13,7 +13,7 @@ namespace DaduProto
 
 	/// <summary>A round of the short history the table sends; the client reads none of its fields.</summary>
 	[Serializable]
-	public class gt
+	public class HistoryRound
 	{
 	}
 }
