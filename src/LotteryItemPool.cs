@@ -74,70 +74,10 @@ public class LotteryItemPool : MonoBehaviour {
         }
     }
 
-    public void ClearChildItem(GameObject go, ItemType type)
+    public void PushItem(GameObject go, ItemType type)
     {
         // Does not check for duplicates; adding the same object twice lets it be popped twice.
         allPool[type].Add(go);
     }
-
-    public GameObject ChildItem(ItemType type)
-    {
-        GameObject go = null;
-        if (allPool[type].Count > 0)
-        {
-            go = allPool[type][0];
-            allPool[type].RemoveAt(0);
-        }
-
-        return go;
-    }
-
-    public void ResetPools()
-    {
-        foreach (List<GameObject> list in allPool.Values)
-        {
-            list.Clear();
-        }
-    }
-
-    public void SetWindow()
-    {
-
-    }
-
-    public void ResetWindow()
-    {
-
-    }
-
-    void OnPoolReady()
-    {
-
-    }
-
-    void OnPoolCleared()
-    {
-
-    }
-
-
-
-
-    public void InitPoola()
-    {
-        allPool.Clear();
-        foreach (ItemType item in Enum.GetValues(typeof(ItemType)))
-        {
-            tPool = new List<GameObject>();
-            allPool.Add(item, tPool);
-        }
-    }
-
-    public void Remove(GameObject go, ItemType type)
-    {
-        allPool[type].Add(go);
-    }
-
-
 
 }

@@ -265,8 +265,8 @@ namespace Game.Tests
             LotteryItemPool pool = new GameObject("pool").AddComponent<LotteryItemPool>();
             pool.InitPool();
             GameObject a = new GameObject("a"), b = new GameObject("b");
-            pool.ClearChildItem(a, LotteryItemPool.ItemType.SHIO);
-            pool.ClearChildItem(b, LotteryItemPool.ItemType.SHIO);
+            pool.PushItem(a, LotteryItemPool.ItemType.SHIO);
+            pool.PushItem(b, LotteryItemPool.ItemType.SHIO);
             Assert.Null(pool.PopItem(LotteryItemPool.ItemType.DASAR));
             Assert.Same(a, pool.PopItem(LotteryItemPool.ItemType.SHIO));
             Assert.Same(b, pool.PopItem(LotteryItemPool.ItemType.SHIO));
