@@ -58,11 +58,4 @@ public class UIBig2GameMoveItem : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// 刷新item
-    /// </summary>
-    public void RefreshItem(string info, int num)
-    {
-        UpdateItem(info, num);
-    }
 }

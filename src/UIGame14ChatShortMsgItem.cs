@@ -23,13 +23,6 @@ public class UIGame14ChatShortMsgItem : MonoBehaviour
 		mItemText.text = text;
 	}
 
-	public void InitItemInfo(ChatCommonItem item)
-	{
-		mChatCommonItem = item;
-		string text = LMMonoSingleton<LocManager>.GetInstance().GetText((KEY)mChatCommonItem.mLocID);
-		mItemText.text = text;
-	}
-
 	private void Start()
 	{
 
