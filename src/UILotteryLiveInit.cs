@@ -45,11 +45,6 @@ public class UILotteryLiveInit : MonoBehaviour {
         lp.OnClose();
     }
 
-    void CloseClick()
-    {
-        lp.OnClose();
-    }
-
     /// <summary>
     /// Only one ImageCheck is shown at a time, matching the source index passed to the page.
     /// </summary>
@@ -60,11 +55,6 @@ public class UILotteryLiveInit : MonoBehaviour {
         lp.LotteryClickClolor(1);
     }
 
-    void Cn2Select()
-    {
-        Cn2Btn();
-    }
-
     void Cn1Btn()
     {
         cn1.transform.Find("ImageCheck").gameObject.SetActive(true);
@@ -72,36 +62,9 @@ public class UILotteryLiveInit : MonoBehaviour {
         lp.LotteryClickClolor(0);
     }
 
-    void Cn1Select()
-    {
-        Cn1Btn();
-    }
-
     void Start () {
 		
 	}
-
-    void Refresh()
-    {
-
-    }
-
-    void InitOnce()
-    {
-        Update();
-    }
-
-    void AddListeners()
-    {
-        OnEnable();
-    }
-
-    void RemoveListeners()
-    {
-        OnDisable();
-    }
-
-
 
     void OnDisable()
     {
@@ -113,11 +76,6 @@ public class UILotteryLiveInit : MonoBehaviour {
     {
         // Passes both button labels so the page can set their text for the current language.
         lp.LotteryIDLanguage(cn1.transform.Find("Text").GetComponent<Text>(), cn2.transform.Find("Text").GetComponent<Text>());
-    }
-
-    void RefreshLanguage()
-    {
-        ChangeLanguage();
     }
 
 }

@@ -127,19 +127,6 @@ public class UILotteryLiveStream : MonoBehaviour {
         }
     }
 
-    internal void MyOnEnable()
-    {
-        m_UMPPlayer = GetComponent<UMP.UniversalMediaPlayer>();
-        m_RawImage = GetComponent<RawImage>();
-        m_VedioPlayButton.transform.parent.localPosition = new Vector2(VideoButtonHideX, 0f);
-        m_VedioPlayButton.onClick.AddListener(OnVedioPlayButton);
-        m_VedioRefreshButton.onClick.AddListener(OnVedioRefreshButton);
-        m_LiveStreamButtom.onClick.AddListener(OnLiveStreamButton);
-        m_NetTipsRootGo.SetActive(false);
-        m_RawImage.texture = m_WaiteTexture;
-        IsShowWaiteTexture = true;
-    }
-
     IEnumerator HideNetTip()
     {
         m_NetTipsRootGo.SetActive(true);
