@@ -29,17 +29,6 @@ namespace IxlaRio
             mIsPlayrLastThreeSound = false;
         }
 
-        public void ShowCountdown(int remainingMs, int totalMs)
-        {
-            mStartChangeTime = Time.realtimeSinceStartup - (float)(totalMs - remainingMs) / 1000f;
-            mTotalTime = (float)totalMs / 1000f;
-            this.gameObject.SetActive(true);
-			gameObject.SetActive(true);
-			this._curFillAmount = 1 - (float)remainingMs / (float)totalMs * 1;
-			UpdateMask();
-            mIsStartFillAmount = true;
-            mIsPlayrLastThreeSound = false;
-        }
         void Update()
         {
             if (mIsStartFillAmount)
@@ -81,46 +70,13 @@ namespace IxlaRio
         {
         }
 
-		private void TickCountdown()
-		{
-			if (mIsStartFillAmount)
-			{
-				if (Time.realtimeSinceStartup - mStartChangeTime > mTotalTime)
-				{
-					mIsStartFillAmount = false;
-					this.gameObject.SetActive(false);
-					gameObject.SetActive(false);
-				}
-				else
-				{
-					_curFillAmount = (Time.realtimeSinceStartup - mStartChangeTime) / mTotalTime;
-					UpdateMask();
-					if (!mIsPlayrLastThreeSound && (this.mTotalTime - (Time.realtimeSinceStartup - mStartChangeTime)) <= 3f)
-					{
-						SoundManager.GetInstance()
-							.PlaySound(LocManager.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_TIME_OUT));
-						mIsPlayrLastThreeSound = true;
-					}
-				}
-			}
-		}
-
-		public void HideCountdown()
-		{
-			mIsStartFillAmount = false;
-			mIsPlayrLastThreeSound = true;
-			gameObject.SetActive(false);
-			mStartChangeTime = -1;
-		}
-
-		private void ResetCountdown() { }
         #region Mask color
 
         private static Color redColor = new Color(229f/255, 77f/255, 77f/255, 1);
         private static Color yellowColor = new Color(234f/255, 222f/255, 62f/255, 1);
         private static Color blueColor = new Color(97f/255, 236f/255, 110f/255, 1);
 
-        public void RefreshMask()
+        public void UpdateMask()
 		{
 			if (m_HeadMaskMaterial == null)
 			{
@@ -149,39 +105,11 @@ namespace IxlaRio
 		    }
 		}
 
-		private void InitMask()
-		{
-        }
-
 		void Start()
 		{
         }
 
         #endregion
-		public void UpdateMask()
-		{
-			if (m_HeadMaskMaterial == null)
-			{
-				return;
-			}
-			m_HeadMaskMaterial.SetFloat("_Angle", _curFillAmount * 360);
-
-			if (_curFillAmount >= 0.75f)
-			{
-				m_HeadMaskMaterial.color = redColor;
-			}
-			else if (_curFillAmount >= 0.5f)
-			{
-				m_HeadMaskMaterial.color = yellowColor;
-				// At fill 0.6875 this gives t = 0.0625 * 8 = 0.5, halfway from yellow to red.
-				m_HeadMaskMaterial.color = Color.Lerp(yellowColor, redColor, _curFillAmount < 0.625f ? 0 : (_curFillAmount - 0.625f) * 8);
-			}
-			else
-			{
-				m_HeadMaskMaterial.color = blueColor;
-				m_HeadMaskMaterial.color = Color.Lerp(blueColor, yellowColor, _curFillAmount < 0.25f ? 0 : (_curFillAmount - 0.25f) * 4);
-			}
-		}
 	}
 
 }

@@ -36,7 +36,7 @@ namespace IxlaRio
             m_NameText.text = string.Empty;
             m_JettonText.text = string.Empty;
             m_WinText.text = string.Empty;
-            m_HeadMask.HideCountdown();
+            m_HeadMask.StopCountdown();
         }
 
         internal void setActive()
