@@ -74,7 +74,7 @@ namespace IxlaRio
             mValue = value;
             long[] heaps;
             Mesh[][] meshes;
-            mController.getChipArray(value, out heaps, out meshes);
+            mController.splitChipHeapValue(value, out heaps, out meshes);
             int chip = 0;
             for (int h = 0; h < meshes.Length; h++)
             {

@@ -75,7 +75,7 @@ namespace IxlaRio
             }
 
             // Both of the player's stacks are reset before they show the new values.
-            chipsAllRest(chairId);
+            resetChairChips(chairId);
             // A positive total animates the bet chips and updates the UI on completion. Otherwise
             // the send stack is set directly with no animation.
             if (totalBetValue > 0)
@@ -90,7 +90,7 @@ namespace IxlaRio
             }
             else
             {
-                _playerChips[chairId].sendChips.addValue(xBetState2OpenCardType(xBetState), totalBetValue);
+                _playerChips[chairId].sendChips.addValue(betStateToChipsType(xBetState), totalBetValue);
                 _playerInfo[chairId].updatePlayerUI(xJettonValue);
             }
         }
@@ -99,29 +99,12 @@ namespace IxlaRio
         {
         }
 
-        internal Material getChipPointMaterial(int cardPoint)
-        {
-            if (cardPoint == 9)
-            {
-                return m_RedMaterial;
-            }
-            else
-            {
-                return m_GreenMaterial;
-            }
-        }
-        
-        internal void hiddenAllPlayerInfoImmediately()
+        internal void hideAllPlayerInfoImmediately()
         {
             for (int i = 0; i < m_PlayerInfoItems.Length; i++)
             {
                 m_PlayerInfoItems[i].hidePlayerUIImmediately();
             }
-        }
-
-        internal void hideAllPlayerInfo()
-        {
-            hiddenAllPlayerInfoImmediately();
         }
 
         // 某玩家投掷筹码
@@ -132,8 +115,8 @@ namespace IxlaRio
                 return;
             }
 
-            chipsAllRest(chairId);
-            _playerChips[chairId].sendChips.addValue(xBetState2OpenCardType(xBetState), xJettonValue);
+            resetChairChips(chairId);
+            _playerChips[chairId].sendChips.addValue(betStateToChipsType(xBetState), xJettonValue);
         }
 
         internal void MemberShowUp(int chairId, ChairStatus status)
@@ -146,11 +129,6 @@ namespace IxlaRio
             _playerInfo[chairId].onShowUp(status);
         }
 
-        internal void showMemberStatus(int chairId, ChairStatus status)
-        {
-            MemberShowUp(chairId, status);
-        }
-        
         internal void ClearXChairData(int chair)
         {
             int chairTemp = chair;
@@ -167,11 +145,6 @@ namespace IxlaRio
             //card
             var cardId = getCardIndexByRoleId(chair);
             _playerCardByChairId[chair].resetPosAndQuaternion(cardId, m_MidCardTF.position, false);
-        }
-
-        internal void clearChairData(int chair)
-        {
-            ClearXChairData(chair);
         }
 
         /// <summary>
@@ -203,11 +176,6 @@ namespace IxlaRio
             Debug.Log(str);
         }
 
-        internal void rebuildChairMap(int rebuildChair)
-        {
-            rebuildTableIndex(rebuildChair);
-        }
-
         /// <summary>
         /// A valid chair is replaced in place by its table item index, so after this call chairNum
         /// refers to an item slot, not a seat.
@@ -223,12 +191,7 @@ namespace IxlaRio
             return true;
         }
 
-        bool tryMapChair(ref int chairNum)
-        {
-            return getItemIndexByChair(ref chairNum);
-        }
-
-        internal void setFakeCardInMid()
+        internal void showAllFakeCardInMid()
         {
             for (int i = 0; i < _curFakeCardInMidMaxCount; i++)
             {
@@ -237,11 +200,6 @@ namespace IxlaRio
 
             _curFakeCardInMidShowCount = _curFakeCardInMidMaxCount;
             showRealCard(false);
-        }
-
-        internal void showAllFakeCardInMid()
-        {
-            setFakeCardInMid();
         }
 
         /// <summary>
@@ -256,12 +214,7 @@ namespace IxlaRio
             }
         }
 
-        void removeCardIndex(int roleId)
-        {
-            removeXCardIndex(roleId);
-        }
-
-        internal void calcPos()
+        internal void updateCardsPos()
         {
             for (int i = 0; i < _playerCardByChairId.Length; i++)
             {
@@ -273,40 +226,15 @@ namespace IxlaRio
             }
         }
 
-        internal void updateCardsPos()
+        internal void sendCardToChair(int chair, int[] cardList, bool isSendMySelf = false)
         {
-            calcPos();
-        }
-
-        void allChipsRest(int chair)
-        {
-            _playerChips[chair].playerChips.resetChips();
-            _playerChips[chair].sendChips.resetChips();
-        }
-        
-        internal void sendMyChipsToTable(int chairList, int[] cardList, bool isSendMySelf = false)
-        {
-            if (!getItemIndexByChair(ref chairList))
+            if (!getItemIndexByChair(ref chair))
             {
                 return;
             }
 
-            _playerCardByChairId[chairList].showCard(0, cardList.Length, false);
-            _playerCardByChairId[chairList].sendCard(cardList, isSendMySelf);
-        }
-
-        internal void sendCardToChair(int chair, int[] cardList, bool isSendMySelf = false)
-        {
-            sendMyChipsToTable(chair, cardList, isSendMySelf);
-        }
-        
-        internal void showLastCards()
-        {
-            var json =
-                JsonUtility.ToJson(new CS_SUBS_SHOW_LAST_CARD());
-            // 16 is passed as the sub-command id for the show-last-card request, with an empty
-            // payload object as JSON.
-            mn.uyx(matchid.CMD_GAME_MESSAGE, RootForIxlaRio.Get().mGameID, 16, json);
+            _playerCardByChairId[chair].showCard(0, cardList.Length, false);
+            _playerCardByChairId[chair].sendCard(cardList, isSendMySelf);
         }
 
         internal void resetXPosAndRotate(int index, bool isAnimation = false)
@@ -319,11 +247,6 @@ namespace IxlaRio
             var cardId = getCardIndexByRoleId(index);
             _playerCardByChairId[index].resetPosAndQuaternion(cardId, m_MidCardTF.position, isAnimation);
             _playerInfo[index].CloseBlackMask(true);
-        }
-
-        internal void resetCardPosAndRotate(int index, bool isAnimation = false)
-        {
-            resetXPosAndRotate(index, isAnimation);
         }
 
         internal Material getPointMaterial(int point)
@@ -340,7 +263,7 @@ namespace IxlaRio
         
         internal void dealCardInMid()
         {
-            calcFakeCardInMidCount(_curFakeCardInMidMaxCount);
+            clearFakeCardInMid(_curFakeCardInMidMaxCount);
 
             for (int i = 0; i < _playerCardByChairId.Length; i++)
             {
@@ -352,14 +275,15 @@ namespace IxlaRio
         {
             var json =
                 JsonUtility.ToJson(new CS_SUBS_SHOW_LAST_CARD());
-            mn.uyx(matchid.CMD_GAME_MESSAGE, RootForIxlaRio.Get().mGameID, 16, json);
+            // The show-last-card request carries an empty payload object as JSON.
+            mn.uyx(matchid.CMD_GAME_MESSAGE, RootForIxlaRio.Get().mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_SHOW_LAST_CARD, json);
         }
 
         /// <summary>
         /// The mid pile grows by count and is capped at the maximum. Activation starts one below
         /// the current count and stops one below the target, per the existing note.
         /// </summary>
-        internal void callFakeCardInMid(int count)
+        internal void addFakeCardInMid(int count)
         {
             if (m_FakeCardInMid == null)
             {
@@ -398,9 +322,9 @@ namespace IxlaRio
         {
             int chairTemp = chair;
 
-            // The jetton is added before the chair is mapped, because addAllPlayersJetton maps the
+            // The jetton is added before the chair is mapped, because addPlayerSendChips maps the
             // raw chair itself.
-            addAllPlayersJetton(PlayerChipsType.NONE, chair, value);
+            addPlayerSendChips(PlayerChipsType.NONE, chair, value);
             if (!getItemIndexByChair(ref chair))
             {
                 return;
@@ -497,11 +421,6 @@ namespace IxlaRio
             }
         }
 
-        internal void resetAllCards(bool isAnimation)
-        {
-            showRealCard(isAnimation);
-        }
-
         internal void showCard(int chairId, int[] card, int cardCount)
         {
             if (!getItemIndexByChair(ref chairId))
@@ -588,29 +507,13 @@ namespace IxlaRio
             showRealCard(false);
         }
         
-        internal void addPoolChips(PlayerChipsType cardType, int chairId, long xJettonValue)
-        {
-            if (!getItemIndexByChair(ref chairId))
-            {
-                return;
-            }
-
-            chipsAllRest(chairId);
-            _playerChips[chairId].sendChips.addValue(cardType, xJettonValue);
-        }
-        
-        void chipsAllRest(int chair)
+        void resetChairChips(int chair)
         {
             _playerChips[chair].playerChips.resetChips();
             _playerChips[chair].sendChips.resetChips();
         }
 
-        internal void addTablePoolChips(TPBetState xBetState, int chairId, long xJettonValue)
-        {
-            addPoolChips(xBetState2OpenCardType(xBetState), chairId, xJettonValue);
-        }
-        
-        void allRest()
+        void resetAllChips()
         {
             for (int i = 0; i < _tableChips.Length; i++)
             {
@@ -619,59 +522,8 @@ namespace IxlaRio
 
             for (int i = 0; i < _playerChips.Length; i++)
             {
-                chipsAllRest(i);
+                resetChairChips(i);
             }
-        }
-
-        void resetAllChips()
-        {
-            allRest();
-        }
-
-        internal void ship3(bool isWithdraw = true)
-        {
-            if (isWithdraw)
-            {
-                showRealCard(false);
-            }
-
-            ShowAllPlayerSendChips();
-            for (int i = 0; i < _playerInfo.Length; i++)
-            {
-                _playerInfo[i].CloseBlackMask(false);
-            }
-        }
-
-        internal void setFakeCardInMid(int cardMidCount)
-        {
-            if (m_FakeCardInMid == null)
-            {
-                return;
-            }
-
-            var targetValue = _curFakeCardInMidShowCount + cardMidCount;
-            if (targetValue > _curFakeCardInMidMaxCount)
-            {
-                targetValue = _curFakeCardInMidMaxCount;
-            }
-
-            int minCardCount =
-                Mathf.Clamp(_curFakeCardInMidShowCount - 1, 0,
-                    _curFakeCardInMidMaxCount); // -1 - (count - 1) 因为是算出数量，第一张是不需要算的
-            for (int i = minCardCount; i < targetValue - 1; i++)
-            {
-                if (i >= _curFakeCardInMidMaxCount
-                    || i < 0
-                    || i >= m_FakeCardInMid.Length
-                )
-                {
-                    break;
-                }
-
-                m_FakeCardInMid[i].SetActive(true);
-            }
-
-            _curFakeCardInMidShowCount = targetValue;
         }
 
         internal void SetTablePoolChip(long WTotalChip)
@@ -688,77 +540,6 @@ namespace IxlaRio
                     _sb.Insert(i, ',');
                 }
                 m_TableChipPoolCountText.text = _sb.ToString();
-            }
-        }
-
-        internal void updateTablePoolChipText(long totalChip)
-        {
-            SetTablePoolChip(totalChip);
-        }
-
-        internal void showCardEx(int[] chairList, int[] cardList, int chipValue, int chipVlaueDivider,
-            int specialBetValue, bool isRobot)
-        {
-            if (chairList == null)
-            {
-                return;
-            }
-
-            bool isNormalPlayer = false;
-            for (int i = 0; i < chairList.Length; i++)
-            {
-                if (!isNormalPlayer)
-                {
-                    isNormalPlayer = (chairList[i] == LMMonoSingleton<LobbyManager>.GetInstance().GetMyChair());
-                }
-
-                // chairList is changed in place: mapped to item indices, with invalid chairs set
-                // to 0.
-                if (!getItemIndexByChair(ref chairList[i]))
-                {
-                    chairList[i] = 0;
-                }
-            }
-
-            int indexLen = chairList.Length;
-            float spcaingTime = 0;
-            if (specialBetValue > 0)
-            {
-                // The per-player share of the special bet is rounded up and moved from the divider
-                // into the base chip value.
-                int tempValue = Mathf.CeilToInt((float) specialBetValue / chairList.Length);
-                for (int i = 0; i < indexLen; i++)
-                {
-                    _playerCardByChairId[chairList[i]].setCardSpeed(isRobot, chipValue, tempValue, false);
-                }
-
-                chipValue += tempValue;
-                chipVlaueDivider -= tempValue;
-            }
-
-            if (chipVlaueDivider > 0)
-            {
-                var targetChipVlaue = _CARD_INTERVALS_ * (chairList.Length);
-                for (int i = 0; i < chairList.Length; i++)
-                {
-                    spcaingTime = _CARD_INTERVALS_ * i;
-
-                    _playerCardByChairId[chairList[i]].setCardSpeed(isRobot, chipValue, chipVlaueDivider, true,
-                        spcaingTime, targetChipVlaue,
-                        _playerCardByChairId[chairList[i]] == m_CardItems[0] && cardList != null &&
-                        cardList.Length > 0,
-                        isNormalPlayer);
-                }
-            }
-
-            for (int i = 0; i < chairList.Length; i++)
-            {
-                removeXCardIndex(chairList[i]);
-            }
-
-            if (cardList != null)
-            {
-                m_CardItems[0].resetCardPoint(cardList);
             }
         }
 
@@ -803,43 +584,6 @@ namespace IxlaRio
             _playerCardByChairId[chair].setCardPoint(cardPoint, isSpecial, isShowPoint2, isXuPoint);
         }
 
-        internal void showCardEx(int chairList, int cardPoint, bool isSpecial = false, bool isShowPoint2 = false,
-            bool isXuPoint = false)
-        {
-            if (!getItemIndexByChair(ref chairList))
-            {
-                return;
-            }
-
-            _playerCardByChairId[chairList].setCardPoint(cardPoint, isSpecial, isShowPoint2, isXuPoint);
-        }
-
-        internal void ShowXPlayerSendChips(TPBetState xBetState, int chairId, long xJettonValue, long totalBetValue,
-            bool isFirstBet)
-        {
-            if (!getItemIndexByChair(ref chairId))
-            {
-                return;
-            }
-
-            chipsAllRest(chairId);
-            if (totalBetValue > 0)
-            {
-                _playerChips[chairId].playerChips.showChips(xJettonValue, isFirstBet,
-                    _playerChips[chairId].sendChips.getChipsHeap(_CHIPS_HEAP_CLIP_.Length),
-                    isShow =>
-                    {
-                        _playerInfo[chairId].updatePlayerUI(xJettonValue);
-                        _playerChips[chairId].sendChips.refreshValue(totalBetValue);
-                    });
-            }
-            else
-            {
-                _playerChips[chairId].sendChips.addValue(xBetState2OpenCardType(xBetState), totalBetValue);
-                _playerInfo[chairId].updatePlayerUI(xJettonValue);
-            }
-        }
-
         internal void ShowPoolToOneSeatChips(int xChairId, long xWinValue, long xJettonValue,
             long xCurPollValue, bool isShowAni)
         {
@@ -848,7 +592,7 @@ namespace IxlaRio
                 return;
             }
 
-            ShowAllPlayerSendChips();
+            ClearAllSendChips();
             // Every pool stack flies to the winner, and each completion callback refreshes the
             // winner's value and resets the pool text to zero.
             for (int i = 0; i < _tableChips.Length; i++)
@@ -869,15 +613,6 @@ namespace IxlaRio
             ShowPoolToOneSeatChips(xChairId, xWinValue, xJettonValue, xCurPollValue, isShowAni);
         }
 
-        internal void ShipThree()
-        {
-            allRest();
-            for (int i = 0; i < _playerChips.Length; i++)
-            {
-                _playerChips[i].sendChips.chipsValueToZero();
-            }
-        }
-
         internal void newPlayerJoin(ClientProto.RoomMember @member)
         {
             if (member == null)
@@ -891,15 +626,10 @@ namespace IxlaRio
                 return;
             }
 
-            chipsAllRest(chairId);
+            resetChairChips(chairId);
             _playerChips[chairId].playerChips.chipsValueToZero();
             _playerChips[chairId].playerChips.addValue(PlayerChipsType.NONE, member.jetton);
             _playerInfo[chairId].updatePlayerInfoView(member);
-        }
-
-        internal void addRoomMember(ClientProto.RoomMember member)
-        {
-            newPlayerJoin(member);
         }
 
         internal void setRoomInfo(roomInfoRspBody body)
@@ -910,12 +640,7 @@ namespace IxlaRio
             }
         }
 
-        internal void updateRoomConfig(roomInfoRspBody body)
-        {
-            setRoomInfo(body);
-        }
-
-        internal void ShowSeatPosition(hisMemberInfo member)
+        internal void ShowHisMemberSeat(hisMemberInfo member)
         {
             if (member == null)
             {
@@ -952,39 +677,29 @@ namespace IxlaRio
             _playerInfo[chairId].updatePlayerUI(jeton, totalBetValue1);
         }
 
-        internal void setMemberJeton(int chairId, int jeton, int totalBetValue)
-        {
-            setHisMemberJeton(chairId, jeton, totalBetValue);
-        }
-
-        internal void AddSelfPlayerRoomJeton(int chairId, long xJettonValue)
+        internal void setSelfPlayerJeton(int chairId, long xJettonValue)
         {
             if (!getItemIndexByChair(ref chairId))
             {
                 return;
             }
 
-            chipsAllRest(chairId);
+            resetChairChips(chairId);
             _playerChips[chairId].playerChips.chipsValueToZero();
             _playerChips[chairId].playerChips.addValue(PlayerChipsType.NONE, xJettonValue);
             _playerInfo[chairId].updatePlayerUI(xJettonValue);
         }
 
-        internal void setSelfPlayerJeton(int chairId, long xJettonValue)
+        internal void ClearAllSendChips()
         {
-            AddSelfPlayerRoomJeton(chairId, xJettonValue);
-        }
-
-        internal void ShowAllPlayerSendChips()
-        {
-            allRest();
+            resetAllChips();
             for (int i = 0; i < _playerChips.Length; i++)
             {
                 _playerChips[i].sendChips.chipsValueToZero();
             }
         }
         
-        void setDObj(Vector3 pos)
+        void setDPosition(Vector3 pos)
         {
             if (m_DGo != null)
             {
@@ -992,47 +707,6 @@ namespace IxlaRio
             }
         }
 
-        void setDPosition(Vector3 pos)
-        {
-            setDObj(pos);
-        }
-        
-        void updateDObj()
-        {
-            
-        }
-
-        void updateCheckIsMouseCanTouch()
-        {
-        }
-        
-        internal Mesh getMesh(int point)
-        {
-            int index = 0;
-            // A card number is read as two digits, tens and units. Each tens step skips (7 - i)
-            // meshes, so 23 gives 7 + 6 + (3 - 2) = 14.
-            int pointCount = point / 10;
-            for (int i = 0; i < pointCount; i++)
-            {
-                index += (7 - i);
-            }
-
-            index += (point % 10 - pointCount);
-            index = Mathf.Clamp(index, 0, m_CardMesh.Length - 1);
-
-            return m_CardMesh[index];
-        }
-
-        internal void dealCardInMidForReDeal()
-        {
-            calcFakeCardInMidCount(_curFakeCardInMidMaxCount);
-
-            for (int i = 0; i < _playerCardByChairId.Length; i++)
-            {
-                _playerCardByChairId[i].clearForReDeal();
-            }
-        }
-        
         internal Mesh getCardMesh(int cardSn)
         {
             int index = 0;
@@ -1043,109 +717,13 @@ namespace IxlaRio
             }
 
             index += (cardSn % 10 - pointCount);
-            // The mesh index is computed the same way as in getMesh, for example card 11 gives 7 +
-            // (1 - 1) = 7.
+            // A card number is read as two digits, tens and units. Each tens step skips (7 - i)
+            // meshes, so 23 gives 7 + 6 + (3 - 2) = 14 and card 11 gives 7 + (1 - 1) = 7.
             index = Mathf.Clamp(index, 0, m_CardMesh.Length - 1);
 
             return m_CardMesh[index];
         }
         
-        internal void SetSeatPosition(int chair, long value)
-        {
-            int chairTemp = chair;
-
-            addAllPlayersJetton(PlayerChipsType.NONE, chair, value);
-            if (!getItemIndexByChair(ref chair))
-            {
-                return;
-            }
-
-            _playerCardByChairId[chair].resetPosAndQuaternion(getCardIndexByRoleId(chair), m_MidCardTF.position, false);
-            _playerChips[chair].playerChips.chipsValueToZero();
-            _playerInfo[chair].Init(chairTemp);
-            _playerInfo[chair].showGreenHandBg();
-        }
-
-        internal void showCardEx(int chair, int[] cardList, int cardPoint)
-        {
-            if (!getItemIndexByChair(ref chair))
-            {
-                return;
-            }
-
-            _playerCardByChairId[chair].recoveryCard(cardList, cardPoint);
-        }
-
-        /// <summary>
-        /// This repeats initTable with the same range checks and the same run-once guard.
-        /// </summary>
-        internal void Init(int i)
-        {
-            if (i < 0 || i > 7)
-            {
-                return;
-            }
-
-            if (m_CardItems == null)
-            {
-                return;
-            }
-
-            if (_playerChips != null)
-            {
-                return;
-            }
-
-            Debug.Log("-----------------init now-------------" + i + " " + Time.time);
-            _tableMaxCapacity = i;
-            _curFakeCardInMidMaxCount = _tableMaxCapacity * 4;
-
-            for (int j = _curFakeCardInMidMaxCount; j < m_FakeCardInMid.Length; j++)
-            {
-                m_FakeCardInMid[j].SetActive(false);
-            }
-
-            _playerInfo = new Point3DPlayerInfo[_tableMaxCapacity];
-            _playerCardByChairId = new Point3DCard[_tableMaxCapacity];
-            _chair2ItemMap = new int[_tableMaxCapacity];
-            _playerChips = new PlayerChips[_tableMaxCapacity];
-            int itemIndex = 0;
-            int setNum = 0;
-            for (int j = 0; j < m_CardItems.Length; j++)
-            {
-                setNum = RootForIxlaRio.mSetOpenSet[i, j];
-                if (setNum == 1)
-                {
-                    _playerCardByChairId[itemIndex] = m_CardItems[j];
-                    _playerCardByChairId[itemIndex].Init(itemIndex, this);
-                    _playerCardByChairId[itemIndex].hide();
-
-                    _chair2ItemMap[itemIndex] = itemIndex;
-                    _playerInfo[itemIndex] = m_PlayerInfoItems[j];
-                    _playerChips[itemIndex].playerChips = m_PlayerChipsItems[j];
-                    _playerChips[itemIndex].sendChips = m_SendChipsItems[j];
-                    _playerChips[itemIndex].Init(this);
-                    itemIndex++;
-                }
-                else
-                {
-                    m_CardItems[j].setInactive();
-                    m_PlayerInfoItems[j].setInactive();
-                    m_PlayerChipsItems[j].setInactive();
-                    m_SendChipsItems[j].setInactive();
-                }
-            }
-
-            _tableChips = new Point3DChips[m_PoolChipsItems.Length];
-            for (int j = 0; j < m_PoolChipsItems.Length; j++)
-            {
-                _tableChips[j] = m_PoolChipsItems[j];
-                _tableChips[j].Init(this);
-            }
-
-            showRealCard(false);
-        }
-
         /// <summary>
         /// Unlike initTable, this has no run-once guard, so it rebuilds every array. It also
         /// reactivates the enabled slots but does not touch the pool chips or the fake cards.
@@ -1201,11 +779,6 @@ namespace IxlaRio
             showRealCard(false);
         }
 
-        internal void resetTable(int tableMaxCapacity)
-        {
-            rebuildTable(tableMaxCapacity);
-        }
-
         internal void clearAllPlayerChipsValue()
         {
             for (int i = 0; i < _tableMaxCapacity; i++)
@@ -1215,11 +788,6 @@ namespace IxlaRio
             }
         }
 
-        internal void resetAllChipsValue()
-        {
-            clearAllPlayerChipsValue();
-        }
-        
         internal void flyDPos(int chair, bool isTween)
         {
             if (!getItemIndexByChair(ref chair))
@@ -1246,13 +814,13 @@ namespace IxlaRio
                 // reference is then cleared.
                 _dFlyTw = m_DGo.transform.DOMove(targetPos, 0.5f).OnComplete(() =>
                 {
-                    setDObj(targetPos);
+                    setDPosition(targetPos);
                     _dFlyTw = null;
                 });
             }
             else
             {
-                setDObj(targetPos);
+                setDPosition(targetPos);
             }
 
             // The stored dealer index is the mapped item index, not the seat number.
@@ -1275,16 +843,6 @@ namespace IxlaRio
             return index;
         }
 
-        int getCardIndex(int roleId)
-        {
-            return getCardIndexByRoleId(roleId);
-        }
-
-        internal void moveDToChair(int chair, bool isTween)
-        {
-            flyDPos(chair, isTween);
-        }
-
         internal void playerPK(int chair)
         {
             if (!getItemIndexByChair(ref chair))
@@ -1295,57 +853,16 @@ namespace IxlaRio
             _playerInfo[chair].onPK();
         }
 
-        internal void showPK(int chair)
-        {
-            playerPK(chair);
-        }
-
-        internal void calcFakeCardInMidCount(int hideCount)
-        {
-            if (m_FakeCardInMid == null)
-            {
-                return;
-            }
-
-            // hideCount is the number of slots to hide. Passing the maximum, as the deal methods
-            // do, empties the pile.
-            int hideCardCount = _curFakeCardInMidShowCount - hideCount;
-            if (hideCardCount < 0)
-            {
-                hideCardCount = 0;
-            }
-
-            for (int i = _curFakeCardInMidShowCount - 1; i >= hideCardCount; i--)
-            {
-                if (i >= _curFakeCardInMidMaxCount
-                    || i < 0
-                    || i >= m_FakeCardInMid.Length
-                )
-                {
-                    break;
-                }
-
-                m_FakeCardInMid[i].SetActive(false);
-            }
-
-            _curFakeCardInMidShowCount = hideCardCount;
-        }
-
-        internal int getChipArray(long chipValue, out long[] chipHeapArray, out Mesh[][] _chipTypeMesh)
-        {
-            return splitChipHeapValue(chipValue, out chipHeapArray, out _chipTypeMesh);
-        }
-
         #region 所有玩家顶注
 
-        internal void addAllPlayersJetton(PlayerChipsType cardType, int chairId, long xJettonValue)
+        internal void addPlayerSendChips(PlayerChipsType cardType, int chairId, long xJettonValue)
         {
             if (!getItemIndexByChair(ref chairId))
             {
                 return;
             }
 
-            chipsAllRest(chairId);
+            resetChairChips(chairId);
             _playerChips[chairId].sendChips.addValue(cardType, xJettonValue);
         }
 
@@ -1354,22 +871,17 @@ namespace IxlaRio
         #region 投到桌子公共池的筹码
 
         /// <summary>
-        /// chairId selects one of the three pool stacks.
+        /// poolIndex selects one of the three pool stacks.
         /// </summary>
-        internal void removeTablePoolChips(int chairId, long xJettonValue)
+        internal void setTablePoolChips(int poolIndex, long xJettonValue)
         {
-            if (!isVaildChairId(chairId))
+            if (!isValidPoolIndex(poolIndex))
             {
                 return;
             }
 
-            _tableChips[chairId].resetChips();
-            _tableChips[chairId].refreshValue(xJettonValue);
-        }
-
-        internal void setTablePoolChips(int chairId, long xJettonValue)
-        {
-            removeTablePoolChips(chairId, xJettonValue);
+            _tableChips[poolIndex].resetChips();
+            _tableChips[poolIndex].refreshValue(xJettonValue);
         }
 
         /// <summary>
@@ -1378,12 +890,12 @@ namespace IxlaRio
         /// </summary>
         internal void sendAllChipsToPool(int poolIndex, long poolValue, bool isShowAni, Action onFinish)
         {
-            if (!isVaildChairId(poolIndex))
+            if (!isValidPoolIndex(poolIndex))
             {
                 return;
             }
 
-            allRest();
+            resetAllChips();
             bool isFinished = false;
             for (int i = 0; i < _playerChips.Length; i++)
             {
@@ -1401,11 +913,6 @@ namespace IxlaRio
                         }
                     });
             }
-        }
-
-        internal void flyChipsToPool(int poolIndex, long poolValue, bool isShowAni, Action onFinish)
-        {
-            sendAllChipsToPool(poolIndex, poolValue, isShowAni, onFinish);
         }
 
         #endregion
@@ -1536,47 +1043,16 @@ namespace IxlaRio
                 showRealCard(false);
             }
 
-            ShowAllPlayerSendChips();
+            ClearAllSendChips();
             for (int i = 0; i < _playerInfo.Length; i++)
             {
                 _playerInfo[i].CloseBlackMask(false);
             }
         }
 
-        void updateMidPoolJettonAb()
-        {
-        }
-        
-        internal void MemberShowUp(hisMemberInfo hisMemberInfo)
-        {
-            if (hisMemberInfo == null)
-            {
-                return;
-            }
-
-            int chairTemp = hisMemberInfo.iChairId;
-            if (!getItemIndexByChair(ref chairTemp))
-            {
-                return;
-            }
-
-            _playerInfo[chairTemp].updateHisMemberInfoView(hisMemberInfo);
-
-            // The same rule as ShowSeatPosition: no hand, or bet state 1, sends the tiles back to
-            // the middle.
-            if (hisMemberInfo.handCards == null || hisMemberInfo.handCards.Length == 0 || hisMemberInfo.betState == 1)
-            {
-                _playerCardByChairId[chairTemp].resetPosAndQuaternion(getCardIndexByRoleId(chairTemp),
-                    m_MidCardTF.position, false);
-                return;
-            }
-
-            _playerCardByChairId[chairTemp].recoveryCard(hisMemberInfo.handCards, hisMemberInfo.handCards.Length);
-        }
-
         #region private
 
-        private PlayerChipsType xBetState2OpenCardType(TPBetState xBetState)
+        private PlayerChipsType betStateToChipsType(TPBetState xBetState)
         {
             // States not listed in the switch fall back to BIG_BLIND.
             var type = PlayerChipsType.BIG_BLIND;
@@ -1610,15 +1086,10 @@ namespace IxlaRio
             return type;
         }
 
-        private PlayerChipsType betStateToChipsType(TPBetState betState)
-        {
-            return xBetState2OpenCardType(betState);
-        }
-
         /// <summary>
         /// Only indices 0 to 2 pass this check, whatever the table capacity.
         /// </summary>
-        bool isVaildChairId(int chairId)
+        bool isValidPoolIndex(int chairId)
         {
             if (chairId < 0 || chairId >= 3)
             {
@@ -1628,21 +1099,12 @@ namespace IxlaRio
             return true;
         }
 
-        bool isValidPoolIndex(int poolIndex)
-        {
-            return isVaildChairId(poolIndex);
-        }
         #endregion
 
         private struct PlayerChips
         {
             internal Point3DChips playerChips;
             internal Point3DChips sendChips;
-
-            internal void bind(Point3DController controller)
-            {
-                Init(controller);
-            }
 
             internal void Init(Point3DController controller)
             {

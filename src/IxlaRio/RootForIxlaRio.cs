@@ -181,7 +181,7 @@ public class RootForIxlaRio : MonoBehaviour
         mController.setRoomInfo(mRoom);
         RebuildSeats();
         mController.flyDPos(mRoom.button, false);
-        mController.callFakeCardInMid(mRoom.maxPlayer * 4);
+        mController.addFakeCardInMid(mRoom.maxPlayer * 4);
     }
 
     /// <summary>Turns the table to the player's chair and fills every seat from the room's members.</summary>
@@ -305,8 +305,8 @@ public class RootForIxlaRio : MonoBehaviour
             if (member.bIsSet)
             {
                 KeepJetton(member.iChairId, member.jetton);
-                mController.ShowSeatPosition(member);
-                mController.AddSelfPlayerRoomJeton(member.iChairId, member.jetton);
+                mController.ShowHisMemberSeat(member);
+                mController.setSelfPlayerJeton(member.iChairId, member.jetton);
                 mController.ShowPlayerXSendChips((TPBetState)member.betState, member.iChairId, member.totalBet);
             }
         }
@@ -322,10 +322,10 @@ public class RootForIxlaRio : MonoBehaviour
     private void OnGameStart(SC_SUBS_GAME_START start)
     {
         logicSeq = start.logicSeq;
-        mController.ShipThree();
+        mController.ClearAllSendChips();
         mController.SetTablePoolChip(0);
         mController.showRealCard(false);
-        mController.callFakeCardInMid(mRoom.maxPlayer * 4);
+        mController.addFakeCardInMid(mRoom.maxPlayer * 4);
         mController.flyDPos(start.button, true);
         mDragCard.OnInitCard();
         foreach (int chair in start.chairList)
@@ -350,7 +350,7 @@ public class RootForIxlaRio : MonoBehaviour
         yield return new WaitForSeconds(delay);
         bool isMine = chair == LMMonoSingleton<LobbyManager>.GetInstance().GetMyChair();
         int[] cards = isMine ? deal.cardList : new int[deal.cardCount];
-        mController.sendMyChipsToTable(chair, cards, isMine);
+        mController.sendCardToChair(chair, cards, isMine);
         mController.clearFakeCardInMid(cards.Length);
         SeatOf(chair).PlaySendCard();
         if (isMine && deal.points != null && deal.points.Length == 2)

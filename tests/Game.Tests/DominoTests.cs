@@ -329,7 +329,6 @@ namespace Game.Tests
                 Assert.Equal("m_CardMesh[14]", table.getCardMesh(23).name);
                 Assert.Equal("m_CardMesh[27]", table.getCardMesh(66).name);
                 Assert.Equal("m_CardMesh[27]", table.getCardMesh(77).name);
-                Assert.Equal("m_CardMesh[27]", table.getMesh(77).name);
 
                 table.PlayerXBet(TPBetState.enTPBetState_BET, 0, 900, 100, true);
                 table.setTablePoolChips(0, 50);
@@ -339,7 +338,7 @@ namespace Game.Tests
                 Assert.True(c.Shows(T + "m_PoolChipsItems[1]/m_ChipItems[4] mesh=m_ChipsMesh[13]"));
 
                 table.clearFakeCardInMid(16);
-                table.setFakeCardInMid();
+                table.showAllFakeCardInMid();
                 Assert.Equal(16, Pile());
                 table.clearFakeCardInMid(16);
                 Assert.Equal(0, Pile());
