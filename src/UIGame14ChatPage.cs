@@ -109,7 +109,7 @@ public class UIGame14ChatPage : MonoBehaviour
     }
 
     /// <summary>
-    /// Row offsets are written here by every HistoryRecord method. Landscape rows step 70 units and
+    /// Row offsets are written here by every History*Row method. Landscape rows step 70 units and
     /// portrait rows step 110, so this holds whichever layout placed a row last.
     /// </summary>
     private float startIdx = -70;
@@ -155,7 +155,7 @@ public class UIGame14ChatPage : MonoBehaviour
     {
     }
 
-    private void HistoryRecord(UIBig2CardItem item, int index, string card)
+    private void HistoryCardRow(UIBig2CardItem item, int index, string card)
     {
         // This first checks whether some active landscape card row already shows this log index.
         // If one does, nothing is rebuilt, so each frame's refresh never doubles a row.
@@ -196,10 +196,6 @@ public class UIGame14ChatPage : MonoBehaviour
         }
     }
 
-    static void OnLeftCardComplete()
-    {
-    }
-
     void Update()
     {
         // The log refresh runs only on every tenth frame to spread the cost. The layout check
@@ -208,7 +204,7 @@ public class UIGame14ChatPage : MonoBehaviour
         {
             UpdateMsg();
             UpdateView();
-            UpdateEmojView();
+            UpdateViewS();
         }
         // A Y scale of zero hides a layout without deactivating it. Both layouts keep their
         // objects, listeners and tweens alive, and stay in step through the shared methods.
@@ -224,20 +220,6 @@ public class UIGame14ChatPage : MonoBehaviour
         }
     }
 
-    void UpdateT()
-    {
-        if (Time.frameCount % 10 == 0)
-        {
-            UpdateMsg(true);
-            UpdateView();
-            UpdateEmojView();
-        }
-        // This is the same landscape test and scale swap as Update, written as one boolean.
-        bool landscape = Screen.width > Screen.height;
-        horizontalRoot.transform.localScale = new Vector3(1, landscape ? 1 : 0, 1);
-        verticalRoot.transform.localScale = new Vector3(1, landscape ? 0 : 1, 1);
-    }
-
     void OnDestroy()
     {
         ClearRef();
@@ -245,11 +227,11 @@ public class UIGame14ChatPage : MonoBehaviour
 
 
     #region 打牌记录数据
-    private void HistoryRecordText(UIBig2GameMoveItem item, int index, string card)
+    private void HistoryTextRowS(UIBig2GameMoveItem item, int index, string card)
     {
         bool have = false;
         item = null;
-        // This is the portrait text-row version of HistoryRecord. Rows are 110 units apart, so
+        // This is the portrait text-row version of HistoryCardRow. Rows are 110 units apart, so
         // index 3 sits at y = -330 with maxHight 430, shifted 150 units left.
         for (int i = 0; i < objItemS.Length; i++)
         {
@@ -285,23 +267,23 @@ public class UIGame14ChatPage : MonoBehaviour
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bm.BigTwo_Close));
         mRootImage.rectTransform.DOLocalMoveX(-800, 0.25f).SetEase(Ease.OutQuad).OnComplete(OnPageHideComplete);
-        mRootImageS.rectTransform.DOLocalMoveX(2015.25f, 2f).SetEase(Ease.OutQuad).OnComplete(OnPageHideCompleteS);
+        mRootImageS.rectTransform.DOLocalMoveX(2015.25f, 2f).SetEase(Ease.OutQuad).OnComplete(OnPageHideComplete);
     }
 
     /// <summary>
     /// 快捷表情接口
     /// </summary>
-    public void SetOpenData(Queue<string> _gameMoveList, bool _btn)
+    public void SetOpenData(Queue<string> _gameMoveList, bool isChat)
     {
         // When the login check fails, the chat tab is hidden in both layouts and the panel is
         // forced to open on the game-move log.
         if (!LMMonoSingleton<LoginManager>.GetInstance().LoginSucceed())
         {
-            _btn = false;
+            isChat = false;
             mTapBarChat.gameObject.SetActive(false);
             mTapBarChatS.gameObject.SetActive(false);
         }
-        chatBtn = _btn;
+        chatBtn = isChat;
         mOriginalGameMoveList = _gameMoveList;
         // The four pools are indexed by the length of objItem, so cardItem, objItemS and cardItemS
         // must hold at least as many entries.
@@ -384,7 +366,7 @@ public class UIGame14ChatPage : MonoBehaviour
         // delay.
         mRootImage.rectTransform.DOLocalMoveX(-337, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad).OnComplete(OnPageShowComplete);
 
-        mRootImageS.rectTransform.DOLocalMoveX(1256.5f, 2f).SetDelay(0.1f).SetEase(Ease.OutQuad).OnComplete(OnPageShowCompleteS);
+        mRootImageS.rectTransform.DOLocalMoveX(1256.5f, 2f).SetDelay(0.1f).SetEase(Ease.OutQuad).OnComplete(OnPageShowComplete);
 
         // The saved tab choice decides which page opens first. Both tab handlers update both
         // layouts.
@@ -437,35 +419,6 @@ public class UIGame14ChatPage : MonoBehaviour
         mShowContentList.AddRange(mOriginalGameMoveList);
     }
 
-    /// <summary>
-    /// This works the same as UpdateMsg, with the count test folded into the starting value.
-    /// </summary>
-    private void UpdateMsgT(bool checkIndex = true)
-    {
-        if (checkIndex)
-        {
-            bool newRecord = mShowContentList.Count != mOriginalGameMoveList.Count;
-            if (!newRecord)
-            {
-                for (int i = 0; i < mShowContentList.Count; i++)
-                {
-                    if (mShowContentList[i] != mOriginalGameMoveList.ToArray()[i])
-                    {
-                        newRecord = true;
-                        break;
-                    }
-                }
-            }
-            if (!newRecord)
-            {
-                return;
-            }
-        }
-
-        mShowContentList.Clear();
-        mShowContentList.AddRange(mOriginalGameMoveList);
-    }
-
     static void OnPageHideComplete()
     {
         mn.bas(mn.uv);
@@ -489,7 +442,7 @@ public class UIGame14ChatPage : MonoBehaviour
     /// This is the portrait card-row version. Rows are 110 units apart and x is -310, and it draws
     /// from the cardItemS pool only.
     /// </summary>
-    private void HistoryRecordST(UIBig2CardItem item, int index, string card)
+    private void HistoryCardRowS(UIBig2CardItem item, int index, string card)
     {
         bool have = false;
         item = null;
@@ -520,161 +473,9 @@ public class UIGame14ChatPage : MonoBehaviour
                 item.GetComponent<RectTransform>().anchoredPosition = new Vector2(-310, startIdx);
             }
         }
-    }
-
-    private void OnPageToggleS(bool isOpenChat)
-    {
-        UIGame14Root.Get().ClearPageState(chatBtn);
-        mTapBarChat.transform.Find("Checkmark").gameObject.SetActive(isOpenChat);
-        mTapBarChatS.transform.Find("Checkmark").gameObject.SetActive(isOpenChat);
-        mTapBarGameMove.transform.Find("Checkmark").gameObject.SetActive(!isOpenChat);
-        mTapBarGameMoveS.transform.Find("Checkmark").gameObject.SetActive(!isOpenChat);
-    }
-
-    /// <summary>
-    /// This is identical to HistoryRecordST.
-    /// </summary>
-    private void HistoryRecordT(UIBig2CardItem item, int index, string card)
-    {
-        bool have = false;
-        item = null;
-        for (int i = 0; i < cardItemS.Length; i++)
-        {
-            if (cardItemS[i].gameObject.activeSelf && cardItemS[i].mCurNum == index)
-            {
-                have = true;
-                break;
-            }
-        }
-        if (!have)
-        {
-            for (int i = 0; i < cardItemS.Length; i++)
-            {
-                if (!cardItemS[i].gameObject.activeSelf)
-                {
-                    item = cardItemS[i];
-                    break;
-                }
-            }
-            if (item != null && card != "0" && card != string.Empty && card != null)
-            {
-                item.gameObject.SetActive(true);
-                startIdx = index * -110;
-                maxHight = startIdx * -1 + 100;
-                item.SetItem(card, index);
-                item.GetComponent<RectTransform>().anchoredPosition = new Vector2(-310, startIdx);
-            }
-        }
-    }
-
-    /// <summary>
-    /// This is the same open sequence as SetOpenData, including the duplicate instancing on each
-    /// call.
-    /// </summary>
-    public void SetOpenDataT(Queue<string> _gameMoveList, bool _btn)
-    {
-        if (!LMMonoSingleton<LoginManager>.GetInstance().LoginSucceed())
-        {
-            _btn = false;
-            mTapBarChat.gameObject.SetActive(false);
-            mTapBarChatS.gameObject.SetActive(false);
-        }
-        chatBtn = _btn;
-        mOriginalGameMoveList = _gameMoveList;
-        for (int i = 0; i < objItem.Length; i++)
-        {
-            objItem[i].gameObject.SetActive(false);
-            cardItem[i].gameObject.SetActive(false);
-            objItemS[i].gameObject.SetActive(false);
-            cardItemS[i].gameObject.SetActive(false);
-        }
-
-        UpdateMsg(false);
-
-
-        var emotionList = LMMonoSingleton<LobbyManager>.GetInstance().GetChatEmotionItems("4");
-        for (int i = 0; i < emotionList.Count; i++)
-        {
-            var emoGo = GameObject.Instantiate(mEmotionPrefabObj);
-            var emoGoS = GameObject.Instantiate(mEmotionPrefabObj);
-            if (emoGo != null)
-            {
-                emoGo.transform.SetParent(mEmotionRootObj.transform);
-                emoGo.transform.localScale = new Vector3(1f, 1f, 1f);
-                emoGo.transform.localPosition = Vector3.zero;
-                UIGame14ChatEmotionItem emoItem = emoGo.GetComponent<UIGame14ChatEmotionItem>();
-                if (emoItem != null)
-                {
-                    emoItem.mFather = this;
-                    emoItem.SetItem(emotionList[i], mEmojItemSprite);
-                }
-                emoGoS.transform.SetParent(mEmotionRootObjS.transform);
-                emoGoS.transform.localScale = new Vector3(2f, 2f, 1f);
-                emoGoS.transform.localPosition = Vector3.zero;
-                UIGame14ChatEmotionItem emoItemS = emoGoS.GetComponent<UIGame14ChatEmotionItem>();
-                if (emoItemS != null)
-                {
-                    emoItemS.mFather = this;
-                    emoItemS.SetItem(emotionList[i], mEmojItemSprite);
-                }
-            }
-        }
-        var shortMsgList = LMMonoSingleton<LobbyManager>.GetInstance().GetChatCommonItems("4");
-        for (int i = 0; i < shortMsgList.Count; i++)
-        {
-            var msgGo = GameObject.Instantiate(mShorMsgPrefabObj);
-            if (msgGo != null)
-            {
-                msgGo.transform.SetParent(mShorMsgRootObj.transform);
-                msgGo.transform.localScale = new Vector3(1f, 1f, 1f);
-                msgGo.transform.localPosition = Vector3.zero;
-                UIGame14ChatShortMsgItem shortItem = msgGo.GetComponent<UIGame14ChatShortMsgItem>();
-                if (shortItem != null)
-                {
-                    shortItem.mFather = this;
-                    shortItem.SetItemInfo(shortMsgList[i]);
-                }
-            }
-            var msgGoS = GameObject.Instantiate(mShorMsgPrefabObj);
-            if (msgGoS != null)
-            {
-                msgGoS.transform.SetParent(mShorMsgRootObjS.transform);
-                msgGoS.transform.localScale = new Vector3(2f, 2f, 1f);
-                msgGoS.transform.localPosition = Vector3.zero;
-                UIGame14ChatShortMsgItem shortItemS = msgGoS.GetComponent<UIGame14ChatShortMsgItem>();
-                if (shortItemS != null)
-                {
-                    shortItemS.mFather = this;
-                    shortItemS.SetItemInfo(shortMsgList[i]);
-                }
-            }
-        }
-
-        mRootImage.rectTransform.DOLocalMoveX(-337, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad).OnComplete(OnPageShowComplete);
-
-        mRootImageS.rectTransform.DOLocalMoveX(1256.5f, 2f).SetDelay(0.1f).SetEase(Ease.OutQuad).OnComplete(OnPageShowCompleteS);
-
-        if (chatBtn)
-        {
-            TapBarChatOnClick();
-        }
-        else
-        {
-            TapBarGameMoveOnClick();
-        }
-        Invoke("BottomContent", 0.2f);
     }
 
     private static void OnPageShowComplete()
-    {
-    }
-
-    private static void OnPageHideCompleteS()
-    {
-        mn.bas(mn.uv);
-    }
-
-    static void OnPageShowCompleteS()
     {
     }
 
@@ -695,36 +496,6 @@ public class UIGame14ChatPage : MonoBehaviour
         mTapBarGameMoveS.onClick.AddListener(TapBarGameMoveOnClick);
     }
 
-    /// <summary>
-    /// These two methods repeat the OnEnable and OnDisable wiring. Calling AddListeners while the
-    /// object is enabled would register every handler twice.
-    /// </summary>
-    private void AddListeners()
-    {
-        mCloseMask.onClick.AddListener(BackOnClick);
-        mCloseButton.onClick.AddListener(BackOnClick);
-        mTapBarChat.onClick.AddListener(TapBarChatOnClick);
-        mTapBarGameMove.onClick.AddListener(TapBarGameMoveOnClick);
-
-        mCloseMaskS.onClick.AddListener(BackOnClick);
-        mCloseButtonS.onClick.AddListener(BackOnClick);
-        mTapBarChatS.onClick.AddListener(TapBarChatOnClick);
-        mTapBarGameMoveS.onClick.AddListener(TapBarGameMoveOnClick);
-    }
-
-    private void RemoveListeners()
-    {
-        mCloseMask.onClick.RemoveListener(BackOnClick);
-        mCloseButton.onClick.RemoveListener(BackOnClick);
-        mTapBarChat.onClick.RemoveListener(TapBarChatOnClick);
-        mTapBarGameMove.onClick.RemoveListener(TapBarGameMoveOnClick);
-
-        mCloseMaskS.onClick.RemoveListener(BackOnClick);
-        mCloseButtonS.onClick.RemoveListener(BackOnClick);
-        mTapBarChatS.onClick.RemoveListener(TapBarChatOnClick);
-        mTapBarGameMoveS.onClick.RemoveListener(TapBarGameMoveOnClick);
-    }
-
     public void OpenCommonEmoJItem(GameObject go, string id)
     {
         mn.bas(mn.uv);
@@ -735,8 +506,8 @@ public class UIGame14ChatPage : MonoBehaviour
     {
         // The window of visible rows comes from the content's scroll offset. For example, y = 350
         // gives startIndex 350 / 70 = 5 and endIndex 19. A negative y (overscroll) counts as 0.
-        float shangHuaValue = mPlayerRootObj.transform.localPosition.y;
-        int startIndex = (int)(shangHuaValue < 0 ? 0 : shangHuaValue) / 70;
+        float scrollY = mPlayerRootObj.transform.localPosition.y;
+        int startIndex = (int)(scrollY < 0 ? 0 : scrollY) / 70;
         int endIndex = startIndex + 14;
 
         // Each loop frees at most one out-of-window row per refresh because of the break.
@@ -781,11 +552,11 @@ public class UIGame14ChatPage : MonoBehaviour
             // Entries containing "?" are drawn as card rows. All others are drawn as text rows.
             if (moveItem.Contains("?"))
             {
-                HistoryRecord(card, i, moveItem);
+                HistoryCardRow(card, i, moveItem);
             }
             else
             {
-                HistoryRecordSS(text, i, moveItem);
+                HistoryTextRow(text, i, moveItem);
             }
         }
         // The content height is at least 563. For example, 5 entries give 360, which stays at 563.
@@ -793,12 +564,12 @@ public class UIGame14ChatPage : MonoBehaviour
         mPlayerRootObj.GetComponent<RectTransform>().sizeDelta = new Vector2(300, (mShowContentList.Count * 70 + 10 < 563) ? 563 : mShowContentList.Count * 70 + 10);
     }
 
-    public void UpdateEmojView()
+    public void UpdateViewS()
     {
         // This is the portrait version of UpdateView, with a 110-unit row step and a 920 minimum
         // height. For example, y = 440 gives startIndex 4.
-        float shangHuaValue = mPlayerRootObjS.transform.localPosition.y;
-        int startIndex = (int)(shangHuaValue < 0 ? 0 : shangHuaValue) / 110;
+        float scrollY = mPlayerRootObjS.transform.localPosition.y;
+        int startIndex = (int)(scrollY < 0 ? 0 : scrollY) / 110;
         int endIndex = startIndex + 14;
 
         for (int i = 0; i < 10; i++)
@@ -837,75 +608,16 @@ public class UIGame14ChatPage : MonoBehaviour
             moveItem = mShowContentList[i];
             if (moveItem.Contains("?"))
             {
-                HistoryRecordST(card, i, moveItem);
+                HistoryCardRowS(card, i, moveItem);
             }
             else
             {
-                HistoryRecordText(text, i, moveItem);
+                HistoryTextRowS(text, i, moveItem);
             }
         }
         // For example, 12 entries give 12 * 110 + 10 = 1330, which is at least 920, so the height
         // is 1330.
         mPlayerRootObjS.GetComponent<RectTransform>().sizeDelta = new Vector2(300, (mShowContentList.Count * 110 + 10 < 920) ? 920 : mShowContentList.Count * 110 + 10);
-    }
-
-    /// <summary>
-    /// This is the same as UpdateEmojView, with Mathf.Max used for the lower bound.
-    /// </summary>
-    public void UpdateEmojTView()
-    {
-        float offsetY = mPlayerRootObjS.transform.localPosition.y;
-        int firstIndex = (int)(offsetY < 0 ? 0 : offsetY) / 110;
-        int lastIndex = firstIndex + 14;
-
-        for (int i = 0; i < 10; i++)
-        {
-            int num = objItemS[i].mCurNum;
-            if (num < firstIndex || num >= lastIndex)
-            {
-                objItemS[i].gameObject.SetActive(false);
-                break;
-            }
-        }
-        for (int i = 0; i < 10; i++)
-        {
-            int num = cardItemS[i].mCurNum;
-            if (num < firstIndex || num >= lastIndex)
-            {
-                cardItemS[i].gameObject.SetActive(false);
-                break;
-            }
-        }
-
-        if (mShowContentList.Count >= 100)
-        {
-            for (int i = 0; i < 10; i++)
-            {
-                cardItemS[i].gameObject.SetActive(false);
-                objItemS[i].gameObject.SetActive(false);
-            }
-        }
-
-        UIBig2GameMoveItem moveText = null;
-        UIBig2CardItem moveCard = null;
-        for (int i = Mathf.Max(firstIndex, 0); i < mShowContentList.Count && i < lastIndex; i++)
-        {
-            string entry = mShowContentList[i];
-            if (entry.Contains("?"))
-            {
-                HistoryRecordST(moveCard, i, entry);
-            }
-            else
-            {
-                HistoryRecordText(moveText, i, entry);
-            }
-        }
-        int height = mShowContentList.Count * 110 + 10 < 920 ? 920 : mShowContentList.Count * 110 + 10;
-        mPlayerRootObjS.GetComponent<RectTransform>().sizeDelta = new Vector2(300, height);
-    }
-
-    static void ScrollCallback(float value)
-    {
     }
 
     /// <summary>
@@ -934,18 +646,6 @@ public class UIGame14ChatPage : MonoBehaviour
         OnPageToggle(chatBtn);
     }
 
-    public void TapBarGameMoveOnClickT()
-    {
-        chatBtn = false;
-        mChatTransFather.gameObject.SetActive(false);
-        mGameMoveTransFather.gameObject.SetActive(true);
-        mGameMoveScroll.verticalNormalizedPosition = 0;
-        mChatTransFatherS.gameObject.SetActive(false);
-        mGameMoveTransFatherS.gameObject.SetActive(true);
-        mGameMoveScrollS.verticalNormalizedPosition = 0;
-        OnPageToggle(chatBtn);
-    }
-
     /// <summary>
     /// 游戏内交互
     /// </summary>
@@ -961,20 +661,6 @@ public class UIGame14ChatPage : MonoBehaviour
         OnPageToggle(chatBtn);
     }
 
-    private void TapBarChatOnClickT()
-    {
-        chatBtn = true;
-        mChatTransFather.gameObject.SetActive(true);
-        mGameMoveTransFather.gameObject.SetActive(false);
-        mChatTransFatherS.gameObject.SetActive(true);
-        mGameMoveTransFatherS.gameObject.SetActive(false);
-        OnPageToggle(chatBtn);
-    }
-
-    private void OnPageIdle()
-    {
-    }
-
     private void BottomContent()
     {
         int count = mShowContentList.Count;
@@ -986,107 +672,12 @@ public class UIGame14ChatPage : MonoBehaviour
         mPlayerRootObjS.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, count * 110 > 920 ? count * 110 - 920 : 0);
     }
 
-    private void BottomContentT()
-    {
-        int count = mShowContentList.Count;
-        mPlayerRootObj.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, count * 70 > 560 ? count * 70 - 560 : 0);
-        mPlayerRootObjS.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, count * 110 > 920 ? count * 110 - 920 : 0);
-    }
-
     #region 旧页面
-    /// <summary>
-    /// This is the same as UpdateView, kept under the old-page region.
-    /// </summary>
-    public void UpdateTView()
-    {
-        float shangHuaValue = mPlayerRootObj.transform.localPosition.y;
-        int startIndex = (int)(shangHuaValue < 0 ? 0 : shangHuaValue) / 70;
-        int endIndex = startIndex + 14;
-
-        for (int i = 0; i < 10; i++)
-        {
-            int index = objItem[i].mCurNum;
-            if (index < startIndex || index >= endIndex)
-            {
-                objItem[i].gameObject.SetActive(false);
-                break;
-            }
-        }
-        for (int i = 0; i < 10; i++)
-        {
-            int index = cardItem[i].mCurNum;
-            if (index < startIndex || index >= endIndex)
-            {
-                cardItem[i].gameObject.SetActive(false);
-                break;
-            }
-        }
-
-        if (mShowContentList.Count >= 100)
-        {
-            for (int i = 0; i < 10; i++)
-            {
-                cardItem[i].gameObject.SetActive(false);
-                objItem[i].gameObject.SetActive(false);
-            }
-        }
-
-        UIBig2GameMoveItem text = null;
-        UIBig2CardItem card = null;
-        string moveItem = null;
-        for (int i = (startIndex < 0 ? 0 : startIndex); i < mShowContentList.Count && i < endIndex; i++)
-        {
-            moveItem = mShowContentList[i];
-            if (moveItem.Contains("?"))
-            {
-                HistoryRecord(card, i, moveItem);
-            }
-            else
-            {
-                HistoryRecordSS(text, i, moveItem);
-            }
-        }
-        mPlayerRootObj.GetComponent<RectTransform>().sizeDelta = new Vector2(300, (mShowContentList.Count * 70 + 10 < 563) ? 563 : mShowContentList.Count * 70 + 10);
-    }
-
-    private void HistoryRecordS(UIBig2CardItem item, int index, string card)
-    {
-        bool have = false;
-        item = null;
-        for (int i = 0; i < cardItem.Length; i++)
-        {
-            if (cardItem[i].gameObject.activeSelf && cardItem[i].mCurNum == index)
-            {
-                have = true;
-                break;
-            }
-        }
-        if (!have)
-        {
-            for (int i = 0; i < cardItem.Length; i++)
-            {
-                if (!cardItem[i].gameObject.activeSelf)
-                {
-                    item = cardItem[i];
-                    break;
-                }
-            }
-            if (item != null && card != "0" && card != string.Empty && card != null)
-            {
-                item.gameObject.SetActive(true);
-                startIdx = index * -70;
-                maxHight = startIdx * -1 + 100;
-
-                item.SetItem(card, index);
-                item.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, startIdx);
-            }
-        }
-    }
 
     /// <summary>
     /// Landscape text rows use the objItem pool at x = 60, with the same 70-unit step as card rows.
     /// </summary>
-    private void HistoryRecordSS(UIBig2GameMoveItem item, int index, string card)
+    private void HistoryTextRow(UIBig2GameMoveItem item, int index, string card)
     {
         bool have = false;
         item = null;
@@ -1121,110 +712,4 @@ public class UIGame14ChatPage : MonoBehaviour
     }
     #endregion
 
-    /// <summary>
-    /// This is identical to HistoryRecordSS.
-    /// </summary>
-    private void HistoryRecordU(UIBig2GameMoveItem item, int index, string card)
-    {
-        bool have = false;
-        item = null;
-        for (int i = 0; i < objItem.Length; i++)
-        {
-            if (objItem[i].gameObject.activeSelf && objItem[i].mCurNum == index)
-            {
-                have = true;
-                break;
-            }
-        }
-        if (!have)
-        {
-            for (int i = 0; i < objItem.Length; i++)
-            {
-                if (!objItem[i].gameObject.activeSelf)
-                {
-                    item = objItem[i];
-                    break;
-                }
-            }
-            if (item != null && card != "0" && card != string.Empty && card != null)
-            {
-                item.gameObject.SetActive(true);
-                startIdx = index * -70;
-                maxHight = startIdx * -1 + 100;
-                item.UpdateItem(card, index);
-                item.GetComponent<RectTransform>().anchoredPosition = new Vector2(60, startIdx);
-            }
-        }
-    }
-
-    private static void OnPageHideCompleteT()
-    {
-        mn.bas(mn.uv);
-    }
-
-    private static void OnPageHideCompleteTS()
-    {
-        mn.bas(mn.uv);
-    }
-
-    /// <summary>
-    /// This is identical to HistoryRecordText.
-    /// </summary>
-    private void HistoryRecordTText(UIBig2GameMoveItem item, int index, string card)
-    {
-        bool have = false;
-        item = null;
-        for (int i = 0; i < objItemS.Length; i++)
-        {
-            if (objItemS[i].gameObject.activeSelf && objItemS[i].mCurNum == index)
-            {
-                have = true;
-                break;
-            }
-        }
-        if (!have)
-        {
-            for (int i = 0; i < objItemS.Length; i++)
-            {
-                if (!objItemS[i].gameObject.activeSelf)
-                {
-                    item = objItemS[i];
-                    break;
-                }
-            }
-            if (item != null && card != "0" && card != string.Empty && card != null)
-            {
-                item.gameObject.SetActive(true);
-                startIdx = index * -110;
-                maxHight = startIdx * -1 + 100;
-                item.UpdateItem(card, index);
-                item.GetComponent<RectTransform>().anchoredPosition = new Vector2(-150, startIdx);
-            }
-        }
-    }
-
-    /// <summary>
-    /// This is the same close sequence as BackOnClick. The landscape panel slides to x = -800 in
-    /// 0.25 seconds, and its completion hides the game module.
-    /// </summary>
-    private void OnPageHide()
-    {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bm.BigTwo_Close));
-        mRootImage.rectTransform.DOLocalMoveX(-800, 0.25f).SetEase(Ease.OutQuad).OnComplete(OnPageHideComplete);
-        mRootImageS.rectTransform.DOLocalMoveX(2015.25f, 2f).SetEase(Ease.OutQuad).OnComplete(OnPageHideCompleteS);
-    }
-
-    public void OpenEmoJItemS(GameObject go, string itemId)
-    {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bm.BigTwo_Close));
-
-        mn.bas(mn.uv);
-        LMMonoSingleton<LobbyManager>.GetInstance().SendChatMsg(true, itemId);
-    }
-
-    public void OpenCommonEmoJItemS(GameObject go, string id)
-    {
-        mn.bas(mn.uv);
-        LMMonoSingleton<LobbyManager>.GetInstance().SendChatMsg(false, id);
-    }
 }
