@@ -59,8 +59,8 @@ public class RootForIxlaRio : MonoBehaviour
     public int mCurSitNum;
     /// <summary>Whether the table takes touches; off while the chat page's move log is shown.</summary>
     private bool mPanCanTouch = true;
-    /// <summary>The chat page's move log: element 0 is its refresh mark (IxlaRio.UIPointChatPage.TAP_BAR), then one line a move.</summary>
-    private List<string> mGameMoves = new List<string> { IxlaRio.UIPointChatPage.TAP_BAR.Done.ToString() };
+    /// <summary>The chat page's move log: element 0 is its refresh mark (IxlaRio.UIPointChatPage.MOVE_LIST_STATE), then one line a move.</summary>
+    private List<string> mGameMoves = new List<string> { IxlaRio.UIPointChatPage.MOVE_LIST_STATE.Done.ToString() };
 
     private UIPointPlayer[] mSeats;
     private int logicSeq;
@@ -163,7 +163,7 @@ public class RootForIxlaRio : MonoBehaviour
     {
         SC_CMD_CHAT_body chat = (SC_CMD_CHAT_body)param;
         mGameMoves.Add(chat.name + ": " + (chat.isEmoj ? "[" + chat.content + "]" : chat.content));
-        mGameMoves[0] = IxlaRio.UIPointChatPage.TAP_BAR.UnDone.ToString();
+        mGameMoves[0] = IxlaRio.UIPointChatPage.MOVE_LIST_STATE.UnDone.ToString();
     }
 
     /// <summary>A game message's payload: JSON in body.privatedata.</summary>

@@ -69,7 +69,7 @@ namespace IxlaRio
         private List<string> mShowContentList = new List<string>();
         private float mGameMoveTextHeight;
 
-        public enum TAP_BAR
+        public enum MOVE_LIST_STATE
         {
             UnDone = 0,
             Done   = 1,
@@ -112,7 +112,7 @@ namespace IxlaRio
         /// </summary>
         private void Update()
         {
-            if (mOriginalGameMoveList[0] == TAP_BAR.UnDone.ToString())
+            if (mOriginalGameMoveList[0] == MOVE_LIST_STATE.UnDone.ToString())
             {
                 UpdateTapGameMove(true);
             }
@@ -258,18 +258,18 @@ namespace IxlaRio
             SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLOSE));
             // The vertical variant slides out by the width, and the horizontal one slides out by
             // the height.
-            float _widthOrHeight = mRootImage.rectTransform.sizeDelta.x;
-            float _widthOrHeight1 = mRootImage.rectTransform.sizeDelta.y;
+            float rootWidth = mRootImage.rectTransform.sizeDelta.x;
+            float rootHeight = mRootImage.rectTransform.sizeDelta.y;
             if (gameObject.name.ToLower().EndsWith("v"))
             {
-                mRootImage.rectTransform.DOAnchorPosY(-_widthOrHeight, 0.4f).SetEase(Ease.OutQuad).OnComplete(delegate ()
+                mRootImage.rectTransform.DOAnchorPosY(-rootWidth, 0.4f).SetEase(Ease.OutQuad).OnComplete(delegate ()
                 {
                     mn.bas(mn.bai());
                 });
             }
             else
             {
-                mRootImage.rectTransform.DOAnchorPosX(-_widthOrHeight1, 0.25f).SetEase(Ease.OutQuad).OnComplete(delegate ()
+                mRootImage.rectTransform.DOAnchorPosX(-rootHeight, 0.25f).SetEase(Ease.OutQuad).OnComplete(delegate ()
                 {
                     mn.bas(mn.bai());
                 });
@@ -287,7 +287,7 @@ namespace IxlaRio
         }
 
         //UI更新游戏过程记录
-        private void UpdateTapGameMove()
+        private void FitGameMoveText()
         {
             // Resize the text to fit its content. If it is taller than the scroll viewport, shift
             // it up by the overflow; for example, 900 minus 600 gives y = 300.
@@ -307,13 +307,13 @@ namespace IxlaRio
         {
             // Marks the current batch as handled before rebuilding, which stops Update from
             // redrawing it.
-            mOriginalGameMoveList[0] = TAP_BAR.Done.ToString();
-            DestroyTapGameMove();
-            UpdateTapGameMove();
+            mOriginalGameMoveList[0] = MOVE_LIST_STATE.Done.ToString();
+            BuildGameMoveText();
+            FitGameMoveText();
         }
 
 
-        private void DestroyTapGameMove()
+        private void BuildGameMoveText()
         {
             // Below the cap, only entries added since the last draw, from lastCount onward, are
             // appended to the text.
