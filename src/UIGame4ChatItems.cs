@@ -27,6 +27,6 @@ public class UIGame4ChatShortMsgItem : MonoBehaviour
     public void SetData(ChatCommonItem pItem)
     {
         mText.text = LMMonoSingleton<LocManager>.GetInstance().GetText((KEY)pItem.mLocID);
-        mButton.onClick.AddListener(delegate { mFather.OnClickConstanItem(gameObject, mText.text); });
+        mButton.onClick.AddListener(delegate { mFather.OnClickConstantItem(gameObject, mText.text); });
     }
 }

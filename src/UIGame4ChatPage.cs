@@ -55,29 +55,29 @@ public class UIGame4ChatPage : MonoBehaviour {
 
     List<string> mShowContentList = new List<string>();
 
-    private void UpdataGameMove(bool param1 = true)
+    private void UpdateGameMove(bool checkChanged = true)
     {
-        // When param1 is true, the text is rebuilt only if the shown list differs from the source
+        // When checkChanged is true, the text is rebuilt only if the shown list differs from the source
         // list in count or in any entry, so the polling in Update costs a comparison rather than a
         // string rebuild.
-        if (param1)
+        if (checkChanged)
         {
-            bool param2 = false;
+            bool changed = false;
             if (mShowContentList.Count == mOriginalGameMoveList.Count)
             {
-                for (int param3 = 0; param3 < mShowContentList.Count; ++param3)
+                for (int i = 0; i < mShowContentList.Count; ++i)
                 {
-                    if (mShowContentList[param3] != mOriginalGameMoveList[param3])
+                    if (mShowContentList[i] != mOriginalGameMoveList[i])
                     {
-                        param2 = true; break;
+                        changed = true; break;
                     }
                 }
             }
             else
             {
-                param2 = true;
+                changed = true;
             }
-            if (!param2) { return; }
+            if (!changed) { return; }
         }
 
         // The source list is copied rather than referenced, so later additions to
@@ -85,15 +85,15 @@ public class UIGame4ChatPage : MonoBehaviour {
         mShowContentList.Clear();
         mShowContentList.AddRange(mOriginalGameMoveList);
 
-        string param4 = string.Empty;
+        string text = string.Empty;
         // Only the last MAX_LENGTH entries are shown. With 200 entries and MAX_LENGTH 180, the
         // loop starts at index 20; with 180 or fewer it starts at 0.
-        int param5 = mShowContentList.Count > MAX_LENGTH ? mShowContentList.Count - MAX_LENGTH : 0;
-        for (int param3 = param5; param3 < mShowContentList.Count; ++param3)
+        int start = mShowContentList.Count > MAX_LENGTH ? mShowContentList.Count - MAX_LENGTH : 0;
+        for (int i = start; i < mShowContentList.Count; ++i)
         {
-            param4 += mShowContentList[param3] + "\n";
+            text += mShowContentList[i] + "\n";
         }
-        mGameMoveText.text = param4;
+        mGameMoveText.text = text;
         // Resize the text's height to its preferred height so the ScrollRect content grows with
         // the log; the width is kept as set in the layout.
         mGameMoveText.GetComponent<RectTransform>().sizeDelta = new Vector2(mGameMoveText.GetComponent<RectTransform>().sizeDelta.x, mGameMoveText.preferredHeight);
@@ -129,7 +129,7 @@ public class UIGame4ChatPage : MonoBehaviour {
     /// Quick phrases are sent with isEmoj false and emotes with true; the panel is closed before
     /// the message is sent.
     /// </summary>
-    public void OnClickConstanItem(GameObject sender, string msg)
+    public void OnClickConstantItem(GameObject sender, string msg)
     {
         SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
         mn.bas(mn.zv());
@@ -164,14 +164,14 @@ public class UIGame4ChatPage : MonoBehaviour {
         mOriginalGameMoveList = msgList;
         // Passing false skips the change check, so the text is always built on first show even
         // when the list is empty.
-        UpdataGameMove(false);
+        UpdateGameMove(false);
         //表情相关
         List<ChatEmojItem> temp1 = LobbyManager.GetInstance().GetChatEmotionItems("4");
         // One item is instantiated per configured emote; its SetData receives the whole sprite
         // array so the item can pick its own sprite.
         for (int i = 0; i < temp1.Count; i++)
         {
-            GameObject mInstance1 = GameObject.Instantiate(mEmotionPrefabObj) as GameObject;
+            GameObject mInstance1 = GameObject.Instantiate(mEmotionPrefabObj);
             if (mInstance1 != null)
             {
                 mInstance1.transform.SetParent(mEmotionRootObj.transform);
@@ -191,7 +191,7 @@ public class UIGame4ChatPage : MonoBehaviour {
         List<ChatCommonItem> temp2 = LobbyManager.GetInstance().GetChatCommonItems("4");
         for (int i = 0; i < temp2.Count; i++)
         {
-            GameObject mInstance1 = GameObject.Instantiate(mShorMsgPrefabObj) as GameObject;
+            GameObject mInstance1 = GameObject.Instantiate(mShorMsgPrefabObj);
             if (mInstance1 != null)
             {
                 mInstance1.transform.SetParent(mShorMsgRootObj.transform);
@@ -269,12 +269,12 @@ public class UIGame4ChatPage : MonoBehaviour {
         }
     }
 
-    public void TapBarChatValueChanged(bool changed)
+    public void TapBarChatValueChanged(bool isOn)
     {
-        int param2 = (this.gameObject.transform.GetSiblingIndex());
-        // Index 1 - param2 assumes the parent holds exactly two children with this object at index
+        int siblingIndex = (this.gameObject.transform.GetSiblingIndex());
+        // Index 1 - siblingIndex assumes the parent holds exactly two children with this object at index
         // 0 or 1; the other one is told to refresh its tab content as well.
-        this.gameObject.transform.parent.GetChild(1 - param2).SendMessage("SetTapContentShow");
+        this.gameObject.transform.parent.GetChild(1 - siblingIndex).SendMessage("SetTapContentShow");
         SetTapContentShow();
 
     }
@@ -286,11 +286,11 @@ public class UIGame4ChatPage : MonoBehaviour {
     void Update()
     {
         // Polls every 10th frame for changes to the move list passed in through SetData;
-        // mOriginalGameMoveList stays null until SetData runs, so the comparison in UpdataGameMove
+        // mOriginalGameMoveList stays null until SetData runs, so the comparison in UpdateGameMove
         // needs SetData to have been called first.
         if (Time.frameCount % 10 == 0)
         {
-            UpdataGameMove(true);
+            UpdateGameMove(true);
         }
     }
 }
