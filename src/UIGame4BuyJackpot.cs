@@ -80,7 +80,7 @@ public class UIGame4BuyJackpot : MonoBehaviour
     private void OnEnable()
     {
         //监听
-        GameSocketManager.AddMessageHandle("4", 6, _OnBuyJackpotReq);
+        GameSocketManager.AddMessageHandle("4", 6, _OnBuyJackpotAck);
 
         m500Button.onClick.AddListener(_OnMoney1ButtonClick);
         m1000Button.onClick.AddListener(_OnMoney2ButtonClick);
@@ -90,7 +90,7 @@ public class UIGame4BuyJackpot : MonoBehaviour
     private void OnDisable()
     {
         //反监听
-        GameSocketManager.RemoveMessageHandle("4", 6, _OnBuyJackpotReq);
+        GameSocketManager.RemoveMessageHandle("4", 6, _OnBuyJackpotAck);
 
         m500Button.onClick.RemoveListener(_OnMoney1ButtonClick);
         m1000Button.onClick.RemoveListener(_OnMoney2ButtonClick);
@@ -126,44 +126,44 @@ public class UIGame4BuyJackpot : MonoBehaviour
 
 
 
-    private void _OnBuyJackpotReq(JsonTextMessage msgnode)
+    private void _OnBuyJackpotAck(JsonTextMessage msgnode)
     {
         if (msgnode != null)
         {
             string content = string.Empty;
             
             ClientProto.SC_CMD_GAME_MESSAGE head = msgnode.Parse<ClientProto.SC_CMD_GAME_MESSAGE>();
-            TexaspokerProto.SC_SUBS_BUY_JACKPOT TempMsg;
+            TexaspokerProto.SC_SUBS_BUY_JACKPOT ack;
             // The game reply carries its payload as a JSON string in privatedata, so it is parsed
             // a second time here.
-            TempMsg = JsonUtility.FromJson<TexaspokerProto.SC_SUBS_BUY_JACKPOT>(head.body.privatedata);
+            ack = JsonUtility.FromJson<TexaspokerProto.SC_SUBS_BUY_JACKPOT>(head.body.privatedata);
 
 
-            if (TempMsg.result)
+            if (ack.result)
             {
                 // A successful reply with value 0 gets its own tip, and ApplySelection below then
                 // clears every tier.
-                if (TempMsg.jackpotVal == 0)
+                if (ack.jackpotVal == 0)
                 {
                     content = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_BUY_JACKPOT_TIPS_4);
                 }
                 else
                 {
-                    content = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_BUY_JACKPOT_TIPS_1), TempMsg.jackpotVal);
+                    content = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_BUY_JACKPOT_TIPS_1), ack.jackpotVal);
                 }
                 // Only a successful reply changes the highlight. On failure the current selection
                 // stays and only the tip is shown.
-                ApplySelection(TempMsg.jackpotVal);
+                ApplySelection(ack.jackpotVal);
                 if (mSyncAnotherBuyScript != null)
                 {
                     // The linked panel matches the value against its own prices, so it highlights
                     // the same tier only if its prices are the same as this panel's.
-                    mSyncAnotherBuyScript.ApplySelection(TempMsg.jackpotVal);
+                    mSyncAnotherBuyScript.ApplySelection(ack.jackpotVal);
                 }
             }
             else
             {
-                content = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_BUY_JACKPOT_TIPS_2), TempMsg.jackpotVal);
+                content = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_BUY_JACKPOT_TIPS_2), ack.jackpotVal);
             }
             ShowTip(content);
         }

@@ -501,7 +501,7 @@ public class RootForIxlaRio : MonoBehaviour
         SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLICK));
         UIGamePointBuyJackpot buy = mn.bax(mn.tf, false).GetComponent<UIGamePointBuyJackpot>();
         buy.Init();
-        buy.UsePointCount(mRoom.jackpotTiers[0], mRoom.jackpotTiers[1], mRoom.jackpotTiers[2]);
+        buy.SetJackpotMoney(mRoom.jackpotTiers[0], mRoom.jackpotTiers[1], mRoom.jackpotTiers[2]);
         buy.RefreshBuyJackpotMoney(mBuyJackpot);
     }
 

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace IxlaRio
 {
     /// <summary>
-    /// Jackpot tier picker: three buttons map to mBuyJackpotMoney1..3 (set by UsePointCount), the
+    /// Jackpot tier picker: three buttons map to mBuyJackpotMoney1..3 (set by SetJackpotMoney), the
     /// server reply decides which check mark shows.
     /// </summary>
     public class UIGamePointBuyJackpot : MonoBehaviour
@@ -47,7 +47,7 @@ namespace IxlaRio
         private Color mChooseColor = new Color(1, 1.0f*214/255, 25f/255, 1);
 
         /// <summary>
-        /// Tier amounts, zero until UsePointCount runs; a zero tier has its button hidden.
+        /// Tier amounts, zero until SetJackpotMoney runs; a zero tier has its button hidden.
         /// </summary>
         private int mBuyJackpotMoney1;
         private int mBuyJackpotMoney2;
@@ -58,7 +58,7 @@ namespace IxlaRio
         {
             // Listener lives only while enabled; OnDisable removes the same handler, so
             // enable/disable pairs never stack duplicate callbacks.
-            GameSocketManager.AddMessageHandle("5", (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_BUY_JACKPOT, onCommAck);
+            GameSocketManager.AddMessageHandle("5", (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_BUY_JACKPOT, onBuyJackpotAck);
             m500Button.onClick.AddListener(OnClick500Button);
             m1000Button.onClick.AddListener(OnClick1000Button);
             m2000Button.onClick.AddListener(OnClick2000Button);
@@ -67,7 +67,7 @@ namespace IxlaRio
         /// Server reply to a buy request. jackpotVal 0 on success means the tier was cleared rather
         /// than bought.
         /// </summary>
-        private void onCommAck(JsonTextMessage msg)
+        private void onBuyJackpotAck(JsonTextMessage msg)
         {
             if(msg != null)
             {
@@ -123,7 +123,7 @@ namespace IxlaRio
 
         private void OnDisable()
         {
-            GameSocketManager.RemoveMessageHandle("5", (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_BUY_JACKPOT, onCommAck);
+            GameSocketManager.RemoveMessageHandle("5", (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_BUY_JACKPOT, onBuyJackpotAck);
             m500Button.onClick.RemoveListener(OnClick500Button);
             m1000Button.onClick.RemoveListener(OnClick1000Button);
             m2000Button.onClick.RemoveListener(OnClick2000Button);
@@ -197,7 +197,7 @@ namespace IxlaRio
         /// <param name="money1">奖档次一档金额</param>
         /// <param name="money2">奖档次二档金额</param>
         /// <param name="money3">奖档次三档金额</param>
-        public void UsePointCount(int money1, int money2, int money3)
+        public void SetJackpotMoney(int money1, int money2, int money3)
         {
             // Values must be set before any click or RefreshBuyJackpotMoney, since both compare
             // against them.
@@ -285,7 +285,7 @@ namespace IxlaRio
             DominoProto.CS_SUBS_BUY_JACKPOT req = new DominoProto.CS_SUBS_BUY_JACKPOT();
             req.jackpotVal = buyJackpotMoney;
             string request = JsonUtility.ToJson(req);
-            // Only the request is sent here; the UI changes when onCommAck receives the reply.
+            // Only the request is sent here; the UI changes when onBuyJackpotAck receives the reply.
             mn.uyx(matchid.CMD_GAME_MESSAGE, RootForIxlaRio.Get().mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_BUY_JACKPOT, request);
         }
 
