@@ -192,7 +192,7 @@ public class RootForIxlaRio : MonoBehaviour
         mController.rebuildTableIndex(Mathf.Max(myChair, 0));
         for (int i = 0; i < mSeats.Length; i++)
         {
-            mSeats[i].InitMode(myChair < 0 ? vp.enPlayerMode_Watch : vp.enPlayerMode_Game, mSetOpenSet[mRoom.maxPlayer, i] == 1);
+            mSeats[i].InitMode(myChair < 0 ? PointPlayerMode.enPlayerMode_Watch : PointPlayerMode.enPlayerMode_Game, mSetOpenSet[mRoom.maxPlayer, i] == 1);
         }
         for (int chair = 0; chair < mRoom.maxPlayer; chair++)
         {
@@ -223,31 +223,31 @@ public class RootForIxlaRio : MonoBehaviour
     }
 
     /// <summary>The table's size.</summary>
-    internal int olj()
+    internal int GetTableSize()
     {
         return mRoom.maxPlayer;
     }
 
     /// <summary>The seat at a place of a five-seat table.</summary>
-    internal UIPointPlayer olp(int position)
+    internal UIPointPlayer GetFiveSeatPlayer(int position)
     {
         return mSeats[SlotOf(5, position)];
     }
 
     /// <summary>The seat at a place of a seven-seat table.</summary>
-    internal UIPointPlayer olq(int position)
+    internal UIPointPlayer GetSevenSeatPlayer(int position)
     {
         return mSeats[SlotOf(7, position)];
     }
 
     /// <summary>The table's base bet.</summary>
-    internal long omh()
+    internal long GetBaseBet()
     {
         return mRoom.baseBet;
     }
 
     /// <summary>A short notice over the table.</summary>
-    internal void ooj(string text)
+    internal void ShowNotice(string text)
     {
         mn.bax(mn.th, false).GetComponent<UITipsPage>().ShowUITips(text, 2f);
     }

@@ -23,7 +23,7 @@ namespace IxlaRio
         [SerializeField] private UIPointTalk mTalk;
         [SerializeField] private UIPointPlayerChip mPlayerStartUpChip;
 
-        [SerializeField] private vp mMode;
+        [SerializeField] private PointPlayerMode mMode;
         /// <summary>
         /// -1 until SetPlayer or InitPlayer assigns a chair.
         /// </summary>
@@ -39,7 +39,7 @@ namespace IxlaRio
         private int mCurRoomCount = -1, mCurPosition = -1;
         private Coroutine mPlayerMoveCor = null;
         private float PLAYER_MOVE_TIME = 0.5F;
-        public void FlyChipTo ( UIPointPlayerChip.a target , bool isTurnChip = false )
+        public void FlyChipTo ( UIPointPlayerChip.FlyTarget target , bool isTurnChip = false )
             {
             }
         public string GetName ( )
@@ -75,41 +75,41 @@ namespace IxlaRio
                 // Only the seat object named exactly "PlayerInfo_0 (0)" in Game mode counts as the
                 // local player, so renaming that object in the scene changes who gets the timer
                 // and the own-operation panel.
-                return mMode == vp.enPlayerMode_Game && gameObject.name == "PlayerInfo_0 (0)" ;
+                return mMode == PointPlayerMode.enPlayerMode_Game && gameObject.name == "PlayerInfo_0 (0)" ;
                 }
             }
         public void SetPokerPoint ( int first , int second )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojm ( first , second ) ;
+                    mUIGame4PlayerPokerGame . SetPoints ( first , second ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojm ( first , second ) ;
+                    mUIGame4PlayerPokerWatch . SetPoints ( first , second ) ;
                     }
                 }
             }
 
         public void SetPokerPointValue ( int first , int second )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojm ( first , second ) ;
+                    mUIGame4PlayerPokerGame . SetPoints ( first , second ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojm ( first , second ) ;
+                    mUIGame4PlayerPokerWatch . SetPoints ( first , second ) ;
                     }
                 }
             }
@@ -171,23 +171,23 @@ namespace IxlaRio
             // back to 0.
             mTurnAllChip += chip ;
             mBetState = ( int ) state ;
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojq ( state , mTurnAllChip , isAnim ) ;
+                    mUIGame4PlayerPokerGame . SetBet ( state , mTurnAllChip , isAnim ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojq ( state , mTurnAllChip , isAnim ) ;
+                    mUIGame4PlayerPokerWatch . SetBet ( state , mTurnAllChip , isAnim ) ;
                     }
                 }
             }
 
-        public void FlyChip ( UIPointPlayerChip . a target , bool isTurnChip = false )
+        public void FlyChip ( UIPointPlayerChip . FlyTarget target , bool isTurnChip = false )
             {
             }
 
@@ -196,24 +196,24 @@ namespace IxlaRio
             UIPointSendCardAnimation tCS = GetSendCardAnimation ( ) ;
             if ( tCS != null )
                 {
-                tCS . odc ( ) ;
+                tCS . PlaySendCard ( ) ;
                 }
             }
 
         public void ShowCompareResult ( DominoProto.CmpPlayer player , int [ ] points )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojy ( player , points ) ;
+                    mUIGame4PlayerPokerGame . ShowCompareResult ( player , points ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojy ( player , points ) ;
+                    mUIGame4PlayerPokerWatch . ShowCompareResult ( player , points ) ;
                     }
                 }
             }
@@ -319,12 +319,12 @@ namespace IxlaRio
             {
             if ( mUIGame4PlayerPokerGame != null )
                 {
-                mUIGame4PlayerPokerGame . oil ( ) ;
+                mUIGame4PlayerPokerGame . ClearCards ( ) ;
                 }
 
             if ( mUIGame4PlayerPokerWatch != null )
                 {
-                mUIGame4PlayerPokerWatch . oil ( ) ;
+                mUIGame4PlayerPokerWatch . ClearCards ( ) ;
                 }
             }
 
@@ -332,12 +332,12 @@ namespace IxlaRio
             {
             if ( mUIGame4PlayerPokerGame != null )
                 {
-                mUIGame4PlayerPokerGame . oil ( ) ;
+                mUIGame4PlayerPokerGame . ClearCards ( ) ;
                 }
 
             if ( mUIGame4PlayerPokerWatch != null )
                 {
-                mUIGame4PlayerPokerWatch . oil ( ) ;
+                mUIGame4PlayerPokerWatch . ClearCards ( ) ;
                 }
             }
         public void SetBetStateValue ( int state )
@@ -349,7 +349,7 @@ namespace IxlaRio
             {
             }
 
-        public void InitMode ( vp mode , bool active )
+        public void InitMode ( PointPlayerMode mode , bool active )
             {
             ResetInfo ( ) ;
             mMode = mode ;
@@ -362,7 +362,7 @@ namespace IxlaRio
         public void UpdatePosition ( int position = - 1 , int roomCount = - 1 )
             {
             // A roomCount of -1 asks the root for the current table size. Only 5 and 7 are placed.
-            mCurRoomCount = roomCount == - 1 ? RootForIxlaRio . Get ( ) . olj ( ) : roomCount ;
+            mCurRoomCount = roomCount == - 1 ? RootForIxlaRio . Get ( ) . GetTableSize ( ) : roomCount ;
             mCurPosition = position ;
             switch ( mCurRoomCount )
                 {
@@ -378,7 +378,7 @@ namespace IxlaRio
                         // A position of -1 uses this seat's own anchor. Any other value copies the
                         // world position of the root's seat object at that index, so it must be a
                         // valid index for a five-seat table.
-                        transform . position = position == - 1 ? playerFivePosition . position : RootForIxlaRio . Get ( ) . olp ( position ) . transform . position ;
+                        transform . position = position == - 1 ? playerFivePosition . position : RootForIxlaRio . Get ( ) . GetFiveSeatPlayer ( position ) . transform . position ;
                         }
                     break ;
                 case 7 :
@@ -388,7 +388,7 @@ namespace IxlaRio
                         }
                     else
                         {
-                        transform . position = position == - 1 ? playerSevenPosition . position : RootForIxlaRio . Get ( ) . olq ( position ) . transform . position ;
+                        transform . position = position == - 1 ? playerSevenPosition . position : RootForIxlaRio . Get ( ) . GetSevenSeatPlayer ( position ) . transform . position ;
                         }
                     break ;
                 default :
@@ -404,12 +404,12 @@ namespace IxlaRio
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . oii ( mCurRoomCount , mIsPlaying ) ;
+                    mUIGame4PlayerPokerGame . SetLayout ( mCurRoomCount , mIsPlaying ) ;
                     }
 
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oii ( mCurRoomCount , mIsPlaying ) ;
+                    mUIGame4PlayerPokerWatch . SetLayout ( mCurRoomCount , mIsPlaying ) ;
                     }
                 }
             }
@@ -422,18 +422,18 @@ namespace IxlaRio
             {
             if ( show )
                 {
-                if ( mMode == vp.enPlayerMode_Game )
+                if ( mMode == PointPlayerMode.enPlayerMode_Game )
                     {
                     if ( mUIGame4PlayerPokerGame != null )
                         {
-                        return mUIGame4PlayerPokerGame . ojw ( true , target , immediately ) ;
+                        return mUIGame4PlayerPokerGame . MoveChip ( true , target , immediately ) ;
                         }
                     }
-                else if ( mMode == vp.enPlayerMode_Watch )
+                else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                     {
                     if ( mUIGame4PlayerPokerWatch != null )
                         {
-                        return mUIGame4PlayerPokerWatch . ojw ( true , target , immediately ) ;
+                        return mUIGame4PlayerPokerWatch . MoveChip ( true , target , immediately ) ;
                         }
                     }
                 }
@@ -441,12 +441,12 @@ namespace IxlaRio
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojw ( false , null , false ) ;
+                    mUIGame4PlayerPokerGame . MoveChip ( false , null , false ) ;
                     }
 
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojw ( false , null , false ) ;
+                    mUIGame4PlayerPokerWatch . MoveChip ( false , null , false ) ;
                     }
                 }
 
@@ -457,20 +457,20 @@ namespace IxlaRio
 
         public void ShowReady ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . oiw ( true ) ;
+                    mUIGame4PlayerPokerGame . ShowReady ( true ) ;
                     // Showing ready also marks the seat as folded.
                     IsFold = true ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oiw ( true ) ;
+                    mUIGame4PlayerPokerWatch . ShowReady ( true ) ;
                     IsFold = true ;
                     }
                 }
@@ -482,14 +482,14 @@ namespace IxlaRio
 
         public void SetFoldState ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
                     IsFold = true ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
@@ -500,18 +500,18 @@ namespace IxlaRio
 
         public void ShowCompare ( DominoProto.CmpPlayer player , int [ ] points )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojy ( player , points ) ;
+                    mUIGame4PlayerPokerGame . ShowCompareResult ( player , points ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojy ( player , points ) ;
+                    mUIGame4PlayerPokerWatch . ShowCompareResult ( player , points ) ;
                     }
                 }
             }
@@ -542,18 +542,18 @@ namespace IxlaRio
 
         public void ShowCardsState ( bool show )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . oiy ( show ) ;
+                    mUIGame4PlayerPokerGame . ShowCards ( show ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oiy ( show ) ;
+                    mUIGame4PlayerPokerWatch . ShowCards ( show ) ;
                     }
                 }
             }
@@ -569,13 +569,13 @@ namespace IxlaRio
             // view, which always gets false for the is-self flag.
             if ( mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame . gameObject . activeSelf )
                 {
-                mUIGame4PlayerPokerGame . okc ( IsMyself , time ) ;
+                mUIGame4PlayerPokerGame . StartTimer ( IsMyself , time ) ;
                 }
             else
                 {
                 if ( mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch . gameObject . activeSelf )
                     {
-                    mUIGame4PlayerPokerWatch . okc ( false , time ) ;
+                    mUIGame4PlayerPokerWatch . StartTimer ( false , time ) ;
                     }
                 }
             }
@@ -583,7 +583,7 @@ namespace IxlaRio
             {
             return mTurnAllChip ;
             }
-        public void FlyTurnAllChip ( UIPointPlayerChip . a target )
+        public void FlyTurnAllChip ( UIPointPlayerChip . FlyTarget target )
             {
             // Nothing flies when the turn total is 0.
             if ( mTurnAllChip != 0 )
@@ -595,13 +595,13 @@ namespace IxlaRio
             {
             if ( mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame . gameObject . activeSelf )
                 {
-                mUIGame4PlayerPokerGame . okc ( IsMyself , time ) ;
+                mUIGame4PlayerPokerGame . StartTimer ( IsMyself , time ) ;
                 }
             else
                 {
                 if ( mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch . gameObject . activeSelf )
                     {
-                    mUIGame4PlayerPokerWatch . okc ( false , time ) ;
+                    mUIGame4PlayerPokerWatch . StartTimer ( false , time ) ;
                     }
                 }
             }
@@ -611,7 +611,7 @@ namespace IxlaRio
             mIsPlaying = playing ;
             }
 
-        public void SetMode ( vp mode , bool active )
+        public void SetMode ( PointPlayerMode mode , bool active )
             {
             ResetInfo ( ) ;
             mMode = mode ;
@@ -635,7 +635,7 @@ namespace IxlaRio
                 mPokerRootObj . gameObject . SetActive ( false ) ;
                 }
 
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mInviteRootObj != null )
                     {
@@ -647,7 +647,7 @@ namespace IxlaRio
                     mSitdownRootObj . gameObject . SetActive ( false ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mInviteRootObj != null )
                     {
@@ -666,14 +666,14 @@ namespace IxlaRio
 
             if ( mUIGame4PlayerPokerWatch != null )
                 {
-                mUIGame4PlayerPokerWatch . oim ( ) ;
+                mUIGame4PlayerPokerWatch . ResetSeat ( ) ;
                 }
 
-            // The Game and Watch fields may point to the same view. The reference check keeps oim
+            // The Game and Watch fields may point to the same view. The reference check keeps ResetSeat
             // from running twice on that one object.
             if ( mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mUIGame4PlayerPokerGame != null )
                 {
-                mUIGame4PlayerPokerGame . oim ( ) ;
+                mUIGame4PlayerPokerGame . ResetSeat ( ) ;
                 }
 
             if ( mUIGame4PlayerPokerWatch != null )
@@ -688,7 +688,7 @@ namespace IxlaRio
 
         public void SetPosition ( int position = - 1 , int roomCount = - 1 )
             {
-            mCurRoomCount = roomCount == - 1 ? RootForIxlaRio . Get ( ) . olj ( ) : roomCount ;
+            mCurRoomCount = roomCount == - 1 ? RootForIxlaRio . Get ( ) . GetTableSize ( ) : roomCount ;
             mCurPosition = position ;
             switch ( mCurRoomCount )
                 {
@@ -699,7 +699,7 @@ namespace IxlaRio
                         }
                     else
                         {
-                        transform . position = position == - 1 ? playerFivePosition . position : RootForIxlaRio . Get ( ) . olp ( position ) . transform . position ;
+                        transform . position = position == - 1 ? playerFivePosition . position : RootForIxlaRio . Get ( ) . GetFiveSeatPlayer ( position ) . transform . position ;
                         }
                     break ;
                 case 7 :
@@ -709,7 +709,7 @@ namespace IxlaRio
                         }
                     else
                         {
-                        transform . position = position == - 1 ? playerSevenPosition . position : RootForIxlaRio . Get ( ) . olq ( position ) . transform . position ;
+                        transform . position = position == - 1 ? playerSevenPosition . position : RootForIxlaRio . Get ( ) . GetSevenSeatPlayer ( position ) . transform . position ;
                         }
                     break ;
                 default :
@@ -721,12 +721,12 @@ namespace IxlaRio
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . oii ( mCurRoomCount , mIsPlaying ) ;
+                    mUIGame4PlayerPokerGame . SetLayout ( mCurRoomCount , mIsPlaying ) ;
                     }
 
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oii ( mCurRoomCount , mIsPlaying ) ;
+                    mUIGame4PlayerPokerWatch . SetLayout ( mCurRoomCount , mIsPlaying ) ;
                     }
                 }
             }
@@ -742,7 +742,7 @@ namespace IxlaRio
             // and the method returns before the click sound plays or the take-coin page opens.
             if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . bxj ( ) . coin < fixRoom . minGold )
                 {
-                RootForIxlaRio . Get ( ) . ooj ( LMMonoSingleton<LocManager>.GetInstance ( ) . GetText ( KEY.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH ) ) ;
+                RootForIxlaRio . Get ( ) . ShowNotice ( LMMonoSingleton<LocManager>.GetInstance ( ) . GetText ( KEY.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH ) ) ;
                 return ;
                 }
 
@@ -808,7 +808,7 @@ namespace IxlaRio
 
                 // Only the view matching the mode is shown and filled with the member. IsFold is
                 // cleared only on the Game path.
-                if ( mMode == vp.enPlayerMode_Game )
+                if ( mMode == PointPlayerMode.enPlayerMode_Game )
                     {
                     if ( mUIGame4PlayerPokerWatch != null )
                         {
@@ -818,11 +818,11 @@ namespace IxlaRio
                     if ( mUIGame4PlayerPokerGame != null )
                         {
                         mUIGame4PlayerPokerGame . gameObject . SetActive ( true ) ;
-                        mUIGame4PlayerPokerGame . oiq ( member ) ;
+                        mUIGame4PlayerPokerGame . SetPlayer ( member ) ;
                         IsFold = false ;
                         }
                     }
-                else if ( mMode == vp.enPlayerMode_Watch )
+                else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                     {
                     if ( mUIGame4PlayerPokerGame != null )
                         {
@@ -832,7 +832,7 @@ namespace IxlaRio
                     if ( mUIGame4PlayerPokerWatch != null )
                         {
                         mUIGame4PlayerPokerWatch . gameObject . SetActive ( true ) ;
-                        mUIGame4PlayerPokerWatch . oiq ( member ) ;
+                        mUIGame4PlayerPokerWatch . SetPlayer ( member ) ;
                         }
                     }
                 }
@@ -853,7 +853,7 @@ namespace IxlaRio
                     mUIGame4PlayerPokerWatch . gameObject . SetActive ( false ) ;
                     }
 
-                if ( mMode == vp.enPlayerMode_Game )
+                if ( mMode == PointPlayerMode.enPlayerMode_Game )
                     {
                     if ( mInviteRootObj != null )
                         {
@@ -865,7 +865,7 @@ namespace IxlaRio
                         mSitdownRootObj . gameObject . SetActive ( false ) ;
                         }
                     }
-                else if ( mMode == vp.enPlayerMode_Watch )
+                else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                     {
                     if ( mInviteRootObj != null )
                         {
@@ -904,7 +904,7 @@ namespace IxlaRio
                     mSitdownRootObj . gameObject . SetActive ( false ) ;
                     }
 
-                if ( mMode == vp.enPlayerMode_Game )
+                if ( mMode == PointPlayerMode.enPlayerMode_Game )
                     {
                     if ( mUIGame4PlayerPokerWatch != null )
                         {
@@ -914,11 +914,11 @@ namespace IxlaRio
                     if ( mUIGame4PlayerPokerGame != null )
                         {
                         mUIGame4PlayerPokerGame . gameObject . SetActive ( true ) ;
-                        mUIGame4PlayerPokerGame . oiq ( member ) ;
+                        mUIGame4PlayerPokerGame . SetPlayer ( member ) ;
                         IsFold = false ;
                         }
                     }
-                else if ( mMode == vp.enPlayerMode_Watch )
+                else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                     {
                     if ( mUIGame4PlayerPokerGame != null )
                         {
@@ -928,7 +928,7 @@ namespace IxlaRio
                     if ( mUIGame4PlayerPokerWatch != null )
                         {
                         mUIGame4PlayerPokerWatch . gameObject . SetActive ( true ) ;
-                        mUIGame4PlayerPokerWatch . oiq ( member ) ;
+                        mUIGame4PlayerPokerWatch . SetPlayer ( member ) ;
                         }
                     }
                 }
@@ -949,7 +949,7 @@ namespace IxlaRio
                     mUIGame4PlayerPokerWatch . gameObject . SetActive ( false ) ;
                     }
 
-                if ( mMode == vp.enPlayerMode_Game )
+                if ( mMode == PointPlayerMode.enPlayerMode_Game )
                     {
                     if ( mInviteRootObj != null )
                         {
@@ -961,7 +961,7 @@ namespace IxlaRio
                         mSitdownRootObj . gameObject . SetActive ( false ) ;
                         }
                     }
-                else if ( mMode == vp.enPlayerMode_Watch )
+                else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                     {
                     if ( mInviteRootObj != null )
                         {
@@ -985,12 +985,12 @@ namespace IxlaRio
             HideDealer ( ) ;
             if ( mUIGame4PlayerPokerGame != null )
                 {
-                mUIGame4PlayerPokerGame . oim ( ) ;
+                mUIGame4PlayerPokerGame . ResetSeat ( ) ;
                 }
 
             if ( mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame && mUIGame4PlayerPokerWatch != null )
                 {
-                mUIGame4PlayerPokerWatch . oim ( ) ;
+                mUIGame4PlayerPokerWatch . ResetSeat ( ) ;
                 }
 
             // Stops the move coroutine if one was started; the field keeps its reference
@@ -1008,14 +1008,14 @@ namespace IxlaRio
             HideDealer ( ) ;
             if ( mUIGame4PlayerPokerGame != null )
                 {
-                mUIGame4PlayerPokerGame . oim ( ) ;
+                mUIGame4PlayerPokerGame . ResetSeat ( ) ;
                 }
 
             // The same shared-view guard as in LeaveSeat, with the roles swapped: the Game view is
             // reset first, and the Watch view only when it is a separate object.
             if ( mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame && mUIGame4PlayerPokerWatch != null )
                 {
-                mUIGame4PlayerPokerWatch . oim ( ) ;
+                mUIGame4PlayerPokerWatch . ResetSeat ( ) ;
                 }
 
             if ( mPlayerMoveCor != null )
@@ -1028,18 +1028,18 @@ namespace IxlaRio
 
         public UIPointSendCardAnimation GetSendCardAnimation ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    return mUIGame4PlayerPokerGame . ojn ( ) ;
+                    return mUIGame4PlayerPokerGame . GetSendCardAnimation ( ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    return mUIGame4PlayerPokerWatch . ojn ( ) ;
+                    return mUIGame4PlayerPokerWatch . GetSendCardAnimation ( ) ;
                     }
                 }
 
@@ -1065,45 +1065,45 @@ namespace IxlaRio
 
         public void ShowCards ( bool show )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . oiy ( show ) ;
+                    mUIGame4PlayerPokerGame . ShowCards ( show ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oiy ( show ) ;
+                    mUIGame4PlayerPokerWatch . ShowCards ( show ) ;
                     }
                 }
             }
         public void ShowTalkMessage ( bool show , string text , UnityEngine.Sprite [ ] faces )
             {
-            mTalk . oks ( show , text , faces ) ;
+            mTalk . ShowTalk ( show , text , faces ) ;
             }
         public void ShowTalk ( bool show , string text , UnityEngine.Sprite [ ] faces )
             {
-            mTalk . oks ( show , text , faces ) ;
+            mTalk . ShowTalk ( show , text , faces ) ;
             }
 
         public long GetAddChipValue ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    long iMyselfAdd = mUIGame4PlayerPokerGame . oiz ( ) ;
+                    long iMyselfAdd = mUIGame4PlayerPokerGame . GetAddChip ( ) ;
                     return iMyselfAdd ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    long iMyselfAdd = mUIGame4PlayerPokerWatch . oiz ( ) ;
+                    long iMyselfAdd = mUIGame4PlayerPokerWatch . GetAddChip ( ) ;
                     return iMyselfAdd ;
                     }
                 }
@@ -1112,19 +1112,19 @@ namespace IxlaRio
 
         public long GetAddChip ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    long iMyselfAdd = mUIGame4PlayerPokerGame . oiz ( ) ;
+                    long iMyselfAdd = mUIGame4PlayerPokerGame . GetAddChip ( ) ;
                     return iMyselfAdd ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    long iMyselfAdd = mUIGame4PlayerPokerWatch . oiz ( ) ;
+                    long iMyselfAdd = mUIGame4PlayerPokerWatch . GetAddChip ( ) ;
                     return iMyselfAdd ;
                     }
                 }
@@ -1140,52 +1140,52 @@ namespace IxlaRio
             {
             // Tips show only when a separate Watch view exists and the seat is in Game mode;
             // otherwise the call does nothing.
-            if ( mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mMode == vp.enPlayerMode_Game )
+            if ( mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mMode == PointPlayerMode.enPlayerMode_Game )
                 {
-                mUIGame4PlayerPokerGame . ojb ( text , time ) ;
+                mUIGame4PlayerPokerGame . ShowTip ( text , time ) ;
                 }
             }
 
         public void ShowTipText ( string text , float time = - 1f )
             {
-            if ( mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mMode == vp.enPlayerMode_Game )
+            if ( mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mMode == PointPlayerMode.enPlayerMode_Game )
                 {
-                mUIGame4PlayerPokerGame . ojb ( text , time ) ;
+                mUIGame4PlayerPokerGame . ShowTip ( text , time ) ;
                 }
             }
 
         public void ShowPotCompare ( DominoProto.PotCmpRes result )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojt ( result ) ;
+                    mUIGame4PlayerPokerGame . ShowPotResult ( result ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojt ( result ) ;
+                    mUIGame4PlayerPokerWatch . ShowPotResult ( result ) ;
                     }
                 }
             }
 
         public void ShowPotResult ( DominoProto.PotCmpRes result )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojt ( result ) ;
+                    mUIGame4PlayerPokerGame . ShowPotResult ( result ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojt ( result ) ;
+                    mUIGame4PlayerPokerWatch . ShowPotResult ( result ) ;
                     }
                 }
             }
@@ -1195,7 +1195,7 @@ namespace IxlaRio
                 {
                 if ( IsMyself )
                     {
-                    mUIGame4PlayerPokerGame . oiu ( ) ;
+                    mUIGame4PlayerPokerGame . ShowSelfOperation ( ) ;
                     }
                 }
             }
@@ -1206,26 +1206,26 @@ namespace IxlaRio
                 {
                 if ( IsMyself )
                     {
-                    mUIGame4PlayerPokerGame . oiu ( ) ;
+                    mUIGame4PlayerPokerGame . ShowSelfOperation ( ) ;
                     }
                 }
             }
 
         public void ShowReadyState ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . oiw ( true ) ;
+                    mUIGame4PlayerPokerGame . ShowReady ( true ) ;
                     IsFold = true ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oiw ( true ) ;
+                    mUIGame4PlayerPokerWatch . ShowReady ( true ) ;
                     IsFold = true ;
                     }
                 }
@@ -1237,54 +1237,54 @@ namespace IxlaRio
 
         public void RefreshCardsView ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojx ( ) ;
+                    mUIGame4PlayerPokerGame . RefreshCards ( ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojx ( ) ;
+                    mUIGame4PlayerPokerWatch . RefreshCards ( ) ;
                     }
                 }
             }
 
         public void RefreshCards ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojx ( ) ;
+                    mUIGame4PlayerPokerGame . RefreshCards ( ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojx ( ) ;
+                    mUIGame4PlayerPokerWatch . RefreshCards ( ) ;
                     }
                 }
             }
 
         public Transform GetChipTarget ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    return mUIGame4PlayerPokerGame . ojv ( ) ;
+                    return mUIGame4PlayerPokerGame . GetChipTransform ( ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    return mUIGame4PlayerPokerWatch . ojv ( ) ;
+                    return mUIGame4PlayerPokerWatch . GetChipTransform ( ) ;
                     }
                 }
 
@@ -1335,18 +1335,18 @@ namespace IxlaRio
             {
             mTurnAllChip += chip ;
             mBetState = ( int ) state ;
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojq ( state , mTurnAllChip, isAnim ) ;
+                    mUIGame4PlayerPokerGame . SetBet ( state , mTurnAllChip, isAnim ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojq ( state , mTurnAllChip , isAnim ) ;
+                    mUIGame4PlayerPokerWatch . SetBet ( state , mTurnAllChip , isAnim ) ;
                     }
                 }
             }
@@ -1361,7 +1361,7 @@ namespace IxlaRio
             UIPointSendCardAnimation tCS = GetSendCardAnimation ( ) ;
             if ( tCS != null )
                 {
-                tCS . odc ( ) ;
+                tCS . PlaySendCard ( ) ;
                 }
             }
 
@@ -1376,7 +1376,7 @@ namespace IxlaRio
             {
             get
                 {
-                return mMode == vp.enPlayerMode_Game && gameObject . name == "PlayerInfo_0 (0)" ;
+                return mMode == PointPlayerMode.enPlayerMode_Game && gameObject . name == "PlayerInfo_0 (0)" ;
                 }
             }
 
@@ -1388,7 +1388,7 @@ namespace IxlaRio
                 mPokerRootObj . gameObject . SetActive ( false ) ;
                 }
 
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mInviteRootObj != null )
                     {
@@ -1400,7 +1400,7 @@ namespace IxlaRio
                     mSitdownRootObj . gameObject . SetActive ( false ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mInviteRootObj != null )
                     {
@@ -1419,12 +1419,12 @@ namespace IxlaRio
 
             if ( mUIGame4PlayerPokerWatch != null )
                 {
-                mUIGame4PlayerPokerWatch . oim ( ) ;
+                mUIGame4PlayerPokerWatch . ResetSeat ( ) ;
                 }
 
             if ( mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mUIGame4PlayerPokerGame != null )
                 {
-                mUIGame4PlayerPokerGame . oim ( ) ;
+                mUIGame4PlayerPokerGame . ResetSeat ( ) ;
                 }
 
             if ( mUIGame4PlayerPokerWatch != null )
@@ -1437,12 +1437,12 @@ namespace IxlaRio
             {
             if ( mUIGame4PlayerPokerGame != null )
                 {
-                mUIGame4PlayerPokerGame . oju ( ) ;
+                mUIGame4PlayerPokerGame . ClearTurnState ( ) ;
                 }
 
             if ( mUIGame4PlayerPokerWatch != null )
                 {
-                mUIGame4PlayerPokerWatch . oju ( ) ;
+                mUIGame4PlayerPokerWatch . ClearTurnState ( ) ;
                 }
             }
         public void StopSendCardAnimation ( )
@@ -1450,7 +1450,7 @@ namespace IxlaRio
             UIPointSendCardAnimation tCS = GetSendCardAnimation ( ) ;
             if ( tCS != null )
                 {
-                tCS . odd ( ) ;
+                tCS . StopSendCard ( ) ;
                 }
             }
 
@@ -1485,7 +1485,7 @@ namespace IxlaRio
                     mSitdownRootObj . gameObject . SetActive ( false ) ;
                     }
 
-                mUIGame4PlayerPokerGame . oip ( info , isShow , isAnim ) ;
+                mUIGame4PlayerPokerGame . ShowHisMember ( info , isShow , isAnim ) ;
                 }
             else
                 {
@@ -1504,7 +1504,7 @@ namespace IxlaRio
                     mSitdownRootObj . gameObject . SetActive ( false ) ;
                     }
 
-                mUIGame4PlayerPokerGame . oio ( ) ;
+                mUIGame4PlayerPokerGame . ShowEmptySeat ( ) ;
                 }
             }
 
@@ -1537,7 +1537,7 @@ namespace IxlaRio
                     mSitdownRootObj . gameObject . SetActive ( false ) ;
                     }
 
-                mUIGame4PlayerPokerGame . oip ( info , isShow , isAnim ) ;
+                mUIGame4PlayerPokerGame . ShowHisMember ( info , isShow , isAnim ) ;
                 }
             else
                 {
@@ -1556,7 +1556,7 @@ namespace IxlaRio
                     mSitdownRootObj . gameObject . SetActive ( false ) ;
                     }
 
-                mUIGame4PlayerPokerGame . oio ( ) ;
+                mUIGame4PlayerPokerGame . ShowEmptySeat ( ) ;
                 }
             }
 
@@ -1571,18 +1571,18 @@ namespace IxlaRio
             }
         public UIPointSendCardAnimation GetCardAnimation ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    return mUIGame4PlayerPokerGame . ojn ( ) ;
+                    return mUIGame4PlayerPokerGame . GetSendCardAnimation ( ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    return mUIGame4PlayerPokerWatch . ojn ( ) ;
+                    return mUIGame4PlayerPokerWatch . GetSendCardAnimation ( ) ;
                     }
                 }
 
@@ -1592,18 +1592,18 @@ namespace IxlaRio
             {
             if ( show )
                 {
-                if ( mMode == vp.enPlayerMode_Game )
+                if ( mMode == PointPlayerMode.enPlayerMode_Game )
                     {
                     if ( mUIGame4PlayerPokerGame != null )
                         {
-                        return mUIGame4PlayerPokerGame . ojw ( true , target , immediately ) ;
+                        return mUIGame4PlayerPokerGame . MoveChip ( true , target , immediately ) ;
                         }
                     }
-                else if ( mMode == vp.enPlayerMode_Watch )
+                else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                     {
                     if ( mUIGame4PlayerPokerWatch != null )
                         {
-                        return mUIGame4PlayerPokerWatch . ojw ( true , target , immediately ) ;
+                        return mUIGame4PlayerPokerWatch . MoveChip ( true , target , immediately ) ;
                         }
                     }
                 }
@@ -1611,12 +1611,12 @@ namespace IxlaRio
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojw ( false , null , false ) ;
+                    mUIGame4PlayerPokerGame . MoveChip ( false , null , false ) ;
                     }
 
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojw ( false , null , false ) ;
+                    mUIGame4PlayerPokerWatch . MoveChip ( false , null , false ) ;
                     }
                 }
 
@@ -1624,18 +1624,18 @@ namespace IxlaRio
             }
         public Transform GetChipTransform ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    return mUIGame4PlayerPokerGame . ojv ( ) ;
+                    return mUIGame4PlayerPokerGame . GetChipTransform ( ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    return mUIGame4PlayerPokerWatch . ojv ( ) ;
+                    return mUIGame4PlayerPokerWatch . GetChipTransform ( ) ;
                     }
                 }
 
@@ -1646,7 +1646,7 @@ namespace IxlaRio
             return mTurnAllChip ;
             }
 
-        public void FlyTurnChip ( UIPointPlayerChip . a target )
+        public void FlyTurnChip ( UIPointPlayerChip . FlyTarget target )
             {
             if ( mTurnAllChip != 0 )
                 {
@@ -1663,12 +1663,12 @@ namespace IxlaRio
             {
             if ( mUIGame4PlayerPokerGame != null )
                 {
-                mUIGame4PlayerPokerGame . oju ( ) ;
+                mUIGame4PlayerPokerGame . ClearTurnState ( ) ;
                 }
 
             if ( mUIGame4PlayerPokerWatch != null )
                 {
-                mUIGame4PlayerPokerWatch . oju ( ) ;
+                mUIGame4PlayerPokerWatch . ClearTurnState ( ) ;
                 }
             }
 
@@ -1677,7 +1677,7 @@ namespace IxlaRio
             if ( mSitdownRootObj != null )
                 {
                 mSitdownRootObj . gameObject . SetActive ( true ) ;
-                if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . bxj ( ) . coin < RootForIxlaRio . Get ( ) . omh ( ) * 2 )
+                if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . bxj ( ) . coin < RootForIxlaRio . Get ( ) . GetBaseBet ( ) * 2 )
                     {
                     mSitdownButton . enabled = true ;
                     }
@@ -1690,50 +1690,50 @@ namespace IxlaRio
         
         public void ClearChipDisplay ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojo ( ) ;
+                    mUIGame4PlayerPokerGame . ClearBet ( ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojo ( ) ;
+                    mUIGame4PlayerPokerWatch . ClearBet ( ) ;
                     }
                 }
             }
 
         public void ClearChipView ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojo ( ) ;
+                    mUIGame4PlayerPokerGame . ClearBet ( ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojo ( ) ;
+                    mUIGame4PlayerPokerWatch . ClearBet ( ) ;
                     }
                 }
             }
 
         public void SetFold ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
                     IsFold = true ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
@@ -1754,7 +1754,7 @@ namespace IxlaRio
             UIPointSendCardAnimation tCS = GetSendCardAnimation ( ) ;
             if ( tCS != null )
                 {
-                tCS . odd ( ) ;
+                tCS . StopSendCard ( ) ;
                 }
             }
         public void ShowSitdown ( )
@@ -1762,9 +1762,9 @@ namespace IxlaRio
             if ( mSitdownRootObj != null )
                 {
                 // Showing the sit-down root also re-enables its button, whatever the coin compared
-                // against twice omh() turns out to be.
+                // against twice GetBaseBet() turns out to be.
                 mSitdownRootObj . gameObject . SetActive ( true ) ;
-                if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . bxj ( ) . coin < RootForIxlaRio . Get ( ) . omh ( ) * 2 )
+                if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . bxj ( ) . coin < RootForIxlaRio . Get ( ) . GetBaseBet ( ) * 2 )
                     {
                     mSitdownButton . enabled = true ;
                     }
@@ -1777,74 +1777,74 @@ namespace IxlaRio
 
         public void ShowChip ( long chip )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . oik ( chip , true ) ;
+                    mUIGame4PlayerPokerGame . SetChip ( chip , true ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oik ( chip , true ) ;
+                    mUIGame4PlayerPokerWatch . SetChip ( chip , true ) ;
                     }
                 }
             }
 
         public void ShowChipValue ( long chip )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . oik ( chip , true ) ;
+                    mUIGame4PlayerPokerGame . SetChip ( chip , true ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oik ( chip , true ) ;
+                    mUIGame4PlayerPokerWatch . SetChip ( chip , true ) ;
                     }
                 }
             }
 
         public void UpdateChip ( long chip , bool isAnim = false )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
                     // The view also gets mIsPlaying, so the same chip value may be displayed
                     // differently for a seat that is not in the hand.
-                    mUIGame4PlayerPokerGame . oin ( chip , mIsPlaying , isAnim ) ;
+                    mUIGame4PlayerPokerGame . UpdateChip ( chip , mIsPlaying , isAnim ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oin ( chip , mIsPlaying , isAnim ) ;
+                    mUIGame4PlayerPokerWatch . UpdateChip ( chip , mIsPlaying , isAnim ) ;
                     }
                 }
             }
 
         public void UpdateChipValue ( long chip , bool isAnim = false )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . oin ( chip , mIsPlaying , isAnim ) ;
+                    mUIGame4PlayerPokerGame . UpdateChip ( chip , mIsPlaying , isAnim ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oin ( chip , mIsPlaying , isAnim ) ;
+                    mUIGame4PlayerPokerWatch . UpdateChip ( chip , mIsPlaying , isAnim ) ;
                     }
                 }
             }

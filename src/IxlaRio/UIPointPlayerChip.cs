@@ -6,7 +6,7 @@ namespace IxlaRio
     public class UIPointPlayerChip : MonoBehaviour
     {
         /// <summary>Where a seat's chips fly: into the pot, or back to the seat.</summary>
-        public enum a
+        public enum FlyTarget
         {
             Pot,
             Seat,

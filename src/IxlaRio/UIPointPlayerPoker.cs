@@ -6,7 +6,7 @@ using UnityEngine.UI;
 namespace IxlaRio
 {
     /// <summary>Whether a seat view is the one of a seated player (Game) or of one watching the table (Watch).</summary>
-    public enum vp
+    public enum PointPlayerMode
     {
         enPlayerMode_Game,
         enPlayerMode_Watch,
@@ -64,131 +64,131 @@ namespace IxlaRio
         }
 
         /// <summary>The seat of a member: his name and stack, nothing else yet.</summary>
-        public void oiq(ClientProto.RoomMember member)
+        public void SetPlayer(ClientProto.RoomMember member)
         {
-            oim();
+            ResetSeat();
             mNameText.text = member.name;
-            oik(member.jetton, false);
+            SetChip(member.jetton, false);
         }
 
         /// <summary>The seat as a status snapshot has it; isShow shows its tiles.</summary>
-        public void oip(hisMemberInfo info, bool isShow, bool isAnim)
+        public void ShowHisMember(hisMemberInfo info, bool isShow, bool isAnim)
         {
-            oim();
+            ResetSeat();
             mNameText.text = info.name;
-            oik(info.jetton, false);
-            ojq((TPBetState)info.betState, info.totalBet, false);
-            oiy(isShow);
+            SetChip(info.jetton, false);
+            SetBet((TPBetState)info.betState, info.totalBet, false);
+            ShowCards(isShow);
         }
 
         /// <summary>A snapshot's empty seat.</summary>
-        public void oio()
+        public void ShowEmptySeat()
         {
-            oim();
+            ResetSeat();
             mNameText.text = string.Empty;
             mChipText.text = string.Empty;
         }
 
         /// <summary>Back to a seat with nothing going on: no bet, points, win, tip, timer or action bar.</summary>
-        public void oim()
+        public void ResetSeat()
         {
-            oju();
-            oil();
+            ClearTurnState();
+            ClearCards();
             mWinText.text = string.Empty;
             mTipText.text = string.Empty;
         }
 
-        public void oju()
+        public void ClearTurnState()
         {
-            ojo();
+            ClearBet();
             mReadyGo.SetActive(false);
             mTimeText.text = string.Empty;
             ShowOperation(false);
         }
 
-        public void oil()
+        public void ClearCards()
         {
             mPointText.text = string.Empty;
             mCardsGo.SetActive(false);
         }
 
-        public void ojo()
+        public void ClearBet()
         {
             mBetText.text = string.Empty;
             mChipGo.SetActive(false);
         }
 
-        public void oii(int roomCount, bool isPlaying)
+        public void SetLayout(int roomCount, bool isPlaying)
         {
             mCardsGo.SetActive(isPlaying);
         }
 
-        public void oik(long chip, bool isShow)
+        public void SetChip(long chip, bool isShow)
         {
             mChipText.text = isShow || chip > 0 ? UtilityMethodCollection.ToMoneyString((double)chip) : string.Empty;
         }
 
-        public void oin(long chip, bool isPlaying, bool isAnim)
+        public void UpdateChip(long chip, bool isPlaying, bool isAnim)
         {
-            oik(chip, true);
+            SetChip(chip, true);
             mCardsGo.SetActive(isPlaying);
         }
 
         /// <summary>The seat's bet in the turn.</summary>
-        public void ojq(TPBetState state, long chip, bool isAnim)
+        public void SetBet(TPBetState state, long chip, bool isAnim)
         {
             mBetText.text = chip > 0 ? UtilityMethodCollection.ToMoneyString((double)chip) : string.Empty;
             mChipGo.SetActive(chip > 0);
         }
 
         /// <summary>The points of the hand's two pairs.</summary>
-        public void ojm(int first, int second)
+        public void SetPoints(int first, int second)
         {
             mPointText.text = first + ":" + second;
         }
 
         /// <summary>The seat at the end of a hand: its points and what it won.</summary>
-        public void ojy(CmpPlayer player, int[] points)
+        public void ShowCompareResult(CmpPlayer player, int[] points)
         {
             mPointText.text = string.Join(":", points);
             mWinText.text = player.win > 0 ? "+" + UtilityMethodCollection.ToMoneyString((double)player.win) : string.Empty;
         }
 
-        public void ojt(PotCmpRes result)
+        public void ShowPotResult(PotCmpRes result)
         {
             mWinText.text = "+" + UtilityMethodCollection.ToMoneyString((double)result.win);
         }
 
-        public void oiw(bool show)
+        public void ShowReady(bool show)
         {
             mReadyGo.SetActive(show);
         }
 
-        public void oiy(bool show)
+        public void ShowCards(bool show)
         {
             mCardsGo.SetActive(show);
         }
 
-        public void ojx()
+        public void RefreshCards()
         {
-            oiy(true);
+            ShowCards(true);
         }
 
         /// <summary>The seat's turn: the seconds it has; the player's own seat also gets his action bar.</summary>
-        public void okc(bool isSelf, int time)
+        public void StartTimer(bool isSelf, int time)
         {
             mTimeText.text = (time / 1000).ToString();
             if (isSelf)
             {
-                oiu();
+                ShowSelfOperation();
             }
         }
 
         /// <summary>The player's action bar, with what a raise would add.</summary>
-        public void oiu()
+        public void ShowSelfOperation()
         {
             ShowOperation(true);
-            mAddChipText.text = UtilityMethodCollection.ToMoneyString((double)oiz());
+            mAddChipText.text = UtilityMethodCollection.ToMoneyString((double)GetAddChip());
         }
 
         private void ShowOperation(bool show)
@@ -199,12 +199,12 @@ namespace IxlaRio
             mAddChipText.gameObject.SetActive(show);
         }
 
-        public long oiz()
+        public long GetAddChip()
         {
             return RootForIxlaRio.Get().GetCurOp().raiseValue;
         }
 
-        public void ojb(string text, float time)
+        public void ShowTip(string text, float time)
         {
             mTipText.text = text;
             CancelInvoke("ClearTip");
@@ -219,18 +219,18 @@ namespace IxlaRio
             mTipText.text = string.Empty;
         }
 
-        public UIPointSendCardAnimation ojn()
+        public UIPointSendCardAnimation GetSendCardAnimation()
         {
             return mSendCardAnimation;
         }
 
-        public Transform ojv()
+        public Transform GetChipTransform()
         {
             return mChipGo.transform;
         }
 
         /// <summary>The bet's chips fly to target (show), or are hidden.</summary>
-        public Tween ojw(bool show, Transform target, bool immediately)
+        public Tween MoveChip(bool show, Transform target, bool immediately)
         {
             mChipGo.SetActive(show);
             if (!show)

@@ -7,13 +7,13 @@ namespace IxlaRio
     {
         [SerializeField] private Animator mAnimator;
 
-        public void odc()
+        public void PlaySendCard()
         {
             gameObject.SetActive(true);
             mAnimator.Play("SendCard");
         }
 
-        public void odd()
+        public void StopSendCard()
         {
             gameObject.SetActive(false);
         }

@@ -9,7 +9,7 @@ namespace IxlaRio
         [SerializeField] private Text mText;
         [SerializeField] private Image mFace;
 
-        public void oks(bool show, string text, Sprite[] faces)
+        public void ShowTalk(bool show, string text, Sprite[] faces)
         {
             gameObject.SetActive(show);
             int face = -1;
