@@ -265,7 +265,7 @@ public class RootForIxlaRio : MonoBehaviour
         bet.betState = (int)state;
         bet.bet = state == TPBetState.enTPBetState_CALL ? mCurOp.callValue : state == TPBetState.enTPBetState_RAISE ? mCurOp.raiseValue : 0;
         mn.uyx(matchid.CMD_GAME_MESSAGE, mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_SEND_BET, JsonUtility.ToJson(bet));
-        SeatOf(mCurOp.chair).ResetPokerState();
+        SeatOf(mCurOp.chair).ClearPokerState();
     }
 
     /// <summary>Someone sat down: the player himself (the table turns to him), or another player.</summary>
@@ -396,7 +396,7 @@ public class RootForIxlaRio : MonoBehaviour
         mController.MemberShowUp(bet.chair, done);
         mController.PlayerXBet((TPBetState)bet.betState, bet.chair, bet.jetton, bet.totalBet, bet.isFirstBet);
         UIPointPlayer seat = SeatOf(bet.chair);
-        seat.ResetPokerState();
+        seat.ClearPokerState();
         seat.ClearTurnChip();
         seat.AddBet((TPBetState)bet.betState, bet.totalBet);
         seat.UpdateChip(bet.jetton);

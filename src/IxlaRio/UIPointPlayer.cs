@@ -46,17 +46,6 @@ namespace IxlaRio
             {
             return mName ;
             }
-        public bool IsPlayerFold
-            {
-            get
-                {
-                return isPlayerFold ;
-                }
-            set
-                {
-                isPlayerFold = value ;
-                }
-            }
         public bool IsFold
             {
             get
@@ -159,11 +148,6 @@ namespace IxlaRio
             return mID ;
             }
 
-        public string GetPlayerID ( )
-            {
-            return mID ;
-            }
-
         public void AddBet ( TPBetState state , long chip , bool isAnim = false )
             {
             // mTurnAllChip accumulates over the turn, and the view gets the running total, not the
@@ -219,9 +203,6 @@ namespace IxlaRio
             }
 
         public void HideDealer ( )
-            {
-            }
-        public void CollectChip ( )
             {
             }
 
@@ -328,25 +309,9 @@ namespace IxlaRio
                 }
             }
 
-        public void ClearPoker ( )
-            {
-            if ( mUIGame4PlayerPokerGame != null )
-                {
-                mUIGame4PlayerPokerGame . ClearCards ( ) ;
-                }
-
-            if ( mUIGame4PlayerPokerWatch != null )
-                {
-                mUIGame4PlayerPokerWatch . ClearCards ( ) ;
-                }
-            }
         public void SetBetStateValue ( int state )
             {
             mBetState = state ;
-            }
-
-        public void HideDealerButton ( )
-            {
             }
 
         public void InitMode ( PointPlayerMode mode , bool active )
@@ -414,10 +379,6 @@ namespace IxlaRio
                 }
             }
 
-        public void RefreshStand ( )
-            {
-            }
-
         public DG.Tweening.Tween PlayChipMoveTween ( bool show , Transform target , bool immediately = false )
             {
             if ( show )
@@ -474,10 +435,6 @@ namespace IxlaRio
                     IsFold = true ;
                     }
                 }
-            }
-        public void SetBetState ( int state )
-            {
-            mBetState = state ;
             }
 
         public void SetFoldState ( )
@@ -540,24 +497,6 @@ namespace IxlaRio
             DOTween . Kill ( "Move0" ) ;
             }
 
-        public void ShowCardsState ( bool show )
-            {
-            if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    mUIGame4PlayerPokerGame . ShowCards ( show ) ;
-                    }
-                }
-            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    mUIGame4PlayerPokerWatch . ShowCards ( show ) ;
-                    }
-                }
-            }
-
         public void SetTurnChip ( long chip )
             {
             Debug . LogError ( "SetTurnChip：" + chip ) ;
@@ -611,12 +550,6 @@ namespace IxlaRio
             mIsPlaying = playing ;
             }
 
-        public void SetMode ( PointPlayerMode mode , bool active )
-            {
-            ResetInfo ( ) ;
-            mMode = mode ;
-            gameObject . SetActive ( active ) ;
-            }
         public void ClearTurnChip ( )
             {
             mTurnAllChip = 0 ;
@@ -680,10 +613,6 @@ namespace IxlaRio
                 {
                 mUIGame4PlayerPokerWatch . gameObject . SetActive ( false ) ;
                 }
-            }
-
-        public void CollectChipBack ( )
-            {
             }
 
         public void SetPosition ( int position = - 1 , int roomCount = - 1 )
@@ -772,13 +701,9 @@ namespace IxlaRio
                 print ( "cur Click is " + RootForIxlaRio . Get ( ) . mCurSitNum ) ;
                 }
             }
-        public bool IsPlayerPlaying ( )
-            {
-            return mIsPlaying ;
-            }
 
         /// <summary>
-        /// The chair and room are stored before ResetPlayer, so they survive the reset. A null
+        /// The chair and room are stored before ResetPlayerState, so they survive the reset. A null
         /// member means an empty chair: in Game mode it shows the invite button, in Watch mode the
         /// sit-down button.
         /// </summary>
@@ -786,7 +711,7 @@ namespace IxlaRio
             {
             mChairID = chair ;
             mRoomID = roomID ;
-            ResetPlayer ( ) ;
+            ResetPlayerState ( ) ;
             if ( member != null )
                 {
                 mID = member . id ;
@@ -884,7 +809,7 @@ namespace IxlaRio
             {
             mChairID = chair ;
             mRoomID = roomID ;
-            ResetPlayer ( ) ;
+            ResetPlayerState ( ) ;
             if ( member != null )
                 {
                 mID = member . id ;
@@ -1003,29 +928,6 @@ namespace IxlaRio
             ClearPokerState ( ) ;
             }
 
-        public void ResetPlayer ( )
-            {
-            HideDealer ( ) ;
-            if ( mUIGame4PlayerPokerGame != null )
-                {
-                mUIGame4PlayerPokerGame . ResetSeat ( ) ;
-                }
-
-            // The same shared-view guard as in LeaveSeat, with the roles swapped: the Game view is
-            // reset first, and the Watch view only when it is a separate object.
-            if ( mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame && mUIGame4PlayerPokerWatch != null )
-                {
-                mUIGame4PlayerPokerWatch . ResetSeat ( ) ;
-                }
-
-            if ( mPlayerMoveCor != null )
-                {
-                StopCoroutine ( mPlayerMoveCor ) ;
-                }
-
-            ClearPokerState ( ) ;
-            }
-
         public UIPointSendCardAnimation GetSendCardAnimation ( )
             {
             if ( mMode == PointPlayerMode.enPlayerMode_Game )
@@ -1044,11 +946,6 @@ namespace IxlaRio
                 }
 
             return null ;
-            }
-
-        public void SetIsPlaying ( bool playing )
-            {
-            mIsPlaying = playing ;
             }
 
         public bool IsActivePlaying ( )
@@ -1079,10 +976,6 @@ namespace IxlaRio
                     mUIGame4PlayerPokerWatch . ShowCards ( show ) ;
                     }
                 }
-            }
-        public void ShowTalkMessage ( bool show , string text , UnityEngine.Sprite [ ] faces )
-            {
-            mTalk . ShowTalk ( show , text , faces ) ;
             }
         public void ShowTalk ( bool show , string text , UnityEngine.Sprite [ ] faces )
             {
@@ -1130,24 +1023,11 @@ namespace IxlaRio
                 }
             return 0;
             }
-        public void SetTurnAllChip ( long chip )
-            {
-            Debug . LogError ( "SetTurnChip：" + chip ) ;
-            mTurnAllChip = chip ;
-            }
 
         public void ShowTip ( string text , float time = - 1f )
             {
             // Tips show only when a separate Watch view exists and the seat is in Game mode;
             // otherwise the call does nothing.
-            if ( mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mMode == PointPlayerMode.enPlayerMode_Game )
-                {
-                mUIGame4PlayerPokerGame . ShowTip ( text , time ) ;
-                }
-            }
-
-        public void ShowTipText ( string text , float time = - 1f )
-            {
             if ( mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 mUIGame4PlayerPokerGame . ShowTip ( text , time ) ;
@@ -1200,17 +1080,6 @@ namespace IxlaRio
                 }
             }
 
-        public void ShowMyOperation ( )
-            {
-            if ( mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame . gameObject . activeSelf )
-                {
-                if ( IsMyself )
-                    {
-                    mUIGame4PlayerPokerGame . ShowSelfOperation ( ) ;
-                    }
-                }
-            }
-
         public void ShowReadyState ( )
             {
             if ( mMode == PointPlayerMode.enPlayerMode_Game )
@@ -1235,24 +1104,6 @@ namespace IxlaRio
             return mBetState ;
             }
 
-        public void RefreshCardsView ( )
-            {
-            if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    mUIGame4PlayerPokerGame . RefreshCards ( ) ;
-                    }
-                }
-            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    mUIGame4PlayerPokerWatch . RefreshCards ( ) ;
-                    }
-                }
-            }
-
         public void RefreshCards ( )
             {
             if ( mMode == PointPlayerMode.enPlayerMode_Game )
@@ -1269,29 +1120,6 @@ namespace IxlaRio
                     mUIGame4PlayerPokerWatch . RefreshCards ( ) ;
                     }
                 }
-            }
-
-        public Transform GetChipTarget ( )
-            {
-            if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    return mUIGame4PlayerPokerGame . GetChipTransform ( ) ;
-                    }
-                }
-            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    return mUIGame4PlayerPokerWatch . GetChipTransform ( ) ;
-                    }
-                }
-
-            return null ;
-            }
-        public void ShowStand ( )
-            {
             }
 
         public bool CanBet ( )
@@ -1316,21 +1144,6 @@ namespace IxlaRio
             return false ;
             }
 
-        public bool HasSeparateWatchView ( )
-            {
-            if ( mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame )
-                {
-                return true ;
-                }
-
-            return false ;
-            }
-
-        public string GetPlayerName ( )
-            {
-            return mName ;
-            }
-
         public void AddBetChip ( TPBetState state , long chip , bool isAnim = false )
             {
             mTurnAllChip += chip ;
@@ -1351,27 +1164,6 @@ namespace IxlaRio
                 }
             }
 
-        public bool IsCardSending ( )
-            {
-            return false ;
-            }
-
-        public void PlaySendCardAnimation ( )
-            {
-            UIPointSendCardAnimation tCS = GetSendCardAnimation ( ) ;
-            if ( tCS != null )
-                {
-                tCS . PlaySendCard ( ) ;
-                }
-            }
-
-        public int ChairIndex
-            {
-            get
-                {
-                return mChairID ;
-                }
-            }
         public bool IsMySelfSeat
             {
             get
@@ -1443,14 +1235,6 @@ namespace IxlaRio
             if ( mUIGame4PlayerPokerWatch != null )
                 {
                 mUIGame4PlayerPokerWatch . ClearTurnState ( ) ;
-                }
-            }
-        public void StopSendCardAnimation ( )
-            {
-            UIPointSendCardAnimation tCS = GetSendCardAnimation ( ) ;
-            if ( tCS != null )
-                {
-                tCS . StopSendCard ( ) ;
                 }
             }
 
@@ -1560,15 +1344,6 @@ namespace IxlaRio
                 }
             }
 
-        public int GetBetStateValue ( )
-            {
-            return mBetState ;
-            }
-
-        public void ClearBetState ( )
-            {
-            mBetState = 0 ;
-            }
         public UIPointSendCardAnimation GetCardAnimation ( )
             {
             if ( mMode == PointPlayerMode.enPlayerMode_Game )
@@ -1641,70 +1416,6 @@ namespace IxlaRio
 
             return null ;
             }
-        public long GetTurnAllChip ( )
-            {
-            return mTurnAllChip ;
-            }
-
-        public void FlyTurnChip ( UIPointPlayerChip . FlyTarget target )
-            {
-            if ( mTurnAllChip != 0 )
-                {
-                FlyChip ( target , true ) ;
-                }
-            }
-
-        public void ResetTurnChip ( )
-            {
-            mTurnAllChip = 0 ;
-            }
-
-        public void ResetPokerState ( )
-            {
-            if ( mUIGame4PlayerPokerGame != null )
-                {
-                mUIGame4PlayerPokerGame . ClearTurnState ( ) ;
-                }
-
-            if ( mUIGame4PlayerPokerWatch != null )
-                {
-                mUIGame4PlayerPokerWatch . ClearTurnState ( ) ;
-                }
-            }
-
-        public void ShowSitdownButton ( )
-            {
-            if ( mSitdownRootObj != null )
-                {
-                mSitdownRootObj . gameObject . SetActive ( true ) ;
-                if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . bxj ( ) . coin < RootForIxlaRio . Get ( ) . GetBaseBet ( ) * 2 )
-                    {
-                    mSitdownButton . enabled = true ;
-                    }
-                else
-                    {
-                    mSitdownButton . enabled = true ;
-                    }
-                }
-            }
-        
-        public void ClearChipDisplay ( )
-            {
-            if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    mUIGame4PlayerPokerGame . ClearBet ( ) ;
-                    }
-                }
-            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    mUIGame4PlayerPokerWatch . ClearBet ( ) ;
-                    }
-                }
-            }
 
         public void ClearChipView ( )
             {
@@ -1740,13 +1451,6 @@ namespace IxlaRio
                     IsFold = true ;
                     }
                 }
-            }
-
-        public void CheckAllin ( long first , long second , long third )
-            {
-            }
-        public void CheckAllinState ( long first , long second , long third )
-            {
             }
 
         public void StopSendCard ( )
