@@ -371,35 +371,7 @@ public class UIGame40Root : MonoBehaviour
         }
     }
 
-    public void showKeys()
-    {
-        if (keyData != KeyState.up)
-        {
-            keyData = KeyState.up;
-            keysObj.GetComponent<RectTransform>().DOAnchorPosY(40, 0.5f); //设置动画40的位置
-            if (currentItem == 0)
-            {
-                imgMask.gameObject.SetActive(true);
-                keysObj.GetComponent<UIGame40Keys>().Create_FrequencyNum(true);
-            }
-            else
-            {
-                keysObj.GetComponent<UIGame40Keys>().Create_FrequencyNum(false);
-            }
-
-        }
-    }
-
     public void downPanel()
-    {
-        if (keyData != KeyState.down)
-        {
-            keyData = KeyState.down;
-            keysObj.GetComponent<RectTransform>().DOAnchorPosY(-195, 0.5f);
-        }
-    }
-
-    public void hideKeys()
     {
         if (keyData != KeyState.down)
         {
@@ -807,11 +779,6 @@ public class UIGame40Root : MonoBehaviour
         return _instance;
     }
 
-    public static UIGame40Root GetCurrent()
-    {
-        return _instance;
-    }
-
     public double curDiscount(int coinNum, int betNum, int multiplier = 1)
     {
         if (coinNum <= 0 || betNum <= 0)
@@ -992,11 +959,6 @@ public class UIGame40Root : MonoBehaviour
         allGame[currentItem].GetComponent<GameIDManager>().setBetHash();
     }
 
-    public void RefreshBetHash()
-    {
-        allGame[currentItem].GetComponent<GameIDManager>().setBetHash();
-    }
-
 
     void OnDebugRevert(int operation, object orgData)
     {
@@ -1030,11 +992,6 @@ public class UIGame40Root : MonoBehaviour
                 Roombackroom(dbInf.rBody);
                 break;
         }
-    }
-
-    public int CurrentLogicSeq()
-    {
-        return mLogicSeq;
     }
 
     public int GetLogicSeq()
