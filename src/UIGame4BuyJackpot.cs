@@ -221,19 +221,6 @@ public class UIGame4BuyJackpot : MonoBehaviour
         
     }
 
-    public void ResetView()
-    {
-        m500Button.GetComponent<Image>().sprite = mUnSelectedSprite;
-        m1000Button.GetComponent<Image>().sprite = mUnSelectedSprite;
-        m2000Button.GetComponent<Image>().sprite = mUnSelectedSprite;
-        m500CheckImg.gameObject.SetActive(false);
-        m1000CheckImg.gameObject.SetActive(false);
-        m2000CheckImg.gameObject.SetActive(false);
-        m500Text.color = mUnChooseColor;
-        m1000Text.color = mUnChooseColor;
-        m2000Text.color = mUnChooseColor;
-    }
-
     /// <summary>
     /// Same effect as SetPrices. The current highlight is not re-applied against the new prices.
     /// </summary>
@@ -298,7 +285,7 @@ public class UIGame4BuyJackpot : MonoBehaviour
     }
 
     /// <summary>
-    /// Same as ResetView: puts every tier back to the unselected look. Prices and button visibility
+    /// Puts every tier back to the unselected look. Prices and button visibility
     /// are left as they are.
     /// </summary>
     public void Init()
@@ -312,11 +299,6 @@ public class UIGame4BuyJackpot : MonoBehaviour
         m500Text.color = mUnChooseColor;
         m1000Text.color = mUnChooseColor;
         m2000Text.color = mUnChooseColor;
-    }
-
-    public void SetSelectedTier(int buyJackpotValue)
-    {
-        ApplySelection(buyJackpotValue);
     }
 
     /// <summary>

@@ -626,7 +626,7 @@ public partial class UIGame4Root : MonoBehaviour
         }
         if (mGame4BuyJackpot != null)
         {
-            mGame4BuyJackpot.SetSelectedTier(buyJackpot);
+            mGame4BuyJackpot.ApplySelection(buyJackpot);
         }
         // Carried-in money comes from the local seat when seated; otherwise myAllPackageMoney is
         // used, but only when it is 0 or above.
