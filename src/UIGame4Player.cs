@@ -133,7 +133,7 @@ public class UIGame4Player : MonoBehaviour
                 mPokerRootObj.gameObject.SetActive(false);
             }
             // An empty seat leaves the game view active and the watch view hidden, the same layout
-            // CmdPlayHistory and SendCard end with.
+            // CmdPlayHistory and LeaveSeat end with.
             if (mUIGame4PlayerPokerGame != null)
             {
                 mUIGame4PlayerPokerGame.gameObject.SetActive(true);
@@ -280,7 +280,7 @@ public class UIGame4Player : MonoBehaviour
     /// Replays one seat from hand history. Replay always uses the game view whatever mMode is, and
     /// an empty seat in history shows the invite slot.
     /// </summary>
-    public void CmdPlayHistory(TexaspokerProto.hisMemberInfo pMemmerInfo, 
+    public void CmdPlayHistory(TexaspokerProto.hisMemberInfo pMemberInfo, 
         bool pIsNeedAnimationWin)
     {
 
@@ -294,7 +294,7 @@ public class UIGame4Player : MonoBehaviour
             mUIGame4PlayerPokerGame.gameObject.SetActive(true);
         }
 
-        if (pMemmerInfo.bIsSet)
+        if (pMemberInfo.bIsSet)
         {
             if (mPokerRootObj != null)
             {
@@ -310,7 +310,7 @@ public class UIGame4Player : MonoBehaviour
             }
             // Has no null check, unlike the view toggles above, so a seat without a game view
             // throws here.
-            mUIGame4PlayerPokerGame.CmdPlayHistory(pMemmerInfo, pIsNeedAnimationWin);
+            mUIGame4PlayerPokerGame.CmdPlayHistory(pMemberInfo, pIsNeedAnimationWin);
 
 
 
@@ -348,9 +348,9 @@ public class UIGame4Player : MonoBehaviour
     }
 
     /// <summary>
-    /// 玩家发牌
+    /// 玩家离座
     /// </summary>
-    public void SendCard(long pTurnJetton)
+    public void LeaveSeat(long pTurnJetton)
     {
         mIsPlaying = false;
         if (mPokerRootObj != null)
@@ -396,13 +396,13 @@ public class UIGame4Player : MonoBehaviour
 
         if (mUIGame4PlayerPokerWatch != null)
         {
-            mUIGame4PlayerPokerWatch.SendCard();
+            mUIGame4PlayerPokerWatch.ResetSeat();
         }
         // Comparing the two references keeps a single view from being dealt twice when both fields
         // point to the same object.
         if (mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch)
         {
-            mUIGame4PlayerPokerGame.SendCard();
+            mUIGame4PlayerPokerGame.ResetSeat();
         }
         // The watch view is hidden again after its deal, leaving only the game view visible.
         if (mUIGame4PlayerPokerWatch != null)
@@ -673,7 +673,7 @@ public class UIGame4Player : MonoBehaviour
         return null;
     }
 
-    public void IsPlaying(bool pPlaying)
+    public void SetPlaying(bool pPlaying)
     {
         mIsPlaying = pPlaying;
     }
@@ -702,7 +702,7 @@ public class UIGame4Player : MonoBehaviour
     /// Forwards the bet amount, the player's coins and the turn total unchanged to the
     /// three-argument view overload.
     /// </summary>
-    public void ReceiveXXX(long betNum, long playerCoin, long allBetNum)
+    public void AddBlindLowBetChips(long betNum, long playerCoin, long allBetNum)
     {
         if (mMode == enPlayerMode.enPlayerMode_Game)
         {
@@ -810,7 +810,7 @@ public class UIGame4Player : MonoBehaviour
     /// <summary>
     /// 移动下注显示
     /// </summary>
-    public void MovePlayerChipE()
+    public void MovePlayerChip()
     {
         // The start-up chip is hidden only when its y scale is exactly 1, so a chip that is still
         // scaling in is left alone.
@@ -843,13 +843,13 @@ public class UIGame4Player : MonoBehaviour
         InitStartUpChip();
         if (mUIGame4PlayerPokerGame != null)
         {
-            mUIGame4PlayerPokerGame.SendCard();
+            mUIGame4PlayerPokerGame.ResetSeat();
         }
         // Skips the watch view when it is null or is the same object as the game view, so nothing
         // is dealt twice.
         if (mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame && mUIGame4PlayerPokerWatch != null)
         {
-            mUIGame4PlayerPokerWatch.SendCard();
+            mUIGame4PlayerPokerWatch.ResetSeat();
         }
         HandleClearPlayerChip();
     }
@@ -954,7 +954,7 @@ public class UIGame4Player : MonoBehaviour
     /// 是否是正在游戏中的可见玩家
     /// </summary>
     /// <returns></returns>
-    public bool IsPlayer()
+    public bool IsActivePlaying()
     {
         bool state = false;
         if (this.gameObject.activeSelf && mIsPlaying)
@@ -1014,9 +1014,9 @@ public class UIGame4Player : MonoBehaviour
     /// <param name="pIsDefault">是否加载默认头像</param>
     /// <param name="pIconName">头像名称</param>
     /// <param name="pSprite">精灵组</param>
-    public void IInitPlayer(bool pIsDefault, string pIconName, Sprite[] pSprite)
+    public void ShowSpriteTalk(bool pIsDefault, string pIconName, Sprite[] pSprite)
     {
-        mTalk.IShowSpriteTalk(pIsDefault, pIconName, pSprite);
+        mTalk.ShowSpriteTalk(pIsDefault, pIconName, pSprite);
     }
 
     /// <summary>
@@ -1133,12 +1133,12 @@ public class UIGame4Player : MonoBehaviour
     /// <summary>
     /// 强制删除手牌
     /// </summary>
-    public void IDelectHandCard()
+    public void DeleteHandCard()
     {
         UIGame4SendCardAnimation tca = GetSendCardAnimation();
         if (tca != null)
         {
-            tca.INextSendCard();
+            tca.HideCards();
         }
     }
 
@@ -1158,13 +1158,13 @@ public class UIGame4Player : MonoBehaviour
     /// <summary>
     /// 底池计算
     /// </summary>
-    public void PotCmpResP(TexaspokerProto.PotCmpRes pPotCmpRes)
+    public void ShowPotResult(TexaspokerProto.PotCmpRes pPotCmpRes)
     {
         if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.PotCmpResP(pPotCmpRes);
+                mUIGame4PlayerPokerGame.ShowPotResult(pPotCmpRes);
             }
         }
         else
@@ -1172,7 +1172,7 @@ public class UIGame4Player : MonoBehaviour
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.PotCmpResP(pPotCmpRes);
+                mUIGame4PlayerPokerWatch.ShowPotResult(pPotCmpRes);
             }
         }
     }
@@ -1184,14 +1184,14 @@ public class UIGame4Player : MonoBehaviour
     /// <summary>
     /// Whether the seat holds a player, and the opposite.
     /// </summary>
-    public bool CheckId()
+    public bool HasPlayer()
     {
         return mID != string.Empty;
     }
 
     public bool IsIdle()
     {
-        return !CheckId();
+        return !HasPlayer();
     }
 
     /// <summary>

@@ -42,7 +42,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
     /// <summary>A seat of a played hand: its player, cards face up, what it won and the dealer button.</summary>
     public void CmdPlayHistory(hisMemberInfo pMember, bool pIsButton)
     {
-        SendCard();
+        ResetSeat();
         int icon;
         int.TryParse(pMember.icon, out icon);
         mHeadImage.sprite = mn.baz(icon);
@@ -56,16 +56,16 @@ public class UIGame4PlayerPoker : MonoBehaviour
 
     public void ClearPlayerPokerGame()
     {
-        SendCard();
+        ResetSeat();
         mNameText.text = string.Empty;
         mChipText.text = string.Empty;
         mButtonObj.SetActive(false);
     }
 
     /// <summary>Back to a seat without cards, bet, tips or timer.</summary>
-    public void SendCard()
+    public void ResetSeat()
     {
-        mSendCardAnimation.INextSendCard();
+        mSendCardAnimation.HideCards();
         mHandCardDesText.text = string.Empty;
         mTipsText.text = string.Empty;
         ResetHandGround();
@@ -210,7 +210,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
     }
 
     /// <summary>A pot this seat takes (a share when several win it), shown added to the other pots it took this hand.</summary>
-    public void PotCmpResP(PotCmpRes pPotCmpRes)
+    public void ShowPotResult(PotCmpRes pPotCmpRes)
     {
         mWinJetton += pPotCmpRes.potJetton / Mathf.Max(1, pPotCmpRes.winners.Length);
         mWinObj.SetActive(true);

@@ -38,7 +38,7 @@ public partial class UIGame4Root : MonoBehaviour
     /// <summary>
     /// 开牌协程
     /// </summary>
-    private Coroutine[] mOpenOpenCardCoroutine = new Coroutine[6];
+    private Coroutine[] mOpenCardCoroutine = new Coroutine[6];
 
     private int mCheckCardCD = 5000;
 
@@ -191,64 +191,64 @@ public partial class UIGame4Root : MonoBehaviour
     /// A packet is first checked against its logicSeq and dropped if it is a duplicate; only the
     /// types listed in the first switch are checked, and types 8, 9 and 10 do nothing.
     /// </summary>
-    private void OnSkeletonAnimationCallback(int ai, object name)
+    private void HandleGameEvent(int eventId, object eventData)
     {
-        Game4Event eev = (Game4Event)name;
+        Game4Event evt = (Game4Event)eventData;
         bool isDup = false;
 
-        switch (eev.eventType)
+        switch (evt.eventType)
         {
             case 14:
-                isDup = IsDupPackage(eev.playerStandUp.logicSeq);
+                isDup = IsDupPackage(evt.playerStandUp.logicSeq);
                 break;
             case 7:
-                isDup = IsDupPackage(eev.gameStart.logicSeq);
+                isDup = IsDupPackage(evt.gameStart.logicSeq);
                 break;
             case 1:
-                isDup = IsDupPackage(eev.sendPublicCard.logicSeq);
+                isDup = IsDupPackage(evt.sendPublicCard.logicSeq);
                 break;
             case 2:
-                isDup = IsDupPackage(eev.betResult.logicSeq);
+                isDup = IsDupPackage(evt.betResult.logicSeq);
                 break;
             case 3:
-                isDup = IsDupPackage(eev.noticeBet.logicSeq);
+                isDup = IsDupPackage(evt.noticeBet.logicSeq);
                 break;
             case 4:
-                isDup = IsDupPackage(eev.turnEnd.logicSeq);
+                isDup = IsDupPackage(evt.turnEnd.logicSeq);
                 break;
             case 5:
-                isDup = IsDupPackage(eev.gameResult.logicSeq);
+                isDup = IsDupPackage(evt.gameResult.logicSeq);
                 break;
             case 12:
-                isDup = IsDupPackage(eev.updatePotList.logicSeq);
+                isDup = IsDupPackage(evt.updatePotList.logicSeq);
                 break;
         }
         if (isDup)
         {
             return;
         }
-        switch (eev.eventType)
+        switch (evt.eventType)
         {
             case 14:
-                ProcessPlayerStandUp(eev.playerStandUp);
+                ProcessPlayerStandUp(evt.playerStandUp);
                 break;
             case 7:
-                ProcessGameStart(eev.gameStart);
+                ProcessGameStart(evt.gameStart);
                 break;
             case 1:
-                ProcessSendPublicCard(eev.sendPublicCard);
+                ProcessSendPublicCard(evt.sendPublicCard);
                 break;
             case 2:
-                ProcessBetResult(eev.betResult);
+                ProcessBetResult(evt.betResult);
                 break;
             case 3:
-                ProcessBet(eev.noticeBet);
+                ProcessBet(evt.noticeBet);
                 break;
             case 4:
-                ProcessTurnEnd(eev.turnEnd);
+                ProcessTurnEnd(evt.turnEnd);
                 break;
             case 5:
-                ProcessGameResult(eev.gameResult);
+                ProcessGameResult(evt.gameResult);
                 break;
             case 8:
                 break;
@@ -257,7 +257,7 @@ public partial class UIGame4Root : MonoBehaviour
             case 10:
                 break;
             case 12:
-                ProcessUpdatePotList(eev.updatePotList);
+                ProcessUpdatePotList(evt.updatePotList);
                 break;
         }
     }
@@ -292,9 +292,9 @@ public partial class UIGame4Root : MonoBehaviour
     /// <summary>
     /// 人员信息更新了(这时候玩家人数可能发生变化)
     /// </summary>
-    /// <param name="ai"></param>
-    /// <param name="name"></param>
-    private void HandleUpdateRoomDataEvent(int ai, object name)
+    /// <param name="eventId"></param>
+    /// <param name="eventData"></param>
+    private void HandleUpdateRoomDataEvent(int eventId, object eventData)
     {
         Debug.Log("==========HandleUpdateRoomDataEvent=========");
         ChatZhiShiAnim();
@@ -331,21 +331,21 @@ public partial class UIGame4Root : MonoBehaviour
 
 
     //找这个人有没有正在开牌
-    private void StopOpenCardCoroutine(int charId, float delay)
+    private void RestartOpenCardCoroutine(int charId, float delay)
     {
-        if (mOpenOpenCardCoroutine[charId] != null)
+        if (mOpenCardCoroutine[charId] != null)
         {
-            StopCoroutine(mOpenOpenCardCoroutine[charId]);
+            StopCoroutine(mOpenCardCoroutine[charId]);
         }
 
-        mOpenOpenCardCoroutine[charId] = StartCoroutine(SetPlayerOpenCard(charId, delay));
+        mOpenCardCoroutine[charId] = StartCoroutine(SetPlayerOpenCard(charId, delay));
     }
 
-    private void CancleAllOpenOpenCard()
+    private void ClearAllPlaying()
     {
         for (int i = 0; i < mGame4PlayerArray.Length; i++)
         {
-            mGame4PlayerArray[i].IsPlaying(false);
+            mGame4PlayerArray[i].SetPlaying(false);
         }
     }
 
@@ -357,7 +357,7 @@ public partial class UIGame4Root : MonoBehaviour
     private void ProcessGameStatus(SC_SUBS_GAME_STATUS gameStatus, bool resume)
     {
         mSendHandCard = null;
-        // Stored before anything else so IsZhuangJia and IsZhuangJiaSeat answer for the new hand
+        // Stored before anything else so IsZhuangJia answers for the new hand
         // while the rest of the rebuild runs.
         mZhuangJiaChair = gameStatus.button;
 
@@ -376,14 +376,14 @@ public partial class UIGame4Root : MonoBehaviour
         mn.bas(mn.sj);
         // Clears the playing flag on every seat; seats still in the hand get it back from
         // chairStatusList further down.
-        CancleAllOpenOpenCard();
+        ClearAllPlaying();
 
         // Idle seats are stood up so the snapshot only shows players the server still reports.
         for (int i = 0; i < mGamePlayerList.Count; i++)
         {
             if (mGamePlayerList[i].IsIdle())
             {
-                mGamePlayerList[i].SendCard(0);
+                mGamePlayerList[i].LeaveSeat(0);
             }
         }
 
@@ -453,7 +453,7 @@ public partial class UIGame4Root : MonoBehaviour
             {
                 mGamePlayerList[gameStatus.chairStatusList[i].charId].SetTurnJetton(gameStatus.chairStatusList[i].iTurnJetton);
                 mGamePlayerList[gameStatus.chairStatusList[i].charId].SetPlayerBetState(gameStatus.chairStatusList[i].betType);
-                mGamePlayerList[gameStatus.chairStatusList[i].charId].IsPlaying(gameStatus.chairStatusList[i].isPlaying);
+                mGamePlayerList[gameStatus.chairStatusList[i].charId].SetPlaying(gameStatus.chairStatusList[i].isPlaying);
                 mGamePlayerList[gameStatus.chairStatusList[i].charId].SetChip(gameStatus.chairStatusList[i].totalJetton);
                 if (gameStatus.chairStatusList[i].betType > 0)
                 {
@@ -500,9 +500,9 @@ public partial class UIGame4Root : MonoBehaviour
                 ClientProto.AccountBaseInfo localPlayer = LoginManager.GetInstance().bxj();
                 for (int i = 0; i < mGamePlayerList.Count; i++)
                 {
-                    if (mGamePlayerList[i].CheckId() && !mGamePlayerList[i].IsPlaying() && mGamePlayerList[i].GetID() == localPlayer.id)
+                    if (mGamePlayerList[i].HasPlayer() && !mGamePlayerList[i].IsPlaying() && mGamePlayerList[i].GetID() == localPlayer.id)
                     {
-                        mGamePlayerList[i].IsPlaying(true);
+                        mGamePlayerList[i].SetPlaying(true);
                     }
                 }
             }
@@ -605,7 +605,7 @@ public partial class UIGame4Root : MonoBehaviour
                 Debug.LogError("mastPlaying:" + mGamePlayerList[myChair].IsPlaying());
                 if (mGamePlayerList[myChair].IsPlaying() && mGamePlayerList[myChair].GetPlayerBetState() != 1)
                 {
-                    MoveListHistory();
+                    RefreshAllInHint();
                 }
             }
 
@@ -654,12 +654,12 @@ public partial class UIGame4Root : MonoBehaviour
 
         // Pending card reveal and pot coroutines belong to the earlier state and are stopped
         // before the table cards are rebuilt.
-        for (int i = 0; i < mOpenOpenCardCoroutine.Length; i++)
+        for (int i = 0; i < mOpenCardCoroutine.Length; i++)
         {
-            if (mOpenOpenCardCoroutine[i] != null)
+            if (mOpenCardCoroutine[i] != null)
             {
-                StopCoroutine(mOpenOpenCardCoroutine[i]);
-                mOpenOpenCardCoroutine[i] = null;
+                StopCoroutine(mOpenCardCoroutine[i]);
+                mOpenCardCoroutine[i] = null;
             }
         }
 
@@ -714,7 +714,7 @@ public partial class UIGame4Root : MonoBehaviour
     /// Sets the all-in hint from the local stack against the largest stack of the other players
     /// still in the hand.
     /// </summary>
-    private void MoveListHistory()
+    private void RefreshAllInHint()
     {
         int myChair = LobbyManager.GetInstance().GetMyChair();
         if (myChair < 0)
@@ -761,10 +761,6 @@ public partial class UIGame4Root : MonoBehaviour
         }
     }
 
-    private void ProcessOnCanCheckCard(int ai, object name)
-    {
-        OnSkeletonAnimationCallback(ai, name);
-    }
     private void ProcessPreSelection(TexaspokerProto.SC_SUBS_PRE_SELECTION data)
     {
         Debug.Log("==== ProcessPreSelection ====");
@@ -804,9 +800,9 @@ public partial class UIGame4Root : MonoBehaviour
     }
 
 
-    private void ProcessSitDown(int ai, object name)
+    private void ProcessSitDown(int eventId, object eventData)
     {
-        Game4SitDownEvent data = (Game4SitDownEvent)name;
+        Game4SitDownEvent data = (Game4SitDownEvent)eventData;
 
         int myChair = LobbyManager.GetInstance().GetMyChair();
         // A sit-down of the local player's own chair only adds a history line and returns, before
@@ -829,13 +825,13 @@ public partial class UIGame4Root : MonoBehaviour
         // changes.
         if (iChairId < 0)
         {
-            GameObject pkb = mn.bax(mn.zt(), false);
-            if (pkb != null)
+            GameObject boxObj = mn.bax(mn.zt(), false);
+            if (boxObj != null)
             {
-                UIMessageBoxPage pkbp = pkb.GetComponent<UIMessageBoxPage>();
-                if (pkbp != null)
+                UIMessageBoxPage box = boxObj.GetComponent<UIMessageBoxPage>();
+                if (box != null)
                 {
-                    pkbp.SetMsgBoxParam(MESSAGE_BOX_TYPE.enMessageBoxType_OK, LocManager.GetInstance().GetText(KEY.KEY_GAME4_SITDOWN_FAIL_TITLE),
+                    box.SetMsgBoxParam(MESSAGE_BOX_TYPE.enMessageBoxType_OK, LocManager.GetInstance().GetText(KEY.KEY_GAME4_SITDOWN_FAIL_TITLE),
                         LocManager.GetInstance().GetText(KEY.KEY_GAME4_SITDOWN_FAIL_CONTENT),
                         new GameCallback(delegate (GAME_MSGBOX_BTN_TYPE type)
                         {
@@ -848,31 +844,31 @@ public partial class UIGame4Root : MonoBehaviour
 
         SoundManager.GetInstance().PlaySound("Texas_player_sit");
         //更新数据
-        ClientProto.RoomMember jinru = data.member.member;
-        ClientProto.SC_CMD_ROOM_ENTER_body detNiu = LobbyManager.GetInstance().bjy();
-        ClientProto.RoomMember[] menbers = detNiu.memberlist;
-        bool finded = false;
+        ClientProto.RoomMember joined = data.member.member;
+        ClientProto.SC_CMD_ROOM_ENTER_body roomEnter = LobbyManager.GetInstance().bjy();
+        ClientProto.RoomMember[] members = roomEnter.memberlist;
+        bool found = false;
         // The room member list is updated in place, and a new member is added by copying into an
         // array one longer.
-        for (int i = 0; i < menbers.Length; i++)
+        for (int i = 0; i < members.Length; i++)
         {
-            if (menbers[i].id == jinru.id)
+            if (members[i].id == joined.id)
             {
-                finded = true;
-                menbers[i].ip = jinru.ip;
-                menbers[i].chair = jinru.chair;
-                menbers[i].bReady = jinru.bReady;
-                menbers[i].jetton = jinru.jetton;
+                found = true;
+                members[i].ip = joined.ip;
+                members[i].chair = joined.chair;
+                members[i].bReady = joined.bReady;
+                members[i].jetton = joined.jetton;
             }
         }
-        if (finded == false)
+        if (found == false)
         {
-            detNiu.memberlist = new ClientProto.RoomMember[menbers.Length + 1];
-            for (int i = 0; i < menbers.Length; i++)
+            roomEnter.memberlist = new ClientProto.RoomMember[members.Length + 1];
+            for (int i = 0; i < members.Length; i++)
             {
-                detNiu.memberlist[i] = menbers[i];
+                roomEnter.memberlist[i] = members[i];
             }
-            detNiu.memberlist[menbers.Length] = jinru;
+            roomEnter.memberlist[members.Length] = joined;
         }
 
         // With no seats built yet, or when the local player is the one who sat down, the full
@@ -891,7 +887,7 @@ public partial class UIGame4Root : MonoBehaviour
         else
         {
             ClientProto.AccountBaseInfo account = LoginManager.GetInstance().bxj();
-            if (account.id == jinru.id)
+            if (account.id == joined.id)
             {
                 ProcessPlayerLayout(LobbyManager.GetInstance().bjy());
                 if (mIsGameStart)
@@ -901,7 +897,7 @@ public partial class UIGame4Root : MonoBehaviour
             }
             else
             {
-                mGamePlayerList[iChairId].SetPlayer(jinru, iChairId, mRoomID);
+                mGamePlayerList[iChairId].SetPlayer(joined, iChairId, mRoomID);
                 if (mIsGameStart)
                 {
                     mGamePlayerList[iChairId].ShowTurnFold();
@@ -974,28 +970,16 @@ public partial class UIGame4Root : MonoBehaviour
         }
     }
 
-    private void HandleJackpot(int ai, object name)
+    private void HandleJackpot(int eventId, object eventData)
     {
-        Game4JackpotEvent eev = (Game4JackpotEvent)name;
-        ClientProto.SC_CMD_JACKPOT_PUSH body = eev.jackpotPush;
+        Game4JackpotEvent evt = (Game4JackpotEvent)eventData;
+        ClientProto.SC_CMD_JACKPOT_PUSH body = evt.jackpotPush;
         // The jackpot value is shown first, and mCurJumpValue is then set to the same coin value.
         SetJackPotValue(body.body.coin);
         mCurJumpValue = body.body.coin;
     }
 
     // 是否庄家
-    public bool IsZhuangJiaSeat(int seat)
-    {
-        if (seat < 0)
-        {
-            return false;
-        }
-        if (seat == mZhuangJiaChair)
-        {
-            return true;
-        }
-        return false;
-    }
 
     private void ChatClickBtn()
     {

@@ -8,7 +8,7 @@ public class UIGame4SendCardAnimation : MonoBehaviour
     [SerializeField] private Image[] mCardImages;
 
     /// <summary>Takes the cards away.</summary>
-    public void INextSendCard()
+    public void HideCards()
     {
         StopAllCoroutines();
         for (int i = 0; i < mCardImages.Length; i++)

@@ -8,7 +8,7 @@ public class UIGame4Talk : MonoBehaviour
     [SerializeField] private Image mEmojImage;
 
     /// <summary>pIsDefault hides the bubble; otherwise pIconName is the emoji's number in pSprite.</summary>
-    public void IShowSpriteTalk(bool pIsDefault, string pIconName, Sprite[] pSprite)
+    public void ShowSpriteTalk(bool pIsDefault, string pIconName, Sprite[] pSprite)
     {
         int index;
         StopAllCoroutines();
