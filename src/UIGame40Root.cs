@@ -443,7 +443,7 @@ public class UIGame40Root : MonoBehaviour
         gamePage.SetActive(true);
     }
 
-    private void Roombackroom(LotteryProto.SC_SUBS_ROOM_BACKLOBBY operation)
+    private void ProcessBackLobby(LotteryProto.SC_SUBS_ROOM_BACKLOBBY operation)
     {
         if (operation.result == false)
         {
@@ -486,7 +486,7 @@ public class UIGame40Root : MonoBehaviour
 
     }
 
-    private void BetPlayTrade(LotteryProto.SC_SUBS_SEND_BET pin)
+    private void ProcessBetResult(LotteryProto.SC_SUBS_SEND_BET pin)
     {
         if (pin.isOk)
         {
@@ -697,7 +697,7 @@ public class UIGame40Root : MonoBehaviour
         }
     }
 
-    public double calcAlldisc(int post, string calid)
+    public double GetSpecialOdds(int post, string calid)
     {
         double money = 0;
         for (int i = 0; i < gameStatus.roomLists.Length; i++)
@@ -911,7 +911,7 @@ public class UIGame40Root : MonoBehaviour
         }
     }
 
-    public LotteryProto.roomOdds GetOdds(int anArg, int roomType) //传入小游戏类型
+    public LotteryProto.roomOdds GetOdds(int betType, int roomType) //传入小游戏类型
     {
         // An empty roomOdds is returned when no room or bet type matches, never null.
         LotteryProto.roomOdds info = new LotteryProto.roomOdds();
@@ -921,7 +921,7 @@ public class UIGame40Root : MonoBehaviour
             {
                 for (int j = 0; j < gameStatus.roomLists[i].odds.Length; j++)
                 {
-                    if (anArg == gameStatus.roomLists[i].odds[j].betType)
+                    if (betType == gameStatus.roomLists[i].odds[j].betType)
                     {
                         info = gameStatus.roomLists[i].odds[j];
                         break;
@@ -933,7 +933,7 @@ public class UIGame40Root : MonoBehaviour
         return info;
     }
 
-    public LotteryProto.roomOdds GetRoomOdds(int anArg)
+    public LotteryProto.roomOdds GetRoomOdds(int betType)
     {
         LotteryProto.roomOdds info = new LotteryProto.roomOdds();
         for (int i = 0; i < gameStatus.roomLists.Length; i++)
@@ -942,7 +942,7 @@ public class UIGame40Root : MonoBehaviour
             {
                 for (int j = 0; j < gameStatus.roomLists[i].odds.Length; j++)
                 {
-                    if (anArg == gameStatus.roomLists[i].odds[j].betType)
+                    if (betType == gameStatus.roomLists[i].odds[j].betType)
                     {
                         info = gameStatus.roomLists[i].odds[j];
                         break;
@@ -986,10 +986,10 @@ public class UIGame40Root : MonoBehaviour
         switch ((int)dbInf.cmd)
         {
             case CMD_BET_RES:
-                BetPlayTrade(dbInf.betBody);
+                ProcessBetResult(dbInf.betBody);
                 break;
             case CMD_BACK_LOBBY:
-                Roombackroom(dbInf.rBody);
+                ProcessBackLobby(dbInf.rBody);
                 break;
         }
     }
