@@ -72,9 +72,9 @@ public class UILotteryLiveStream : MonoBehaviour {
         ShowNetTipsCor = null;
     }
 
-    internal void OnApplicationPause(bool a)
+    internal void OnApplicationPause(bool paused)
     {
-        if (a)
+        if (paused)
         {
             // Clearing the texture and the waiting flag lets Update bring the off-air notice back
             // while paused.
@@ -201,9 +201,9 @@ public class UILotteryLiveStream : MonoBehaviour {
     /// Regaining focus restarts playback behind the waiting texture, which keeps the off-air notice
     /// hidden.
     /// </summary>
-    void OnApplicationFocus(bool a)
+    void OnApplicationFocus(bool focused)
     {
-        if (a)
+        if (focused)
         {
             m_UMPPlayer.Play();
             m_RawImage.texture = m_WaiteTexture;

@@ -23,7 +23,7 @@ public class UIPointDragCard : MonoBehaviour, IDragHandler, IEndDragHandler, IBe
     bool mIsCardBack = false;
     bool mIsDragNow = false;
     Vector2 moveOffset = new Vector2(0, 0);
-    Vector2 mMoucePtn = new Vector2(0, 0);
+    Vector2 mMousePoint = new Vector2(0, 0);
 
     public Action onClick;
 
@@ -79,7 +79,7 @@ public class UIPointDragCard : MonoBehaviour, IDragHandler, IEndDragHandler, IBe
         moveOffset = Vector2.zero;
         mIsDragNow = true;
         // Anchor point in parent space; drag distance is measured from here.
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(this.transform.parent.gameObject.GetComponent<RectTransform>(), eventData.position, eventData.enterEventCamera, out mMoucePtn);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(this.transform.parent.gameObject.GetComponent<RectTransform>(), eventData.position, eventData.enterEventCamera, out mMousePoint);
     }
 
     public void OnDrag(PointerEventData eventData)
@@ -92,15 +92,15 @@ public class UIPointDragCard : MonoBehaviour, IDragHandler, IEndDragHandler, IBe
             Vector2 localPoint = new Vector2();
             if (RectTransformUtility.ScreenPointToLocalPointInRectangle(this.transform.parent.gameObject.GetComponent<RectTransform>(), eventData.position, eventData.enterEventCamera, out localPoint))
             {
-                Vector2 vm2 = localPoint - mMoucePtn;
+                Vector2 dragDelta = localPoint - mMousePoint;
                 Vector3 showPstPoint = Vector3.zero;
                 Vector3 movePoint = Vector3.zero;
                 Vector3 moveParam = Vector3.zero;
 
                 // Distance is compressed to sqrt(d * mMoveModulus): with modulus 20, a drag of 5
                 // units moves sqrt(100)=10, and 45 moves 30, so longer drags gain less.
-                vm2 = vm2.normalized * Mathf.Sqrt(Mathf.Abs(Vector2.Distance(new Vector2(vm2.x, vm2.y), Vector2.zero)) * mMoveModulus);
-                moveParam = new Vector3(vm2.x, 0, vm2.y) * m_CardMoveMultiple;
+                dragDelta = dragDelta.normalized * Mathf.Sqrt(Mathf.Abs(Vector2.Distance(new Vector2(dragDelta.x, dragDelta.y), Vector2.zero)) * mMoveModulus);
+                moveParam = new Vector3(dragDelta.x, 0, dragDelta.y) * m_CardMoveMultiple;
 
                 showPstPoint = mCardGo.transform.localPosition;
                 // Position is computed afresh from the start or end anchor each frame, not added
@@ -141,7 +141,7 @@ public class UIPointDragCard : MonoBehaviour, IDragHandler, IEndDragHandler, IBe
                         }
                     }
                 }
-                moveOffset = localPoint - mMoucePtn;
+                moveOffset = localPoint - mMousePoint;
                 mCardGo.transform.localPosition = showPstPoint;
             }
             
@@ -170,14 +170,14 @@ public class UIPointDragCard : MonoBehaviour, IDragHandler, IEndDragHandler, IBe
 
     void IPointerClickHandler.OnPointerClick(PointerEventData eventData)
     {
-        float f = Time.time;
+        float now = Time.time;
 
         // While the card can still be dragged, only a second click within 0.4 s fires onClick;
         // once opened, every click fires.
         if (mIsDragCard)
         {
-            Debug.LogFormat("last : {0} ---- cur : {1} ---- : clip time : {2} ", _fLastClickTime, f, f - _fLastClickTime);
-            if (f - _fLastClickTime < _fDoubleClickTimeInterval)
+            Debug.LogFormat("last : {0} ---- cur : {1} ---- : clip time : {2} ", _fLastClickTime, now, now - _fLastClickTime);
+            if (now - _fLastClickTime < _fDoubleClickTimeInterval)
             {
                 if (onClick != null)
                 {
@@ -192,7 +192,7 @@ public class UIPointDragCard : MonoBehaviour, IDragHandler, IEndDragHandler, IBe
                 onClick();
             }
         }
-        _fLastClickTime = f;
+        _fLastClickTime = now;
     }
 
     public void OnOpenCard()

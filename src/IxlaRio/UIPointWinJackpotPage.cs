@@ -26,11 +26,11 @@ namespace IxlaRio
         private float mShowNumberEndTime;
         private float mShowNumberStartTime;
         private int mShowMoney;
-        private int mClosetTouchTime;
+        private int mCloseTouchTime;
 
 
         void Start(){
-            mCloseMask.onClick.AddListener (ClosseSelf);
+            mCloseMask.onClick.AddListener (CloseSelf);
         }
 
         void Update(){
@@ -57,10 +57,10 @@ namespace IxlaRio
         void OnEnable () {
         }
 
-        private void ClosseSelf(){
-            // Taps are honoured only while counting or within 0.2 seconds after; mClosetTouchTime
+        private void CloseSelf(){
+            // Taps are honoured only while counting or within 0.2 seconds after; mCloseTouchTime
             // is never changed here, so it stays 0.
-            if (mClosetTouchTime == 0 && Time.realtimeSinceStartup < mShowNumberEndTime + 0.2f) {
+            if (mCloseTouchTime == 0 && Time.realtimeSinceStartup < mShowNumberEndTime + 0.2f) {
                 // Moving the end a second into the past makes showChange show the full amount on
                 // this and every later frame.
                 mShowNumberEndTime = Time.realtimeSinceStartup - 1f;
