@@ -988,16 +988,14 @@ namespace IxlaRio
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    long iMyselfAdd = mUIGame4PlayerPokerGame . GetAddChip ( ) ;
-                    return iMyselfAdd ;
+                    return mUIGame4PlayerPokerGame . GetAddChip ( ) ;
                     }
                 }
             else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    long iMyselfAdd = mUIGame4PlayerPokerWatch . GetAddChip ( ) ;
-                    return iMyselfAdd ;
+                    return mUIGame4PlayerPokerWatch . GetAddChip ( ) ;
                     }
                 }
             return 0;
@@ -1009,16 +1007,14 @@ namespace IxlaRio
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    long iMyselfAdd = mUIGame4PlayerPokerGame . GetAddChip ( ) ;
-                    return iMyselfAdd ;
+                    return mUIGame4PlayerPokerGame . GetAddChip ( ) ;
                     }
                 }
             else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    long iMyselfAdd = mUIGame4PlayerPokerWatch . GetAddChip ( ) ;
-                    return iMyselfAdd ;
+                    return mUIGame4PlayerPokerWatch . GetAddChip ( ) ;
                     }
                 }
             return 0;
