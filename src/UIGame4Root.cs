@@ -458,11 +458,11 @@ public partial class UIGame4Root : MonoBehaviour
                 if (gameStatus.chairStatusList[i].betType > 0)
                 {
                     // A check (betType 3) with nothing put in this round shows no chips at all.
-                    if (gameStatus.chairStatusList[i].iTurnJetton == 0 && gameStatus.chairStatusList[i].betType == 3)
+                    if (gameStatus.chairStatusList[i].iTurnJetton == 0 && gameStatus.chairStatusList[i].betType == (int)BetState.enTPBetState_CHECK)
                     {
 
                     }
-                    else if (gameStatus.chairStatusList[i].betType == 1)
+                    else if (gameStatus.chairStatusList[i].betType == (int)BetState.enTPBetState_FOLD)
                     {
                         mGamePlayerList[gameStatus.chairStatusList[i].charId].ShowTurnFold();
                         mGamePlayerList[gameStatus.chairStatusList[i].charId].BetTimeout();
@@ -536,7 +536,7 @@ public partial class UIGame4Root : MonoBehaviour
                     gameStatus.chairStatusList[i].charId == myChair)
                 {
                     Debug.LogError("MyChairStatus:" + gameStatus.chairStatusList[i].betType);
-                    if (gameStatus.chairStatusList[i].betType == 1)
+                    if (gameStatus.chairStatusList[i].betType == (int)BetState.enTPBetState_FOLD)
                     {
                         ClientProto.FixRoomTexasInfo fixData = JsonUtility.FromJson<ClientProto.FixRoomTexasInfo>(LobbyManager.GetInstance().bjy().roomInfo.fixRoomPrivate);
                         // After a fold the add-chips button is offered only while the stack is
@@ -603,7 +603,7 @@ public partial class UIGame4Root : MonoBehaviour
             if (myLochairId != gameStatus.curOpChair && myChair >= 0)
             {
                 Debug.LogError("mastPlaying:" + mGamePlayerList[myChair].IsPlaying());
-                if (mGamePlayerList[myChair].IsPlaying() && mGamePlayerList[myChair].GetPlayerBetState() != 1)
+                if (mGamePlayerList[myChair].IsPlaying() && mGamePlayerList[myChair].GetPlayerBetState() != (int)BetState.enTPBetState_FOLD)
                 {
                     RefreshAllInHint();
                 }
