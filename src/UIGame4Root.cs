@@ -276,6 +276,7 @@ public partial class UIGame4Root : MonoBehaviour
         mChatPageIsChat = isChat;
     }
 
+    // 是否庄家
     public bool IsZhuangJia(int iChairId)
     {
         if (iChairId < 0)
@@ -978,8 +979,6 @@ public partial class UIGame4Root : MonoBehaviour
         SetJackPotValue(body.body.coin);
         mCurJumpValue = body.body.coin;
     }
-
-    // 是否庄家
 
     private void ChatClickBtn()
     {

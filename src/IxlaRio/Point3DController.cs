@@ -667,14 +667,14 @@ namespace IxlaRio
             _playerCardByChairId[chairTemp].recoveryCard(member.handCards, member.handCards.Length);
         }
 
-        internal void setHisMemberJeton(int chairId, int jeton, int totalBetValue1)
+        internal void setHisMemberJeton(int chairId, int jeton, int totalBetValue)
         {
             if (!getItemIndexByChair(ref chairId))
             {
                 return;
             }
 
-            _playerInfo[chairId].updatePlayerUI(jeton, totalBetValue1);
+            _playerInfo[chairId].updatePlayerUI(jeton, totalBetValue);
         }
 
         internal void setSelfPlayerJeton(int chairId, long xJettonValue)
@@ -1089,9 +1089,9 @@ namespace IxlaRio
         /// <summary>
         /// Only indices 0 to 2 pass this check, whatever the table capacity.
         /// </summary>
-        bool isValidPoolIndex(int chairId)
+        bool isValidPoolIndex(int poolIndex)
         {
-            if (chairId < 0 || chairId >= 3)
+            if (poolIndex < 0 || poolIndex >= 3)
             {
                 return false;
             }
