@@ -1,7 +1,7 @@
 public partial class SoundManager
 {
     /// <summary>Sounds of the Texas hold'em table (game 4) and of the game-14 chat page.</summary>
-    public enum bm
+    public enum Game4Sounds
     {
         Texas_card_dealer,
         Texas_gold,

@@ -94,7 +94,7 @@ public partial class SoundManager
 
     private void cae()
     {
-        RegisterSounds(typeof(bm));
+        RegisterSounds(typeof(Game4Sounds));
     }
 
     private void caf()

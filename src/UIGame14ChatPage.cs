@@ -265,7 +265,7 @@ public class UIGame14ChatPage : MonoBehaviour
 
     private void BackOnClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bm.BigTwo_Close));
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game4Sounds.BigTwo_Close));
         mRootImage.rectTransform.DOLocalMoveX(-800, 0.25f).SetEase(Ease.OutQuad).OnComplete(OnPageHideComplete);
         mRootImageS.rectTransform.DOLocalMoveX(2015.25f, 2f).SetEase(Ease.OutQuad).OnComplete(OnPageHideComplete);
     }
@@ -626,7 +626,7 @@ public class UIGame14ChatPage : MonoBehaviour
     /// </summary>
     public void OpenEmoJItem(GameObject go, string itemId)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bm.BigTwo_Close));
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game4Sounds.BigTwo_Close));
 
         mn.bas(mn.uv);
         LMMonoSingleton<LobbyManager>.GetInstance().SendChatMsg(true, itemId);

@@ -970,7 +970,7 @@ public class UIGame4Player : MonoBehaviour
     /// </summary>
     void OnInviteButtonClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.bm.topDownHuaChang);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.Game4Sounds.topDownHuaChang);
         Debug.Log("邀请好友");
     }
 
@@ -992,7 +992,7 @@ public class UIGame4Player : MonoBehaviour
         }
 
         Debug.Log("坐下:" + mChairID);
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.bm.topDownHuaChang);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.Game4Sounds.topDownHuaChang);
         //添加金币
         long playerCoin = LMMonoSingleton<LoginManager>.GetInstance().bxj().coin;
         GameObject tkPage = mn.bax(mn.bac(), false);
