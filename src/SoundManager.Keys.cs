@@ -94,7 +94,7 @@ public partial class SoundManager
 
     private void RegisterGame4Sounds()
     {
-        RegisterSounds(typeof(bm));
+        RegisterSounds(typeof(Game4Sounds));
     }
 
     private void RegisterGame6Sounds()

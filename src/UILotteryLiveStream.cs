@@ -72,9 +72,9 @@ public class UILotteryLiveStream : MonoBehaviour {
         ShowNetTipsCor = null;
     }
 
-    internal void OnApplicationPause(bool a)
+    internal void OnApplicationPause(bool paused)
     {
-        if (a)
+        if (paused)
         {
             // Clearing the texture and the waiting flag lets Update bring the off-air notice back
             // while paused.
@@ -125,19 +125,6 @@ public class UILotteryLiveStream : MonoBehaviour {
             m_RawImage.texture = m_WaiteTexture;
             IsShowWaiteTexture = true;
         }
-    }
-
-    internal void MyOnEnable()
-    {
-        m_UMPPlayer = GetComponent<UMP.UniversalMediaPlayer>();
-        m_RawImage = GetComponent<RawImage>();
-        m_VedioPlayButton.transform.parent.localPosition = new Vector2(VideoButtonHideX, 0f);
-        m_VedioPlayButton.onClick.AddListener(OnVedioPlayButton);
-        m_VedioRefreshButton.onClick.AddListener(OnVedioRefreshButton);
-        m_LiveStreamButtom.onClick.AddListener(OnLiveStreamButton);
-        m_NetTipsRootGo.SetActive(false);
-        m_RawImage.texture = m_WaiteTexture;
-        IsShowWaiteTexture = true;
     }
 
     IEnumerator HideNetTip()
@@ -214,9 +201,9 @@ public class UILotteryLiveStream : MonoBehaviour {
     /// Regaining focus restarts playback behind the waiting texture, which keeps the off-air notice
     /// hidden.
     /// </summary>
-    void OnApplicationFocus(bool a)
+    void OnApplicationFocus(bool focused)
     {
-        if (a)
+        if (focused)
         {
             m_UMPPlayer.Play();
             m_RawImage.texture = m_WaiteTexture;

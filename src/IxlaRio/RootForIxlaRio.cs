@@ -59,8 +59,8 @@ public class RootForIxlaRio : MonoBehaviour
     public int mCurSitNum;
     /// <summary>Whether the table takes touches; off while the chat page's move log is shown.</summary>
     private bool mPanCanTouch = true;
-    /// <summary>The chat page's move log: element 0 is its refresh mark (IxlaRio.UIPointChatPage.TAP_BAR), then one line a move.</summary>
-    private List<string> mGameMoves = new List<string> { IxlaRio.UIPointChatPage.TAP_BAR.Done.ToString() };
+    /// <summary>The chat page's move log: element 0 is its refresh mark (IxlaRio.UIPointChatPage.MOVE_LIST_STATE), then one line a move.</summary>
+    private List<string> mGameMoves = new List<string> { IxlaRio.UIPointChatPage.MOVE_LIST_STATE.Done.ToString() };
 
     private UIPointPlayer[] mSeats;
     private int logicSeq;
@@ -163,7 +163,7 @@ public class RootForIxlaRio : MonoBehaviour
     {
         SC_CMD_CHAT_body chat = (SC_CMD_CHAT_body)param;
         mGameMoves.Add(chat.name + ": " + (chat.isEmoj ? "[" + chat.content + "]" : chat.content));
-        mGameMoves[0] = IxlaRio.UIPointChatPage.TAP_BAR.UnDone.ToString();
+        mGameMoves[0] = IxlaRio.UIPointChatPage.MOVE_LIST_STATE.UnDone.ToString();
     }
 
     /// <summary>A game message's payload: JSON in body.privatedata.</summary>
@@ -181,7 +181,7 @@ public class RootForIxlaRio : MonoBehaviour
         mController.setRoomInfo(mRoom);
         RebuildSeats();
         mController.flyDPos(mRoom.button, false);
-        mController.callFakeCardInMid(mRoom.maxPlayer * 4);
+        mController.addFakeCardInMid(mRoom.maxPlayer * 4);
     }
 
     /// <summary>Turns the table to the player's chair and fills every seat from the room's members.</summary>
@@ -192,7 +192,7 @@ public class RootForIxlaRio : MonoBehaviour
         mController.rebuildTableIndex(Mathf.Max(myChair, 0));
         for (int i = 0; i < mSeats.Length; i++)
         {
-            mSeats[i].InitMode(myChair < 0 ? vp.enPlayerMode_Watch : vp.enPlayerMode_Game, mSetOpenSet[mRoom.maxPlayer, i] == 1);
+            mSeats[i].InitMode(myChair < 0 ? PointPlayerMode.enPlayerMode_Watch : PointPlayerMode.enPlayerMode_Game, mSetOpenSet[mRoom.maxPlayer, i] == 1);
         }
         for (int chair = 0; chair < mRoom.maxPlayer; chair++)
         {
@@ -223,31 +223,31 @@ public class RootForIxlaRio : MonoBehaviour
     }
 
     /// <summary>The table's size.</summary>
-    internal int olj()
+    internal int GetTableSize()
     {
         return mRoom.maxPlayer;
     }
 
     /// <summary>The seat at a place of a five-seat table.</summary>
-    internal UIPointPlayer olp(int position)
+    internal UIPointPlayer GetFiveSeatPlayer(int position)
     {
         return mSeats[SlotOf(5, position)];
     }
 
     /// <summary>The seat at a place of a seven-seat table.</summary>
-    internal UIPointPlayer olq(int position)
+    internal UIPointPlayer GetSevenSeatPlayer(int position)
     {
         return mSeats[SlotOf(7, position)];
     }
 
     /// <summary>The table's base bet.</summary>
-    internal long omh()
+    internal long GetBaseBet()
     {
         return mRoom.baseBet;
     }
 
     /// <summary>A short notice over the table.</summary>
-    internal void ooj(string text)
+    internal void ShowNotice(string text)
     {
         PageManager.bax(PageManager.Game5TopTipsPagePath, false).GetComponent<UITipsPage>().ShowUITips(text, 2f);
     }
@@ -265,7 +265,7 @@ public class RootForIxlaRio : MonoBehaviour
         bet.betState = (int)state;
         bet.bet = state == TPBetState.enTPBetState_CALL ? mCurOp.callValue : state == TPBetState.enTPBetState_RAISE ? mCurOp.raiseValue : 0;
         PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_SEND_BET, JsonUtility.ToJson(bet));
-        SeatOf(mCurOp.chair).ResetPokerState();
+        SeatOf(mCurOp.chair).ClearPokerState();
     }
 
     /// <summary>Someone sat down: the player himself (the table turns to him), or another player.</summary>
@@ -305,8 +305,8 @@ public class RootForIxlaRio : MonoBehaviour
             if (member.bIsSet)
             {
                 KeepJetton(member.iChairId, member.jetton);
-                mController.ShowSeatPosition(member);
-                mController.AddSelfPlayerRoomJeton(member.iChairId, member.jetton);
+                mController.ShowHisMemberSeat(member);
+                mController.setSelfPlayerJeton(member.iChairId, member.jetton);
                 mController.ShowPlayerXSendChips((TPBetState)member.betState, member.iChairId, member.totalBet);
             }
         }
@@ -322,10 +322,10 @@ public class RootForIxlaRio : MonoBehaviour
     private void OnGameStart(SC_SUBS_GAME_START start)
     {
         logicSeq = start.logicSeq;
-        mController.ShipThree();
+        mController.ClearAllSendChips();
         mController.SetTablePoolChip(0);
         mController.showRealCard(false);
-        mController.callFakeCardInMid(mRoom.maxPlayer * 4);
+        mController.addFakeCardInMid(mRoom.maxPlayer * 4);
         mController.flyDPos(start.button, true);
         mDragCard.OnInitCard();
         foreach (int chair in start.chairList)
@@ -350,7 +350,7 @@ public class RootForIxlaRio : MonoBehaviour
         yield return new WaitForSeconds(delay);
         bool isMine = chair == LMMonoSingleton<LobbyManager>.GetInstance().GetMyChair();
         int[] cards = isMine ? deal.cardList : new int[deal.cardCount];
-        mController.sendMyChipsToTable(chair, cards, isMine);
+        mController.sendCardToChair(chair, cards, isMine);
         mController.clearFakeCardInMid(cards.Length);
         SeatOf(chair).PlaySendCard();
         if (isMine && deal.points != null && deal.points.Length == 2)
@@ -396,7 +396,7 @@ public class RootForIxlaRio : MonoBehaviour
         mController.MemberShowUp(bet.chair, done);
         mController.PlayerXBet((TPBetState)bet.betState, bet.chair, bet.jetton, bet.totalBet, bet.isFirstBet);
         UIPointPlayer seat = SeatOf(bet.chair);
-        seat.ResetPokerState();
+        seat.ClearPokerState();
         seat.ClearTurnChip();
         seat.AddBet((TPBetState)bet.betState, bet.totalBet);
         seat.UpdateChip(bet.jetton);
@@ -501,7 +501,7 @@ public class RootForIxlaRio : MonoBehaviour
         SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLICK));
         UIGamePointBuyJackpot buy = PageManager.bax(PageManager.Game5JackpotPagePath, false).GetComponent<UIGamePointBuyJackpot>();
         buy.Init();
-        buy.UsePointCount(mRoom.jackpotTiers[0], mRoom.jackpotTiers[1], mRoom.jackpotTiers[2]);
+        buy.SetJackpotMoney(mRoom.jackpotTiers[0], mRoom.jackpotTiers[1], mRoom.jackpotTiers[2]);
         buy.RefreshBuyJackpotMoney(mBuyJackpot);
     }
 

@@ -23,7 +23,7 @@ namespace IxlaRio
         [SerializeField] private UIPointTalk mTalk;
         [SerializeField] private UIPointPlayerChip mPlayerStartUpChip;
 
-        [SerializeField] private vp mMode;
+        [SerializeField] private PointPlayerMode mMode;
         /// <summary>
         /// -1 until SetPlayer or InitPlayer assigns a chair.
         /// </summary>
@@ -39,23 +39,12 @@ namespace IxlaRio
         private int mCurRoomCount = -1, mCurPosition = -1;
         private Coroutine mPlayerMoveCor = null;
         private float PLAYER_MOVE_TIME = 0.5F;
-        public void FlyChipTo ( UIPointPlayerChip.a target , bool isTurnChip = false )
+        public void FlyChipTo ( UIPointPlayerChip.FlyTarget target , bool isTurnChip = false )
             {
             }
         public string GetName ( )
             {
             return mName ;
-            }
-        public bool IsPlayerFold
-            {
-            get
-                {
-                return isPlayerFold ;
-                }
-            set
-                {
-                isPlayerFold = value ;
-                }
             }
         public bool IsFold
             {
@@ -75,41 +64,41 @@ namespace IxlaRio
                 // Only the seat object named exactly "PlayerInfo_0 (0)" in Game mode counts as the
                 // local player, so renaming that object in the scene changes who gets the timer
                 // and the own-operation panel.
-                return mMode == vp.enPlayerMode_Game && gameObject.name == "PlayerInfo_0 (0)" ;
+                return mMode == PointPlayerMode.enPlayerMode_Game && gameObject.name == "PlayerInfo_0 (0)" ;
                 }
             }
         public void SetPokerPoint ( int first , int second )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojm ( first , second ) ;
+                    mUIGame4PlayerPokerGame . SetPoints ( first , second ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojm ( first , second ) ;
+                    mUIGame4PlayerPokerWatch . SetPoints ( first , second ) ;
                     }
                 }
             }
 
         public void SetPokerPointValue ( int first , int second )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojm ( first , second ) ;
+                    mUIGame4PlayerPokerGame . SetPoints ( first , second ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojm ( first , second ) ;
+                    mUIGame4PlayerPokerWatch . SetPoints ( first , second ) ;
                     }
                 }
             }
@@ -159,11 +148,6 @@ namespace IxlaRio
             return mID ;
             }
 
-        public string GetPlayerID ( )
-            {
-            return mID ;
-            }
-
         public void AddBet ( TPBetState state , long chip , bool isAnim = false )
             {
             // mTurnAllChip accumulates over the turn, and the view gets the running total, not the
@@ -171,23 +155,23 @@ namespace IxlaRio
             // back to 0.
             mTurnAllChip += chip ;
             mBetState = ( int ) state ;
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojq ( state , mTurnAllChip , isAnim ) ;
+                    mUIGame4PlayerPokerGame . SetBet ( state , mTurnAllChip , isAnim ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojq ( state , mTurnAllChip , isAnim ) ;
+                    mUIGame4PlayerPokerWatch . SetBet ( state , mTurnAllChip , isAnim ) ;
                     }
                 }
             }
 
-        public void FlyChip ( UIPointPlayerChip . a target , bool isTurnChip = false )
+        public void FlyChip ( UIPointPlayerChip . FlyTarget target , bool isTurnChip = false )
             {
             }
 
@@ -196,32 +180,29 @@ namespace IxlaRio
             UIPointSendCardAnimation tCS = GetSendCardAnimation ( ) ;
             if ( tCS != null )
                 {
-                tCS . odc ( ) ;
+                tCS . PlaySendCard ( ) ;
                 }
             }
 
         public void ShowCompareResult ( DominoProto.CmpPlayer player , int [ ] points )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojy ( player , points ) ;
+                    mUIGame4PlayerPokerGame . ShowCompareResult ( player , points ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojy ( player , points ) ;
+                    mUIGame4PlayerPokerWatch . ShowCompareResult ( player , points ) ;
                     }
                 }
             }
 
         public void HideDealer ( )
-            {
-            }
-        public void CollectChip ( )
             {
             }
 
@@ -319,37 +300,21 @@ namespace IxlaRio
             {
             if ( mUIGame4PlayerPokerGame != null )
                 {
-                mUIGame4PlayerPokerGame . oil ( ) ;
+                mUIGame4PlayerPokerGame . ClearCards ( ) ;
                 }
 
             if ( mUIGame4PlayerPokerWatch != null )
                 {
-                mUIGame4PlayerPokerWatch . oil ( ) ;
+                mUIGame4PlayerPokerWatch . ClearCards ( ) ;
                 }
             }
 
-        public void ClearPoker ( )
-            {
-            if ( mUIGame4PlayerPokerGame != null )
-                {
-                mUIGame4PlayerPokerGame . oil ( ) ;
-                }
-
-            if ( mUIGame4PlayerPokerWatch != null )
-                {
-                mUIGame4PlayerPokerWatch . oil ( ) ;
-                }
-            }
         public void SetBetStateValue ( int state )
             {
             mBetState = state ;
             }
 
-        public void HideDealerButton ( )
-            {
-            }
-
-        public void InitMode ( vp mode , bool active )
+        public void InitMode ( PointPlayerMode mode , bool active )
             {
             ResetInfo ( ) ;
             mMode = mode ;
@@ -362,7 +327,7 @@ namespace IxlaRio
         public void UpdatePosition ( int position = - 1 , int roomCount = - 1 )
             {
             // A roomCount of -1 asks the root for the current table size. Only 5 and 7 are placed.
-            mCurRoomCount = roomCount == - 1 ? RootForIxlaRio . Get ( ) . olj ( ) : roomCount ;
+            mCurRoomCount = roomCount == - 1 ? RootForIxlaRio . Get ( ) . GetTableSize ( ) : roomCount ;
             mCurPosition = position ;
             switch ( mCurRoomCount )
                 {
@@ -378,7 +343,7 @@ namespace IxlaRio
                         // A position of -1 uses this seat's own anchor. Any other value copies the
                         // world position of the root's seat object at that index, so it must be a
                         // valid index for a five-seat table.
-                        transform . position = position == - 1 ? playerFivePosition . position : RootForIxlaRio . Get ( ) . olp ( position ) . transform . position ;
+                        transform . position = position == - 1 ? playerFivePosition . position : RootForIxlaRio . Get ( ) . GetFiveSeatPlayer ( position ) . transform . position ;
                         }
                     break ;
                 case 7 :
@@ -388,7 +353,7 @@ namespace IxlaRio
                         }
                     else
                         {
-                        transform . position = position == - 1 ? playerSevenPosition . position : RootForIxlaRio . Get ( ) . olq ( position ) . transform . position ;
+                        transform . position = position == - 1 ? playerSevenPosition . position : RootForIxlaRio . Get ( ) . GetSevenSeatPlayer ( position ) . transform . position ;
                         }
                     break ;
                 default :
@@ -404,36 +369,32 @@ namespace IxlaRio
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . oii ( mCurRoomCount , mIsPlaying ) ;
+                    mUIGame4PlayerPokerGame . SetLayout ( mCurRoomCount , mIsPlaying ) ;
                     }
 
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oii ( mCurRoomCount , mIsPlaying ) ;
+                    mUIGame4PlayerPokerWatch . SetLayout ( mCurRoomCount , mIsPlaying ) ;
                     }
                 }
-            }
-
-        public void RefreshStand ( )
-            {
             }
 
         public DG.Tweening.Tween PlayChipMoveTween ( bool show , Transform target , bool immediately = false )
             {
             if ( show )
                 {
-                if ( mMode == vp.enPlayerMode_Game )
+                if ( mMode == PointPlayerMode.enPlayerMode_Game )
                     {
                     if ( mUIGame4PlayerPokerGame != null )
                         {
-                        return mUIGame4PlayerPokerGame . ojw ( true , target , immediately ) ;
+                        return mUIGame4PlayerPokerGame . MoveChip ( true , target , immediately ) ;
                         }
                     }
-                else if ( mMode == vp.enPlayerMode_Watch )
+                else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                     {
                     if ( mUIGame4PlayerPokerWatch != null )
                         {
-                        return mUIGame4PlayerPokerWatch . ojw ( true , target , immediately ) ;
+                        return mUIGame4PlayerPokerWatch . MoveChip ( true , target , immediately ) ;
                         }
                     }
                 }
@@ -441,12 +402,12 @@ namespace IxlaRio
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojw ( false , null , false ) ;
+                    mUIGame4PlayerPokerGame . MoveChip ( false , null , false ) ;
                     }
 
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojw ( false , null , false ) ;
+                    mUIGame4PlayerPokerWatch . MoveChip ( false , null , false ) ;
                     }
                 }
 
@@ -457,39 +418,35 @@ namespace IxlaRio
 
         public void ShowReady ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . oiw ( true ) ;
+                    mUIGame4PlayerPokerGame . ShowReady ( true ) ;
                     // Showing ready also marks the seat as folded.
                     IsFold = true ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oiw ( true ) ;
+                    mUIGame4PlayerPokerWatch . ShowReady ( true ) ;
                     IsFold = true ;
                     }
                 }
             }
-        public void SetBetState ( int state )
-            {
-            mBetState = state ;
-            }
 
         public void SetFoldState ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
                     IsFold = true ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
@@ -500,18 +457,18 @@ namespace IxlaRio
 
         public void ShowCompare ( DominoProto.CmpPlayer player , int [ ] points )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojy ( player , points ) ;
+                    mUIGame4PlayerPokerGame . ShowCompareResult ( player , points ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojy ( player , points ) ;
+                    mUIGame4PlayerPokerWatch . ShowCompareResult ( player , points ) ;
                     }
                 }
             }
@@ -540,24 +497,6 @@ namespace IxlaRio
             DOTween . Kill ( "Move0" ) ;
             }
 
-        public void ShowCardsState ( bool show )
-            {
-            if ( mMode == vp.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    mUIGame4PlayerPokerGame . oiy ( show ) ;
-                    }
-                }
-            else if ( mMode == vp.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    mUIGame4PlayerPokerWatch . oiy ( show ) ;
-                    }
-                }
-            }
-
         public void SetTurnChip ( long chip )
             {
             Debug . LogError ( "SetTurnChip：" + chip ) ;
@@ -569,13 +508,13 @@ namespace IxlaRio
             // view, which always gets false for the is-self flag.
             if ( mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame . gameObject . activeSelf )
                 {
-                mUIGame4PlayerPokerGame . okc ( IsMyself , time ) ;
+                mUIGame4PlayerPokerGame . StartTimer ( IsMyself , time ) ;
                 }
             else
                 {
                 if ( mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch . gameObject . activeSelf )
                     {
-                    mUIGame4PlayerPokerWatch . okc ( false , time ) ;
+                    mUIGame4PlayerPokerWatch . StartTimer ( false , time ) ;
                     }
                 }
             }
@@ -583,7 +522,7 @@ namespace IxlaRio
             {
             return mTurnAllChip ;
             }
-        public void FlyTurnAllChip ( UIPointPlayerChip . a target )
+        public void FlyTurnAllChip ( UIPointPlayerChip . FlyTarget target )
             {
             // Nothing flies when the turn total is 0.
             if ( mTurnAllChip != 0 )
@@ -595,13 +534,13 @@ namespace IxlaRio
             {
             if ( mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame . gameObject . activeSelf )
                 {
-                mUIGame4PlayerPokerGame . okc ( IsMyself , time ) ;
+                mUIGame4PlayerPokerGame . StartTimer ( IsMyself , time ) ;
                 }
             else
                 {
                 if ( mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch . gameObject . activeSelf )
                     {
-                    mUIGame4PlayerPokerWatch . okc ( false , time ) ;
+                    mUIGame4PlayerPokerWatch . StartTimer ( false , time ) ;
                     }
                 }
             }
@@ -611,12 +550,6 @@ namespace IxlaRio
             mIsPlaying = playing ;
             }
 
-        public void SetMode ( vp mode , bool active )
-            {
-            ResetInfo ( ) ;
-            mMode = mode ;
-            gameObject . SetActive ( active ) ;
-            }
         public void ClearTurnChip ( )
             {
             mTurnAllChip = 0 ;
@@ -635,7 +568,7 @@ namespace IxlaRio
                 mPokerRootObj . gameObject . SetActive ( false ) ;
                 }
 
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mInviteRootObj != null )
                     {
@@ -647,7 +580,7 @@ namespace IxlaRio
                     mSitdownRootObj . gameObject . SetActive ( false ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mInviteRootObj != null )
                     {
@@ -666,14 +599,14 @@ namespace IxlaRio
 
             if ( mUIGame4PlayerPokerWatch != null )
                 {
-                mUIGame4PlayerPokerWatch . oim ( ) ;
+                mUIGame4PlayerPokerWatch . ResetSeat ( ) ;
                 }
 
-            // The Game and Watch fields may point to the same view. The reference check keeps oim
+            // The Game and Watch fields may point to the same view. The reference check keeps ResetSeat
             // from running twice on that one object.
             if ( mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mUIGame4PlayerPokerGame != null )
                 {
-                mUIGame4PlayerPokerGame . oim ( ) ;
+                mUIGame4PlayerPokerGame . ResetSeat ( ) ;
                 }
 
             if ( mUIGame4PlayerPokerWatch != null )
@@ -682,13 +615,9 @@ namespace IxlaRio
                 }
             }
 
-        public void CollectChipBack ( )
-            {
-            }
-
         public void SetPosition ( int position = - 1 , int roomCount = - 1 )
             {
-            mCurRoomCount = roomCount == - 1 ? RootForIxlaRio . Get ( ) . olj ( ) : roomCount ;
+            mCurRoomCount = roomCount == - 1 ? RootForIxlaRio . Get ( ) . GetTableSize ( ) : roomCount ;
             mCurPosition = position ;
             switch ( mCurRoomCount )
                 {
@@ -699,7 +628,7 @@ namespace IxlaRio
                         }
                     else
                         {
-                        transform . position = position == - 1 ? playerFivePosition . position : RootForIxlaRio . Get ( ) . olp ( position ) . transform . position ;
+                        transform . position = position == - 1 ? playerFivePosition . position : RootForIxlaRio . Get ( ) . GetFiveSeatPlayer ( position ) . transform . position ;
                         }
                     break ;
                 case 7 :
@@ -709,7 +638,7 @@ namespace IxlaRio
                         }
                     else
                         {
-                        transform . position = position == - 1 ? playerSevenPosition . position : RootForIxlaRio . Get ( ) . olq ( position ) . transform . position ;
+                        transform . position = position == - 1 ? playerSevenPosition . position : RootForIxlaRio . Get ( ) . GetSevenSeatPlayer ( position ) . transform . position ;
                         }
                     break ;
                 default :
@@ -721,12 +650,12 @@ namespace IxlaRio
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . oii ( mCurRoomCount , mIsPlaying ) ;
+                    mUIGame4PlayerPokerGame . SetLayout ( mCurRoomCount , mIsPlaying ) ;
                     }
 
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oii ( mCurRoomCount , mIsPlaying ) ;
+                    mUIGame4PlayerPokerWatch . SetLayout ( mCurRoomCount , mIsPlaying ) ;
                     }
                 }
             }
@@ -742,7 +671,7 @@ namespace IxlaRio
             // and the method returns before the click sound plays or the take-coin page opens.
             if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . GetAccountBaseInfo ( ) . coin < fixRoom . minGold )
                 {
-                RootForIxlaRio . Get ( ) . ooj ( LMMonoSingleton<LocManager>.GetInstance ( ) . GetText ( KEY.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH ) ) ;
+                RootForIxlaRio . Get ( ) . ShowNotice ( LMMonoSingleton<LocManager>.GetInstance ( ) . GetText ( KEY.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH ) ) ;
                 return ;
                 }
 
@@ -772,13 +701,9 @@ namespace IxlaRio
                 print ( "cur Click is " + RootForIxlaRio . Get ( ) . mCurSitNum ) ;
                 }
             }
-        public bool IsPlayerPlaying ( )
-            {
-            return mIsPlaying ;
-            }
 
         /// <summary>
-        /// The chair and room are stored before ResetPlayer, so they survive the reset. A null
+        /// The chair and room are stored before ResetPlayerState, so they survive the reset. A null
         /// member means an empty chair: in Game mode it shows the invite button, in Watch mode the
         /// sit-down button.
         /// </summary>
@@ -786,7 +711,7 @@ namespace IxlaRio
             {
             mChairID = chair ;
             mRoomID = roomID ;
-            ResetPlayer ( ) ;
+            ResetPlayerState ( ) ;
             if ( member != null )
                 {
                 mID = member . id ;
@@ -808,7 +733,7 @@ namespace IxlaRio
 
                 // Only the view matching the mode is shown and filled with the member. IsFold is
                 // cleared only on the Game path.
-                if ( mMode == vp.enPlayerMode_Game )
+                if ( mMode == PointPlayerMode.enPlayerMode_Game )
                     {
                     if ( mUIGame4PlayerPokerWatch != null )
                         {
@@ -818,11 +743,11 @@ namespace IxlaRio
                     if ( mUIGame4PlayerPokerGame != null )
                         {
                         mUIGame4PlayerPokerGame . gameObject . SetActive ( true ) ;
-                        mUIGame4PlayerPokerGame . oiq ( member ) ;
+                        mUIGame4PlayerPokerGame . SetPlayer ( member ) ;
                         IsFold = false ;
                         }
                     }
-                else if ( mMode == vp.enPlayerMode_Watch )
+                else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                     {
                     if ( mUIGame4PlayerPokerGame != null )
                         {
@@ -832,7 +757,7 @@ namespace IxlaRio
                     if ( mUIGame4PlayerPokerWatch != null )
                         {
                         mUIGame4PlayerPokerWatch . gameObject . SetActive ( true ) ;
-                        mUIGame4PlayerPokerWatch . oiq ( member ) ;
+                        mUIGame4PlayerPokerWatch . SetPlayer ( member ) ;
                         }
                     }
                 }
@@ -853,7 +778,7 @@ namespace IxlaRio
                     mUIGame4PlayerPokerWatch . gameObject . SetActive ( false ) ;
                     }
 
-                if ( mMode == vp.enPlayerMode_Game )
+                if ( mMode == PointPlayerMode.enPlayerMode_Game )
                     {
                     if ( mInviteRootObj != null )
                         {
@@ -865,7 +790,7 @@ namespace IxlaRio
                         mSitdownRootObj . gameObject . SetActive ( false ) ;
                         }
                     }
-                else if ( mMode == vp.enPlayerMode_Watch )
+                else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                     {
                     if ( mInviteRootObj != null )
                         {
@@ -884,7 +809,7 @@ namespace IxlaRio
             {
             mChairID = chair ;
             mRoomID = roomID ;
-            ResetPlayer ( ) ;
+            ResetPlayerState ( ) ;
             if ( member != null )
                 {
                 mID = member . id ;
@@ -904,7 +829,7 @@ namespace IxlaRio
                     mSitdownRootObj . gameObject . SetActive ( false ) ;
                     }
 
-                if ( mMode == vp.enPlayerMode_Game )
+                if ( mMode == PointPlayerMode.enPlayerMode_Game )
                     {
                     if ( mUIGame4PlayerPokerWatch != null )
                         {
@@ -914,11 +839,11 @@ namespace IxlaRio
                     if ( mUIGame4PlayerPokerGame != null )
                         {
                         mUIGame4PlayerPokerGame . gameObject . SetActive ( true ) ;
-                        mUIGame4PlayerPokerGame . oiq ( member ) ;
+                        mUIGame4PlayerPokerGame . SetPlayer ( member ) ;
                         IsFold = false ;
                         }
                     }
-                else if ( mMode == vp.enPlayerMode_Watch )
+                else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                     {
                     if ( mUIGame4PlayerPokerGame != null )
                         {
@@ -928,7 +853,7 @@ namespace IxlaRio
                     if ( mUIGame4PlayerPokerWatch != null )
                         {
                         mUIGame4PlayerPokerWatch . gameObject . SetActive ( true ) ;
-                        mUIGame4PlayerPokerWatch . oiq ( member ) ;
+                        mUIGame4PlayerPokerWatch . SetPlayer ( member ) ;
                         }
                     }
                 }
@@ -949,7 +874,7 @@ namespace IxlaRio
                     mUIGame4PlayerPokerWatch . gameObject . SetActive ( false ) ;
                     }
 
-                if ( mMode == vp.enPlayerMode_Game )
+                if ( mMode == PointPlayerMode.enPlayerMode_Game )
                     {
                     if ( mInviteRootObj != null )
                         {
@@ -961,7 +886,7 @@ namespace IxlaRio
                         mSitdownRootObj . gameObject . SetActive ( false ) ;
                         }
                     }
-                else if ( mMode == vp.enPlayerMode_Watch )
+                else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                     {
                     if ( mInviteRootObj != null )
                         {
@@ -985,12 +910,12 @@ namespace IxlaRio
             HideDealer ( ) ;
             if ( mUIGame4PlayerPokerGame != null )
                 {
-                mUIGame4PlayerPokerGame . oim ( ) ;
+                mUIGame4PlayerPokerGame . ResetSeat ( ) ;
                 }
 
             if ( mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame && mUIGame4PlayerPokerWatch != null )
                 {
-                mUIGame4PlayerPokerWatch . oim ( ) ;
+                mUIGame4PlayerPokerWatch . ResetSeat ( ) ;
                 }
 
             // Stops the move coroutine if one was started; the field keeps its reference
@@ -1003,52 +928,24 @@ namespace IxlaRio
             ClearPokerState ( ) ;
             }
 
-        public void ResetPlayer ( )
-            {
-            HideDealer ( ) ;
-            if ( mUIGame4PlayerPokerGame != null )
-                {
-                mUIGame4PlayerPokerGame . oim ( ) ;
-                }
-
-            // The same shared-view guard as in LeaveSeat, with the roles swapped: the Game view is
-            // reset first, and the Watch view only when it is a separate object.
-            if ( mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame && mUIGame4PlayerPokerWatch != null )
-                {
-                mUIGame4PlayerPokerWatch . oim ( ) ;
-                }
-
-            if ( mPlayerMoveCor != null )
-                {
-                StopCoroutine ( mPlayerMoveCor ) ;
-                }
-
-            ClearPokerState ( ) ;
-            }
-
         public UIPointSendCardAnimation GetSendCardAnimation ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    return mUIGame4PlayerPokerGame . ojn ( ) ;
+                    return mUIGame4PlayerPokerGame . GetSendCardAnimation ( ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    return mUIGame4PlayerPokerWatch . ojn ( ) ;
+                    return mUIGame4PlayerPokerWatch . GetSendCardAnimation ( ) ;
                     }
                 }
 
             return null ;
-            }
-
-        public void SetIsPlaying ( bool playing )
-            {
-            mIsPlaying = playing ;
             }
 
         public bool IsActivePlaying ( )
@@ -1065,46 +962,40 @@ namespace IxlaRio
 
         public void ShowCards ( bool show )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . oiy ( show ) ;
+                    mUIGame4PlayerPokerGame . ShowCards ( show ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oiy ( show ) ;
+                    mUIGame4PlayerPokerWatch . ShowCards ( show ) ;
                     }
                 }
             }
-        public void ShowTalkMessage ( bool show , string text , UnityEngine.Sprite [ ] faces )
-            {
-            mTalk . oks ( show , text , faces ) ;
-            }
         public void ShowTalk ( bool show , string text , UnityEngine.Sprite [ ] faces )
             {
-            mTalk . oks ( show , text , faces ) ;
+            mTalk . ShowTalk ( show , text , faces ) ;
             }
 
         public long GetAddChipValue ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    long iMyselfAdd = mUIGame4PlayerPokerGame . oiz ( ) ;
-                    return iMyselfAdd ;
+                    return mUIGame4PlayerPokerGame . GetAddChip ( ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    long iMyselfAdd = mUIGame4PlayerPokerWatch . oiz ( ) ;
-                    return iMyselfAdd ;
+                    return mUIGame4PlayerPokerWatch . GetAddChip ( ) ;
                     }
                 }
             return 0;
@@ -1112,80 +1003,65 @@ namespace IxlaRio
 
         public long GetAddChip ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    long iMyselfAdd = mUIGame4PlayerPokerGame . oiz ( ) ;
-                    return iMyselfAdd ;
+                    return mUIGame4PlayerPokerGame . GetAddChip ( ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    long iMyselfAdd = mUIGame4PlayerPokerWatch . oiz ( ) ;
-                    return iMyselfAdd ;
+                    return mUIGame4PlayerPokerWatch . GetAddChip ( ) ;
                     }
                 }
             return 0;
-            }
-        public void SetTurnAllChip ( long chip )
-            {
-            Debug . LogError ( "SetTurnChip：" + chip ) ;
-            mTurnAllChip = chip ;
             }
 
         public void ShowTip ( string text , float time = - 1f )
             {
             // Tips show only when a separate Watch view exists and the seat is in Game mode;
             // otherwise the call does nothing.
-            if ( mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mMode == vp.enPlayerMode_Game )
+            if ( mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mMode == PointPlayerMode.enPlayerMode_Game )
                 {
-                mUIGame4PlayerPokerGame . ojb ( text , time ) ;
-                }
-            }
-
-        public void ShowTipText ( string text , float time = - 1f )
-            {
-            if ( mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mMode == vp.enPlayerMode_Game )
-                {
-                mUIGame4PlayerPokerGame . ojb ( text , time ) ;
+                mUIGame4PlayerPokerGame . ShowTip ( text , time ) ;
                 }
             }
 
         public void ShowPotCompare ( DominoProto.PotCmpRes result )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojt ( result ) ;
+                    mUIGame4PlayerPokerGame . ShowPotResult ( result ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojt ( result ) ;
+                    mUIGame4PlayerPokerWatch . ShowPotResult ( result ) ;
                     }
                 }
             }
 
         public void ShowPotResult ( DominoProto.PotCmpRes result )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojt ( result ) ;
+                    mUIGame4PlayerPokerGame . ShowPotResult ( result ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojt ( result ) ;
+                    mUIGame4PlayerPokerWatch . ShowPotResult ( result ) ;
                     }
                 }
             }
@@ -1195,37 +1071,26 @@ namespace IxlaRio
                 {
                 if ( IsMyself )
                     {
-                    mUIGame4PlayerPokerGame . oiu ( ) ;
-                    }
-                }
-            }
-
-        public void ShowMyOperation ( )
-            {
-            if ( mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame . gameObject . activeSelf )
-                {
-                if ( IsMyself )
-                    {
-                    mUIGame4PlayerPokerGame . oiu ( ) ;
+                    mUIGame4PlayerPokerGame . ShowSelfOperation ( ) ;
                     }
                 }
             }
 
         public void ShowReadyState ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . oiw ( true ) ;
+                    mUIGame4PlayerPokerGame . ShowReady ( true ) ;
                     IsFold = true ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oiw ( true ) ;
+                    mUIGame4PlayerPokerWatch . ShowReady ( true ) ;
                     IsFold = true ;
                     }
                 }
@@ -1235,63 +1100,22 @@ namespace IxlaRio
             return mBetState ;
             }
 
-        public void RefreshCardsView ( )
-            {
-            if ( mMode == vp.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    mUIGame4PlayerPokerGame . ojx ( ) ;
-                    }
-                }
-            else if ( mMode == vp.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    mUIGame4PlayerPokerWatch . ojx ( ) ;
-                    }
-                }
-            }
-
         public void RefreshCards ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojx ( ) ;
+                    mUIGame4PlayerPokerGame . RefreshCards ( ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojx ( ) ;
+                    mUIGame4PlayerPokerWatch . RefreshCards ( ) ;
                     }
                 }
-            }
-
-        public Transform GetChipTarget ( )
-            {
-            if ( mMode == vp.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    return mUIGame4PlayerPokerGame . ojv ( ) ;
-                    }
-                }
-            else if ( mMode == vp.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    return mUIGame4PlayerPokerWatch . ojv ( ) ;
-                    }
-                }
-
-            return null ;
-            }
-        public void ShowStand ( )
-            {
             }
 
         public bool CanBet ( )
@@ -1316,67 +1140,31 @@ namespace IxlaRio
             return false ;
             }
 
-        public bool HasSeparateWatchView ( )
-            {
-            if ( mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame )
-                {
-                return true ;
-                }
-
-            return false ;
-            }
-
-        public string GetPlayerName ( )
-            {
-            return mName ;
-            }
-
         public void AddBetChip ( TPBetState state , long chip , bool isAnim = false )
             {
             mTurnAllChip += chip ;
             mBetState = ( int ) state ;
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojq ( state , mTurnAllChip, isAnim ) ;
+                    mUIGame4PlayerPokerGame . SetBet ( state , mTurnAllChip, isAnim ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojq ( state , mTurnAllChip , isAnim ) ;
+                    mUIGame4PlayerPokerWatch . SetBet ( state , mTurnAllChip , isAnim ) ;
                     }
                 }
             }
 
-        public bool IsCardSending ( )
-            {
-            return false ;
-            }
-
-        public void PlaySendCardAnimation ( )
-            {
-            UIPointSendCardAnimation tCS = GetSendCardAnimation ( ) ;
-            if ( tCS != null )
-                {
-                tCS . odc ( ) ;
-                }
-            }
-
-        public int ChairIndex
-            {
-            get
-                {
-                return mChairID ;
-                }
-            }
         public bool IsMySelfSeat
             {
             get
                 {
-                return mMode == vp.enPlayerMode_Game && gameObject . name == "PlayerInfo_0 (0)" ;
+                return mMode == PointPlayerMode.enPlayerMode_Game && gameObject . name == "PlayerInfo_0 (0)" ;
                 }
             }
 
@@ -1388,7 +1176,7 @@ namespace IxlaRio
                 mPokerRootObj . gameObject . SetActive ( false ) ;
                 }
 
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mInviteRootObj != null )
                     {
@@ -1400,7 +1188,7 @@ namespace IxlaRio
                     mSitdownRootObj . gameObject . SetActive ( false ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mInviteRootObj != null )
                     {
@@ -1419,12 +1207,12 @@ namespace IxlaRio
 
             if ( mUIGame4PlayerPokerWatch != null )
                 {
-                mUIGame4PlayerPokerWatch . oim ( ) ;
+                mUIGame4PlayerPokerWatch . ResetSeat ( ) ;
                 }
 
             if ( mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mUIGame4PlayerPokerGame != null )
                 {
-                mUIGame4PlayerPokerGame . oim ( ) ;
+                mUIGame4PlayerPokerGame . ResetSeat ( ) ;
                 }
 
             if ( mUIGame4PlayerPokerWatch != null )
@@ -1437,20 +1225,12 @@ namespace IxlaRio
             {
             if ( mUIGame4PlayerPokerGame != null )
                 {
-                mUIGame4PlayerPokerGame . oju ( ) ;
+                mUIGame4PlayerPokerGame . ClearTurnState ( ) ;
                 }
 
             if ( mUIGame4PlayerPokerWatch != null )
                 {
-                mUIGame4PlayerPokerWatch . oju ( ) ;
-                }
-            }
-        public void StopSendCardAnimation ( )
-            {
-            UIPointSendCardAnimation tCS = GetSendCardAnimation ( ) ;
-            if ( tCS != null )
-                {
-                tCS . odd ( ) ;
+                mUIGame4PlayerPokerWatch . ClearTurnState ( ) ;
                 }
             }
 
@@ -1485,7 +1265,7 @@ namespace IxlaRio
                     mSitdownRootObj . gameObject . SetActive ( false ) ;
                     }
 
-                mUIGame4PlayerPokerGame . oip ( info , isShow , isAnim ) ;
+                mUIGame4PlayerPokerGame . ShowHisMember ( info , isShow , isAnim ) ;
                 }
             else
                 {
@@ -1504,7 +1284,7 @@ namespace IxlaRio
                     mSitdownRootObj . gameObject . SetActive ( false ) ;
                     }
 
-                mUIGame4PlayerPokerGame . oio ( ) ;
+                mUIGame4PlayerPokerGame . ShowEmptySeat ( ) ;
                 }
             }
 
@@ -1537,7 +1317,7 @@ namespace IxlaRio
                     mSitdownRootObj . gameObject . SetActive ( false ) ;
                     }
 
-                mUIGame4PlayerPokerGame . oip ( info , isShow , isAnim ) ;
+                mUIGame4PlayerPokerGame . ShowHisMember ( info , isShow , isAnim ) ;
                 }
             else
                 {
@@ -1556,33 +1336,24 @@ namespace IxlaRio
                     mSitdownRootObj . gameObject . SetActive ( false ) ;
                     }
 
-                mUIGame4PlayerPokerGame . oio ( ) ;
+                mUIGame4PlayerPokerGame . ShowEmptySeat ( ) ;
                 }
             }
 
-        public int GetBetStateValue ( )
-            {
-            return mBetState ;
-            }
-
-        public void ClearBetState ( )
-            {
-            mBetState = 0 ;
-            }
         public UIPointSendCardAnimation GetCardAnimation ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    return mUIGame4PlayerPokerGame . ojn ( ) ;
+                    return mUIGame4PlayerPokerGame . GetSendCardAnimation ( ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    return mUIGame4PlayerPokerWatch . ojn ( ) ;
+                    return mUIGame4PlayerPokerWatch . GetSendCardAnimation ( ) ;
                     }
                 }
 
@@ -1592,18 +1363,18 @@ namespace IxlaRio
             {
             if ( show )
                 {
-                if ( mMode == vp.enPlayerMode_Game )
+                if ( mMode == PointPlayerMode.enPlayerMode_Game )
                     {
                     if ( mUIGame4PlayerPokerGame != null )
                         {
-                        return mUIGame4PlayerPokerGame . ojw ( true , target , immediately ) ;
+                        return mUIGame4PlayerPokerGame . MoveChip ( true , target , immediately ) ;
                         }
                     }
-                else if ( mMode == vp.enPlayerMode_Watch )
+                else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                     {
                     if ( mUIGame4PlayerPokerWatch != null )
                         {
-                        return mUIGame4PlayerPokerWatch . ojw ( true , target , immediately ) ;
+                        return mUIGame4PlayerPokerWatch . MoveChip ( true , target , immediately ) ;
                         }
                     }
                 }
@@ -1611,12 +1382,12 @@ namespace IxlaRio
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojw ( false , null , false ) ;
+                    mUIGame4PlayerPokerGame . MoveChip ( false , null , false ) ;
                     }
 
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojw ( false , null , false ) ;
+                    mUIGame4PlayerPokerWatch . MoveChip ( false , null , false ) ;
                     }
                 }
 
@@ -1624,129 +1395,58 @@ namespace IxlaRio
             }
         public Transform GetChipTransform ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    return mUIGame4PlayerPokerGame . ojv ( ) ;
+                    return mUIGame4PlayerPokerGame . GetChipTransform ( ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    return mUIGame4PlayerPokerWatch . ojv ( ) ;
+                    return mUIGame4PlayerPokerWatch . GetChipTransform ( ) ;
                     }
                 }
 
             return null ;
             }
-        public long GetTurnAllChip ( )
-            {
-            return mTurnAllChip ;
-            }
-
-        public void FlyTurnChip ( UIPointPlayerChip . a target )
-            {
-            if ( mTurnAllChip != 0 )
-                {
-                FlyChip ( target , true ) ;
-                }
-            }
-
-        public void ResetTurnChip ( )
-            {
-            mTurnAllChip = 0 ;
-            }
-
-        public void ResetPokerState ( )
-            {
-            if ( mUIGame4PlayerPokerGame != null )
-                {
-                mUIGame4PlayerPokerGame . oju ( ) ;
-                }
-
-            if ( mUIGame4PlayerPokerWatch != null )
-                {
-                mUIGame4PlayerPokerWatch . oju ( ) ;
-                }
-            }
-
-        public void ShowSitdownButton ( )
-            {
-            if ( mSitdownRootObj != null )
-                {
-                mSitdownRootObj . gameObject . SetActive ( true ) ;
-                if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . GetAccountBaseInfo ( ) . coin < RootForIxlaRio . Get ( ) . omh ( ) * 2 )
-                    {
-                    mSitdownButton . enabled = true ;
-                    }
-                else
-                    {
-                    mSitdownButton . enabled = true ;
-                    }
-                }
-            }
-        
-        public void ClearChipDisplay ( )
-            {
-            if ( mMode == vp.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    mUIGame4PlayerPokerGame . ojo ( ) ;
-                    }
-                }
-            else if ( mMode == vp.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    mUIGame4PlayerPokerWatch . ojo ( ) ;
-                    }
-                }
-            }
 
         public void ClearChipView ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . ojo ( ) ;
+                    mUIGame4PlayerPokerGame . ClearBet ( ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . ojo ( ) ;
+                    mUIGame4PlayerPokerWatch . ClearBet ( ) ;
                     }
                 }
             }
 
         public void SetFold ( )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
                     IsFold = true ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
                     IsFold = true ;
                     }
                 }
-            }
-
-        public void CheckAllin ( long first , long second , long third )
-            {
-            }
-        public void CheckAllinState ( long first , long second , long third )
-            {
             }
 
         public void StopSendCard ( )
@@ -1754,7 +1454,7 @@ namespace IxlaRio
             UIPointSendCardAnimation tCS = GetSendCardAnimation ( ) ;
             if ( tCS != null )
                 {
-                tCS . odd ( ) ;
+                tCS . StopSendCard ( ) ;
                 }
             }
         public void ShowSitdown ( )
@@ -1762,9 +1462,9 @@ namespace IxlaRio
             if ( mSitdownRootObj != null )
                 {
                 // Showing the sit-down root also re-enables its button, whatever the coin compared
-                // against twice omh() turns out to be.
+                // against twice GetBaseBet() turns out to be.
                 mSitdownRootObj . gameObject . SetActive ( true ) ;
-                if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . GetAccountBaseInfo ( ) . coin < RootForIxlaRio . Get ( ) . omh ( ) * 2 )
+                if ( LMMonoSingleton<LoginManager>.GetInstance ( ) . GetAccountBaseInfo ( ) . coin < RootForIxlaRio . Get ( ) . GetBaseBet ( ) * 2 )
                     {
                     mSitdownButton . enabled = true ;
                     }
@@ -1777,74 +1477,74 @@ namespace IxlaRio
 
         public void ShowChip ( long chip )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . oik ( chip , true ) ;
+                    mUIGame4PlayerPokerGame . SetChip ( chip , true ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oik ( chip , true ) ;
+                    mUIGame4PlayerPokerWatch . SetChip ( chip , true ) ;
                     }
                 }
             }
 
         public void ShowChipValue ( long chip )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . oik ( chip , true ) ;
+                    mUIGame4PlayerPokerGame . SetChip ( chip , true ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oik ( chip , true ) ;
+                    mUIGame4PlayerPokerWatch . SetChip ( chip , true ) ;
                     }
                 }
             }
 
         public void UpdateChip ( long chip , bool isAnim = false )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
                     // The view also gets mIsPlaying, so the same chip value may be displayed
                     // differently for a seat that is not in the hand.
-                    mUIGame4PlayerPokerGame . oin ( chip , mIsPlaying , isAnim ) ;
+                    mUIGame4PlayerPokerGame . UpdateChip ( chip , mIsPlaying , isAnim ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oin ( chip , mIsPlaying , isAnim ) ;
+                    mUIGame4PlayerPokerWatch . UpdateChip ( chip , mIsPlaying , isAnim ) ;
                     }
                 }
             }
 
         public void UpdateChipValue ( long chip , bool isAnim = false )
             {
-            if ( mMode == vp.enPlayerMode_Game )
+            if ( mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 if ( mUIGame4PlayerPokerGame != null )
                     {
-                    mUIGame4PlayerPokerGame . oin ( chip , mIsPlaying , isAnim ) ;
+                    mUIGame4PlayerPokerGame . UpdateChip ( chip , mIsPlaying , isAnim ) ;
                     }
                 }
-            else if ( mMode == vp.enPlayerMode_Watch )
+            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
                 {
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
-                    mUIGame4PlayerPokerWatch . oin ( chip , mIsPlaying , isAnim ) ;
+                    mUIGame4PlayerPokerWatch . UpdateChip ( chip , mIsPlaying , isAnim ) ;
                     }
                 }
             }
