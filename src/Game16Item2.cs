@@ -48,41 +48,6 @@ public class Game16Item2 : MonoBehaviour,ISelectGame
         }
     }
 
-    void InitUI()
-    {
-
-    }
-
-    private void OnClearBet()
-    {
-        for (int i = 0; i < toogleType.Length; i++)
-        {
-            toogleType[i].onClick.RemoveAllListeners();
-        }
-    }
-
-    /// <summary>
-    /// 接收赔率数据
-    /// </summary>
-    public float GetCurOdds()
-    {
-        return odds;
-    }
-
-
-    /// <summary>
-    /// 接收赔率数据
-    /// </summary>
-    public void OnCrapsStart(LotteryProto.oneRoom baseInfo)
-    {
-        // Slots and bet codes are not in the same order: slots 2 and 3 show codes 701 and 702, and
-        // slots 0 and 1 show codes 703 and 704. This matches the switch in ToogleShow.
-        WriteAllCoinData.writeOddsText(oddsT[2], UIGame40Root.GetInstance().GetOdds(701,9).odds);
-        WriteAllCoinData.writeOddsText(oddsT[3], UIGame40Root.GetInstance().GetOdds(702, 9).odds);
-        WriteAllCoinData.writeOddsText(oddsT[0], UIGame40Root.GetInstance().GetOdds(703, 9).odds);
-        WriteAllCoinData.writeOddsText(oddsT[1], UIGame40Root.GetInstance().GetOdds(704, 9).odds);
-    }
-
     void ToogleShow(int curtoogle)
     {
 
@@ -139,18 +104,11 @@ public class Game16Item2 : MonoBehaviour,ISelectGame
         }
     }
 
-    void OnSaveBet()
-    {
-        for (int i = 0; i < toogleType.Length; i++)
-        {
-            int typeThis = i;
-            toogleType[i].onClick.AddListener(delegate { ToogleShow(typeThis); });
-        }
-    }
     public void SetCurId(int index)
     {
         curItemId = index;
     }
+
     /// <summary>
     /// Clears the chips on the game screen, then the local highlight. odds is left at its last
     /// value.
@@ -159,23 +117,16 @@ public class Game16Item2 : MonoBehaviour,ISelectGame
     {
         UIGame40Root.GetInstance().ResetChips();
         betType = 0;
-        SetAllToDisable();
+        ClearBets();
     }
 
-    public void Reset(int index)
-    {
-        curItemId = index;
-    }
-
-    public void OnGoToBetSucc()
-    {
-        UIGame40Root.GetInstance().ResetChips();
-        betType = 0;
-        SetAllToDisable();
-    }
-
+    /// <summary>
+    /// 接收赔率数据
+    /// </summary>
     public void OnOpenResult(LotteryProto.oneRoom baseInfo)
     {
+        // Slots and bet codes are not in the same order: slots 2 and 3 show codes 701 and 702, and
+        // slots 0 and 1 show codes 703 and 704. This matches the switch in ToogleShow.
         WriteAllCoinData.writeOddsText(oddsT[2], UIGame40Root.GetInstance().GetOdds(701, 9).odds);
         WriteAllCoinData.writeOddsText(oddsT[3], UIGame40Root.GetInstance().GetOdds(702, 9).odds);
         WriteAllCoinData.writeOddsText(oddsT[0], UIGame40Root.GetInstance().GetOdds(703, 9).odds);
@@ -188,11 +139,6 @@ public class Game16Item2 : MonoBehaviour,ISelectGame
     }
 
     public int GetBetType()
-    {
-        return betType;
-    }
-
-    public int Type()
     {
         return betType;
     }
@@ -213,63 +159,5 @@ public class Game16Item2 : MonoBehaviour,ISelectGame
 
     private void Start()
     {
-    }
-
-    public void SetAllToDisable()
-    {
-        betType = 0;
-        if (curBtn != null)
-        {
-            curBtn.transform.Find("Image").gameObject.SetActive(false);
-            curBtn = null;
-            typeLast = -1;
-        }
-    }
-
-    void ToogleSelect(int curtoogle)
-    {
-        for (int i = 0; i < 4; i++)
-        {
-            if (curtoogle == i)
-            {
-                if (betType != 0 && curBtn == toogleType[curtoogle].gameObject)
-                {
-                    typeLast = -1;
-                    toogleType[curtoogle].transform.Find("Image").gameObject.SetActive(false);
-                    UIGame40Root.GetInstance().ResetChips();
-                    betType = 0;
-                    odds = 0;
-                }
-                else
-                {
-                    toogleType[curtoogle].transform.Find("Image").gameObject.SetActive(true);
-                    curBtn = toogleType[curtoogle].gameObject;
-                    odds = float.Parse(oddsT[curtoogle].text.Substring(0, oddsT[curtoogle].text.Length));
-                    UIGame40Root.GetInstance().ShowChips();
-                    UIGame40Root.GetInstance().SetCurrentBet(curItemId);
-                    UIGame40Root.GetInstance().upPanel();
-                    switch (curtoogle)
-                    {
-                        case 0:
-                            typeLast = 3;
-                            break;
-                        case 1:
-                            typeLast = 4;
-                            break;
-                        case 2:
-                            typeLast = 1;
-                            break;
-                        case 3:
-                            typeLast = 2;
-                            break;
-                    }
-                    betType = 700 + typeLast;
-                }
-            }
-            else
-            {
-                toogleType[i].transform.Find("Image").gameObject.SetActive(false);
-            }
-        }
     }
 }

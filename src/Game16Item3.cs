@@ -26,15 +26,6 @@ public class Game16Item3 : MonoBehaviour,ISelectGame
         return betType;
     }
 
-    void OnSaveBet()
-    {
-        for (int i = 0; i < toogleType.Length; i++)
-        {
-            int typeThis = i;
-            toogleType[i].onClick.AddListener(delegate { ToogleShow(typeThis); });
-        }
-    }
-
     private void OnEnable()
     {
         // Adds one click handler per button each time the panel is enabled. OnDisable removes
@@ -46,45 +37,12 @@ public class Game16Item3 : MonoBehaviour,ISelectGame
         }
     }
 
-    private void OnClearBet()
-    {
-        for (int i = 0; i < toogleType.Length; i++)
-        {
-            toogleType[i].onClick.RemoveAllListeners();
-        }
-    }
-
-    /// <summary>
-    /// 接收赔率数据
-    /// </summary>
-    public float GetCurOdds()
-    {
-        return odds;
-    }
-
-    /// <summary>
-    /// 接收赔率数据
-    /// </summary>
-    public void OnCrapsStart(LotteryProto.oneRoom baseInfo)
-    {
-        // This local int hides the float field odds; the field is not changed here.
-        int odds = UIGame40Root.GetInstance().GetOdds(601, 8).odds;
-        WriteAllCoinData.writeOddsText(oddsT[0], odds);
-        odds = UIGame40Root.GetInstance().GetOdds(602, 8).odds;
-        WriteAllCoinData.writeOddsText(oddsT[1], odds);
-    }
-
-    public void Reset(int index)
-    {
-        curItemId = index;
-    }
-
 
     public void ClearPie()
     {
         UIGame40Root.GetInstance().ResetChips();
         betType = 0;
-        SetAllToDisable();
+        ClearBets();
     }
 
     public void ClearBets()
@@ -97,11 +55,6 @@ public class Game16Item3 : MonoBehaviour,ISelectGame
             curBtn.transform.Find("Image").gameObject.SetActive(false);
             curBtn = null;
         }
-    }
-
-    void InitUI()
-    {
-
     }
 
     private int typeLast = -1;
@@ -157,76 +110,24 @@ public class Game16Item3 : MonoBehaviour,ISelectGame
         curItemId = id;
     }
 
-    public void OnGoToBetSucc()
-    {
-        UIGame40Root.GetInstance().ResetChips();
-        betType = 0;
-        SetAllToDisable();
-    }
-
     public float GetOdds()
     {
         return odds;
     }
 
+    /// <summary>
+    /// 接收赔率数据
+    /// </summary>
     public void OnOpenResult(LotteryProto.oneRoom baseInfo)
     {
+        // This local int hides the float field odds; the field is not changed here.
         int odds = UIGame40Root.GetInstance().GetOdds(601, 8).odds;
         WriteAllCoinData.writeOddsText(oddsT[0], odds);
         odds = UIGame40Root.GetInstance().GetOdds(602, 8).odds;
         WriteAllCoinData.writeOddsText(oddsT[1], odds);
     }
 
-    public int GetId()
-    {
-        return betType;
-    }
-
     private void Start()
     {
-    }
-
-    public void SetAllToDisable()
-    {
-        betType = 0;
-        typeLast = -1;
-        if (curBtn != null)
-        {
-            curBtn.transform.Find("Image").gameObject.SetActive(false);
-            curBtn = null;
-        }
-    }
-
-    void ToogleSelect(int curtoogle)
-    {
-        for (int i = 0; i < 2; i++)
-        {
-            if (curtoogle == i)
-            {
-                if (typeLast == curtoogle)
-                {
-                    typeLast = -1;
-                    toogleType[curtoogle].transform.Find("Image").gameObject.SetActive(false);
-                    UIGame40Root.GetInstance().ResetChips();
-                    betType = 0;
-                    odds = 0;
-                }
-                else
-                {
-                    typeLast = curtoogle;
-                    toogleType[curtoogle].transform.Find("Image").gameObject.SetActive(true);
-                    curBtn = toogleType[curtoogle].gameObject;
-                    betType = 601 + typeLast;
-                    odds = float.Parse(oddsT[curtoogle].text.Substring(0, oddsT[curtoogle].text.Length));
-                    UIGame40Root.GetInstance().ShowChips();
-                    UIGame40Root.GetInstance().SetCurrentBet(curItemId);
-                    UIGame40Root.GetInstance().upPanel();
-                }
-            }
-            else
-            {
-                toogleType[i].transform.Find("Image").gameObject.SetActive(false);
-            }
-        }
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 
 /// <summary>
-/// Two-outcome panel whose bet codes depend on the itemId given in OnCrapsStart. Each itemId owns a
+/// Two-outcome panel whose bet codes depend on the itemId given in ShowItemOdds. Each itemId owns a
 /// pair of codes.
 /// </summary>
 public class Game16Item4 : MonoBehaviour, ISelectGame
@@ -22,8 +22,7 @@ public class Game16Item4 : MonoBehaviour, ISelectGame
     private int betType;
 
     /// <summary>
-    /// Set only by OnCrapsStart and OnCrapsStart1. Until one of them runs it is 0, so codes fall
-    /// back to 901 and 902.
+    /// Set only by ShowItemOdds. Until it runs it is 0, so codes fall back to 901 and 902.
     /// </summary>
     private int itemId;
 
@@ -41,6 +40,8 @@ public class Game16Item4 : MonoBehaviour, ISelectGame
     public void ClearBets()
     {
         betType = 0;
+        // typeLast is reset only inside this check. If curBtn is already null, the stored slot
+        // index stays as it was.
         if (curBtn != null)
         {
             curBtn.transform.Find("Image").gameObject.SetActive(false);
@@ -64,27 +65,6 @@ public class Game16Item4 : MonoBehaviour, ISelectGame
             toogleType[i].onClick.RemoveAllListeners();
         }
     }
-    private void OnClearBet()
-    {
-        for (int i = 0; i < toogleType.Length; i++)
-        {
-            toogleType[i].onClick.RemoveAllListeners();
-        }
-    }
-
-
-    /// <summary>
-    /// 接收赔率数据
-    /// </summary>
-    public float GetCurOdds()
-    {
-        return odds;
-    }
-
-    public int GetSaveBetType()
-    {
-        return betType;
-    }
 
     private void Start()
     {
@@ -96,7 +76,7 @@ public class Game16Item4 : MonoBehaviour, ISelectGame
     /// </summary>
     /// <param name="itemOdds"></param>
     /// <param name="itemId"></param>
-    public void OnCrapsStart(List<LotteryProto.roomOdds> itemOdds,int itemId)
+    public void ShowItemOdds(List<LotteryProto.roomOdds> itemOdds,int itemId)
     {
         this.itemId = itemId;
         // Each itemId takes two consecutive codes. For example, itemId 3 reads codes 907 and 908
@@ -105,11 +85,6 @@ public class Game16Item4 : MonoBehaviour, ISelectGame
         WriteAllCoinData.writeOddsText(oddsT[0], odds);
         odds = UIGame40Root.GetInstance().GetOdds(itemId * 2 + 902, 11).odds;
         WriteAllCoinData.writeOddsText(oddsT[1], odds);
-    }
-
-    void InitUI()
-    {
-
     }
 
     private int typeLast = -1;
@@ -136,7 +111,7 @@ public class Game16Item4 : MonoBehaviour, ISelectGame
                     typeLast = curtoogle;
                     toogleType[curtoogle].transform.Find("Image").gameObject.SetActive(true);
                     curBtn = toogleType[curtoogle].gameObject;
-                    // Must use the same formula as OnCrapsStart, or the placed code would not
+                    // Must use the same formula as ShowItemOdds, or the placed code would not
                     // match the odds shown. For example, itemId 3 and slot 1 give 6 + 902 = 908.
                     betType = itemId * 2 + (901 + typeLast);
                     // The whole label text is parsed as a float. It throws on empty or non-numeric
@@ -154,43 +129,9 @@ public class Game16Item4 : MonoBehaviour, ISelectGame
         }
     }
 
-    void OnSaveBet()
-    {
-        for (int i = 0; i < toogleType.Length; i++)
-        {
-            int typeThis = i;
-            toogleType[i].onClick.AddListener(delegate { ToogleShow(typeThis); });
-        }
-    }
-
-    /// <summary>
-    /// Same as OnCrapsStart: stores itemId and refreshes both odds labels.
-    /// </summary>
-    public void OnCrapsStart1(List<LotteryProto.roomOdds> itemOdds, int itemId)
-    {
-        this.itemId = itemId;
-        int odds = UIGame40Root.GetInstance().GetOdds(itemId * 2 + 901, 11).odds;
-        WriteAllCoinData.writeOddsText(oddsT[0], odds);
-        odds = UIGame40Root.GetInstance().GetOdds(itemId * 2 + 902, 11).odds;
-        WriteAllCoinData.writeOddsText(oddsT[1], odds);
-    }
-
-    public void SetAllToDisable()
-    {
-        betType = 0;
-        // typeLast is reset only inside this check. If curBtn is already null, the stored slot
-        // index stays as it was.
-        if (curBtn != null)
-        {
-            curBtn.transform.Find("Image").gameObject.SetActive(false);
-            curBtn = null;
-            typeLast = -1;
-        }
-    }
-
     public void OnOpenResult(LotteryProto.oneRoom baseInfo)
     {
-        OnCrapsStart(new List<LotteryProto.roomOdds>(baseInfo.odds), curItemId);
+        ShowItemOdds(new List<LotteryProto.roomOdds>(baseInfo.odds), curItemId);
     }
 
     /// <summary>
@@ -200,18 +141,6 @@ public class Game16Item4 : MonoBehaviour, ISelectGame
     public void SetCurId(int index)
     {
         curItemId = index;
-    }
-
-    public void Reset(int index)
-    {
-        curItemId = index;
-    }
-
-    public void OnGoToBetSucc()
-    {
-        UIGame40Root.GetInstance().ResetChips();
-        betType = 0;
-        ClearBets();
     }
 
     public float GetOdds()
@@ -227,39 +156,6 @@ public class Game16Item4 : MonoBehaviour, ISelectGame
     public void OnGoToBetSucc(LotteryProto.oneRoom idInfo)
     {
         
-    }
-
-    void ToogleSelect(int curtoogle)
-    {
-        for (int i = 0; i < 2; i++)
-        {
-            if (curtoogle == i)
-            {
-                if (typeLast == curtoogle)
-                {
-                    typeLast = -1;
-                    toogleType[curtoogle].transform.Find("Image").gameObject.SetActive(false);
-                    betType = 0;
-                    odds = 0;
-                    UIGame40Root.GetInstance().ResetChips();
-                }
-                else
-                {
-                    typeLast = curtoogle;
-                    toogleType[curtoogle].transform.Find("Image").gameObject.SetActive(true);
-                    curBtn = toogleType[curtoogle].gameObject;
-                    betType = itemId * 2 + (901 + typeLast);
-                    odds = float.Parse(oddsT[curtoogle].text.Substring(0, oddsT[curtoogle].text.Length));
-                    UIGame40Root.GetInstance().ShowChips();
-                    UIGame40Root.GetInstance().SetCurrentBet(curItemId);
-                    UIGame40Root.GetInstance().upPanel();
-                }
-            }
-            else
-            {
-                toogleType[i].transform.Find("Image").gameObject.SetActive(false);
-            }
-        }
     }
 
 }

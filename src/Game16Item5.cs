@@ -21,7 +21,7 @@ public class Game16Item5 : MonoBehaviour, ISelectGame
     private int betType;
 
     /// <summary>
-    /// Defaults to 0 until OnCrapsStart or OnCrapsStart1 runs, which gives codes 1001 to 1003.
+    /// Defaults to 0 until ShowItemOdds runs, which gives codes 1001 to 1003.
     /// </summary>
     private int itemId;
 
@@ -34,6 +34,8 @@ public class Game16Item5 : MonoBehaviour, ISelectGame
 	public void ClearBets()
     {
         betType = 0;
+        // typeLast is cleared only when a button was highlighted. The field odds keeps its last
+        // value.
         if (curBtn != null)
         {
             curBtn.transform.Find("Image").gameObject.SetActive(false);
@@ -44,17 +46,7 @@ public class Game16Item5 : MonoBehaviour, ISelectGame
 
     public void OnOpenResult(LotteryProto.oneRoom baseInfo)
     {
-        OnCrapsStart(new List<LotteryProto.roomOdds>(baseInfo.odds), curItemId);
-    }
-
-    public void Reset(int index)
-    {
-        curItemId = index;
-    }
-
-    public int GetSaveBetType()
-    {
-        return betType;
+        ShowItemOdds(new List<LotteryProto.roomOdds>(baseInfo.odds), curItemId);
     }
 
     private void OnDisable()
@@ -89,7 +81,7 @@ public class Game16Item5 : MonoBehaviour, ISelectGame
                     typeLast = curtoogle;
                     toogleType[curtoogle].transform.Find("Image").gameObject.SetActive(true);
                     curBtn = toogleType[curtoogle].gameObject;
-                    // Uses the same stride of 3 as OnCrapsStart. For example, itemId 2 and slot 2
+                    // Uses the same stride of 3 as ShowItemOdds. For example, itemId 2 and slot 2
                     // give 6 + 1003 = 1009.
                     betType = itemId * 3 + (1001 + typeLast);
                     // Parses the full label text. A non-numeric or empty label throws before the
@@ -107,24 +99,11 @@ public class Game16Item5 : MonoBehaviour, ISelectGame
         }
     }
 
-    private void InitUI()
-    {
-        
-    }
-
     public void ClearPie()
     {
         UIGame40Root.GetInstance().ResetChips();
         betType = 0;
-        SetAllToDisable();
-    }
-
-    /// <summary>
-    /// 接收赔率数据
-    /// </summary>
-    public float GetCurOdds()
-    {
-        return odds;
+        ClearBets();
     }
 
     public int GetBetType()
@@ -137,7 +116,7 @@ public class Game16Item5 : MonoBehaviour, ISelectGame
     /// </summary>
     /// <param name="itemOdds"></param>
     /// <param name="itemId"></param>
-    public void OnCrapsStart(List<LotteryProto.roomOdds> itemOdds, int itemId)
+    public void ShowItemOdds(List<LotteryProto.roomOdds> itemOdds, int itemId)
     {
         this.itemId = itemId;
         // For example, itemId 2 reads codes 1007, 1008 and 1009 from group 12 into slots 0, 1 and
@@ -160,37 +139,9 @@ public class Game16Item5 : MonoBehaviour, ISelectGame
         }
     }
 
-    void OnSaveBet()
-    {
-        for (int i = 0; i < toogleType.Length; i++)
-        {
-            int typeThis = i;
-            toogleType[i].onClick.AddListener(delegate { ToogleShow(typeThis); });
-        }
-    }
-
-    public void OnCrapsStart1(List<LotteryProto.roomOdds> itemOdds, int itemId)
-    {
-        this.itemId = itemId;
-        int odds = UIGame40Root.GetInstance().GetOdds(itemId * 3 + 1001, 12).odds;
-        WriteAllCoinData.writeOddsText(oddsT[0], odds);
-        odds = UIGame40Root.GetInstance().GetOdds(itemId * 3 + 1002, 12).odds;
-        WriteAllCoinData.writeOddsText(oddsT[1], odds);
-        odds = UIGame40Root.GetInstance().GetOdds(itemId * 3 + 1003, 12).odds;
-        WriteAllCoinData.writeOddsText(oddsT[2], odds);
-    }
-
     public void OnGoToBetSucc(LotteryProto.oneRoom idInfo)
     {
 
-    }
-
-    private void OnClearBet()
-    {
-        for (int i = 0; i < toogleType.Length; i++)
-        {
-            toogleType[i].onClick.RemoveAllListeners();
-        }
     }
 
     /// <summary>
@@ -202,61 +153,8 @@ public class Game16Item5 : MonoBehaviour, ISelectGame
         curItemId = index;
     }
 
-    public void OnGoToBetSucc()
-    {
-        UIGame40Root.GetInstance().ResetChips();
-        betType = 0;
-        SetAllToDisable();
-    }
-
     public float GetOdds()
     {
         return odds;
-    }
-
-    public void SetAllToDisable()
-    {
-        betType = 0;
-        // typeLast is cleared only when a button was highlighted. The field odds keeps its last
-        // value.
-        if (curBtn != null)
-        {
-            curBtn.transform.Find("Image").gameObject.SetActive(false);
-            curBtn = null;
-            typeLast = -1;
-        }
-    }
-
-    void ToogleSelect(int curtoogle)
-    {
-        for (int i = 0; i < 3; i++)
-        {
-            if (curtoogle == i)
-            {
-                if (typeLast == curtoogle)
-                {
-                    typeLast = -1;
-                    toogleType[curtoogle].transform.Find("Image").gameObject.SetActive(false);
-                    betType = 0;
-                    odds = 0;
-                    UIGame40Root.GetInstance().ResetChips();
-                }
-                else
-                {
-                    typeLast = curtoogle;
-                    toogleType[curtoogle].transform.Find("Image").gameObject.SetActive(true);
-                    curBtn = toogleType[curtoogle].gameObject;
-                    betType = itemId * 3 + (1001 + typeLast);
-                    odds = float.Parse(oddsT[curtoogle].text.Substring(0, oddsT[curtoogle].text.Length));
-                    UIGame40Root.GetInstance().ShowChips();
-                    UIGame40Root.GetInstance().SetCurrentBet(curItemId);
-                    UIGame40Root.GetInstance().upPanel();
-                }
-            }
-            else
-            {
-                toogleType[i].transform.Find("Image").gameObject.SetActive(false);
-            }
-        }
     }
 }
