@@ -100,22 +100,22 @@ namespace Game17
         /// <summary>
         /// 將比倍按鈕可見或隱藏
         /// </summary>
-        /// <param name="a"></param>
-        internal void SetBetBtnVisible(bool a)
+        /// <param name="isVisible"></param>
+        internal void SetBetBtnVisible(bool isVisible)
         {
             // When the root says this is not a ratio game, the gamble button is forced hidden no
             // matter what the caller asked for; a missing root leaves the caller's value
             // unchanged.
             if (UIGame17Root.Get() != null && !UIGame17Root.Get().isRatioGame)
-                a = false;
+                isVisible = false;
             if (m_GambleButton != null)
-                m_GambleButton.gameObject.SetActive(a);
+                m_GambleButton.gameObject.SetActive(isVisible);
         }
 
         /// <summary>
         /// 更改轉軸按鈕狀態
         /// </summary>
-        private void SetSpainBtn(bool isAnim, int autoIndex, bool fUseAnim)
+        private void SetSpinButton(bool isAnim, int autoIndex, bool fUseAnim)
         {
             try
             {
@@ -203,33 +203,12 @@ namespace Game17
         }
 
         /// <summary>
-        /// 顯示刷新按鈕
-        /// </summary>
-        /// <param name="isBtnShow"></param>
-        internal void setBankButtonVisble(bool isBtnShow)
-        {
-            if (m_BankButton != null)
-                m_BankButton.gameObject.SetActive(isBtnShow);
-            if (m_RefreshButton != null)
-                m_RefreshButton.gameObject.SetActive(isBtnShow);
-        }
-
-        /// <summary>
         /// onClick 下注選單選擇
         /// </summary>
         /// <param name="index"></param>
-        private void onClickSelectPostleBet(int index)
+        private void onClickSelectMenuBet(int index)
         {
             UIGame17Root.Get().setCurBetStateFromLocal(index);
-        }
-
-        /// <summary>
-        /// 押注選單隱藏
-        /// </summary>
-        internal void onlyCloseBetRoot()
-        {
-            if (m_BetRootGo != null)
-                m_BetRootGo.SetActive(false);
         }
 
         /// <summary>
@@ -311,16 +290,6 @@ namespace Game17
         }
 
         /// <summary>
-        /// 押注選單顯示物件
-        /// </summary>
-        /// <param name="a"></param>
-        internal void setBetRootVisble(bool a)
-        {
-            if (m_BetMenuButton != null)
-                m_BetMenuButton.gameObject.SetActive(a);
-        }
-
-        /// <summary>
         /// onClick 開啟機率列表
         /// </summary>
         private void OnClickMachineBank()
@@ -399,14 +368,6 @@ namespace Game17
         }
 
         /// <summary>
-        /// 押注按鈕可按
-        /// </summary>
-        internal void SetStepEnable()
-        {
-            SetStepMoreOrLess(true);
-        }
-
-        /// <summary>
         /// onClick 押注加金額
         /// </summary>
         private void OnClickIncreaseBet()
@@ -435,23 +396,6 @@ namespace Game17
             {
                 LMMonoSingleton<SoundManager>.GetInstance().MuteEff();
                 SetMuteButtonTextureVisble(false);
-            }
-        }
-
-        /// <summary>
-        /// 替換聲音按鈕的圖片
-        /// </summary>
-        /// <param name="isSoundOn"></param>
-        internal void SetMuteButtonText(bool isSoundOn)
-        {
-            try
-            {
-                m_MusicButton.transform.GetChild(0).GetComponent<Image>().enabled = !isSoundOn;
-                m_MusicButton.transform.GetChild(1).GetComponent<Image>().enabled = isSoundOn;
-            }
-            catch (System.Exception e)
-            {
-                Debug.LogError("change mute button image error ." + e.Message);
             }
         }
 
@@ -575,7 +519,7 @@ namespace Game17
                 }
                 else
                 {
-                    button.onClick.AddListener(() => onClickSelectPostleBet(index));
+                    button.onClick.AddListener(() => onClickSelectMenuBet(index));
                     // The label shows the bet divided by ten; for example 25 is shown as "2.5" and
                     // 100 as "10".
                     button.GetComponentInChildren<Text>().text = (bets[i] / 10f).ToString();
@@ -592,25 +536,6 @@ namespace Game17
         internal void SetSpinBtnStateNormal()
         {
             if (m_SpinButton != null)//改轉軸按鈕的狀態
-            {
-                try
-                {
-                    m_SpinButton.transform.Find("image_mask").gameObject.SetActive(false);
-                    m_SpinButton.interactable = true;
-                }
-                catch (System.Exception e)
-                {
-                    Debug.Log("spin button gray error !!!" + e.Message);
-                }
-            }
-        }
-
-        /// <summary>
-        /// 轉軸按鈕正常可按
-        /// </summary>
-        internal void SetSpinButtonNormal()
-        {
-            if (m_SpinButton != null)
             {
                 try
                 {
@@ -673,11 +598,11 @@ namespace Game17
         /// <summary>
         /// 押注UI顯示
         /// </summary>
-        /// <param name="a"></param>
-        internal void SetBetMenuRootActive(bool a)
+        /// <param name="isActive"></param>
+        internal void SetBetMenuRootActive(bool isActive)
         {
             if (m_BetMenuButton != null)
-                m_BetMenuButton.gameObject.SetActive(a);
+                m_BetMenuButton.gameObject.SetActive(isActive);
         }
 
         /// <summary>
@@ -687,95 +612,6 @@ namespace Game17
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK));
             UIGame17Root.Get().stopAutoStart();
-        }
-
-        /// <summary>
-        /// 隱藏比倍按鈕
-        /// </summary>
-        /// <param name="a"></param>
-        internal void setBetButtonVisble(bool a)
-        {
-            // Same ratio-game rule as SetBetBtnVisible: outside ratio games the gamble button
-            // stays hidden.
-            if (UIGame17Root.Get() != null && !UIGame17Root.Get().isRatioGame)
-                a = false;
-            if (m_GambleButton != null)
-                m_GambleButton.gameObject.SetActive(a);
-        }
-
-        /// <summary>
-        /// 初始化
-        /// </summary>
-        internal void InitOnClick()
-        {
-            // Same setup as MyStart; calling both, or either one twice, adds every handler more
-            // than once.
-            if (m_BetRootGo != null)
-                m_BetRootGo.SetActive(false);
-
-            if (m_MusicButton != null)
-            {
-                SetMuteButtonTextureVisble(!LMMonoSingleton<SoundManager>.GetInstance().CheckEffIsMute());
-                m_MusicButton.onClick.AddListener(OnClickMute);
-            }
-
-            if (m_BankButton != null)
-            {
-                m_BankButton.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().CheckMeIsAdmin());
-                m_BankButton.gameObject.SetActive(!LMMonoSingleton<LoginManager>.GetInstance().CheckMeIsGuest());
-                m_BankButton.onClick.AddListener(this.OnClickMachineBank);
-            }
-
-            if (m_RefreshButton != null)
-                m_RefreshButton.onClick.AddListener(OpRefreshWalletButton);
-
-            if (m_LeaveButton != null)
-                m_LeaveButton.onClick.AddListener(this.onClickLeave);
-
-            if (m_GambleButton != null)
-                m_GambleButton.onClick.AddListener(this.onClickGamble);
-
-            if (m_BetAddButton != null)
-                m_BetAddButton.onClick.AddListener(this.OnClickIncreaseBet);
-
-            if (m_BetCutButton != null)
-                m_BetCutButton.onClick.AddListener(this.OnClickLowerBet);
-
-            if (m_BetMenuButton != null)
-                m_BetMenuButton.onClick.AddListener(this.onClickShowBetMenu);
-
-            if (m_SpinButton != null)
-                m_SpinButton.onClick.AddListener(this.onClickSpin);
-
-            if (m_FreeGameButton != null)
-                m_FreeGameButton.onClick.AddListener(this.onClickFreeGame);
-
-            if (m_AutoButton != null)
-                m_AutoButton.onClick.AddListener(this.onClickAuto);
-
-            if (m_Auto50Button != null)
-                m_Auto50Button.onClick.AddListener(this.onClickAuto50);
-
-            if (m_Auto100Button != null)
-                m_Auto100Button.onClick.AddListener(this.onClickAuto100);
-
-            if (m_Auto200Button != null)
-                m_Auto200Button.onClick.AddListener(this.onClickAuto200);
-
-            if (m_Auto500Button != null)
-                m_Auto500Button.onClick.AddListener(this.onClickAuto500);
-
-            if (m_AutoStartButton != null)
-                m_AutoStartButton.onClick.AddListener(this.onClickStartAuto);
-
-            if (m_AutoStopButton != null)
-                m_AutoStopButton.onClick.AddListener(this.onClickStopAuto);
-
-            if (m_RuleOpenButton != null)
-                m_RuleOpenButton.onClick.AddListener(this.onClickOpenRule);
-
-            if (m_SpecialForSkipAniButton != null)
-                m_SpecialForSkipAniButton.onClick.AddListener(this.onClickSpecialForSkipAniButton);
         }
 
         /// <summary>
@@ -797,14 +633,6 @@ namespace Game17
                     m_AutoRootGo.SetActive(true);
                 }
             }
-        }
-
-        /// <summary>
-        /// 押注按鈕不可按
-        /// </summary>
-        internal void SetStepDisable()
-        {
-            SetStepMoreOrLess(false);
         }
 
         /// <summary>
@@ -879,79 +707,11 @@ namespace Game17
         /// <param name="isAnim"></param>
         /// <param name="autoIndex"></param>
         /// <param name="fUseAnim"></param>
-        internal void setSpainBtn(bool isAnim, int autoIndex, bool fUseAnim)
+        internal void SetSpinAndAutoButtons(bool isAnim, int autoIndex, bool fUseAnim)
         {
             // The spin button state is set first, then the auto controls and their labels.
-            SetSpainBtn(isAnim, autoIndex, fUseAnim);
+            SetSpinButton(isAnim, autoIndex, fUseAnim);
             SetBasicButtonVisble(isAnim, autoIndex);
-        }
-
-        /// <summary>
-        /// 切換左下角選單
-        /// </summary>
-        /// <param name="isNowDisable">強行關閉</param>
-        internal void switchAutoRoot(bool isNowDisable = false)
-        {
-            if (m_AutoRootGo != null)
-            {
-                if (m_AutoRootGo.activeSelf || isNowDisable)
-                {
-                    m_AutoRootGo.SetActive(false);
-                }
-                else
-                {
-                    m_AutoRootGo.SetActive(true);
-                }
-            }
-        }
-
-        /// <summary>
-        /// 轉軸按紐與自動按鈕改變
-        /// </summary>
-        /// <param name="isAnim"></param>
-        /// <param name="autoNum"></param>
-        /// <param name="fUseAnim"></param>
-        internal void switchSpainBtn(bool isAnim, int autoNum, bool fUseAnim)
-        {
-            SetSpainBtn(isAnim, autoNum, fUseAnim);
-            SetBasicButtonVisble(isAnim, autoNum);
-        }
-
-        /// <summary>
-        /// 建立押注選單按鈕
-        /// </summary>
-        /// <param name="bets"></param>
-        internal void CreateBetMenu(int[] bets)
-        {
-            ClearBetMenuButton();
-            if (bets == null || bets.Length == 0)
-                return;
-
-            if (m_BetMenuButtonPrefab == null)
-                return;
-
-            _BetMenuButtons = new Button[bets.Length];
-            for (int i = bets.Length - 1; i >= 0; i--)
-            {
-                int index = i;
-                GameObject go = Instantiate(m_BetMenuButtonPrefab, m_BetMenuRoot.transform);
-                go.name = i.ToString();
-                go.SetActive(true);
-                go.transform.localScale = Vector3.one;
-                go.transform.SetSiblingIndex(bets.Length - i);
-
-                Button button = go.GetComponent<Button>();
-                if (button == null)
-                {
-                    Destroy(go);
-                }
-                else
-                {
-                    button.onClick.AddListener(() => onClickSelectPostleBet(index));
-                    button.GetComponentInChildren<Text>().text = (bets[i] / 10f).ToString();
-                    _BetMenuButtons[i] = button;
-                }
-            }
         }
 
         /// <summary>
@@ -996,25 +756,6 @@ namespace Game17
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK));
             // The auto button only opens or closes the round menu; it does not start play.
             switchLeftButton();
-        }
-
-        /// <summary>
-        /// 轉軸按鈕變成等待中
-        /// </summary>
-        internal void SetSpinButtonGray()
-        {
-            if (m_SpinButton != null)
-            {
-                try
-                {
-                    m_SpinButton.transform.Find("image_mask").gameObject.SetActive(true);
-                    m_SpinButton.interactable = false;
-                }
-                catch (System.Exception e)
-                {
-                    Debug.Log("spin button gray error !!!" + e.Message);
-                }
-            }
         }
 
         /// <summary>

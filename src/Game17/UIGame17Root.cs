@@ -158,7 +158,7 @@ namespace Game17
         /// <summary>The spin button waits while auto rounds play, counting them; the bet steps only between rounds.</summary>
         private void ShowRound()
         {
-            m_Button.setSpainBtn(autoRunning, autoCount, autoRunning && spinning);
+            m_Button.SetSpinAndAutoButtons(autoRunning, autoCount, autoRunning && spinning);
             if (canStartSpin())
             {
                 m_Button.EnableStep();
@@ -201,7 +201,7 @@ namespace Game17
         {
             betIndex = index;
             ShowBet();
-            m_Button.onlyCloseBetRoot();
+            m_Button.closeBetRoot();
         }
 
         /// <summary>Steps the bet up (+1) or down (-1) within the room's bets.</summary>
