@@ -12,17 +12,17 @@ public class UGUIGame30LocText : MonoBehaviour
 
 	public void UpdateText()
 	{
-		string color = string.Empty;
+		string text = string.Empty;
 		// A positive locID takes priority over locType; zero or negative falls back to the enum
 		// set in the inspector.
 		if (locID > 0)
-			color = LMMonoSingleton<LocManager>.GetInstance().GetText((KEY)locID);
+			text = LMMonoSingleton<LocManager>.GetInstance().GetText((KEY)locID);
 		else
-			color = LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
+			text = LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
 
 		// A null or empty lookup clears the label instead of leaving old text.
-		if (color != null && color.Length > 0)
-			GetComponent<Text>().text = color.Replace("<br>", "\n"); 
+		if (text != null && text.Length > 0)
+			GetComponent<Text>().text = text.Replace("<br>", "\n"); 
 		else
 			GetComponent<Text>().text = string.Empty;
 	}
@@ -41,49 +41,12 @@ public class UGUIGame30LocText : MonoBehaviour
 		UpdateText();
 	}
 
-	/// <summary>
-	/// Same lookup as UpdateText.
-	/// </summary>
-	public void UpdateConfig()
-    {
-        string color = string.Empty;
-        if (locID > 0)
-        {
-            color = LMMonoSingleton<LocManager>.GetInstance().GetText((KEY)locID);
-
-        }
-        else
-        {
-            color = LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
-        }
-        if (color != null && color.Length > 0)
-        {
-            GetComponent<Text>().text = color.Replace("<br>", "\n");
-        }
-        else
-        {
-            GetComponent<Text>().text = string.Empty;
-        }
-    }
-
     private void Start()
     {
         UpdateText();
     }
 
     public void UpdateLoc(KEY id)
-    {
-        locID = (int)id;
-        UpdateText();
-    }
-
-    public void registerLoc(int id)
-    {
-        locID = id;
-        UpdateText();
-    }
-
-    public void registerLoc(KEY id)
     {
         locID = (int)id;
         UpdateText();

@@ -14,7 +14,7 @@ namespace Game17
             set
             {
                 // Shown right-aligned with hidden leading places before the string is stored.
-                SetValueNoAniSkip(value);
+                SetValueRightAligned(value);
                 _text = value;
             }
         }
@@ -48,18 +48,6 @@ namespace Game17
             string strNum = value.ToString();
             SetValue(strNum);
         }
-        public void SetIngUpdateValue(long value)
-        {
-            if (m_TextImgChilds == null || m_TextImageSpts == null)
-                return;
-
-            if (value < 0)
-                return;
-
-            string strNum = value.ToString();
-            SetValue(strNum);
-        }
-
         public void SetValue(string value)
         {
             if (m_TextImgChilds == null || m_TextImageSpts == null)
@@ -87,7 +75,7 @@ namespace Game17
             }
         }
 
-        public void SetValueNoAniSkip(string value)
+        public void SetValueRightAligned(string value)
         {
             if (m_TextImgChilds == null || m_TextImageSpts == null)
                 return;

@@ -102,8 +102,8 @@ namespace Game17 {
 			// Killing the tweens and nulling the list also ends the recursive chain, because
 			// setNewTargetHintImgText returns early on a null list.
 			if (this._countJumpTweenLst != null) {
-				foreach (var _div in this._countJumpTweenLst) {
-					_div.Kill();
+				foreach (var _tween in this._countJumpTweenLst) {
+					_tween.Kill();
 				}
 				this._countJumpTweenLst = null;
 			}
@@ -156,21 +156,21 @@ namespace Game17 {
 				return;
 			}
 			int _curNum = 0;
-			int _fenMuZhi = 7777777;
+			int _jumpRange = 7777777;
 			int.TryParse(target.text, out _curNum);
-			int _zeroOrFuNeed = 0;
-			int _jumpNum = UnityEngine.Random.Range(1, _fenMuZhi);
+			int _jumpSign = 0;
+			int _jumpNum = UnityEngine.Random.Range(1, _jumpRange);
 			float _animTime = UnityEngine.Random.Range(0f, 1f);
 			// When more than 7777777 away, the jump always heads toward the target; e.g. current
 			// 0, target 53214795 gives a positive jump.
-			if (Mathf.Abs(_curNum-targetNum)> _fenMuZhi) {
+			if (Mathf.Abs(_curNum-targetNum)> _jumpRange) {
 				_jumpNum *= _curNum - targetNum > 0 ? -1 : 1;
 			} else {
 				// Range(-3, 7) yields -3..6, so the sign is +1 for 7 of 10 values and -1 for 3,
 				// drifting upward near the target.
-				_zeroOrFuNeed = UnityEngine.Random.Range(-3, 7);
-				_zeroOrFuNeed = _zeroOrFuNeed >= 0 ? 1 : -1;
-				_jumpNum *= _zeroOrFuNeed;
+				_jumpSign = UnityEngine.Random.Range(-3, 7);
+				_jumpSign = _jumpSign >= 0 ? 1 : -1;
+				_jumpNum *= _jumpSign;
 			}
 			int _willTargetNum = _curNum + _jumpNum;
 			Tween _curTween = null;
