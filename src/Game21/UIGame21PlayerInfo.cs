@@ -32,7 +32,7 @@ namespace Game21
         private string _curIcon = string.Empty;
         /// <summary>
         /// Server balance is only cached here. It replaces the local count only when
-        /// SyncChipsFromServer or ApplyServerChips is called.
+        /// SyncChipsFromServer is called.
         /// </summary>
         private long _curChipsCountFromServer;
         /// <summary>
@@ -67,11 +67,10 @@ namespace Game21
         internal void SetHeadIcon(string icon)
         {
             int num = 0;
-            string iconText = icon;
             // A null or empty icon maps to avatar 0. Any other non-numeric text makes int.Parse
             // throw.
-            if (iconText == null || (iconText != null && iconText.Length == 0)) num = 0;
-            else num = int.Parse(iconText);
+            if (icon == null || (icon != null && icon.Length == 0)) num = 0;
+            else num = int.Parse(icon);
 
             Sprite sprite = mn.baz(num);
             // If no sprite exists for the number, both images keep their previous sprite. Portrait
@@ -159,8 +158,7 @@ namespace Game21
         }
 
         /// <summary>
-        /// Changes the count without touching the label. Call RefreshChips or UpdateChipsDisplay
-        /// later to show it.
+        /// Changes the count without touching the label. Call RefreshChips later to show it.
         /// </summary>
         internal void AddChipsQuietly(long amount)
         {
@@ -200,44 +198,6 @@ namespace Game21
             Debug.Log(LogFormat.Tag(2, "after reduce chips count is " + amount + " total is " + _curChipsCount));
         }
 
-        internal void HidePlayer()
-        {
-            if (m_PlayerRoot != null)
-            {
-                m_PlayerRoot.SetActive(false);
-            }
-            
-            if (m_PlayerRootV != null)
-            {
-                m_PlayerRootV.SetActive(false);
-            }
-        }
-
-        internal void ShowPlayer()
-        {
-            if (m_PlayerRoot != null)
-            {
-                m_PlayerRoot.SetActive(true);
-            }
-            
-            if (m_PlayerRootV != null)
-            {
-                m_PlayerRootV.SetActive(true);
-            }
-        }
-
-        internal void AddChipsWithoutRefresh(long amount)
-        {
-            Debug.Log(LogFormat.Tag(1, "before add chips count is " + amount + " total is " + _curChipsCount));
-
-            if (amount > 0)
-            {
-                _curChipsCount += amount;
-            }
-            
-            Debug.Log(LogFormat.Tag(2, "after add chips count is " + amount + " total is " + _curChipsCount));
-        }
-
         internal void RefreshChips(bool animate = false)
         {
             if (animate)
@@ -248,23 +208,6 @@ namespace Game21
             {
                 ShowChipsImmediately();
             }
-        }
-
-        internal void DeductChips(long amount)
-        {
-            Debug.Log(LogFormat.Tag(1, "before reduce chips count is " + amount + " total is " + _curChipsCount));
-
-            if (amount > 0)
-            {
-                _curChipsCount -= amount;
-                if (_curChipsCount < 0)
-                {
-                    _curChipsCount = 0;
-                }
-                PlayChipsJump();
-            }
-            
-            Debug.Log(LogFormat.Tag(2, "after reduce chips count is " + amount + " total is " + _curChipsCount));
         }
 
         internal void Init(string icon, long chips, string playerName)
@@ -296,36 +239,12 @@ namespace Game21
             m_PlayerChipsTextV.text = UtilityMethodCollection.ToMoneyString((double)_chipsCountForShow);
         }
 
-        internal void Setup(string icon, long chips, string playerName)
-        {
-            Show();
-
-            _curIcon = icon;
-            _curChipsCount = chips;
-            SetHeadIcon(_curIcon);
-            m_PlayerNameText.text = playerName;
-            
-            if (m_PlayerNameTextV != null)
-            {
-                m_PlayerNameTextV.text = playerName;
-            }
-            
-            m_PlayerNameInViewModeText.text = playerName;
-            m_PlayerNameInViewModeTextV.text = playerName;
-            RefreshChips();
-        }
-        
         private void OnChipsJumpComplete()
         {
             _textJumpTweener = null;
             // On completion, the final text is rewritten from _chipsCountForShow, so the label
             // ends on the exact display value. Clearing the field marks that no roll is active.
             m_PlayerChipsText.text = UtilityMethodCollection.ToMoneyString((double)_chipsCountForShow);
-        }
-
-        internal void CacheServerChips(long chips)
-        {
-            _curChipsCountFromServer = chips;
         }
 
         internal void SyncChipsFromServer(bool animate)
@@ -368,71 +287,6 @@ namespace Game21
             {
                 _textJumpTweenerV = m_PlayerChipsTextV.DoTextNumber(chipsNum, _chipsCountForShow).OnComplete(new TweenCallback(OnChipsJumpVComplete));
             }
-        }
-
-        internal void ApplyServerChips(bool animate)
-        {
-            _curChipsCount = _curChipsCountFromServer;
-            RefreshChips(animate);
-        }
-
-        internal void UpdateChipsDisplay(bool animate = false)
-        {
-            if (animate)
-            {
-                PlayChipsJump();
-            }
-            else
-            {
-                ShowChipsImmediately();
-            }
-        }
-
-        internal void SwitchPlayMode(bool isPlaying)
-        {
-            m_PlayModeRoot.gameObject.SetActive(isPlaying);
-            m_PlayModeRootV.gameObject.SetActive(isPlaying);
-
-            m_ViewModeRoot.gameObject.SetActive(!isPlaying);
-            m_ViewModeRootV.gameObject.SetActive(!isPlaying);
-        }
-
-        internal bool CanAfford(long amount)
-        {
-            if (amount < 0 || amount > _curChipsCount) return false;
-            return true;
-        }
-
-        internal void UpdateHeadIcon(string icon)
-        {
-            int num = 0;
-            string iconText = icon;
-            if (iconText == null || (iconText != null && iconText.Length == 0)) num = 0;
-            else num = int.Parse(iconText);
-
-            Sprite sprite = mn.baz(num);
-            if (sprite != null && m_PlayerHeadImg != null)
-            {
-                m_PlayerHeadImg.sprite = sprite;
-
-                if (m_PlayerHeadImgV != null)
-                {
-                    m_PlayerHeadImgV.sprite = sprite;
-                }
-            }
-        }
-
-        internal void AddChips(long amount)
-        {
-            Debug.Log(LogFormat.Tag(1, "before add chips count is " + amount + " total is " + _curChipsCount));
-
-            if (amount > 0)
-            {
-                _curChipsCount += amount;
-                PlayChipsJump();
-            }
-            
-            Debug.Log(LogFormat.Tag(2, "after add chips count is " + amount + " total is " + _curChipsCount));
         }
     }
 }

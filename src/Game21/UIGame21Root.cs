@@ -120,7 +120,7 @@ namespace Game21
             m_ForUI.JumpCoin(body.win);
             LMMonoSingleton<LoginManager>.GetInstance().bxk(body.coin);
             m_PlayerInfo.SetServerChips(body.coin);
-            m_PlayerInfo.ApplyServerChips(true);
+            m_PlayerInfo.SyncChipsFromServer(true);
             if (body.freeTrigger > 0)
             {
                 StartCoroutine(m_ForUI.DoFreeTrigger(body.freeTrigger, Vector3.zero, Vector3.zero));

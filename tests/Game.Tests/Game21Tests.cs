@@ -95,20 +95,20 @@ namespace Game.Tests
             {
                 UIGame21PlayerInfo info = Object.FindObjectOfType<UIGame21PlayerInfo>();
                 string chips = Info + "m_PlayerChipsText";
-                info.AddChips(700);
-                info.AddChips(-300);
+                info.AddChipsWithJump(700);
+                info.AddChipsWithJump(-300);
                 Assert.True(c.RunUntil(() => c.Text(chips) == UtilityMethodCollection.ToMoneyString(5700.0)));
                 Assert.True(info.HasEnoughChips(5700) && info.HasEnoughChips(0) && !info.HasEnoughChips(5701) && !info.HasEnoughChips(-1));
                 info.ReduceChips(9999);
                 Assert.True(c.RunUntil(() => c.Text(chips + "V") == UtilityMethodCollection.ToMoneyString(0.0)));
-                Assert.False(info.CanAfford(1));
+                Assert.False(info.HasEnoughChips(1));
 
                 info.SetServerChips(1234);
                 info.AddChipsQuietly(66);
                 Assert.Equal(UtilityMethodCollection.ToMoneyString(0.0), c.Text(chips));
                 info.RefreshChips();
                 Assert.Equal(UtilityMethodCollection.ToMoneyString(66.0), c.Text(chips));
-                info.ApplyServerChips(false);
+                info.SyncChipsFromServer(false);
                 Assert.Equal(UtilityMethodCollection.ToMoneyString(1234.0), c.Text(chips));
                 info.SetServerChips(2000);
                 info.SyncChipsFromServer(true);
