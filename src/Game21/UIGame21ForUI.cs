@@ -17,36 +17,11 @@ namespace Game21
             public GameObject m_LevelSpriteGo;
             public GameObject m_LevelLightGo;
 
-            public void SetBg(Color a_BackGroundColor)
-            {
-                m_BgImg.ForEach(x => x.color = a_BackGroundColor);
-            }
-
             /// <summary>
             /// Resets the level to its idle pose: root and sprite visible at full scale, and the
             /// light collapsed and unrotated, ready for MoveLineStart.
             /// </summary>
             public void AniHideAct()
-            {
-                if (m_LevelRootGo != null)
-                {
-                    m_LevelRootGo.gameObject.SetActive(true);
-                }
-
-                if (m_LevelSpriteGo != null)
-                {
-                    m_LevelSpriteGo.SetActive(true);
-                    m_LevelSpriteGo.transform.localScale = Vector3.one;
-                }
-
-                if (m_LevelLightGo != null)
-                {
-                    m_LevelLightGo.transform.localRotation = Quaternion.Euler(Vector3.zero);
-                    m_LevelLightGo.transform.localScale = Vector3.zero;
-                }
-            }
-
-            public void AniShowAct()
             {
                 if (m_LevelRootGo != null)
                 {
@@ -94,16 +69,6 @@ namespace Game21
                     tws[i] = m_BgImg[i].DOColor(a_ShowColor, Game21Config.m_UIChangeTime);
                 }
                 return tws;
-            }
-
-            public void SetHideBg(Color a_BackGroundColor)
-            {
-                m_BgImg.ForEach(x => x.color = a_BackGroundColor);
-
-                if (m_LevelRootGo != null)
-                {
-                    m_LevelRootGo.gameObject.SetActive(false);
-                }
             }
 
             public Tweener[] ActHide(Color a_ShowColor, Color a_HideColor)
@@ -280,8 +245,8 @@ namespace Game21
         #endregion
 
         /// <summary>
-        /// Adds listeners without removing old ones. Calling this, or InitState, more than once
-        /// makes each click fire its handler that many times.
+        /// Adds listeners without removing old ones. Calling this more than once makes each click
+        /// fire its handler that many times.
         /// </summary>
         internal void Init()
         {
@@ -297,9 +262,9 @@ namespace Game21
             m_RuleBtn.onClick.AddListener(OnRuleBtnClick);
             m_RuleBtnV.onClick.AddListener(OnRuleBtnClick);
             m_BetReduceBtn.onClick.AddListener(OnBetReduceBtnClick);
-            m_BetReduceBtnV.onClick.AddListener(OnBetReduceBtnClickV);
+            m_BetReduceBtnV.onClick.AddListener(OnBetReduceBtnClick);
             m_BetRaiseBtn.onClick.AddListener(OnBetRaiseBtnClick);
-            m_BetRaiseBtnV.onClick.AddListener(OnBetRaiseBtnClickV);
+            m_BetRaiseBtnV.onClick.AddListener(OnBetRaiseBtnClick);
             m_BetMenuRootBtn.onClick.AddListener(OnBetMenuRootBtnClick);
             m_BetMenuRootBtnV.onClick.AddListener(OnBetMenuRootBtnClick);
         }
@@ -315,11 +280,6 @@ namespace Game21
             m_BetMenuRootV.SetActive(!t_IsActive);
         }
 
-        private void ToggleBetMenuRoot()
-        {
-            OnBetMenuRootBtnClick();
-        }
-
         internal System.Action onBackEvent;
         private void OnBackBtnClick()
         {
@@ -327,11 +287,6 @@ namespace Game21
             {
                 onBackEvent();
             }
-        }
-
-        private void InvokeBackEvent()
-        {
-            OnBackBtnClick();
         }
 
         internal System.Action<int> onBetChangeByMenuEvent;
@@ -343,11 +298,6 @@ namespace Game21
             }
         }
 
-        private void InvokeBetChangeByMenu(int a_Mut)
-        {
-            OnBetChangeByMenu(a_Mut);
-        }
-
         internal System.Action<int> onBetChangeBySideBtnEvent;
         private void OnBetChangeBySideBtn(int a_Sign)
         {
@@ -355,11 +305,6 @@ namespace Game21
             {
                 onBetChangeBySideBtnEvent(a_Sign);
             }
-        }
-
-        private void InvokeBetChangeBySideBtn(int a_Sign)
-        {
-            OnBetChangeBySideBtn(a_Sign);
         }
 
         /// <summary>
@@ -387,11 +332,6 @@ namespace Game21
             m_RootForFreeGameWinV.SetActive(false);
         }
 
-        internal void StopAllAni()
-        {
-            Clear();
-        }
-
         private void DestroyBetMenuButton()
         {
             // Buttons are found through the live children of both roots, not the stored arrays.
@@ -414,20 +354,10 @@ namespace Game21
             _BetMenuButtonsV = null;
         }
 
-        private void ClearBetMenuButtons()
-        {
-            DestroyBetMenuButton();
-        }
-
         internal void HideBetMenuRoot()
         {
             m_BetMenuRoot.gameObject.SetActive(false);
             m_BetMenuRootV.gameObject.SetActive(false);
-        }
-
-        internal void CloseBetMenuRoot()
-        {
-            HideBetMenuRoot();
         }
 
         internal void SetRoomId(string a_Message)
@@ -465,11 +395,6 @@ namespace Game21
             m_BetReduceBtnV.interactable = a_IsPlayMode;
             m_BetRaiseBtn.interactable = a_IsPlayMode;
             m_BetRaiseBtnV.interactable = a_IsPlayMode;
-        }
-
-        internal void SetPlayModeState(bool a_IsPlayMode)
-        {
-            SetPlayMode(a_IsPlayMode);
         }
 
         /// <summary>
@@ -533,65 +458,12 @@ namespace Game21
             m_LevelInfoTextV.text = t_Message;
         }
 
-        /// <summary>
-        /// Same steps as MoveLevelAction, kept in step with it for both layouts.
-        /// </summary>
-        internal void SetSingleLevelBg(Game21ViewState a_ViewState, int a_ShowId)
-        {
-            m_ImageForLevel.ForEach(x => x.SetHide(m_BGHideCol));
-            m_ImageForLevelV.ForEach(x => x.SetHide(m_BGHideCol));
-            m_RootForFreeTrigger.SetActive(false);
-            m_RootForFreeTriggerV.SetActive(false);
-            m_RootForFreeGame.SetActive(false);
-            m_RootForFreeGameV.SetActive(false);
-            if (_freeMultiLightTw[0] != null)
-            {
-                _freeMultiLightTw[0].Kill(false);
-                _freeMultiLightTw[0] = null;
-            }
-            if (_freeMultiLightTw[1] != null)
-            {
-                _freeMultiLightTw[1].Kill(false);
-                _freeMultiLightTw[1] = null;
-            }
-
-            ShowLevelBg(a_ShowId);
-            switch (a_ViewState)
-            {
-                case Game21ViewState.enGameState_Init:
-                case Game21ViewState.enGameState_In_CommonGame:
-                    m_ImageForLevel[a_ShowId - 1].SetShow(m_BGShowCol);
-                    m_ImageForLevelV[a_ShowId - 1].SetShow(m_BGShowCol);
-                    SetSideBarBtnsActive(true);
-                    break;
-                case Game21ViewState.enGameState_In_SmallGame:
-                    m_ImageForLevel[Game21Config.m_FreeGameId].SetShow(m_BGShowCol);
-                    m_ImageForLevelV[Game21Config.m_FreeGameId].SetShow(m_BGShowCol);
-                    SetSideBarBtnsActive(false);
-                    m_RootForFreeGame.SetActive(true);
-                    m_RootForFreeGameV.SetActive(true);
-                    Vector3 t_RotateEnd = new Vector3(0, 0, 180);
-                    m_FreeMulitTextLightRt.localRotation = Quaternion.Euler(Vector3.zero);
-                    m_FreeMulitTextLightRtV.localRotation = Quaternion.Euler(Vector3.zero);
-                    _freeMultiLightTw[0] = m_FreeMulitTextLightRt.DORotate(t_RotateEnd, 3f).SetEase(Ease.Linear).SetLoops(-1);
-                    _freeMultiLightTw[1] = m_FreeMulitTextLightRtV.DORotate(t_RotateEnd, 3f).SetEase(Ease.Linear).SetLoops(-1);
-                    break;
-                default:
-                    break;
-            }
-        }
-
         internal void SetWin(long a_Win)
         {
             // The same text goes to both layouts. JumpCoin parses it back, so the "WIN " prefix
             // must stay four characters.
             m_WinText.text = "WIN " + UtilityMethodCollection.ToMoneyString((double)a_Win);
             m_WinTextV.text = m_WinText.text;
-        }
-
-        internal void ShowWin(long a_Win)
-        {
-            SetWin(a_Win);
         }
 
         private void SetWin(float a_Win)
@@ -623,11 +495,6 @@ namespace Game21
             m_BetRaiseBtnV.interactable = a_IsEnable;
         }
 
-        private void SetSideBarBtnsEnable(bool a_IsEnable)
-        {
-            SetSideBarBtnsActive(a_IsEnable);
-        }
-
         /// <summary>
         /// Child 1 of the music button is taken to be the mute overlay. A missing child is logged
         /// here rather than thrown.
@@ -645,47 +512,16 @@ namespace Game21
             }
         }
 
-        private void SetMuteImage(bool a_IsMute)
-        {
-            SetMusicImage(a_IsMute);
-        }
-
         private Tweener _winTextTw;
         private void SetWinTextTw2Zero()
         {
             _winTextTw = null;
         }
 
-        private void OnBetRaiseBtnClickV()
-        {
-            OnBetChangeBySideBtn(1);
-        }
-
         /// <summary>
         /// a_CurLevel is 1-based. The matching level is reset to its pre-animation pose: root and
         /// sprite shown, light collapsed to zero scale and no rotation. Every other level is
-        /// hidden.
-        /// </summary>
-        internal void JumpBgEnd(int a_CurLevel)
-        {
-            a_CurLevel--;
-            for (int i = 0; i < m_ImageForLevel.Count; ++i)
-            {
-                if (i == a_CurLevel)
-                {
-                    m_ImageForLevel[i].AniHideAct();
-                    m_ImageForLevelV[i].AniHideAct();
-                }
-                else
-                {
-                    m_ImageForLevel[i].SetHide(m_BGHideCol);
-                    m_ImageForLevelV[i].SetHide(m_BGHideCol);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Same as JumpBgEnd. MoveLevelAction calls it before its switch, so the chosen level's
+        /// hidden. MoveLevelAction calls it before its switch, so the chosen level's
         /// root is active before its background color is set.
         /// </summary>
         internal void ShowLevelBg(int a_CurLevel)
@@ -706,36 +542,11 @@ namespace Game21
             }
         }
 
-        private void OnBetReduceBtnClickV()
-        {
-            OnBetChangeBySideBtn(-1);
-        }
-
-        private void OnBetReduceSideClick()
-        {
-            OnBetChangeBySideBtn(-1);
-        }
-
-        private void OnBetReduceSideClickV()
-        {
-            OnBetChangeBySideBtn(-1);
-        }
-
-        private void OnBetRaiseSideClick()
-        {
-            OnBetChangeBySideBtn(1);
-        }
-
-        private void OnBetRaiseSideClickV()
-        {
-            OnBetChangeBySideBtn(1);
-        }
-
         /// <summary>
         /// Cross-fades two levels over m_UIChangeTime. Both levels are 1-based. The new level's
         /// images go from m_BGHideCol to m_BGShowCol and the old one's the other way.
         /// </summary>
-        internal IEnumerator JumpBgSinger(int a_CurLevel, int a_OldLevel)
+        internal IEnumerator CrossFadeLevelBg(int a_CurLevel, int a_OldLevel)
         {
             a_CurLevel--;
             a_OldLevel--;
@@ -817,23 +628,6 @@ namespace Game21
             _winTextTw = DOTween.To(x => SetWin(x), (float)t_StartValue, (float)a_endValue, Game21Config.m_WinJumpTime).OnKill(SetWinTextTw2Zero);
         }
 
-        internal void JumpHasCoinCoin(long a_endValue)
-        {
-            if (_winTextTw != null)
-            { _winTextTw.Kill(false); }
-            StringBuilder t_BdStr = new StringBuilder(m_WinText.text);
-            t_BdStr.Remove(0, 4);
-            t_BdStr.Replace(",", string.Empty);
-            long t_StartValue = 0;
-            long.TryParse(t_BdStr.ToString(), System.Globalization.NumberStyles.Number, null, out t_StartValue);
-            _winTextTw = DOTween.To(x => SetWin(x), (float)t_StartValue, (float)a_endValue, Game21Config.m_WinJumpTime).OnKill(SetWinTextTw2Zero);
-        }
-
-        internal void UpdateLevelInfo(int a_CurWinLevel, int a_MaxLevel)
-        {
-            SetLevelInfo(a_CurWinLevel, a_MaxLevel);
-        }
-
         /// <summary>
         /// Rebuilds the bet menu from a_BetMenuButtonValues. Old buttons are destroyed first, so an
         /// empty or null array leaves the menu empty. Each click reports the entry's index, not its
@@ -900,11 +694,6 @@ namespace Game21
             }
         }
 
-        internal void CreateBetMenuButtons(int[] a_BetMenuButtonValues)
-        {
-            SetBetMenuButtons(a_BetMenuButtonValues);
-        }
-
         /// <summary>
         /// Clear runs first so any running tweens and overlays are stopped before the win panel
         /// scales in from zero over 1 second. The amount then counts up from 0 for
@@ -935,25 +724,10 @@ namespace Game21
             m_RootForFreeGameWinV.SetActive(false);
         }
 
-        internal IEnumerator PlayFreeGameWin(long a_EndValue)
-        {
-            return JumpFreeGameWin(a_EndValue);
-        }
-
         internal void SetPeriodeId(long a_PeriodeId)
         {
             m_PeriodeIdText.text = "Periode: " + a_PeriodeId.ToString();
             m_PeriodeIdTextV.text = m_PeriodeIdText.text;
-        }
-
-        internal void UpdateRoomId(string a_RoomId)
-        {
-            SetRoomId(a_RoomId);
-        }
-
-        internal void UpdatePeriodeId(long a_PeriodeId)
-        {
-            SetPeriodeId(a_PeriodeId);
         }
 
         internal void SetFreeMultiText(int a_Multi)
@@ -962,22 +736,12 @@ namespace Game21
             m_FreeMultiTextV.text = a_Multi.ToString();
         }
 
-        internal void UpdateFreeMultiText(int a_Multi)
-        {
-            SetFreeMultiText(a_Multi);
-        }
-
         internal void SetFreeGameCount(int a_Cur, int a_Total)
         {
             m_FreeGameCurText.text = a_Cur.ToString();
             m_FreeGameCurTextV.text = a_Cur.ToString();
             m_FreeGameTotalText.text = a_Total.ToString();
             m_FreeGameTotalTextV.text = a_Total.ToString();
-        }
-
-        internal void UpdateFreeGameCount(int a_Cur, int a_Total)
-        {
-            SetFreeGameCount(a_Cur, a_Total);
         }
 
         /// <summary>
@@ -996,32 +760,6 @@ namespace Game21
                 Game21Config.SetMusicBan(false);
                 SetMusicImage(false);
             }
-        }
-
-        private void ToggleMusic()
-        {
-            OnMusicBtnClick();
-        }
-
-        internal void InitState()
-        {
-            SetWin(0);
-            SetMusicImage(!Game21Config.GetMusicOn());
-            m_LevelEliminateAni.gameObject.SetActive(false);
-            m_LevelEliminateAniV.gameObject.SetActive(false);
-
-            m_BackBtn.onClick.AddListener(OnBackBtnClick);
-            m_BackBtnV.onClick.AddListener(OnBackBtnClick);
-            m_MusicBtn.onClick.AddListener(OnMusicBtnClick);
-            m_MusicBtnV.onClick.AddListener(OnMusicBtnClick);
-            m_RuleBtn.onClick.AddListener(OnRuleBtnClick);
-            m_RuleBtnV.onClick.AddListener(OnRuleBtnClick);
-            m_BetReduceBtn.onClick.AddListener(OnBetReduceBtnClick);
-            m_BetReduceBtnV.onClick.AddListener(OnBetReduceBtnClickV);
-            m_BetRaiseBtn.onClick.AddListener(OnBetRaiseBtnClick);
-            m_BetRaiseBtnV.onClick.AddListener(OnBetRaiseBtnClickV);
-            m_BetMenuRootBtn.onClick.AddListener(OnBetMenuRootBtnClick);
-            m_BetMenuRootBtnV.onClick.AddListener(OnBetMenuRootBtnClick);
         }
 
         /// <summary>
@@ -1046,89 +784,16 @@ namespace Game21
             m_BetMenuRootBtnV.onClick.RemoveAllListeners();
         }
 
-        private void RemoveListeners()
-        {
-            OnDestroy();
-        }
-
         private void OnRuleBtnClick()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.LMString.BIRDSPARTY_BUTTON_CLICL));
             mn.bax(mn.vp, false);
         }
 
-        private void OpenRuleHelp()
-        {
-            OnRuleBtnClick();
-        }
-
-        internal IEnumerator PlayBrevityAni(int a_LevelIndex, float a_Time)
-        {
-            return MoveLineStart(a_LevelIndex, a_Time);
-        }
-
-        internal IEnumerator DoBrevityAni(int a_ShowNum, Vector3 a_ShowPos, Vector3 a_ShowGrayPos)
-        {
-            m_RootForFreeTrigger.SetActive(true);
-            m_RootForFreeTriggerV.SetActive(true);
-            m_FreeTriggerGrayRt.position = a_ShowPos;
-            m_FreeTriggerGrayRt.gameObject.SetActive(true);
-            m_FreeTriggerGrayRtV.position = a_ShowGrayPos;
-            m_FreeTriggerGrayRtV.gameObject.SetActive(true);
-            m_FreeTriggerMoveRt.position = a_ShowPos;
-            m_FreeTriggerMoveRt.localScale = Vector3.one;
-            m_FreeTriggerMoveRt.gameObject.SetActive(true);
-            m_FreeTriggerMoveRtV.position = a_ShowGrayPos;
-            m_FreeTriggerMoveRtV.localScale = Vector3.one;
-            m_FreeTriggerMoveRtV.gameObject.SetActive(true);
-            m_FreeTriggerAni.gameObject.SetActive(false);
-            m_FreeTriggerAniV.gameObject.SetActive(false);
-            m_FreeTriggerText.gameObject.SetActive(false);
-            m_FreeTriggerTextV.gameObject.SetActive(false);
-            _aniTwLst.Add(m_FreeTriggerMoveRt.DOAnchorPos(_freemoveEndPst, _freeMoveTime));
-            _aniTwLst.Add(m_FreeTriggerMoveRt.DOScale(_freemoveEndScale, _freeMoveTime));
-            _aniTwLst.Add(m_FreeTriggerMoveRtV.DOAnchorPos(_freemoveEndPst, _freeMoveTime));
-            _aniTwLst.Add(m_FreeTriggerMoveRtV.DOScale(_freemoveEndScale, _freeMoveTime));
-            yield return new WaitForSeconds(_freeMoveTime);
-            m_FreeTriggerMoveRt.gameObject.SetActive(false);
-            m_FreeTriggerMoveRtV.gameObject.SetActive(false);
-            m_FreeTriggerAni.gameObject.SetActive(true);
-            m_FreeTriggerAni.Init(true);
-            m_FreeTriggerAniV.gameObject.SetActive(true);
-            m_FreeTriggerAniV.Init(true);
-            m_FreeTriggerText.text = a_ShowNum.ToString();
-            m_FreeTriggerTextV.text = m_FreeTriggerText.text;
-            m_FreeTriggerText.gameObject.SetActive(true);
-            m_FreeTriggerTextV.gameObject.SetActive(true);
-            m_FreeMultiText.text = m_FreeTriggerText.text;
-            m_FreeMultiTextV.text = m_FreeTriggerText.text;
-            yield return new WaitForSeconds(3f);
-            _aniTwLst.Clear();
-            m_RootForFreeTrigger.SetActive(false);
-            m_RootForFreeTriggerV.SetActive(false);
-        }
-
         internal void SetBet(float a_Value)
         {
             m_BetText.text = a_Value.ToString();
             m_BetTextV.text = m_BetText.text;
-        }
-
-        internal void UpdateBet(float a_Value)
-        {
-            SetBet(a_Value);
-        }
-
-        internal IEnumerator DoCommonLevelAni(int a_Level, int a_OldLevel)
-        {
-            a_Level--;
-            a_OldLevel--;
-            _aniTwLst.AddRange(m_ImageForLevel[a_Level].ActShow(m_BGShowCol, m_BGHideCol));
-            _aniTwLst.AddRange(m_ImageForLevelV[a_Level].ActShow(m_BGShowCol, m_BGHideCol));
-            _aniTwLst.AddRange(m_ImageForLevel[a_OldLevel].ActHide(m_BGShowCol, m_BGHideCol));
-            _aniTwLst.AddRange(m_ImageForLevelV[a_OldLevel].ActHide(m_BGShowCol, m_BGHideCol));
-            yield return new WaitForSeconds(Game21Config.m_UIChangeTime);
-            _aniTwLst.Clear();
         }
 
         /// <summary>

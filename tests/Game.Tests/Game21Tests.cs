@@ -148,10 +148,10 @@ namespace Game.Tests
             {
                 UIGame21ForUI hud = Object.FindObjectOfType<UIGame21ForUI>();
                 System.Func<int, float> alpha = l => Host.Program.Find(Hud + "m_ImageForLevelV[" + l + "]/m_BgImg[0]").GetComponent<Image>().color.a;
-                hud.StartCoroutine(hud.JumpBgSinger(2, 1));
+                hud.StartCoroutine(hud.CrossFadeLevelBg(2, 1));
                 c.RunUntil(() => false, 0.1f, 8);
                 Assert.Equal(new[] { 0f, 1f }, new[] { alpha(0), alpha(1) });
-                hud.StartCoroutine(hud.DoCommonLevelAni(3, 2));
+                hud.StartCoroutine(hud.CrossFadeLevelBg(3, 2));
                 c.RunUntil(() => false, 0.1f, 8);
                 Assert.Equal(new[] { 0f, 1f }, new[] { alpha(1), alpha(2) });
             }
