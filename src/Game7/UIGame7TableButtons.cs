@@ -271,51 +271,12 @@ namespace Game7
             SetSameGameButtonShow(true);
         }
 
-        public void ShowSameBetButton()
-        {
-            SetButtonShowWithoutSameButton(false);
-            SetSameGameButtonShow(true);
-        }
-
-        public void HideButtonsByOther()
-        {
-            SetButtonShowWithoutSameButton(false);
-            SetSameGameButtonShow(false);
-        }
-
         /// <summary>
         /// Child Image index 1 is the tab marker. Index 0 is the button's own Image, so this
         /// depends on the child order in the prefab. All four tabs are reset first, so at most one
         /// is marked; an unknown key leaves none marked.
         /// </summary>
         public void ShowDataClickImg(string data)
-        {
-            mHistoryButton.GetComponentsInChildren<Image>()[1].sprite = mNoClickSprite;
-            mPayoutButton.GetComponentsInChildren<Image>()[1].sprite = mNoClickSprite;
-            mLimitButton.GetComponentsInChildren<Image>()[1].sprite = mNoClickSprite;
-            mStatisticButton.GetComponentsInChildren<Image>()[1].sprite = mNoClickSprite;
-            switch (data)
-            {
-                case "历史":
-                    mHistoryButton.GetComponentsInChildren<Image>()[1].sprite = mOnClickSprite;
-                    break;
-                case "统计":
-                    mStatisticButton.GetComponentsInChildren<Image>()[1].sprite = mOnClickSprite;
-                    break;
-                case "赔率":
-                    mPayoutButton.GetComponentsInChildren<Image>()[1].sprite = mOnClickSprite;
-                    break;
-                case "限制":
-                    mLimitButton.GetComponentsInChildren<Image>()[1].sprite = mOnClickSprite;
-                    break;
-            }
-        }
-
-        /// <summary>
-        /// Same as ShowDataClickImg; the keys match the ones sent by the history and statistics
-        /// handlers.
-        /// </summary>
-        public void ShowDataClickImage(string data)
         {
             mHistoryButton.GetComponentsInChildren<Image>()[1].sprite = mNoClickSprite;
             mPayoutButton.GetComponentsInChildren<Image>()[1].sprite = mNoClickSprite;
@@ -383,19 +344,10 @@ namespace Game7
         }
 
         /// <summary>
-        /// Same as MyStart: sets up the input page, keeps it hidden, and adds the click listeners.
-        /// Calling both, or calling either twice, adds every listener again.
+        /// Sets up the input page, keeps it hidden, and adds the click listeners.
+        /// Calling it twice adds every listener again.
         /// </summary>
         public void InitButtons()
-        {
-            mInputChips.Init();
-            mInputChips.onInputOk = InputChipsCount;
-            mInputChips.onInputClose = InputChipsClose;
-            mInputChips.gameObject.SetActive(false);
-            AddClickListener();
-        }
-
-        public void MyStart()
         {
             mInputChips.Init();
             mInputChips.onInputOk = InputChipsCount;
@@ -499,31 +451,6 @@ namespace Game7
             SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
         }
 
-        public void ReturnButtons(bool tween = true)
-        {
-            IsHideButton = false;
-            StopTween();
-            if (tween)
-            {
-                SetMoveRectransformPst(false);
-                SetButtonHide(false);
-                LetTfMove(mMoveTfBgH, Vector2.zero).OnComplete(() =>
-                {
-                    SetMoveRectransformPst(true);
-                    SetButtonHide(false);
-                });
-                LetTfMove(mMoveTfBgV, Vector2.zero);
-                LetTfMove(mMoveTfBtnBetH, Vector2.zero);
-                LetTfMove(mMoveTfBtnBetV, Vector2.zero);
-                LetTfMove(mMoveTfBtnChip, Vector2.zero);
-            }
-            else
-            {
-                SetMoveRectransformPst(true);
-                SetButtonHide(false);
-            }
-        }
-
         private void Handle2XButtonClick()
         {
             UIGame7Root.Instance.Send2XBet();
@@ -535,11 +462,6 @@ namespace Game7
             UIGame7Root.Instance.SendDataRequest("历史", true);
             SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
             
-        }
-
-        public void InitButtonsFinish()
-        {
-
         }
 
         /// <summary>
@@ -658,32 +580,6 @@ namespace Game7
             }
         }
 
-        public void PackUpButtons(bool tween = true)
-        {
-            mInputChips.gameObject.SetActive(false);
-            IsHideButton = true;
-            StopTween();
-            if (tween)
-            {
-                SetMoveRectransformPst(true);
-                SetButtonHide(false);
-                LetTfMove(mMoveTfBgH, new Vector2(0, UIGame7Config.MoveBgYH)).OnComplete(() =>
-                {
-                    SetMoveRectransformPst(false);
-                    SetButtonHide(true);
-                });
-                LetTfMove(mMoveTfBgV, new Vector2(0, UIGame7Config.MoveBGYV));
-                LetTfMove(mMoveTfBtnBetV, new Vector2(UIGame7Config.MoveBtnBetXV, 0));
-                LetTfMove(mMoveTfBtnBetH, new Vector2(0, UIGame7Config.MoveBgYH));
-                LetTfMove(mMoveTfBtnChip, new Vector2(0, UIGame7Config.MoveBtnChips));
-            }
-            else
-            {
-                SetMoveRectransformPst(false);
-                SetButtonHide(true);
-            }
-        }
-
         public void Init(long[] chips)
         {
             if (chips != null)
@@ -738,12 +634,6 @@ namespace Game7
             // Same pick as in UpdateChips: the first enabled chip, assuming the values rise in
             // order.
             OnBetChipsButtonClick(false, mBetChipsButtonsK[min], OneChips[min], min);
-        }
-
-        public void SetEntBetShow()
-        {
-            SetButtonShowWithoutSameButton(true);
-            SetSameGameButtonShow(false);
         }
 
         public void SetEndBetButtonShow()

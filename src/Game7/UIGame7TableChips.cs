@@ -96,14 +96,14 @@ namespace Game7
         /// <summary>
         /// A negative index is logged and dropped, so it is never sent to the root.
         /// </summary>
-        void HandleNumberBetClick(int a)
+        void HandleNumberBetClick(int index)
         {
-            if (a < 0)
+            if (index < 0)
             {
-                Debug.LogError("bet index error : " + a);
+                Debug.LogError("bet index error : " + index);
                 return;
             }
-            UIGame7Root.Instance.SendNumberClickBet(a);
+            UIGame7Root.Instance.SendNumberClickBet(index);
         }
 
         #region table api
@@ -113,19 +113,19 @@ namespace Game7
         /// can kill them later. Without it, position, rotation and scale are applied at once and
         /// the array is left as it was.
         /// </summary>
-        private void TableTo3DTween(RectTransform a, Vector2 b, Vector3 c, Vector3 d, Tweener[] e, bool f)
+        private void TableTo3DTween(RectTransform target, Vector2 position, Vector3 rotation, Vector3 scale, Tweener[] tweens, bool animate)
         {
-            if (f)
+            if (animate)
             {
-                e[0] = a.DOLocalMove(b, UIGame7Config.TweenTime);
-                e[1] = a.DOLocalRotate(c, UIGame7Config.TweenTime);
-                e[2] = a.DOScale(d, UIGame7Config.TweenTime);
+                tweens[0] = target.DOLocalMove(position, UIGame7Config.TweenTime);
+                tweens[1] = target.DOLocalRotate(rotation, UIGame7Config.TweenTime);
+                tweens[2] = target.DOScale(scale, UIGame7Config.TweenTime);
             }
             else
             {
-                a.localPosition = b;
-                a.localRotation = Quaternion.Euler(c.x, c.y, c.z);
-                a.localScale = d;
+                target.localPosition = position;
+                target.localRotation = Quaternion.Euler(rotation.x, rotation.y, rotation.z);
+                target.localScale = scale;
             }
 
         }
@@ -134,27 +134,26 @@ namespace Game7
         /// The first flag selects 3D or flat, and the second selects animated or instant. Init must
         /// have run first, because both chip rects come from the current item.
         /// </summary>
-        public void TableTo3D(bool a, bool b)
+        public void TableTo3D(bool isTo3d, bool animate)
         {
-            bool isTo3d = a;
             // Earlier tweens are killed first so an unfinished switch cannot keep moving the rects
             // toward the old target after the new one is set.
             StopTween();
             // The horizontal and vertical parts each get their own position and scale, but only
             // the horizontal part is tilted. The vertical part always goes back to zero rotation.
-            Vector2 TempVPos = isTo3d ? UIGame7Config.Table3DPositionH : Vector2.zero;
-            Vector2 TempHPos = isTo3d ? UIGame7Config.Table3DPositionV : Vector2.zero;
+            Vector2 TempHPos = isTo3d ? UIGame7Config.Table3DPositionH : Vector2.zero;
+            Vector2 TempVPos = isTo3d ? UIGame7Config.Table3DPositionV : Vector2.zero;
             Vector2 TempRotation = isTo3d ? UIGame7Config.Table3DRotationH : Vector2.zero;
             Vector3 TempHScale = isTo3d ? UIGame7Config.Table3DScaleH : Vector3.one;
             Vector3 TempVScale = isTo3d ? UIGame7Config.Table3DScaleV : Vector3.one;
-            TableTo3DTween(mTableImgH, TempVPos, TempRotation, TempHScale, TableTweenersH, b);
-            TableTo3DTween(CurTableChipsItem.GetHorizontalRect(), TempVPos, TempRotation, TempHScale, TableChipsTweenersH, b);
-            TableTo3DTween(mTableImgV, TempHPos, Vector3.zero, TempVScale, TableTweenersV, b);
-            TableTo3DTween(CurTableChipsItem.GetVerticalRect(), TempHPos, Vector3.zero, TempVScale, TableChipsTweenersV, b);
+            TableTo3DTween(mTableImgH, TempHPos, TempRotation, TempHScale, TableTweenersH, animate);
+            TableTo3DTween(CurTableChipsItem.GetHorizontalRect(), TempHPos, TempRotation, TempHScale, TableChipsTweenersH, animate);
+            TableTo3DTween(mTableImgV, TempVPos, Vector3.zero, TempVScale, TableTweenersV, animate);
+            TableTo3DTween(CurTableChipsItem.GetVerticalRect(), TempVPos, Vector3.zero, TempVScale, TableChipsTweenersV, animate);
 
             // The frames and shadow are switched only after the animation, so the flat mask stays
             // up while the table is moving.
-            if (b)
+            if (animate)
             {
                 // Only the last tween of the vertical chip set drives the swap of frame, shadow
                 // and mask. It uses the same TweenTime as all the others, so it finishes together
@@ -178,14 +177,14 @@ namespace Game7
             CurTableChipsItem.Set3DSpecialTransform(isTo3d);
         }
 
-        void HanldeExternBetClick(int a)
+        void HanldeExternBetClick(int index)
         {
-            if (a < 0)
+            if (index < 0)
             {
-                Debug.LogError("bet index error : " + a);
+                Debug.LogError("bet index error : " + index);
                 return;
             }
-            UIGame7Root.Instance.SendExternClickBet(a);
+            UIGame7Root.Instance.SendExternClickBet(index);
         }
 
         public void StartBet()
@@ -204,7 +203,7 @@ namespace Game7
         /// Shows only the item for the chosen layout and hides the other two. Any type other than
         /// T24 or T36 falls back to the 50 layout.
         /// </summary>
-        public void Init(enTableType a)
+        public void Init(enTableType tableType)
         {
             UIGame7TableChipsItem TempUnUseItem1 = null;
             UIGame7TableChipsItem TempUnUseItem2 = null;
@@ -218,7 +217,7 @@ namespace Game7
 
                 // Only the T36 layout uses the torn border sprites. Both the other layouts keep
                 // the full border.
-                if (a == enTableType.T36)
+                if (tableType == enTableType.T36)
                 {
                     horizontalSprite = mBorderTornHSprite;
                     verticalSprite = mBorderTornVSprite;
@@ -233,13 +232,13 @@ namespace Game7
                     verticalImage.sprite = verticalSprite;
                 }
             }
-            if (a == enTableType.T24)
+            if (tableType == enTableType.T24)
             {
                 CurTableChipsItem = mTableChipsItem24;
                 TempUnUseItem1 = mTableChipsItem36;
                 TempUnUseItem2 = mTableChipsItem50;
             }
-            else if (a == enTableType.T36)
+            else if (tableType == enTableType.T36)
             {
                 CurTableChipsItem = mTableChipsItem36;
                 TempUnUseItem1 = mTableChipsItem24;
@@ -286,9 +285,9 @@ namespace Game7
             }
         }
 
-        public void SetOneBet(int a, long b, long c, long d, bool e = false)
+        public void SetOneBet(int cell, long confirmedBet, long pendingBet, long shownBet, bool isRefused = false)
         {
-            CurTableChipsItem.SetOneBetCount(a, b, c, d, e);
+            CurTableChipsItem.SetOneBetCount(cell, confirmedBet, pendingBet, shownBet, isRefused);
         }
 
         public void ClearAllChips()
@@ -302,9 +301,9 @@ namespace Game7
         /// The two amounts are summed, and the sprite is chosen from the blind band the sum falls
         /// in. When the error flag is set, the error sprite wins over everything else.
         /// </summary>
-        public Sprite GetChipsImg(long a, long b, Image c, bool d = false)
+        public Sprite GetChipsImg(long confirmedBet, long pendingBet, Image chipImage, bool isRefused = false)
         {
-            if(d)
+            if(isRefused)
             {
                 return mErrorBetSprite;
             }
@@ -316,9 +315,9 @@ namespace Game7
                 return mChipsSprite[0];
             }
             // A value of -1 counts as no bet, so it adds zero to the total instead of lowering it.
-            a = a == -1 ? 0 : a;
-            b = b == -1 ? 0 : b;
-            long TotalChips = a + b;
+            confirmedBet = confirmedBet == -1 ? 0 : confirmedBet;
+            pendingBet = pendingBet == -1 ? 0 : pendingBet;
+            long TotalChips = confirmedBet + pendingBet;
             if (TotalChips == 0)
             {
                 return mChipsSprite[0];
