@@ -53,16 +53,16 @@ namespace Game6
         /// <summary>
         /// 打开购买筹码页面
         /// </summary>
-        int bili;    //兌換比例值
+        int ratio;    //兌換比例值
         int oneCashCoin;  //兌換單位
-        int beishu;
+        int multiple;
         /// <summary>
         /// CoinType 1 selects coin in and 2 selects coin out. Any other value becomes Default,
         /// which uses the coin-in title and cash label.
         /// </summary>
-        public void OpenBuyChipPage(int bili,int oneCashCoin, long cash,int CoinType)
+        public void OpenBuyChipPage(int ratio,int oneCashCoin, long cash,int CoinType)
         {
-            this.bili = bili;
+            this.ratio = ratio;
             this.oneCashCoin = oneCashCoin;
             if (CoinType == 1)
             {
@@ -91,7 +91,7 @@ namespace Game6
             SetCashText(cash);            //现金显示
             mBuyCountText.text = string.Empty + 0; //购买筹码显示
             // The ratio label always uses the coin string, whichever direction is open.
-            mRatioText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME6_BUYCHIPS_COIN) + " = " + bili + ": 1"; //兑换比例
+            mRatioText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME6_BUYCHIPS_COIN) + " = " + ratio + ": 1"; //兑换比例
 
             // This reset makes each opening start from a zero amount and the full balance passed
             // in.
@@ -101,7 +101,7 @@ namespace Game6
             // can restore it.
             AllValue = cash;
             // The ratio is copied into the multiplier used by every add or remove step.
-            mCurMultipe = bili;
+            mCurMultipe = ratio;
         }
         long mAllChips = 0;
         long AllValue = 0;
@@ -149,12 +149,12 @@ namespace Game6
                     else
                     {
                         // The cash left buys the whole units it covers, each unit at the ratio.
-                        int chouma = Mathf.FloorToInt(mAllChips / (oneCashCoin * mCurMultipe)); //向下取整
-                        if (chouma > 0)
+                        int units = Mathf.FloorToInt(mAllChips / (oneCashCoin * mCurMultipe)); //向下取整
+                        if (units > 0)
                         {
-                            int yue = chouma * oneCashCoin;
-                            mCurChips += yue;
-                            mAllChips -= yue * mCurMultipe;
+                            int amount = units * oneCashCoin;
+                            mCurChips += amount;
+                            mAllChips -= amount * mCurMultipe;
                         }
                     }
                 }
@@ -173,12 +173,12 @@ namespace Game6
                     {
                         // Integer division of the balance by the unit already truncates, so this
                         // is the whole number of units left, which go out one for one.
-                        int chouma = Mathf.FloorToInt(mAllChips / oneCashCoin); //向下取整
-                        if (chouma > 0)
+                        int units = Mathf.FloorToInt(mAllChips / oneCashCoin); //向下取整
+                        if (units > 0)
                         {
-                            int yue = chouma * oneCashCoin;
-                            mCurChips += yue;
-                            mAllChips -= yue;
+                            int amount = units * oneCashCoin;
+                            mCurChips += amount;
+                            mAllChips -= amount;
                         }
                     }
                 }

@@ -63,11 +63,6 @@ namespace Game6
 
 		public static string[] CARD_TYPE_SHOW = new string[]{ "♦", "♥", "♣", "♠" };
 
-        internal static string SetChipsSymbol(int num)
-        {
-            return num == 0 ? string.Empty : "P :" + num.ToString();
-        }
-
 		/// <summary>
 		/// Turns card codes like "AH" into suit symbol plus rank joined by "-". Example:
 		/// {"AH","0S"} gives "♥A-♠10". Null returns empty and empty entries are skipped.
@@ -221,15 +216,5 @@ namespace Game6
 			colorString = colorString.TrimEnd('-');
 			return colorString;
 		}
-
-        //移植
-        #region
-        public static string S_GAME6_HISTORYPAGE_PRO()
-        {
-            if (LoginManager.IsVerticalMode)
-                return "Prefabs/Special/Game6HistoryPageVertical";
-            return "Prefabs/Game6/Game6HistoryPage";
-        }
-        #endregion
     }
 }

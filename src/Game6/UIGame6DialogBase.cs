@@ -48,14 +48,6 @@ namespace Game6
             }
         }
 
-        /// <summary>
-        /// 更新方向的入口 loding 或者播放过场动画
-        /// </summary>
-        protected void StartTween()
-        {
-            StopTween();
-        }
-
 		void CallDotween()
 		{
 			WhirlRoot (true);

@@ -18,7 +18,7 @@ namespace Game6
     	[SerializeField] private GameObject mPg2;
     	[SerializeField] private GameObject mPg3;
     	
-    	private void P1ToP2()
+    	private void ShowPage2()
     	{
     		SetPgAct(false,true,false,false);
     	}
@@ -31,41 +31,31 @@ namespace Game6
     		mn.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_RULERPAGE);
     	}
     	
-    	private void P4ToP3()
+    	private void ShowPage3()
     	{
     		SetPgAct(false,false,true,false);
     	}
     	
-    	private void P2ToP3()
-    	{
-    		SetPgAct(false,false,true,false);
-    	}
-    	
-    	private void P2ToP1()
+    	private void ShowPage1()
     	{
     		SetPgAct(true,false,false,false);
     	}
     	
-    	private void P3ToP4()
+    	private void ShowPage4()
     	{
     		SetPgAct(false,false,false,true);
-    	}
-    	
-    	private void P3ToP2()
-    	{
-    		SetPgAct(false,true,false,false);
     	}
     	
     	/// <summary>
     	/// Every page move passes through here, so each one plays the click sound before swapping
     	/// pages.
     	/// </summary>
-    	private void SetPgAct(bool a,bool b,bool c,bool d)
+    	private void SetPgAct(bool page1,bool page2,bool page3,bool page4)
     	{
     		SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game6Sounds.SevenPoker_CLICK));
-    		mPg1.SetActive(a);
-    		mPg2.SetActive(b);
-    		mPg3.SetActive(c);
+    		mPg1.SetActive(page1);
+    		mPg2.SetActive(page2);
+    		mPg3.SetActive(page3);
     	}
     	
     	/// <summary>
@@ -74,19 +64,19 @@ namespace Game6
     	/// </summary>
     	private void Start()
     	{
-    		mPage1RightBtn.onClick.AddListener(P1ToP2);
-    		mPage2LeftBtn.onClick.AddListener(P2ToP1);
-    		mPage2RightBtn.onClick.AddListener(P2ToP3);
-    		mPage3LeftBtn.onClick.AddListener(P3ToP2);
+    		mPage1RightBtn.onClick.AddListener(ShowPage2);
+    		mPage2LeftBtn.onClick.AddListener(ShowPage1);
+    		mPage2RightBtn.onClick.AddListener(ShowPage3);
+    		mPage3LeftBtn.onClick.AddListener(ShowPage2);
     		mCloseButton.onClick.AddListener(Close);
     	}
     	
     	private void OnDestroy()
     	{
-    		mPage1RightBtn.onClick.RemoveListener(P1ToP2);
-    		mPage2LeftBtn.onClick.RemoveListener(P2ToP1);
-    		mPage2RightBtn.onClick.RemoveListener(P2ToP3);
-    		mPage3LeftBtn.onClick.RemoveListener(P3ToP2);
+    		mPage1RightBtn.onClick.RemoveListener(ShowPage2);
+    		mPage2LeftBtn.onClick.RemoveListener(ShowPage1);
+    		mPage2RightBtn.onClick.RemoveListener(ShowPage3);
+    		mPage3LeftBtn.onClick.RemoveListener(ShowPage2);
     		mCloseButton.onClick.RemoveListener(Close);
     	}
     }

@@ -37,9 +37,9 @@ namespace Game6
 			mStartPlayTime = Time.time;
 		}
 
-		public void OpenTipsPage(string equipmentTips)
+		public void OpenTipsPage(string tips)
 		{
-			mContentText.text = equipmentTips;
+			mContentText.text = tips;
 			// Only the width follows the text: preferred width plus 140 padding, so a 300-wide
 			// text gives 440. The height is kept.
 			mContentImage.rectTransform.sizeDelta = new Vector2(mContentText.preferredWidth + mInitialLength, mContentImage.rectTransform.sizeDelta.y);

@@ -40,7 +40,7 @@ namespace Game6
 		{
 			mCloseButton.onClick.RemoveListener(HandleCloseEvent);
 			mOkButton.onClick.RemoveListener(HandleOkEvent);
-			mSingleOkButton.onClick.RemoveListener(HandleSingleOkEvent);
+			mSingleOkButton.onClick.RemoveListener(HandleOkEvent);
 			mCancelButton.onClick.RemoveListener(HandleCancelEvent);
 		}
 		
@@ -50,7 +50,7 @@ namespace Game6
 			// duplicate handlers.
 			mCloseButton.onClick.AddListener(HandleCloseEvent);
 			mOkButton.onClick.AddListener(HandleOkEvent);
-			mSingleOkButton.onClick.AddListener(HandleSingleOkEvent);
+			mSingleOkButton.onClick.AddListener(HandleOkEvent);
 			mCancelButton.onClick.AddListener(HandleCancelEvent);
 		}
 		
@@ -96,17 +96,10 @@ namespace Game6
 			mn.OpenOrCloseOpenPanel(UIGame6Config.S_GAME6_TISHIPAGE);
 		}
 
-		private void HandleSingleOkEvent()
+		private void HandleOkEvent()
 		{
 			// The OK and cancel handlers only report the choice and do not close the box; the
 			// callback decides that.
-			SoundManager.GetInstance().PlaySoundByKey(SoundManager.Game6Sounds.SevenPoker_CLICK);
-			if (mCallback != null)
-				mCallback(GAME_MSGBOX_BTN_TYPE.OK);		// 回调
-		}
-
-		private void HandleOkEvent()
-		{
 			SoundManager.GetInstance().PlaySoundByKey(SoundManager.Game6Sounds.SevenPoker_CLICK);
 			if (mCallback != null)
 				mCallback(GAME_MSGBOX_BTN_TYPE.OK);		// 回调

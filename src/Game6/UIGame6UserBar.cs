@@ -92,7 +92,7 @@ namespace Game6
         /// <summary>
         /// 初始化过度数据
         /// </summary>
-        public void Init(UIGame6Root.UserRole role, bool b = true)
+        public void Init(UIGame6Root.UserRole role, bool setCashVisibility = true)
         {
             //停止过渡
             StopAllTween();
@@ -104,19 +104,14 @@ namespace Game6
             mFoldButton.gameObject.SetActive(role != UIGame6Root.UserRole.Watcher);
             mCoinBtnRoot.SetActive(role!= UIGame6Root.UserRole.Watcher);
             mFullCahRoot.SetActive(role != UIGame6Root.UserRole.Watcher);
-            // When b is false the cash text keeps its current visibility whatever the role.
-            if (b)
+            // When setCashVisibility is false the cash text keeps its current visibility whatever the role.
+            if (setCashVisibility)
             {
                 mCashText.gameObject.SetActive(role != UIGame6Root.UserRole.Watcher);  //等于的时候  隐藏
             }
         }
 
         public void SetGameStart()
-        {
-
-        }
-
-        public void HideBetButton()
         {
 
         }
@@ -236,7 +231,7 @@ namespace Game6
 
         }
 
-        private void DoButtonLocalMovexX(float targetOffset, bool doAnim, float dotEssentialsTime, params GameObject[] targetGo)
+        private void DoButtonLocalMovexX(float targetOffset, bool doAnim, float delay, params GameObject[] targetGo)
         {
             mButtonFlyDic = mButtonFlyDic != null ? mButtonFlyDic : new Dictionary<string, Tween>();
 
@@ -263,7 +258,7 @@ namespace Game6
                         // Each running tween is stored under the GameObject name, so two targets
                         // with the same name would share one slot and the earlier tween could no
                         // longer be killed by StopAllTween.
-                        tempTween = targetGo[tempIndex].transform.DOLocalMoveX(targetOffset, UIGame6Config.TWEEN_BUTTON_FLY_TIME).SetDelay(dotEssentialsTime).OnComplete(() =>
+                        tempTween = targetGo[tempIndex].transform.DOLocalMoveX(targetOffset, UIGame6Config.TWEEN_BUTTON_FLY_TIME).SetDelay(delay).OnComplete(() =>
                         {
                             mButtonFlyDic.Remove(targetGo[tempIndex].name);
                             tempTween = null;
@@ -307,8 +302,8 @@ namespace Game6
         /// <summary>
         /// 改变卡组和按钮的监听
         /// </summary>
-        /// <param name="inta"></param>
-        private void ChangeCardAsBetBtnClick(UnityAction inta)
+        /// <param name="action"></param>
+        private void ChangeCardAsBetBtnClick(UnityAction action)
         {
             for (int i = 0; i < mCardAsBetButton.Length; i++)
             {
@@ -317,11 +312,11 @@ namespace Game6
                 mCardAsBetButton[i].onClick.RemoveAllListeners();
             }
 
-            if (inta != null)
+            if (action != null)
             {
                 for (int i = 0; i < mCardAsBetButton.Length; i++)
                 {
-                    mCardAsBetButton[i].onClick.AddListener(inta);
+                    mCardAsBetButton[i].onClick.AddListener(action);
                 }
             }
         }
