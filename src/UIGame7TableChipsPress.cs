@@ -34,33 +34,10 @@ public class UIGame7TableChipsPress : MonoBehaviour, IPointerDownHandler, IPoint
     bool _NowDown;
 
 
-    public void OnPressTableChips(PointerEventData eventData)
+    public void OnPointerDown(PointerEventData eventData)
     {
         // _NowDown makes a repeated down without an up report the press only once, while the float
         // box is still repositioned each time.
-        if (!_NowDown)
-        {
-            if(onTableChipsPress!=null)
-                onTableChipsPress(nNum);
-            _NowDown = true;
-        }
-
-        if (UIGame7Root.Instance)
-        {
-            //getPosition
-            Vector3 worldPosition = new Vector3();
-
-            // The press point is converted on the parent's rectangle, so the box lands in the
-            // parent's space; if the conversion fails, no box is opened.
-            if (RectTransformUtility.ScreenPointToWorldPointInRectangle(transform.parent.gameObject.GetComponent<RectTransform>(), eventData.position, eventData.enterEventCamera, out worldPosition))
-            {
-                UIGame7Root.Instance.OpenFLoatBoxWillChipsPressDown(nNum, isPressForAdditional, isSuperNumber, worldPosition);
-            }
-        }
-    }
-
-    public void OnPointerDown(PointerEventData eventData)
-    {
         if (!_NowDown)
         {
             if (onTableChipsPress != null)
@@ -77,6 +54,8 @@ public class UIGame7TableChipsPress : MonoBehaviour, IPointerDownHandler, IPoint
             //getPosition
             Vector3 worldPosition = new Vector3();
 
+            // The press point is converted on the parent's rectangle, so the box lands in the
+            // parent's space; if the conversion fails, no box is opened.
             if (RectTransformUtility.ScreenPointToWorldPointInRectangle(transform.parent.gameObject.GetComponent<RectTransform>(), eventData.position, eventData.enterEventCamera, out worldPosition))
             {
                 UIGame7Root.Instance.OpenFLoatBoxWillChipsPressDown(nNum, isPressForAdditional, isSuperNumber, worldPosition);
@@ -98,21 +77,6 @@ public class UIGame7TableChipsPress : MonoBehaviour, IPointerDownHandler, IPoint
         }
     }
 
-    /// <summary>
-    /// Same release handling as OnPointerUp, for callers that route their own pointer events here.
-    /// </summary>
-    public void OnUp(PointerEventData eventData)
-    {
-        _NowDown = false;
-        if (onTableChipsExit != null)
-            onTableChipsExit(nNum);
-
-        if (UIGame7Root.Instance)
-        {
-            UIGame7Root.Instance.CloseFLoatBoxWillChipsPressUp();
-        }
-    }
-    
 
 
 

@@ -75,34 +75,6 @@ public class UIWhirlSet : MonoBehaviour
     {
     }
 
-    /// <summary>
-    /// Has the same effect as SetScreen, including the saved preference.
-    /// </summary>
-    public void SetState(bool isHorizontal)
-    {
-        InitView();
-        if (isHorizontal)
-        {
-            Screen.orientation = ScreenOrientation.LandscapeLeft;
-            Screen.autorotateToPortrait = false;
-            Screen.autorotateToPortraitUpsideDown = false;
-            Screen.autorotateToLandscapeLeft = true;
-            Screen.autorotateToLandscapeRight = true;
-            PlayerPrefs.SetInt("Screen", 1);
-        }
-        else
-        {
-            Screen.orientation = ScreenOrientation.Portrait;
-            Screen.autorotateToPortrait = true;
-            Screen.autorotateToPortraitUpsideDown = true;
-            Screen.autorotateToLandscapeLeft = false;
-            Screen.autorotateToLandscapeRight = false;
-            PlayerPrefs.SetInt("Screen", 2);
-        }
-        m_HorizontalGo.SetActive(isHorizontal);
-        m_VerticalGo.SetActive(!isHorizontal);
-    }
-
     void InitView()
     {
         // Two hierarchy layouts are supported; each path must exist, or .gameObject throws. Fields
