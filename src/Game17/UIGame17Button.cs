@@ -346,12 +346,12 @@ namespace Game17
         /// <summary>
         /// 選擇自動局數
         /// </summary>
-        /// <param name="index"></param>
-        private void onClickSelectBetForTwoDigi(int index)
+        /// <param name="rounds"></param>
+        private void onClickSelectAutoRounds(int rounds)
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game17Sound.FIVEDRAGON_CLICK));
             // The value passed is a round count such as 50, 100, 200 or 500, not a bet amount.
-            UIGame17Root.Get().SetBetMoneyForBigAmount(index);
+            UIGame17Root.Get().SetBetMoneyForBigAmount(rounds);
         }
 
         /// <summary>
@@ -404,7 +404,7 @@ namespace Game17
         /// </summary>
         private void onClickAuto50()
         {
-            onClickSelectBetForTwoDigi(50);
+            onClickSelectAutoRounds(50);
         }
 
         /// <summary>
@@ -653,7 +653,7 @@ namespace Game17
         /// </summary>
         private void onClickAuto500()
         {
-            onClickSelectBetForTwoDigi(500);
+            onClickSelectAutoRounds(500);
         }
 
         /// <summary>
@@ -661,7 +661,7 @@ namespace Game17
         /// </summary>
         private void onClickAuto200()
         {
-            onClickSelectBetForTwoDigi(200);
+            onClickSelectAutoRounds(200);
         }
 
         /// <summary>
@@ -686,7 +686,7 @@ namespace Game17
         /// </summary>
         private void onClickAuto100()
         {
-            onClickSelectBetForTwoDigi(100);
+            onClickSelectAutoRounds(100);
         }
 
         /// <summary>

@@ -88,11 +88,11 @@ namespace Game17New
 			return true;
 		}
 
-		private void SetPlayBtnState(bool newOneState)
+		private void SetPlayBtnState(bool isFreeRoom)
 		{
-			m_PlayBtnOnImage.enabled = newOneState;
-			m_PlayBtnText.text = newOneState ? "PLAY" : "VIEW";
-			m_PlayBtnText.color = newOneState ? m_ButtonPlayColor : m_ButtonViewColor;
+			m_PlayBtnOnImage.enabled = isFreeRoom;
+			m_PlayBtnText.text = isFreeRoom ? "PLAY" : "VIEW";
+			m_PlayBtnText.color = isFreeRoom ? m_ButtonPlayColor : m_ButtonViewColor;
 		}
 
 		/// <summary>
@@ -104,11 +104,11 @@ namespace Game17New
 			UnityEngine.UI.Image[] ary = new UnityEngine.UI.Image[count];
 			for (int i = 0; i < count; i++)
 			{
-				GameObject gameObject = GameObject.Instantiate(go, go.transform.parent);
-				gameObject.transform.localScale = Vector3.one;
-				gameObject.transform.localPosition = Vector3.zero;
-				gameObject.SetActive(true);
-				ary[i] = gameObject.GetComponent<Image>();
+				GameObject copy = GameObject.Instantiate(go, go.transform.parent);
+				copy.transform.localScale = Vector3.one;
+				copy.transform.localPosition = Vector3.zero;
+				copy.SetActive(true);
+				ary[i] = copy.GetComponent<Image>();
 			}
 			return ary;
 		}

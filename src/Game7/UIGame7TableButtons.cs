@@ -366,8 +366,8 @@ namespace Game7
             //当前选的是最后一个筹码
             if (CurJumpedChipsBtnIndex == mBetChipsButtonsK.Length - 1)
             {
-                Text ss = mBetChipsButtonsK[CurJumpedChipsBtnIndex].GetComponentInChildren<Text>();
-                if (ss.text.CompareTo("?") == 0)
+                Text label = mBetChipsButtonsK[CurJumpedChipsBtnIndex].GetComponentInChildren<Text>();
+                if (label.text.CompareTo("?") == 0)
                 {
                     //将最后一个筹码退回
                     LetBetChipMoveY(mBetChipsButtonsK[CurJumpedChipsBtnIndex], 0.0f);
