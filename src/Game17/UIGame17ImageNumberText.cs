@@ -45,8 +45,7 @@ namespace Game17
             if (value < 0)
                 return;
 
-            string strNum = value.ToString();
-            SetValue(strNum);
+            SetValue(value.ToString());
         }
         public void SetValue(string value)
         {
@@ -89,10 +88,8 @@ namespace Game17
 
             // A negative value arrives here as an empty string, so every place is hidden and both
             // commas are turned off, which leaves the number blank.
-            string convertText = value.ToString();
-
             int maxPlaceCount = m_TextImgChilds.Length;
-            int remainCnt = convertText.Length;
+            int remainCnt = value.Length;
             if (m_CommaLeftGo != null)
             {
                 // Commas follow the digit count: 4 or more digits turn on the right comma and 7 or
@@ -116,7 +113,7 @@ namespace Game17
                 {
                     m_TextImgChilds[i].gameObject.SetActive(true);
 
-                    int number = convertText[remainCnt - 1] - '0';
+                    int number = value[remainCnt - 1] - '0';
                     // A character that is not a digit, or has no sprite, keeps that place's
                     // previous sprite.
                     if (0 <= number && number < m_TextImageSpts.Length)

@@ -160,15 +160,14 @@ namespace Game7
         /// </summary>
         private void OnBetChipsButtonClick(bool isOn, UnityEngine.UI.Button button, long gold, int index)
         {
-            int curIndex = index;
             if (isOn)
             {
                 // Clicking the chip that is already raised does nothing, except on the custom
                 // slot, where it reopens the input page so the amount can be changed.
-                if (CurJumpedChipsBtnIndex == curIndex)
+                if (CurJumpedChipsBtnIndex == index)
                 {
                     // 点击的时候是与原来一样，如果点击的是大额度筹码
-                    if (curIndex == mBetChipsButtonsK.Length - 1)
+                    if (index == mBetChipsButtonsK.Length - 1)
                     {
                         mInputChips.OpenPage();
                         mInputChips.gameObject.SetActive(true);
@@ -183,7 +182,7 @@ namespace Game7
                     if (CurJumpedChipsBtnIndex == -1)
                     {
                         PreJumpedChipsBtnIndex = CurJumpedChipsBtnIndex;
-                        CurJumpedChipsBtnIndex = curIndex;
+                        CurJumpedChipsBtnIndex = index;
                     }
                     else
                     {
@@ -206,18 +205,18 @@ namespace Game7
                             }
                             UIGame7Config.AutoFixTextSize(mBetChipsButtonsK[mBetChipsButtonsK.Length - 1].GetComponentInChildren<Text>(), 18);
                             PreJumpedChipsBtnIndex = CurJumpedChipsBtnIndex;
-                            CurJumpedChipsBtnIndex = curIndex;
+                            CurJumpedChipsBtnIndex = index;
                         });
                     }
-                    if (curIndex == mBetChipsButtonsK.Length - 1)
+                    if (index == mBetChipsButtonsK.Length - 1)
                     {
                         mInputChips.OpenPage();
                         mInputChips.gameObject.SetActive(true);
                     }
-                    else if (curIndex < OneChips.Length - 1)
+                    else if (index < OneChips.Length - 1)
                     {
                         // A "?" slot past the chips given to Init keeps the current amount.
-                        UIGame7Root.Instance.SetOneChips(OneChips[curIndex]);
+                        UIGame7Root.Instance.SetOneChips(OneChips[index]);
                     }
                 }
             }
@@ -225,7 +224,7 @@ namespace Game7
             {
                 // The non-animated path only acts when the chosen chip differs from the current
                 // one. Clamp covers the -1 that Init/UpdateChips set just before calling here.
-                if (CurJumpedChipsBtnIndex != curIndex)
+                if (CurJumpedChipsBtnIndex != index)
                 {
                     
                     // -1 becomes 0, so chip 0 is lowered before the chosen chip is raised.
@@ -233,10 +232,10 @@ namespace Game7
                     mBetChipsButtonsK[CurJumpedChipsBtnIndex].GetComponent<RectTransform>().localPosition = new Vector3(mBetChipsButtonsK[CurJumpedChipsBtnIndex].GetComponent<RectTransform>().localPosition.x, 0.0f);
                     button.GetComponent<RectTransform>().localPosition = new Vector3(button.GetComponent<RectTransform>().localPosition.x, BetJumpY);
                     PreJumpedChipsBtnIndex = CurJumpedChipsBtnIndex;
-                    CurJumpedChipsBtnIndex = curIndex;
-                    if (curIndex != mBetChipsButtonsK.Length - 1)
+                    CurJumpedChipsBtnIndex = index;
+                    if (index != mBetChipsButtonsK.Length - 1)
                     {
-                        UIGame7Root.Instance.SetOneChips(OneChips[curIndex]);
+                        UIGame7Root.Instance.SetOneChips(OneChips[index]);
                     }
                 }
             }
