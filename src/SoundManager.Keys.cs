@@ -104,7 +104,7 @@ public partial class SoundManager
 
     private void cag()
     {
-        RegisterSounds(typeof(bt));
+        RegisterSounds(typeof(Game7Sounds));
     }
 
     private void cah()

@@ -260,13 +260,13 @@ namespace Game7
         public void SendNumberClickBet(int a)
         {
             Place(p => p[a] += CurOneChips);
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CHIPS));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CHIPS));
         }
 
         public void SendExternClickBet(int a)
         {
             Place(p => p[numberCount + a] += CurOneChips);
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CHIPS));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CHIPS));
         }
 
         /// <summary>Sends the placed bets; the panel waits for the answer.</summary>

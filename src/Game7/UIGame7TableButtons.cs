@@ -76,7 +76,7 @@ namespace Game7
         private void HandlePayoutButtonClick()
         {
             UIGame7Root.Instance.HandlePayoutClick();
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace Game7
         private void HanldleSameButtonClick()
         {
             UIGame7Root.Instance.SendSameBet();
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
 
         /// <summary>
@@ -239,7 +239,7 @@ namespace Game7
                     }
                 }
             }
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CHIPS));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CHIPS));
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace Game7
         {
             // The key sent here is the same one that ShowDataClickImg matches to mark this tab.
             UIGame7Root.Instance.SendDataRequest("统计", true);
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
 
         public void SetStartBetButtonShow()
@@ -435,31 +435,31 @@ namespace Game7
         private void HandleConfirmButtonClick()
         {
             UIGame7Root.Instance.SendConfirmBet();
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
 
         private void HandleLeaveButtonClick()
         {
             UIGame7Root.Instance.SendLeaveRequest();
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
 
         private void HandleClearButtonClick()
         {
             UIGame7Root.Instance.SendClearBet();
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
 
         private void Handle2XButtonClick()
         {
             UIGame7Root.Instance.Send2XBet();
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
 
         private void HanldeHistoryButtonClick()
         {
             UIGame7Root.Instance.SendDataRequest("历史", true);
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
             
         }
 
@@ -732,7 +732,7 @@ namespace Game7
         private void HandleLimitButtonClick()
         {
             UIGame7Root.Instance.HandleLimitClick();
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
 
         /// <summary>
@@ -750,7 +750,7 @@ namespace Game7
         private void HandleUndoButtonClick()
         {
             UIGame7Root.Instance.SendUndoBet();
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
     }
 }

@@ -30,7 +30,7 @@ namespace Game7
 
         private void HandOKEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
 
             // A zero amount keeps the panel open and shows a tip for two seconds instead of
             // confirming.
@@ -50,7 +50,7 @@ namespace Game7
 
         private void HandNumberEvent( GameObject _go, PointerEventData _eventData )
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
             // The limit checks the shown text, not the number; if ToMoneyString adds
             // separators, fewer than 18 digits fit.
             if (mNumText.text.Length < 18)//限制可下注數字的長度
@@ -134,7 +134,7 @@ namespace Game7
 
         void HandDeleteEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
 
             // Integer division drops the last digit: 123 becomes 12; at 0 it stays 0.
             mNowNum = mNowNum / 10;
@@ -143,7 +143,7 @@ namespace Game7
 
         void HandCloseEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
 
             this.gameObject.SetActive(false);
             if (onInputClose != null)
