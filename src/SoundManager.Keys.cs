@@ -104,7 +104,7 @@ public partial class SoundManager
 
     private void RegisterGame7Sounds()
     {
-        RegisterSounds(typeof(bt));
+        RegisterSounds(typeof(Game7Sounds));
     }
 
     private void RegisterGame17Sounds()

@@ -14,7 +14,7 @@ namespace Game17
             set
             {
                 // Shown right-aligned with hidden leading places before the string is stored.
-                SetValueNoAniSkip(value);
+                SetValueRightAligned(value);
                 _text = value;
             }
         }
@@ -45,21 +45,8 @@ namespace Game17
             if (value < 0)
                 return;
 
-            string strNum = value.ToString();
-            SetValue(strNum);
+            SetValue(value.ToString());
         }
-        public void SetIngUpdateValue(long value)
-        {
-            if (m_TextImgChilds == null || m_TextImageSpts == null)
-                return;
-
-            if (value < 0)
-                return;
-
-            string strNum = value.ToString();
-            SetValue(strNum);
-        }
-
         public void SetValue(string value)
         {
             if (m_TextImgChilds == null || m_TextImageSpts == null)
@@ -87,7 +74,7 @@ namespace Game17
             }
         }
 
-        public void SetValueNoAniSkip(string value)
+        public void SetValueRightAligned(string value)
         {
             if (m_TextImgChilds == null || m_TextImageSpts == null)
                 return;
@@ -101,10 +88,8 @@ namespace Game17
 
             // A negative value arrives here as an empty string, so every place is hidden and both
             // commas are turned off, which leaves the number blank.
-            string convertText = value.ToString();
-
             int maxPlaceCount = m_TextImgChilds.Length;
-            int remainCnt = convertText.Length;
+            int remainCnt = value.Length;
             if (m_CommaLeftGo != null)
             {
                 // Commas follow the digit count: 4 or more digits turn on the right comma and 7 or
@@ -128,7 +113,7 @@ namespace Game17
                 {
                     m_TextImgChilds[i].gameObject.SetActive(true);
 
-                    int number = convertText[remainCnt - 1] - '0';
+                    int number = value[remainCnt - 1] - '0';
                     // A character that is not a digit, or has no sprite, keeps that place's
                     // previous sprite.
                     if (0 <= number && number < m_TextImageSpts.Length)

@@ -76,7 +76,7 @@ namespace Game7
         private void HandlePayoutButtonClick()
         {
             UIGame7Root.Instance.HandlePayoutClick();
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace Game7
         private void HanldleSameButtonClick()
         {
             UIGame7Root.Instance.SendSameBet();
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
 
         /// <summary>
@@ -160,15 +160,14 @@ namespace Game7
         /// </summary>
         private void OnBetChipsButtonClick(bool isOn, UnityEngine.UI.Button button, long gold, int index)
         {
-            int curIndex = index;
             if (isOn)
             {
                 // Clicking the chip that is already raised does nothing, except on the custom
                 // slot, where it reopens the input page so the amount can be changed.
-                if (CurJumpedChipsBtnIndex == curIndex)
+                if (CurJumpedChipsBtnIndex == index)
                 {
                     // 点击的时候是与原来一样，如果点击的是大额度筹码
-                    if (curIndex == mBetChipsButtonsK.Length - 1)
+                    if (index == mBetChipsButtonsK.Length - 1)
                     {
                         mInputChips.OpenPage();
                         mInputChips.gameObject.SetActive(true);
@@ -183,7 +182,7 @@ namespace Game7
                     if (CurJumpedChipsBtnIndex == -1)
                     {
                         PreJumpedChipsBtnIndex = CurJumpedChipsBtnIndex;
-                        CurJumpedChipsBtnIndex = curIndex;
+                        CurJumpedChipsBtnIndex = index;
                     }
                     else
                     {
@@ -206,18 +205,18 @@ namespace Game7
                             }
                             UIGame7Config.AutoFixTextSize(mBetChipsButtonsK[mBetChipsButtonsK.Length - 1].GetComponentInChildren<Text>(), 18);
                             PreJumpedChipsBtnIndex = CurJumpedChipsBtnIndex;
-                            CurJumpedChipsBtnIndex = curIndex;
+                            CurJumpedChipsBtnIndex = index;
                         });
                     }
-                    if (curIndex == mBetChipsButtonsK.Length - 1)
+                    if (index == mBetChipsButtonsK.Length - 1)
                     {
                         mInputChips.OpenPage();
                         mInputChips.gameObject.SetActive(true);
                     }
-                    else if (curIndex < OneChips.Length - 1)
+                    else if (index < OneChips.Length - 1)
                     {
                         // A "?" slot past the chips given to Init keeps the current amount.
-                        UIGame7Root.Instance.SetOneChips(OneChips[curIndex]);
+                        UIGame7Root.Instance.SetOneChips(OneChips[index]);
                     }
                 }
             }
@@ -225,7 +224,7 @@ namespace Game7
             {
                 // The non-animated path only acts when the chosen chip differs from the current
                 // one. Clamp covers the -1 that Init/UpdateChips set just before calling here.
-                if (CurJumpedChipsBtnIndex != curIndex)
+                if (CurJumpedChipsBtnIndex != index)
                 {
                     
                     // -1 becomes 0, so chip 0 is lowered before the chosen chip is raised.
@@ -233,14 +232,14 @@ namespace Game7
                     mBetChipsButtonsK[CurJumpedChipsBtnIndex].GetComponent<RectTransform>().localPosition = new Vector3(mBetChipsButtonsK[CurJumpedChipsBtnIndex].GetComponent<RectTransform>().localPosition.x, 0.0f);
                     button.GetComponent<RectTransform>().localPosition = new Vector3(button.GetComponent<RectTransform>().localPosition.x, BetJumpY);
                     PreJumpedChipsBtnIndex = CurJumpedChipsBtnIndex;
-                    CurJumpedChipsBtnIndex = curIndex;
-                    if (curIndex != mBetChipsButtonsK.Length - 1)
+                    CurJumpedChipsBtnIndex = index;
+                    if (index != mBetChipsButtonsK.Length - 1)
                     {
-                        UIGame7Root.Instance.SetOneChips(OneChips[curIndex]);
+                        UIGame7Root.Instance.SetOneChips(OneChips[index]);
                     }
                 }
             }
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CHIPS));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CHIPS));
         }
 
         /// <summary>
@@ -262,7 +261,7 @@ namespace Game7
         {
             // The key sent here is the same one that ShowDataClickImg matches to mark this tab.
             UIGame7Root.Instance.SendDataRequest("统计", true);
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
 
         public void SetStartBetButtonShow()
@@ -271,51 +270,12 @@ namespace Game7
             SetSameGameButtonShow(true);
         }
 
-        public void ShowSameBetButton()
-        {
-            SetButtonShowWithoutSameButton(false);
-            SetSameGameButtonShow(true);
-        }
-
-        public void HideButtonsByOther()
-        {
-            SetButtonShowWithoutSameButton(false);
-            SetSameGameButtonShow(false);
-        }
-
         /// <summary>
         /// Child Image index 1 is the tab marker. Index 0 is the button's own Image, so this
         /// depends on the child order in the prefab. All four tabs are reset first, so at most one
         /// is marked; an unknown key leaves none marked.
         /// </summary>
         public void ShowDataClickImg(string data)
-        {
-            mHistoryButton.GetComponentsInChildren<Image>()[1].sprite = mNoClickSprite;
-            mPayoutButton.GetComponentsInChildren<Image>()[1].sprite = mNoClickSprite;
-            mLimitButton.GetComponentsInChildren<Image>()[1].sprite = mNoClickSprite;
-            mStatisticButton.GetComponentsInChildren<Image>()[1].sprite = mNoClickSprite;
-            switch (data)
-            {
-                case "历史":
-                    mHistoryButton.GetComponentsInChildren<Image>()[1].sprite = mOnClickSprite;
-                    break;
-                case "统计":
-                    mStatisticButton.GetComponentsInChildren<Image>()[1].sprite = mOnClickSprite;
-                    break;
-                case "赔率":
-                    mPayoutButton.GetComponentsInChildren<Image>()[1].sprite = mOnClickSprite;
-                    break;
-                case "限制":
-                    mLimitButton.GetComponentsInChildren<Image>()[1].sprite = mOnClickSprite;
-                    break;
-            }
-        }
-
-        /// <summary>
-        /// Same as ShowDataClickImg; the keys match the ones sent by the history and statistics
-        /// handlers.
-        /// </summary>
-        public void ShowDataClickImage(string data)
         {
             mHistoryButton.GetComponentsInChildren<Image>()[1].sprite = mNoClickSprite;
             mPayoutButton.GetComponentsInChildren<Image>()[1].sprite = mNoClickSprite;
@@ -383,19 +343,10 @@ namespace Game7
         }
 
         /// <summary>
-        /// Same as MyStart: sets up the input page, keeps it hidden, and adds the click listeners.
-        /// Calling both, or calling either twice, adds every listener again.
+        /// Sets up the input page, keeps it hidden, and adds the click listeners.
+        /// Calling it twice adds every listener again.
         /// </summary>
         public void InitButtons()
-        {
-            mInputChips.Init();
-            mInputChips.onInputOk = InputChipsCount;
-            mInputChips.onInputClose = InputChipsClose;
-            mInputChips.gameObject.SetActive(false);
-            AddClickListener();
-        }
-
-        public void MyStart()
         {
             mInputChips.Init();
             mInputChips.onInputOk = InputChipsCount;
@@ -414,8 +365,8 @@ namespace Game7
             //当前选的是最后一个筹码
             if (CurJumpedChipsBtnIndex == mBetChipsButtonsK.Length - 1)
             {
-                Text ss = mBetChipsButtonsK[CurJumpedChipsBtnIndex].GetComponentInChildren<Text>();
-                if (ss.text.CompareTo("?") == 0)
+                Text label = mBetChipsButtonsK[CurJumpedChipsBtnIndex].GetComponentInChildren<Text>();
+                if (label.text.CompareTo("?") == 0)
                 {
                     //将最后一个筹码退回
                     LetBetChipMoveY(mBetChipsButtonsK[CurJumpedChipsBtnIndex], 0.0f);
@@ -484,62 +435,32 @@ namespace Game7
         private void HandleConfirmButtonClick()
         {
             UIGame7Root.Instance.SendConfirmBet();
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
 
         private void HandleLeaveButtonClick()
         {
             UIGame7Root.Instance.SendLeaveRequest();
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
 
         private void HandleClearButtonClick()
         {
             UIGame7Root.Instance.SendClearBet();
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
-        }
-
-        public void ReturnButtons(bool tween = true)
-        {
-            IsHideButton = false;
-            StopTween();
-            if (tween)
-            {
-                SetMoveRectransformPst(false);
-                SetButtonHide(false);
-                LetTfMove(mMoveTfBgH, Vector2.zero).OnComplete(() =>
-                {
-                    SetMoveRectransformPst(true);
-                    SetButtonHide(false);
-                });
-                LetTfMove(mMoveTfBgV, Vector2.zero);
-                LetTfMove(mMoveTfBtnBetH, Vector2.zero);
-                LetTfMove(mMoveTfBtnBetV, Vector2.zero);
-                LetTfMove(mMoveTfBtnChip, Vector2.zero);
-            }
-            else
-            {
-                SetMoveRectransformPst(true);
-                SetButtonHide(false);
-            }
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
 
         private void Handle2XButtonClick()
         {
             UIGame7Root.Instance.Send2XBet();
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
 
         private void HanldeHistoryButtonClick()
         {
             UIGame7Root.Instance.SendDataRequest("历史", true);
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
             
-        }
-
-        public void InitButtonsFinish()
-        {
-
         }
 
         /// <summary>
@@ -658,32 +579,6 @@ namespace Game7
             }
         }
 
-        public void PackUpButtons(bool tween = true)
-        {
-            mInputChips.gameObject.SetActive(false);
-            IsHideButton = true;
-            StopTween();
-            if (tween)
-            {
-                SetMoveRectransformPst(true);
-                SetButtonHide(false);
-                LetTfMove(mMoveTfBgH, new Vector2(0, UIGame7Config.MoveBgYH)).OnComplete(() =>
-                {
-                    SetMoveRectransformPst(false);
-                    SetButtonHide(true);
-                });
-                LetTfMove(mMoveTfBgV, new Vector2(0, UIGame7Config.MoveBGYV));
-                LetTfMove(mMoveTfBtnBetV, new Vector2(UIGame7Config.MoveBtnBetXV, 0));
-                LetTfMove(mMoveTfBtnBetH, new Vector2(0, UIGame7Config.MoveBgYH));
-                LetTfMove(mMoveTfBtnChip, new Vector2(0, UIGame7Config.MoveBtnChips));
-            }
-            else
-            {
-                SetMoveRectransformPst(false);
-                SetButtonHide(true);
-            }
-        }
-
         public void Init(long[] chips)
         {
             if (chips != null)
@@ -738,12 +633,6 @@ namespace Game7
             // Same pick as in UpdateChips: the first enabled chip, assuming the values rise in
             // order.
             OnBetChipsButtonClick(false, mBetChipsButtonsK[min], OneChips[min], min);
-        }
-
-        public void SetEntBetShow()
-        {
-            SetButtonShowWithoutSameButton(true);
-            SetSameGameButtonShow(false);
         }
 
         public void SetEndBetButtonShow()
@@ -843,7 +732,7 @@ namespace Game7
         private void HandleLimitButtonClick()
         {
             UIGame7Root.Instance.HandleLimitClick();
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
 
         /// <summary>
@@ -861,7 +750,7 @@ namespace Game7
         private void HandleUndoButtonClick()
         {
             UIGame7Root.Instance.SendUndoBet();
-            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.bt.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.Game7Sounds.ROULETTE_CLICK2));
         }
     }
 }
