@@ -133,7 +133,7 @@ public partial class Boot : LMMonoSingleton<Boot>
         // just logged.
         if (e.Message.Notification != null && e.Message.Notification.Body != null && e.Message.Notification.Body != string.Empty)
         {
-            GameObject page = PageManager.bax(PageManager.NotificationTopTipsPagePath, false);
+            GameObject page = PageManager.OpenPage(PageManager.NotificationTopTipsPagePath, false);
             if (page != null)
             {
                 NotificationTopTipsPage notificationJump = page.GetComponent<NotificationTopTipsPage>();
@@ -325,7 +325,7 @@ public partial class Boot : LMMonoSingleton<Boot>
             // stacked.
             if (!PageManager.IsPageOpen(System.IO.Path.GetFileName(PageManager.WaitTipsPagePath)))
             {
-                PageManager.bax(PageManager.WaitTipsPagePath, false);
+                PageManager.OpenPage(PageManager.WaitTipsPagePath, false);
             }
             GameSocketManager.isReconnect = true;
         }
@@ -371,7 +371,7 @@ public partial class Boot : LMMonoSingleton<Boot>
     //http请求回调
     private void OnPostData(string data)
     {
-        GameObject page = PageManager.bax(PageManager.AnnouncementPagePath, false);
+        GameObject page = PageManager.OpenPage(PageManager.AnnouncementPagePath, false);
         if (page != null)
         {
             UIAnnouncementPage accountPage = page.GetComponent<UIAnnouncementPage>();

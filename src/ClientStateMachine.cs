@@ -30,13 +30,13 @@ public class ClientStateMachine {
         // If it cannot, the request becomes a move to login, so the player never reaches a game
         // scene that failed to load.
         if (stateName == "CStateGame") {
-            ClientProto.SC_CMD_ROOM_ENTER_body enterbody = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            ClientProto.SC_CMD_ROOM_ENTER_body enterbody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnter();
             if (enterbody != null) {
                 string gameid = enterbody.gameid;
                 if (!LMMonoSingleton<GameManager>.GetInstance().IsHaveGame(gameid)) {
                     PageManager.ClosePage(PageManager.WaitTipsPagePath);
                     string text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_LOAD_SCENE_ERROR);
-                    text = text.Replace("{GAMENAME}", mr.bee(gameid));
+                    text = text.Replace("{GAMENAME}", GameConst.GetGameName(gameid));
                     text = text.Replace("{HC}", "\n");
                     // The error is shown at once only when the last applied state was login.
                     // Otherwise it is stored as the reason for returning to login.

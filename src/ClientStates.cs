@@ -57,7 +57,7 @@ public class CStateGame : ClientState
 {
     public override void OnStateEnter()
     {
-        SceneManager.LoadScene(LMMonoSingleton<LobbyManager>.GetInstance().bjy().gameid);
+        SceneManager.LoadScene(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnter().gameid);
         SoundManager.GetInstance().PlayBgmByKey(SoundManager.BgmType.BGM_GAME);
     }
 }

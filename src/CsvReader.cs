@@ -8,11 +8,11 @@ public class CsvReader : Mono.Csv.CsvFileCommon, IDisposable
     private StreamReader reader;
     private string currentLine;
     private int currentPos;
-    private gv emptyLineBehavior;
+    private EmptyLineBehavior emptyLineBehavior;
 
     /// <summary>
     /// Each row is copied because ReadRow refills one list. Reading stops at end of input, or at an
-    /// empty line under gv.EndOfFile. Always returns true.
+    /// empty line under EmptyLineBehavior.EndOfFile. Always returns true.
     /// </summary>
     public bool ReadAll( List<List<string>> dataGrid)
     {
@@ -100,12 +100,12 @@ public class CsvReader : Mono.Csv.CsvFileCommon, IDisposable
             {
                 switch (this.emptyLineBehavior)
                 {
-                    case gv.NoColumns:
+                    case EmptyLineBehavior.NoColumns:
                         columns.Clear();
                         return true;
-                    case gv.Ignore:
+                    case EmptyLineBehavior.Ignore:
                         continue;
-                    case gv.EndOfFile:
+                    case EmptyLineBehavior.EndOfFile:
                         return false;
                 }
             }
@@ -149,19 +149,19 @@ public class CsvReader : Mono.Csv.CsvFileCommon, IDisposable
         return false;
     }
 
-    public CsvReader(string path, gv emptyLineBehavior = gv.NoColumns)
+    public CsvReader(string path, EmptyLineBehavior emptyLineBehavior = EmptyLineBehavior.NoColumns)
     {
         this.reader = new StreamReader(path);
         this.emptyLineBehavior = emptyLineBehavior;
     }
 
-    public CsvReader(Stream stream, gv emptyLineBehavior = gv.NoColumns)
+    public CsvReader(Stream stream, EmptyLineBehavior emptyLineBehavior = EmptyLineBehavior.NoColumns)
     {
         this.reader = new StreamReader(stream);
         this.emptyLineBehavior = emptyLineBehavior;
     }
 
-    public CsvReader(StreamReader reader, gv emptyLineBehavior = gv.NoColumns)
+    public CsvReader(StreamReader reader, EmptyLineBehavior emptyLineBehavior = EmptyLineBehavior.NoColumns)
     {
         this.reader = reader;
         this.emptyLineBehavior = emptyLineBehavior;
@@ -171,7 +171,7 @@ public class CsvReader : Mono.Csv.CsvFileCommon, IDisposable
     {
         using (var streamReader = new StreamReader(path, encoding))
         {
-            var csvFileReader = new CsvReader(streamReader, gv.NoColumns);
+            var csvFileReader = new CsvReader(streamReader, EmptyLineBehavior.NoColumns);
             var list = new List<List<string>>();
             if (csvFileReader.ReadAll(list))
             {

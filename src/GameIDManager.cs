@@ -279,13 +279,13 @@ public class GameIDManager : MonoBehaviour
 			UIGame40Root.GetInstance().ShowTips(LocManager.GetInstance().GetText(KEY.KEY_LOTTERY_BET_EMPTY));
 			return;
 		}
-		PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, "40", SUBCMD_SEND_BET, JsonUtility.ToJson(bet));
+		PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, "40", SUBCMD_SEND_BET, JsonUtility.ToJson(bet));
 	}
 
 	/// <summary>
 	/// Drops the bet being made: number, amount and the options chosen.
 	/// </summary>
-	public virtual void CancelCreateTitem()
+	public virtual void CancelCurrentBet()
 	{
 		betNum = 0;
 		betMoney = 0;

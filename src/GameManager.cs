@@ -8,7 +8,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
         enType_Tip
     };
     public bool mFirstLogin = false;
-    private mw m_tPlayerData = null;
+    private GameFunction m_tCurFunction = null;
     private JosnConfigData m_JosnConfigData;
     private AssetBundleJson m_AssetBundleJson;
     private string[] m_strListGame;
@@ -85,7 +85,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
         // The page is closed before it is opened again, so its content and callback are set afresh
         // each time.
         PageManager.ClosePage(PageManager.GetMessageBoxPagePath());
-        GameObject gameObject = PageManager.bax(PageManager.GetMessageBoxPagePath(), false);
+        GameObject gameObject = PageManager.OpenPage(PageManager.GetMessageBoxPagePath(), false);
         if (gameObject != null)
         {
             UIMessageBoxPage uiMsgBox = gameObject.GetComponent<UIMessageBoxPage>();
@@ -106,7 +106,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
 
     private static void ShowTip(string keyValue)
     {
-        GameObject gameObject = PageManager.bax(PageManager.GetTipsPagePath(), false);
+        GameObject gameObject = PageManager.OpenPage(PageManager.GetTipsPagePath(), false);
         if (gameObject != null)
         {
             UITipsPage uiTip = gameObject.GetComponent<UITipsPage>();
@@ -238,10 +238,10 @@ public partial class GameManager : LMMonoSingleton<GameManager>
         set { mFirstLogin = value; }
     }
 
-    public mw playerData
+    public GameFunction curFunction
     {
-        get { return m_tPlayerData; }
-        set { m_tPlayerData = value; }
+        get { return m_tCurFunction; }
+        set { m_tCurFunction = value; }
     }
 
     public int iPage

@@ -35,7 +35,7 @@ public class GameRes : LMMonoSingleton<GameRes>
 	public void LoadTable<TTable, TItem>(string name, bool fromBundle, bool encrypted) where TTable : List<TItem>, new() where TItem : new()
 	{
 		List<List<string>> rows = new List<List<string>>();
-		using (CsvReader reader = new CsvReader(new MemoryStream(Resources.Load<TextAsset>("Table/" + name).bytes), gv.Ignore))
+		using (CsvReader reader = new CsvReader(new MemoryStream(Resources.Load<TextAsset>("Table/" + name).bytes), EmptyLineBehavior.Ignore))
 		{
 			reader.ReadAll(rows);
 		}

@@ -19,7 +19,7 @@ public static partial class GameSocketManager
             return;
         }
         revertGameTime = -1f;
-        ClientProto.SC_CMD_ROOM_ENTER_body room = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+        ClientProto.SC_CMD_ROOM_ENTER_body room = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnter();
         if (room != null)
         {
             LMMonoSingleton<LobbyManager>.GetInstance().EnterRoomRequest(room.gameid, room.roomid, -1L);

@@ -37,10 +37,10 @@ public static partial class GameSocketManager
             return;
         }
         JsonTextMessage message = new JsonTextMessage();
-        message.Command = (matchid)head.cmd;
+        message.Command = (CommandId)head.cmd;
         message.Json = json;
         JsonTextStringMsg handler = null;
-        if (head.cmd == (int)matchid.CMD_GAME_MESSAGE)
+        if (head.cmd == (int)CommandId.CMD_GAME_MESSAGE)
         {
             if (head.gameid != null && _dict_msg_handle.ContainsKey(head.gameid))
             {
@@ -53,7 +53,7 @@ public static partial class GameSocketManager
         }
         if (handler == null)
         {
-            Debug.Log("no handler for cmd " + head.cmd + (head.cmd == (int)matchid.CMD_GAME_MESSAGE ? " game " + head.gameid + " subcmd " + head.subcmd : string.Empty));
+            Debug.Log("no handler for cmd " + head.cmd + (head.cmd == (int)CommandId.CMD_GAME_MESSAGE ? " game " + head.gameid + " subcmd " + head.subcmd : string.Empty));
             return;
         }
         handler(message);

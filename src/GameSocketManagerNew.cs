@@ -118,7 +118,7 @@ public static partial class GameSocketManager
     /// <summary>
     /// 添加登录响应处理
     /// </summary>
-    public static void AddListenerJsonTextMessageHandle(matchid cmdType, JsonTextStringMsg msgDelegate)
+    public static void AddListenerJsonTextMessageHandle(CommandId cmdType, JsonTextStringMsg msgDelegate)
     {
         if (_dict_jt_handle != null && msgDelegate != null)
         {
@@ -130,7 +130,7 @@ public static partial class GameSocketManager
     /// <summary>
     /// 添加登录响应处理
     /// </summary>
-    public static void RemoveListenerJsonTextMessageHandle(matchid cmdType, JsonTextStringMsg msgDelegate)
+    public static void RemoveListenerJsonTextMessageHandle(CommandId cmdType, JsonTextStringMsg msgDelegate)
     {
         if (_dict_jt_handle != null && msgDelegate != null)
         {
@@ -191,7 +191,7 @@ public static partial class GameSocketManager
     static Queue<string> _receiveMessageQueue = new Queue<string>();
 
     static enConnectStatus _socketConnectStatus = enConnectStatus.enConnectStatus_DisConnected;
-    static Dictionary<matchid, JsonTextStringMsg> _dict_jt_handle = new Dictionary<matchid, JsonTextStringMsg>();
+    static Dictionary<CommandId, JsonTextStringMsg> _dict_jt_handle = new Dictionary<CommandId, JsonTextStringMsg>();
     static Dictionary<string, Dictionary<int, JsonTextStringMsg>> _dict_msg_handle = new Dictionary<string, Dictionary<int, JsonTextStringMsg>>();
 
     public static bool isReconnect = false;
@@ -258,7 +258,7 @@ public static partial class GameSocketManager
         {
             if (ClientStateMachine.GetLastState() == "CStateLogin")
             {
-                GameObject obj = PageManager.bax(PageManager.GetTipsPagePath(), false);
+                GameObject obj = PageManager.OpenPage(PageManager.GetTipsPagePath(), false);
                 if (obj != null)
                 {
                     UITipsPage page = obj.GetComponent<UITipsPage>();
@@ -317,7 +317,7 @@ public static partial class GameSocketManager
     {
         if (ClientStateMachine.GetLastState() == "CStateLogin")
         {
-            GameObject obj = PageManager.bax(PageManager.GetTipsPagePath(), false);
+            GameObject obj = PageManager.OpenPage(PageManager.GetTipsPagePath(), false);
             if (obj != null)
             {
                 UITipsPage page = obj.GetComponent<UITipsPage>();
@@ -612,7 +612,7 @@ public static partial class GameSocketManager
                 // Return to the main page while reconnecting.
                 if (!PageManager.IsPageOpen(System.IO.Path.GetFileName(PageManager.WaitTipsPagePath)))
                 {
-                    PageManager.bax(PageManager.WaitTipsPagePath, false);
+                    PageManager.OpenPage(PageManager.WaitTipsPagePath, false);
                 }
                 Debug.Log("lastGetHeartBeatTime" + lastGetHeartBeatTime + ":" + Time.realtimeSinceStartup);
                 StartReconnect(true);
@@ -636,7 +636,7 @@ public static partial class GameSocketManager
 
 public class JsonTextMessage
 {
-    public matchid Command;
+    public CommandId Command;
     public string Json;
 
     public JsonTextMessage()

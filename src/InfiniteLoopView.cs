@@ -640,7 +640,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 			heroId.CompareTo(LobbyManager.GetInstance().GetCurrentGameId()) != 0)
 		{
 			string message = LocManager.GetInstance().GetText(KEY.KEY_STILL_AT_GAME);
-			message = message.Replace("{GAMENAME}", mr.bee(LobbyManager.GetInstance().GetCurrentGameId()));
+			message = message.Replace("{GAMENAME}", GameConst.GetGameName(LobbyManager.GetInstance().GetCurrentGameId()));
 			GameManager.ShowInfoBox(message, GameManager.ENMESSAGETYPE.enType_Box, string.Empty);
 			canEnter = false;
 		}

@@ -69,7 +69,7 @@ public partial class LobbyManager
     public void SendChatMsg(bool isEmoj, string content)
     {
         CS_CMD_CHAT request = new CS_CMD_CHAT();
-        request.cmd = (int)matchid.CMD_CHAT;
+        request.cmd = (int)CommandId.CMD_CHAT;
         request.body = new CS_CMD_CHAT_body();
         request.body.gameid = GetCurrentGameId();
         request.body.isEmoj = isEmoj;

@@ -9,21 +9,21 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     public void Init()
     {
         mRoomEnter = null;
-        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_ROOM_ENTER, OnRoomEnter);
-        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_CHANGE_PROFILE, OnChangeProfile);
-        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_CHANGE_PASSWORD, OnChangePassword);
-        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_RECONNECT_LOGIN, OnReconnectLogin);
-        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_BROADCAST, OnBroadcast);
-        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_CHAT, OnChatMessage);
+        GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_ROOM_ENTER, OnRoomEnter);
+        GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_CHANGE_PROFILE, OnChangeProfile);
+        GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_CHANGE_PASSWORD, OnChangePassword);
+        GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_RECONNECT_LOGIN, OnReconnectLogin);
+        GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_BROADCAST, OnBroadcast);
+        GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_CHAT, OnChatMessage);
     }
 
     /// <summary>The body of the last room-enter answer, or null outside a room.</summary>
-    public SC_CMD_ROOM_ENTER_body bjy()
+    public SC_CMD_ROOM_ENTER_body GetRoomEnter()
     {
         return mRoomEnter;
     }
 
-    public void bjz(SC_CMD_ROOM_ENTER_body body)
+    public void SetRoomEnter(SC_CMD_ROOM_ENTER_body body)
     {
         mRoomEnter = body;
     }
@@ -31,9 +31,9 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     /// <summary>Asks to enter a room of a game; takeCoin -1 takes what the room asks for.</summary>
     public void EnterRoomRequest(string gameId, string roomId, long takeCoin)
     {
-        PageManager.bax(PageManager.WaitTipsPagePath, false);
+        PageManager.OpenPage(PageManager.WaitTipsPagePath, false);
         CS_CMD_ROOM_ENTER request = new CS_CMD_ROOM_ENTER();
-        request.cmd = (int)matchid.CMD_ROOM_ENTER;
+        request.cmd = (int)CommandId.CMD_ROOM_ENTER;
         request.body = new CS_CMD_ROOM_ENTER_body();
         request.body.gameid = gameId;
         request.body.roomid = roomId;
@@ -50,9 +50,9 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     /// <summary>Asks for the rooms of a game (roomType -10: every type); the answer goes to the handler.</summary>
     public void RequestRoomList(string gameId, int roomType, GameSocketManager.JsonTextStringMsg handler)
     {
-        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_ROOM_LIST, handler);
+        GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_ROOM_LIST, handler);
         CS_CMD_ROOM_LIST request = new CS_CMD_ROOM_LIST();
-        request.cmd = (int)matchid.CMD_ROOM_LIST;
+        request.cmd = (int)CommandId.CMD_ROOM_LIST;
         request.body = new CS_CMD_ROOM_LIST_body();
         request.body.gameid = gameId;
         request.body.roomType = roomType;
@@ -74,7 +74,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     private void SendProfile(string name, string icon)
     {
         CS_CMD_CHANGE_PROFILE request = new CS_CMD_CHANGE_PROFILE();
-        request.cmd = (int)matchid.CMD_CHANGE_PROFILE;
+        request.cmd = (int)CommandId.CMD_CHANGE_PROFILE;
         request.body = new CS_CMD_CHANGE_PROFILE_body();
         request.body.name = name;
         request.body.icon = icon;
@@ -84,7 +84,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     public void RequestChangePassword(string oldPassword, string newPassword)
     {
         CS_CMD_CHANGE_PASSWORD request = new CS_CMD_CHANGE_PASSWORD();
-        request.cmd = (int)matchid.CMD_CHANGE_PASSWORD;
+        request.cmd = (int)CommandId.CMD_CHANGE_PASSWORD;
         request.body = new CS_CMD_CHANGE_PASSWORD_body();
         request.body.oldPassword = oldPassword;
         request.body.newPassword = newPassword;
@@ -130,7 +130,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         SC_CMD_ROOM_ENTER response = message.Parse<SC_CMD_ROOM_ENTER>();
         if (response.body.result)
         {
-            bjz(response.body);
+            SetRoomEnter(response.body);
             GlobalEventNotify.GetInstance().Notify((int)GlobalEvent.RoomStatus, null);
             ClientStateMachine.ChangeState("CStateGame");
         }

@@ -39,7 +39,7 @@ public partial class LocManager : LMMonoSingleton<LocManager>
             return;
         }
         List<List<string>> rows = new List<List<string>>();
-        using (CsvReader reader = new CsvReader(new MemoryStream(Encoding.UTF8.GetBytes(table.text)), gv.Ignore))
+        using (CsvReader reader = new CsvReader(new MemoryStream(Encoding.UTF8.GetBytes(table.text)), EmptyLineBehavior.Ignore))
         {
             reader.ReadAll(rows);
         }

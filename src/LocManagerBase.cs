@@ -9,7 +9,7 @@ abstract class LocManagerBase
     /// Each language provider supplies these members; the label component reads text through
     /// LocManager rather than this base.
     /// </summary>
-    abstract internal mr.a GetGameName();
+    abstract internal GameConst.GameType GetGameName();
 
     abstract internal string GetText(int id, LanguageType type);
 

@@ -113,14 +113,14 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
           SetIsChips(response.body.isChips);
           SetNewIconGameIds(response.body.newIconGameId);
           SetCenterGameId(response.body.centerGameId);
-          PlayerPrefs.SetString(mr.KEY_LOGO_URL, response.body.logoUrl);
-          PlayerPrefs.SetInt(mr.wz, IsChips() ? mr.xa : mr.xb);
+          PlayerPrefs.SetString(GameConst.KEY_LOGO_URL, response.body.logoUrl);
+          PlayerPrefs.SetInt(GameConst.KEY_COIN_MODE, IsChips() ? GameConst.COIN_MODE_CHIPS : GameConst.COIN_MODE_COINS);
           GlobalEventNotify.GetInstance().Notify((int)GlobalEvent.SC_LOGINSUCC, null);
         }
         else
         {
           PageManager.ClosePage(PageManager.WaitTipsPagePath);
-          GameObject boxObject = PageManager.bax(PageManager.GetMessageBoxPagePath(), false);
+          GameObject boxObject = PageManager.OpenPage(PageManager.GetMessageBoxPagePath(), false);
           if (boxObject != null)
           {
             UIMessageBoxPage box = boxObject.GetComponent<UIMessageBoxPage>();
@@ -225,8 +225,8 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
     public void SendLogin(string account, string password, bool loginTwice = false)
     {
       Debug.LogError("APPiD:" + UnityEngine.Application.identifier);
-      LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
-      PageManager.bax(PageManager.WaitTipsPagePath, false);
+      LMMonoSingleton<LobbyManager>.GetInstance().SetRoomEnter(null);
+      PageManager.OpenPage(PageManager.WaitTipsPagePath, false);
       CS_CMD_LOGIN request = new CS_CMD_LOGIN();
       request.cmd = 1;
       request.body = new CS_CMD_LOGIN_body();
@@ -291,8 +291,8 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     public void RequestUrlAd()
     {
-      LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
-      PageManager.bax(PageManager.NetTipsPagePath, false);
+      LMMonoSingleton<LobbyManager>.GetInstance().SetRoomEnter(null);
+      PageManager.OpenPage(PageManager.NetTipsPagePath, false);
       CS_GET_URL_AD cs_GET_URL_AD = new CS_GET_URL_AD();
       cs_GET_URL_AD.appId = UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : UnityEngine.Application.identifier;
       cs_GET_URL_AD.cmd = 83;
@@ -311,19 +311,19 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
       Debug.LogError("applicationFocus:" + hasFocus + ":" + focusTime + ":" + Time.realtimeSinceStartup);
       if (hasFocus && focusTime > 0f && Time.realtimeSinceStartup - focusTime > 200f && ClientStateMachine.GetLastState() != "CStateLogin")
       {
-        PageManager.bax(PageManager.NetTipsPagePath, false);
+        PageManager.OpenPage(PageManager.NetTipsPagePath, false);
       }
     }
 
     private void RegisterHandlers()
     {
-      GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_REGISTER, new GameSocketManager.JsonTextStringMsg(OnRegister));
-      GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_LOGIN, new GameSocketManager.JsonTextStringMsg(OnLogin));
-      GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_GAMELIST, new GameSocketManager.JsonTextStringMsg(OnGameList));
-      GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_SERVERLIST, new GameSocketManager.JsonTextStringMsg(OnServerList));
-      GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_QUERY_CURRENTFIXROOM, new GameSocketManager.JsonTextStringMsg(OnQueryCurrentFixRoom));
-      GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_ASSET_CHG, new GameSocketManager.JsonTextStringMsg(OnAssetChanged));
-      GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_GET_URL_AD, new GameSocketManager.JsonTextStringMsg(OnGetUrlAd));
+      GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_REGISTER, new GameSocketManager.JsonTextStringMsg(OnRegister));
+      GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_LOGIN, new GameSocketManager.JsonTextStringMsg(OnLogin));
+      GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_GAMELIST, new GameSocketManager.JsonTextStringMsg(OnGameList));
+      GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_SERVERLIST, new GameSocketManager.JsonTextStringMsg(OnServerList));
+      GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_QUERY_CURRENTFIXROOM, new GameSocketManager.JsonTextStringMsg(OnQueryCurrentFixRoom));
+      GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_ASSET_CHG, new GameSocketManager.JsonTextStringMsg(OnAssetChanged));
+      GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_GET_URL_AD, new GameSocketManager.JsonTextStringMsg(OnGetUrlAd));
     }
 
     public void Init()
@@ -454,7 +454,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     public void SendRegister(string account, string password, string email, string phone)
     {
-      PageManager.bax(PageManager.WaitTipsPagePath, false);
+      PageManager.OpenPage(PageManager.WaitTipsPagePath, false);
       registerAccount = account;
       registerPassword = password;
       CS_CMD_REGISTER request = new CS_CMD_REGISTER();
@@ -490,13 +490,13 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     private void UnregisterHandlers()
     {
-      GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_REGISTER, new GameSocketManager.JsonTextStringMsg(OnRegister));
-      GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_LOGIN, new GameSocketManager.JsonTextStringMsg(OnLogin));
-      GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_GAMELIST, new GameSocketManager.JsonTextStringMsg(OnGameList));
-      GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_SERVERLIST, new GameSocketManager.JsonTextStringMsg(OnServerList));
-      GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_QUERY_CURRENTFIXROOM, new GameSocketManager.JsonTextStringMsg(OnQueryCurrentFixRoom));
-      GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_ASSET_CHG, new GameSocketManager.JsonTextStringMsg(OnAssetChanged));
-      GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_GET_URL_AD, new GameSocketManager.JsonTextStringMsg(OnGetUrlAd));
+      GameSocketManager.RemoveListenerJsonTextMessageHandle(CommandId.CMD_REGISTER, new GameSocketManager.JsonTextStringMsg(OnRegister));
+      GameSocketManager.RemoveListenerJsonTextMessageHandle(CommandId.CMD_LOGIN, new GameSocketManager.JsonTextStringMsg(OnLogin));
+      GameSocketManager.RemoveListenerJsonTextMessageHandle(CommandId.CMD_GAMELIST, new GameSocketManager.JsonTextStringMsg(OnGameList));
+      GameSocketManager.RemoveListenerJsonTextMessageHandle(CommandId.CMD_SERVERLIST, new GameSocketManager.JsonTextStringMsg(OnServerList));
+      GameSocketManager.RemoveListenerJsonTextMessageHandle(CommandId.CMD_QUERY_CURRENTFIXROOM, new GameSocketManager.JsonTextStringMsg(OnQueryCurrentFixRoom));
+      GameSocketManager.RemoveListenerJsonTextMessageHandle(CommandId.CMD_ASSET_CHG, new GameSocketManager.JsonTextStringMsg(OnAssetChanged));
+      GameSocketManager.RemoveListenerJsonTextMessageHandle(CommandId.CMD_GET_URL_AD, new GameSocketManager.JsonTextStringMsg(OnGetUrlAd));
     }
 
     private void SetSecondClip(AudioClip clip)
@@ -526,7 +526,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     public void QueryCurrentFixRoom(string gameId)
     {
-      PageManager.bax(PageManager.WaitTipsPagePath, false);
+      PageManager.OpenPage(PageManager.WaitTipsPagePath, false);
       CS_CMD_QUERY_CURRENTFIXROOM request = new CS_CMD_QUERY_CURRENTFIXROOM();
       request.cmd = 46;
       request.body = new CS_CMD_QUERY_CURRENTFIXROOM_body();
@@ -576,14 +576,14 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
     public void EnterHome()
     {
       LMMonoSingleton<GameManager>.GetInstance().FirstLogin = true;
-      LMMonoSingleton<GameManager>.GetInstance().playerData = mw.enFunc_Default;
+      LMMonoSingleton<GameManager>.GetInstance().curFunction = GameFunction.enFunc_Default;
       ClientStateMachine.ChangeState("CStateHome", false);
       LMMonoSingleton<LoginManager>.GetInstance().QueryCurrentFixRoom("4");
     }
 
     private void ShowAnnouncement(string text)
     {
-      GameObject pageObject = PageManager.bax(PageManager.AnnouncementPagePath, false);
+      GameObject pageObject = PageManager.OpenPage(PageManager.AnnouncementPagePath, false);
       if (pageObject != null)
       {
         UIAnnouncementPage page = pageObject.GetComponent<UIAnnouncementPage>();
@@ -608,7 +608,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
         isGetAdUrl = true;
         if (response.isShow && response.url != null && response.url != string.Empty)
         {
-          GameObject adObject = PageManager.bax(PageManager.UrlAdsPagePath, false);
+          GameObject adObject = PageManager.OpenPage(PageManager.UrlAdsPagePath, false);
           if (adObject != null)
           {
             adObject.GetComponent<UIUrlAds>().LoadUrl(response.url);
@@ -625,7 +625,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
         SC_CMD_REGISTER response = message.Parse<SC_CMD_REGISTER>();
         if (response.body.result)
         {
-          GameObject tipsObject = PageManager.bax(PageManager.GetTipsPagePath(), false);
+          GameObject tipsObject = PageManager.OpenPage(PageManager.GetTipsPagePath(), false);
           if (tipsObject != null)
           {
             UITipsPage tips = tipsObject.GetComponent<UITipsPage>();
@@ -635,8 +635,8 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
             }
           }
           PageManager.ClosePage(PageManager.RegisterPagePath);
-          PlayerPrefs.SetString(mr.KEY_LOGIN_USER_NAME, registerAccount);
-          PlayerPrefs.SetString(mr.KEY_LOGIN_PASSWORD, registerPassword);
+          PlayerPrefs.SetString(GameConst.KEY_LOGIN_USER_NAME, registerAccount);
+          PlayerPrefs.SetString(GameConst.KEY_LOGIN_PASSWORD, registerPassword);
           UILoginPage.GetInstance().LoginWithAccount(registerAccount, registerPassword);
           UILoginPage.GetInstance().DisableRegisterPage();
         }
@@ -664,7 +664,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
           mGameListBody = response.body;
           if (!IsShowCashier())
           {
-            if (LMMonoSingleton<LobbyManager>.GetInstance().bjy() != null)
+            if (LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnter() != null)
             {
               ClientStateMachine.ChangeState("CStateGame", false);
             }
@@ -675,7 +675,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
           }
           else if (UnityEngine.Application.identifier == NORMAL_APP_LIVE_ID && UnityEngine.Application.platform != RuntimePlatform.WindowsPlayer)
           {
-            if (LMMonoSingleton<LobbyManager>.GetInstance().bjy() != null)
+            if (LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnter() != null)
             {
               ClientStateMachine.ChangeState("CStateGame", false);
             }

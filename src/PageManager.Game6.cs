@@ -9,7 +9,7 @@ public partial class PageManager
         }
         else
         {
-            PageManager.bax(path, false);
+            PageManager.OpenPage(path, false);
         }
     }
 }

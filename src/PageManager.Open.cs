@@ -9,7 +9,7 @@ public partial class PageManager
     /// Opens the page of a prefab path; with multiple false an open page of that prefab is
     /// returned instead of a second copy.
     /// </summary>
-    public static GameObject bax(string path, bool multiple)
+    public static GameObject OpenPage(string path, bool multiple)
     {
         if (!multiple)
         {
@@ -26,9 +26,9 @@ public partial class PageManager
     }
 
     /// <summary>Opens a page of a game's page table; the game's type names the page in the log.</summary>
-    public static GameObject baw(string path, string gameType)
+    public static GameObject OpenGamePageByPath(string path, string gameType)
     {
         Debug.Log("Open " + gameType + " page : " + path);
-        return PageManager.bax(path, false);
+        return PageManager.OpenPage(path, false);
     }
 }

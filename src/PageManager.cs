@@ -179,7 +179,7 @@ public partial class PageManager
     /// <param name="index">CommonDefine.CommonPage索引</param>
     /// <param name="pageDefine">頁面路徑定義索引</param>
     /// <param name="extra">額外的索引,用於同頁籤不同視窗</param>
-    internal static void CloseGamePage(mr.a index, PageManager.GamePage pageDefine, int extra = 0)
+    internal static void CloseGamePage(GameConst.GameType index, PageManager.GamePage pageDefine, int extra = 0)
     {
         // An empty result from the lookup still reaches ClosePage, which then closes nothing unless a
         // tracked page has an empty name.
@@ -195,7 +195,7 @@ public partial class PageManager
     /// <param name="extra">額外的索引,用於同頁籤不同視窗</param>
     internal static GameObject OpenGamePage(int index, PageManager.GamePage pageDefine, int extra = 0)
     {
-        return PageManager.OpenGamePage((mr.a)index, pageDefine, extra);
+        return PageManager.OpenGamePage((GameConst.GameType)index, pageDefine, extra);
     }
 
     /// <summary>
@@ -205,7 +205,7 @@ public partial class PageManager
     /// <param name="pageDefine">頁面路徑定義Enum</param>
     /// <param name="extra">額外的索引,用於同頁籤不同視窗</param>
     /// <returns>開啟的物件</returns>
-    internal static GameObject OpenGamePage(mr.a index, PageManager.GamePage pageDefine, int extra = 0)
+    internal static GameObject OpenGamePage(GameConst.GameType index, PageManager.GamePage pageDefine, int extra = 0)
     {
         string text = PageManager.GetGamePagePath((int)index, pageDefine, extra);
         // An unknown game or an out-of-range index opens nothing and returns null.
@@ -214,7 +214,7 @@ public partial class PageManager
             return null;
         }
         // The enum's name, not its number, is passed on with the path.
-        return PageManager.baw(text, index.ToString());
+        return PageManager.OpenGamePageByPath(text, index.ToString());
     }
 
     internal static string GetGamePagePath(int index, PageManager.GamePage pageDefine, int extra = 0)
@@ -240,7 +240,7 @@ public partial class PageManager
         return text;
     }
 
-    internal static string GetGamePagePath(mr.a index, PageManager.GamePage pageDefine, int extra = 0)
+    internal static string GetGamePagePath(GameConst.GameType index, PageManager.GamePage pageDefine, int extra = 0)
     {
         return PageManager.GetGamePagePath((int)index, pageDefine, extra);
     }
@@ -293,7 +293,7 @@ public partial class PageManager
         return array;
     }
 
-    public static void SendGameMessage(matchid cmd, string gameId, int subCmd, string privateData)
+    public static void SendGameMessage(CommandId cmd, string gameId, int subCmd, string privateData)
     {
         ClientProto.CS_CMD_GAME_MESSAGE cs_CMD_GAME_MESSAGE = new ClientProto.CS_CMD_GAME_MESSAGE();
         // The enum is sent as its numeric value.

@@ -37,26 +37,26 @@ public partial class SoundManager
         AudioListener.volume = volume;
         if (save)
         {
-            PlayerPrefs.SetInt(mr.PlayerPrefsKey_SoundEnable, volume > MIN_VOLUME ? 1 : 0);
+            PlayerPrefs.SetInt(GameConst.PlayerPrefsKey_SoundEnable, volume > MIN_VOLUME ? 1 : 0);
         }
     }
 
-    /// <summary>Whether effects are muted (PlayerPrefs mr.KEY_SOUND_EFFECT_MUTE).</summary>
+    /// <summary>Whether effects are muted (PlayerPrefs GameConst.KEY_SOUND_EFFECT_MUTE).</summary>
     public bool CheckEffIsMute()
     {
-        return PlayerPrefs.GetInt(mr.KEY_SOUND_EFFECT_MUTE, 0) != 0;
+        return PlayerPrefs.GetInt(GameConst.KEY_SOUND_EFFECT_MUTE, 0) != 0;
     }
 
     /// <summary>Mutes effects: the playing ones stop and no new one plays.</summary>
     public void MuteEff()
     {
-        PlayerPrefs.SetInt(mr.KEY_SOUND_EFFECT_MUTE, 1);
+        PlayerPrefs.SetInt(GameConst.KEY_SOUND_EFFECT_MUTE, 1);
         StopAllSounds();
     }
 
     public void UnmuteEff()
     {
-        PlayerPrefs.SetInt(mr.KEY_SOUND_EFFECT_MUTE, 0);
+        PlayerPrefs.SetInt(GameConst.KEY_SOUND_EFFECT_MUTE, 0);
     }
 
     /// <summary>The sounds follow the game's speed.</summary>

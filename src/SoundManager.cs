@@ -92,7 +92,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 	/// Removes both the key and its clip, so another key mapped to the same clip name stops playing
 	/// too.
 	/// </summary>
-	internal void UnregisterSounds(mr.a category, Type enumType)
+	internal void UnregisterSounds(GameConst.GameType category, Type enumType)
 	{
 		try
 		{
@@ -140,7 +140,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 	/// </summary>
 	public void PlaySoundOn(AudioSource audioSource, string text)
 	{
-		int effectMute = PlayerPrefs.GetInt(mr.KEY_SOUND_EFFECT_MUTE, 0);
+		int effectMute = PlayerPrefs.GetInt(GameConst.KEY_SOUND_EFFECT_MUTE, 0);
 		if (effectMute == 0)
 		{
 			if (this.audioClips.ContainsKey(text))
@@ -173,7 +173,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 			// Swaps the track but keeps the earlier playing or paused state: a paused music source
 			// stays paused on the new clip.
 			bool isPlaying = this.audioSources[0].isPlaying;
-			int musicMute = PlayerPrefs.GetInt(mr.KEY_SOUND_MUSIC_MUTE, 0);
+			int musicMute = PlayerPrefs.GetInt(GameConst.KEY_SOUND_MUSIC_MUTE, 0);
 			this.audioSources[0].clip = this.audioClips[clipName];
 			this.audioSources[0].loop = true;
 			this.audioSources[0].mute = ((musicMute == 0) ? false : true);
@@ -191,7 +191,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 
 	public void PlaySound(string text)
 	{
-		int effectMute = PlayerPrefs.GetInt(mr.KEY_SOUND_EFFECT_MUTE, 0);
+		int effectMute = PlayerPrefs.GetInt(GameConst.KEY_SOUND_EFFECT_MUTE, 0);
 		if (effectMute == 0)
 		{
 			if (this.audioClips.ContainsKey(text))
@@ -226,7 +226,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 	/// </summary>
 	public void PlayLoopSound(string text)
 	{
-		int effectMute = PlayerPrefs.GetInt(mr.KEY_SOUND_EFFECT_MUTE, 0);
+		int effectMute = PlayerPrefs.GetInt(GameConst.KEY_SOUND_EFFECT_MUTE, 0);
 		if (effectMute == 0)
 		{
 			if (this.audioClips.ContainsKey(text))
@@ -301,7 +301,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		{
 			audioClip = (ignoreCustom ? null : LMMonoSingleton<LoginManager>.GetInstance().GetFirstClip());
 		}
-		int musicMute = PlayerPrefs.GetInt(mr.KEY_SOUND_MUSIC_MUTE, 0);
+		int musicMute = PlayerPrefs.GetInt(GameConst.KEY_SOUND_MUSIC_MUTE, 0);
 		if (audioClip != null)
 		{
 			this.audioSources[0].clip = audioClip;
@@ -337,7 +337,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 
 	public void RefreshBgmMute()
 	{
-		int musicMute = PlayerPrefs.GetInt(mr.KEY_SOUND_MUSIC_MUTE, 0);
+		int musicMute = PlayerPrefs.GetInt(GameConst.KEY_SOUND_MUSIC_MUTE, 0);
 		this.audioSources[0].mute = ((musicMute == 0) ? false : true);
 	}
 

@@ -6,9 +6,9 @@ internal class SymbolPoolLocManager : LocManagerBase
   private System.Collections.Generic.List<Dragon_SymbolPoolNewItem> symbolPoolItems = new System.Collections.Generic.List<Dragon_SymbolPoolNewItem>();
   private System.Collections.Generic.List<Dragon_ReelProbabilityNewItem> reelProbabilityItems = new System.Collections.Generic.List<Dragon_ReelProbabilityNewItem>();
 
-  internal override mr.a GetGameName()
+  internal override GameConst.GameType GetGameName()
   {
-    return mr.a.FiveDragonNew;
+    return GameConst.GameType.FiveDragonNew;
   }
 
   /// <summary>

@@ -19,7 +19,7 @@ public class UIAnnouncementPage : MonoBehaviour
     }
     private void OnDestroy()
     {
-        GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_QUERY_RULES_NEWS, OnRulesNewsReceived);
+        GameSocketManager.RemoveListenerJsonTextMessageHandle(CommandId.CMD_QUERY_RULES_NEWS, OnRulesNewsReceived);
         mYesButton = null;
         mCloseButton = null;
         mContentText = null;
@@ -41,7 +41,7 @@ public class UIAnnouncementPage : MonoBehaviour
 
     public void RequestRulesNews()
     {
-        PageManager.bax(PageManager.WaitTipsPagePath, false);
+        PageManager.OpenPage(PageManager.WaitTipsPagePath, false);
         CS_CMD_RULES_NEWS msg = new CS_CMD_RULES_NEWS();
         msg.cmd = 66;
         msg.body = new CS_CMD_RULES_NEWS_body();
@@ -79,11 +79,11 @@ public class UIAnnouncementPage : MonoBehaviour
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.GameAudioType.HALL_OK);
 
         PageManager.ClosePage(PageManager.AnnouncementPagePath);
-        PageManager.bax(PageManager.WaitTipsPagePath, false);
+        PageManager.OpenPage(PageManager.WaitTipsPagePath, false);
 
         // If lobby info is already loaded, go straight into the game. Otherwise request the player
         // profile first.
-        if (LMMonoSingleton<LobbyManager>.GetInstance().bjy() != null)
+        if (LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnter() != null)
         {
             ClientStateMachine.ChangeState("CStateGame",false);            
         }
@@ -95,7 +95,7 @@ public class UIAnnouncementPage : MonoBehaviour
     public void ShowAnnouncement(string text)
     {
         // This handler is removed only in OnDestroy, not when the page closes.
-        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_QUERY_RULES_NEWS, OnRulesNewsReceived);
+        GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_QUERY_RULES_NEWS, OnRulesNewsReceived);
         mCloseButton.gameObject.SetActive(false);
         mYesButton.gameObject.SetActive(false);
         // The close button appears 5 seconds after this call (called at Time.time 12, it shows

@@ -22,7 +22,7 @@ public class UIBroadcast : MonoBehaviour
             if (value.Length > 1)
             {
                 if (Game17.UIGame17Root.Get() != null)
-                    Game17.UIGame17Root.Get().ihc(value[0]);
+                    Game17.UIGame17Root.Get().SetBroadcastInfo(value[0]);
                 info1 = value[1];
             }
             else
@@ -152,7 +152,7 @@ public class UIBroadcast : MonoBehaviour
         {
             if (UIGame6Root.Get() != null)
             {
-                UIGame6Root.Get().cum(arrInfo[1]);
+                UIGame6Root.Get().ShowNotice(arrInfo[1]);
             }
         }
         else if (mCurGameId.CompareTo("30") == 0)

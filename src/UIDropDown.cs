@@ -34,7 +34,7 @@ public class UIDropDown : MonoBehaviour
     {
         // A saved language always wins over the device language; only an empty or missing saved
         // value falls through.
-        string language = PlayerPrefs.GetString(mr.KEY_LAG, string.Empty);
+        string language = PlayerPrefs.GetString(GameConst.KEY_LAG, string.Empty);
         if (string.IsNullOrEmpty(language))
         {
             if (Application.systemLanguage == SystemLanguage.Indonesian)

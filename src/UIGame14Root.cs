@@ -50,7 +50,7 @@ public class UIGame14Root : MonoBehaviour
     private void OnBack()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
-        LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
+        LMMonoSingleton<LobbyManager>.GetInstance().SetRoomEnter(null);
         ClientStateMachine.ChangeState("CStateHome");
     }
 
@@ -63,7 +63,7 @@ public class UIGame14Root : MonoBehaviour
     private void OpenChatPage()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
-        GameObject page = PageManager.bax(PageManager.Game14ChatPageName, false);
+        GameObject page = PageManager.OpenPage(PageManager.Game14ChatPageName, false);
         if (page != null)
         {
             page.GetComponent<UIGame14ChatPage>().SetOpenData(mMoveList, mChatPageIsChat);

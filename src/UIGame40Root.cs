@@ -144,12 +144,12 @@ public class UIGame40Root : MonoBehaviour
 
     private void LoadGameStatus()
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body sc = LobbyManager.GetInstance().bjy();
+        ClientProto.SC_CMD_ROOM_ENTER_body sc = LobbyManager.GetInstance().GetRoomEnter();
         if (sc != null)
         {
             if (sc.isReconnect)
             {
-                GameObject tipsObj = PageManager.bax(PageManager.GetTipsPagePath(), false);
+                GameObject tipsObj = PageManager.OpenPage(PageManager.GetTipsPagePath(), false);
                 if (tipsObj != null)
                 {
                     UITipsPage tips = tipsObj.GetComponent<UITipsPage>();
@@ -237,7 +237,7 @@ public class UIGame40Root : MonoBehaviour
         //遮罩关闭
         imageMask.GetComponent<Button>().onClick.AddListener(closeImg);
 
-        GameManager.GetInstance().playerData = mw.enFunc_Lottery;
+        GameManager.GetInstance().curFunction = GameFunction.enFunc_Lottery;
 
         speace4D = PlayerPrefs.GetInt("Special4D");
 
@@ -296,7 +296,7 @@ public class UIGame40Root : MonoBehaviour
             if (curGameId != record[dropDown.value] || curGameId == speace4D)
             {
                 allGame[currentItem].SetActive(false);
-                allGame[currentItem].GetComponent<GameIDManager>().CancelCreateTitem();
+                allGame[currentItem].GetComponent<GameIDManager>().CancelCurrentBet();
                 downPanel();
             }
 
@@ -386,7 +386,7 @@ public class UIGame40Root : MonoBehaviour
         // Leaving hides and resets the current game and lowers the keypad before going back to the
         // small-game page.
         allGame[currentItem].SetActive(false);
-        allGame[currentItem].GetComponent<GameIDManager>().CancelCreateTitem();
+        allGame[currentItem].GetComponent<GameIDManager>().CancelCurrentBet();
         downPanel();
         smallGamePage.gameObject.SetActive(true);
         gamePage.SetActive(false);
@@ -459,7 +459,7 @@ public class UIGame40Root : MonoBehaviour
             {
                 LoginManager.GetInstance().SetAllCoin(operation.jetton);
             }
-            LobbyManager.GetInstance().bjz(null);
+            LobbyManager.GetInstance().SetRoomEnter(null);
 
             if (ClientStateMachine.GetLastState() == "CStateGame")
             {//状态已经是Game，所以直接退出
@@ -490,8 +490,8 @@ public class UIGame40Root : MonoBehaviour
     {
         if (pin.isOk)
         {
-            allGame[currentItem].GetComponent<GameIDManager>().CancelCreateTitem();
-            var uigame = PageManager.bax(PageManager.LotteryBetListName, false);
+            allGame[currentItem].GetComponent<GameIDManager>().CancelCurrentBet();
+            var uigame = PageManager.OpenPage(PageManager.LotteryBetListName, false);
             if (uigame != null)
             {
                 var comp = uigame.GetComponent<UILotteryDetailsPage>();
@@ -510,7 +510,7 @@ public class UIGame40Root : MonoBehaviour
 
     void DownLinkReconnect(int operation, object orgData)
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body sc = LobbyManager.GetInstance().bjy();
+        ClientProto.SC_CMD_ROOM_ENTER_body sc = LobbyManager.GetInstance().GetRoomEnter();
         if (sc == null)
         {
             return;
@@ -580,7 +580,7 @@ public class UIGame40Root : MonoBehaviour
 
     public void ShowTips(string msg)
     {
-        GameObject tipsObj = PageManager.bax(PageManager.GetTipsPagePath(), false);
+        GameObject tipsObj = PageManager.OpenPage(PageManager.GetTipsPagePath(), false);
         if (tipsObj != null)
         {
             UITipsPage tips = tipsObj.GetComponent<UITipsPage>();
@@ -593,7 +593,7 @@ public class UIGame40Root : MonoBehaviour
 
     public void ShowTipsText(string msg)
     {
-        GameObject tipsObj = PageManager.bax(PageManager.GetTipsPagePath(), false);
+        GameObject tipsObj = PageManager.OpenPage(PageManager.GetTipsPagePath(), false);
         if (tipsObj != null)
         {
             UITipsPage tips = tipsObj.GetComponent<UITipsPage>();

@@ -249,14 +249,14 @@ public class UIGame4BuyJackpot : MonoBehaviour
     private void InnerSendBuyJackpotValue(int buyjackpotValue)
     {
         string body = JsonUtility.ToJson(new CS_SUBS_BUY_JACKPOT() { jackpotVal = buyjackpotValue });
-        PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, "4", 6, body);
+        PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, "4", 6, body);
     }
 
     private void ShowTip(string content)
     {
         // If the tips page or its UITipsPage component is missing, the message is dropped without
         // notice.
-        GameObject pageObj = PageManager.bax(PageManager.GetTipsPagePath(), false);
+        GameObject pageObj = PageManager.OpenPage(PageManager.GetTipsPagePath(), false);
         if (pageObj != null)
         {
             UITipsPage normalTipPage = pageObj.GetComponent<UITipsPage>();

@@ -981,7 +981,7 @@ public class UIGame4Player : MonoBehaviour
     {
         // The coin check reads the room's fixRoomPrivate JSON, which may set a different minimum
         // from the one used for the arrow in ShowSitDownRoot.
-        SC_CMD_ROOM_ENTER_body roomEnterInfo = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+        SC_CMD_ROOM_ENTER_body roomEnterInfo = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnter();
         FixRoomTexasInfo tempFixRoomInfo = JsonUtility.FromJson<FixRoomTexasInfo>(roomEnterInfo.roomInfo.fixRoomPrivate);
         // With too few coins, only a notice is shown and no buy-in page opens.
         if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < tempFixRoomInfo.minGold)
@@ -995,7 +995,7 @@ public class UIGame4Player : MonoBehaviour
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.Game4Sounds.topDownHuaChang);
         //添加金币
         long playerCoin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
-        GameObject tkPage = PageManager.bax(PageManager.GetTakeCoinPagePath(), false);
+        GameObject tkPage = PageManager.OpenPage(PageManager.GetTakeCoinPagePath(), false);
         if (tkPage != null)
         {
             UITakeCoinPage takePage = tkPage.GetComponent<UITakeCoinPage>();

@@ -174,7 +174,7 @@ public partial class UIGame4Root : MonoBehaviour
     {
         //先弹jackpot的界面
         Debug.LogError("showJackPotWin");
-        GameObject jackpotWinPage = PageManager.bax(PageManager.WinJackpotPagePath, false);
+        GameObject jackpotWinPage = PageManager.OpenPage(PageManager.WinJackpotPagePath, false);
         if (jackpotWinPage != null)
         {
             UIGame4WinJackpotPage winJackpotPage = jackpotWinPage.GetComponent<UIGame4WinJackpotPage>();
@@ -539,7 +539,7 @@ public partial class UIGame4Root : MonoBehaviour
                     Debug.LogError("MyChairStatus:" + gameStatus.chairStatusList[i].betType);
                     if (gameStatus.chairStatusList[i].betType == (int)BetState.enTPBetState_FOLD)
                     {
-                        ClientProto.FixRoomTexasInfo fixData = JsonUtility.FromJson<ClientProto.FixRoomTexasInfo>(LobbyManager.GetInstance().bjy().roomInfo.fixRoomPrivate);
+                        ClientProto.FixRoomTexasInfo fixData = JsonUtility.FromJson<ClientProto.FixRoomTexasInfo>(LobbyManager.GetInstance().GetRoomEnter().roomInfo.fixRoomPrivate);
                         // After a fold the add-chips button is offered only while the stack is
                         // below the room's maxGold.
                         if (fixData.maxGold > gameStatus.chairStatusList[i].totalJetton)
@@ -826,7 +826,7 @@ public partial class UIGame4Root : MonoBehaviour
         // changes.
         if (iChairId < 0)
         {
-            GameObject boxObj = PageManager.bax(PageManager.GetMessageBoxPagePath(), false);
+            GameObject boxObj = PageManager.OpenPage(PageManager.GetMessageBoxPagePath(), false);
             if (boxObj != null)
             {
                 UIMessageBoxPage box = boxObj.GetComponent<UIMessageBoxPage>();
@@ -846,7 +846,7 @@ public partial class UIGame4Root : MonoBehaviour
         SoundManager.GetInstance().PlaySound("Texas_player_sit");
         //更新数据
         ClientProto.RoomMember joined = data.member.member;
-        ClientProto.SC_CMD_ROOM_ENTER_body roomEnter = LobbyManager.GetInstance().bjy();
+        ClientProto.SC_CMD_ROOM_ENTER_body roomEnter = LobbyManager.GetInstance().GetRoomEnter();
         ClientProto.RoomMember[] members = roomEnter.memberlist;
         bool found = false;
         // The room member list is updated in place, and a new member is added by copying into an
@@ -876,7 +876,7 @@ public partial class UIGame4Root : MonoBehaviour
         // layout is rebuilt; otherwise only that seat is filled.
         if (mGamePlayerList.Count < 1)
         {
-            ProcessPlayerLayout(LobbyManager.GetInstance().bjy());
+            ProcessPlayerLayout(LobbyManager.GetInstance().GetRoomEnter());
             // Someone who sits down while a hand is running is shown as folded until the next
             // hand.
             if (mIsGameStart)
@@ -890,7 +890,7 @@ public partial class UIGame4Root : MonoBehaviour
             ClientProto.AccountBaseInfo account = LoginManager.GetInstance().GetAccountBaseInfo();
             if (account.id == joined.id)
             {
-                ProcessPlayerLayout(LobbyManager.GetInstance().bjy());
+                ProcessPlayerLayout(LobbyManager.GetInstance().GetRoomEnter());
                 if (mIsGameStart)
                 {
                     mGamePlayerList[iChairId].ShowTurnFold();
@@ -988,7 +988,7 @@ public partial class UIGame4Root : MonoBehaviour
             mChatAnimator.Play("ui_quan", 0, 0.0f);
         }
 
-        GameObject obj = PageManager.bax(PageManager.GetGame4ChatPagePath(), false);
+        GameObject obj = PageManager.OpenPage(PageManager.GetGame4ChatPagePath(), false);
         if (obj != null)
         {
             UIGame4ChatPage[] pages = obj.GetComponentsInChildren<UIGame4ChatPage>();

@@ -110,7 +110,7 @@ public class UIGame4UserBar : MonoBehaviour
         CS_SUBS_BET bet = new CS_SUBS_BET();
         bet.betType = (int)pState;
         bet.jetton = pJetton;
-        PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, "4", 2, JsonUtility.ToJson(bet));
+        PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, "4", 2, JsonUtility.ToJson(bet));
         Hide();
     }
 }

@@ -69,7 +69,7 @@ public class UIGame6Root : MonoBehaviour
 
     private void Awake()
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body room = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+        ClientProto.SC_CMD_ROOM_ENTER_body room = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnter();
         mRole = (UserRole)room.role;
         mRatio = room.ratio;
         mUnit = room.unit;
@@ -113,7 +113,7 @@ public class UIGame6Root : MonoBehaviour
     private void OnBack()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
-        LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
+        LMMonoSingleton<LobbyManager>.GetInstance().SetRoomEnter(null);
         ClientStateMachine.ChangeState("CStateHome");
     }
 
@@ -124,7 +124,7 @@ public class UIGame6Root : MonoBehaviour
 
     private void Send(SubCmd sub, string data)
     {
-        PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, GameId, (int)sub, data);
+        PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, GameId, (int)sub, data);
     }
 
     /// <summary>Sends a bet or fold (the bar passes its sub-command) when the machine holds chips.</summary>
@@ -164,7 +164,7 @@ public class UIGame6Root : MonoBehaviour
     /// <summary>The chip exchange: cash into chips (coin in), or the machine's chips out (coin out).</summary>
     public void ClickOpenExChangeEvent(ChangeType type)
     {
-        GameObject page = PageManager.bax(UIGame6Config.S_GAME6_CHIPSPAGE, false);
+        GameObject page = PageManager.OpenPage(UIGame6Config.S_GAME6_CHIPSPAGE, false);
         page.GetComponent<UIGame6ButChipsPage>().OpenBuyChipPage(mRatio, mUnit, type == ChangeType.ToChip ? Cash() : mCredit, type == ChangeType.ToChip ? 1 : 2);
     }
 
@@ -181,18 +181,18 @@ public class UIGame6Root : MonoBehaviour
 
     public void ShowInsuffiientText(string text)
     {
-        PageManager.bax(UIGame6Config.S_GAME6_TIPSPAGE, false).GetComponent<UIGame6TipsPage>().OpenTipsPage(text);
+        PageManager.OpenPage(UIGame6Config.S_GAME6_TIPSPAGE, false).GetComponent<UIGame6TipsPage>().OpenTipsPage(text);
     }
 
     /// <summary>The part of a broadcast that is for game 6.</summary>
-    public void cum(string text)
+    public void ShowNotice(string text)
     {
         mNoticeText.text = text;
     }
 
     private void OpenMessage(MESSAGE_BOX_TYPE type, string text, GameCallback callback)
     {
-        GameObject page = PageManager.bax(UIGame6Config.S_GAME6_TISHIPAGE, false);
+        GameObject page = PageManager.OpenPage(UIGame6Config.S_GAME6_TISHIPAGE, false);
         page.GetComponent<UIGame6TishiPage>().OpenMessageBox(type, LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_NOTICE_TITLE), text, callback);
     }
 

@@ -224,7 +224,7 @@ public class UIHistoryPage : MonoBehaviour
         //重新设置一次监听
         LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveListener((int)GlobalEvent.GameHistory, HandleQueryHistoryEvent);
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddListener((int)GlobalEvent.GameHistory, HandleQueryHistoryEvent);
-        PageManager.bax(PageManager.WaitTipsPagePath, false);
+        PageManager.OpenPage(PageManager.WaitTipsPagePath, false);
 
         ClientProto.CS_CMD_QUERY_GAMEHISTORY myself = new ClientProto.CS_CMD_QUERY_GAMEHISTORY();
         // The command number and game id are sent verbatim; the reply arrives as

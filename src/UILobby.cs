@@ -25,7 +25,7 @@ public class UILobby : MonoBehaviour
     private void OnMailClick()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
-        PageManager.bax(PageManager.GetMailPagePath(), false);
+        PageManager.OpenPage(PageManager.GetMailPagePath(), false);
     }
 
     /// <summary>Why a game sent the player back, once, as the login page shows why he came back to it.</summary>
@@ -55,7 +55,7 @@ public class UILobby : MonoBehaviour
             case "5": OpenDominoRooms(-10); break;
             case "6": OpenGame6Rooms(-10); break;
             case "7": OpenRouletteRooms(-10); break;
-            case "17": PageManager.bax(PageManager.SlotMachineRoomInLobbyPath, false); break;
+            case "17": PageManager.OpenPage(PageManager.SlotMachineRoomInLobbyPath, false); break;
             case "21": OpenRoomPage(PageManager.GetRoomPagePath(), "21", -10); break;
             case "14": OpenRoomPage(PageManager.GetRoomPagePath(), "14", -10); break;
             case "100": EnterLottery(); break;
@@ -95,7 +95,7 @@ public class UILobby : MonoBehaviour
 
     private void OpenRoomPage(string path, string gameId, int roomType)
     {
-        GameObject page = PageManager.bax(path, false);
+        GameObject page = PageManager.OpenPage(path, false);
         if (page != null && page.GetComponent<UIIxlaRioHallPage>() != null)
         {
             page.GetComponent<UIIxlaRioHallPage>().Open(gameId, roomType);

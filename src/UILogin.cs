@@ -30,7 +30,7 @@ public class UILogin : MonoBehaviour
                     showTestWord.text = string.Empty;
                 }
 
-                PageManager.bax(PageManager.NAME_UI_LOGIN, false);
+                PageManager.OpenPage(PageManager.NAME_UI_LOGIN, false);
 
                 // A null or empty ip means offline play, and no server connection is made.
                 if (ipData.ip == null || ipData.ip == string.Empty)
@@ -50,7 +50,7 @@ public class UILogin : MonoBehaviour
         loginManager.SetClips(mLobbyBGMClip, mGameBGMClip);
         // A missing key reads as 0, so sound starts muted until the preference is set to a nonzero
         // value.
-        int value = PlayerPrefs.GetInt(mr.PlayerPrefsKey_SoundEnable, 0);
+        int value = PlayerPrefs.GetInt(GameConst.PlayerPrefsKey_SoundEnable, 0);
         if (value == 0)
         {
             LMMonoSingleton<SoundManager>.GetInstance().SetGlobalVolume(SoundManager.MIN_VOLUME, false);

@@ -36,7 +36,7 @@ public class UILoginPage : MonoBehaviour
     //打开MessageBox
     private void openMessageBox(MESSAGE_BOX_TYPE _messageBoxType, string _title, string _messageText, GameCallback _closeCallback = null)
     {
-        GameObject obj = PageManager.bax(PageManager.GetMessageBoxPagePath(), false);
+        GameObject obj = PageManager.OpenPage(PageManager.GetMessageBoxPagePath(), false);
         if (obj != null)
         {
             UIMessageBoxPage uIMessageBoxPage = obj.GetComponent<UIMessageBoxPage>();
@@ -58,15 +58,15 @@ public class UILoginPage : MonoBehaviour
         mUserNameInputField.onValueChanged.AddListener(onInputNameChange);
         if (mRemembermeToggle.isOn)
         {
-            mUserNameInputField.text    = PlayerPrefs.GetString(mr.KEY_LOGIN_USER_NAME, string.Empty);
-            mPasswordInputField.text    = PlayerPrefs.GetString(mr.KEY_LOGIN_PASSWORD, string.Empty);
+            mUserNameInputField.text    = PlayerPrefs.GetString(GameConst.KEY_LOGIN_USER_NAME, string.Empty);
+            mPasswordInputField.text    = PlayerPrefs.GetString(GameConst.KEY_LOGIN_PASSWORD, string.Empty);
         }
 
 
         
         if (LoginManager.GetInstance().mBackLoginReason != string.Empty && LoginManager.GetInstance().mBackLoginReason != null)
         {
-            GameObject obj = PageManager.bax(PageManager.GetMessageBoxPagePath(), false);
+            GameObject obj = PageManager.OpenPage(PageManager.GetMessageBoxPagePath(), false);
             if (obj != null)
             {
                 UIMessageBoxPage uIMessageBoxPage = obj.GetComponent<UIMessageBoxPage>();
@@ -165,7 +165,7 @@ public class UILoginPage : MonoBehaviour
     private void onLanguageItemSelected(int index)
     {
         var mCurLanguage = LocManager.GetInstance().GetLocalizationItemList()[index].mLanguage;
-        PlayerPrefs.SetString(mr.KEY_LAG, mCurLanguage);
+        PlayerPrefs.SetString(GameConst.KEY_LAG, mCurLanguage);
         GlobalEventNotify.GetInstance().Notify((int)GlobalEvent.CUR_LANGUAGE_CHANGE, null);
         UGUILocText[] texts = FindObjectsOfType<UGUILocText>();
         foreach (var _text in texts)
@@ -177,7 +177,7 @@ public class UILoginPage : MonoBehaviour
 
     private void openEscapeMessage()
     {
-        mEscapeMessageBox = PageManager.bax(PageManager.GetMessageBoxPagePath(), false);
+        mEscapeMessageBox = PageManager.OpenPage(PageManager.GetMessageBoxPagePath(), false);
         UIMessageBoxPage uIMessageBoxPage = mEscapeMessageBox.GetComponent<UIMessageBoxPage>();
         if (uIMessageBoxPage != null)
         {
@@ -199,7 +199,7 @@ public class UILoginPage : MonoBehaviour
         mUserNameInputField.text = username;
         mPasswordInputField.text = password;
 
-        PageManager.bax(PageManager.WaitTipsPagePath, false);
+        PageManager.OpenPage(PageManager.WaitTipsPagePath, false);
 
         StartCoroutine(  delayLogin(0f) );
     }
@@ -214,7 +214,7 @@ public class UILoginPage : MonoBehaviour
         ForceToLower();
         if (GameSocketManager.GetConnectStatus() != enConnectStatus.enConnectStatus_Connected)
         {
-            PageManager.bax(PageManager.NetTipsPagePath, false);
+            PageManager.OpenPage(PageManager.NetTipsPagePath, false);
             GameSocketManager.ReconnectSvr();
             return;
         }
@@ -235,8 +235,8 @@ public class UILoginPage : MonoBehaviour
         {
             if (mRemembermeToggle.isOn)
             {
-                PlayerPrefs.SetString(mr.KEY_LOGIN_USER_NAME, mUserNameInputField.text);
-                PlayerPrefs.SetString(mr.KEY_LOGIN_PASSWORD, mPasswordInputField.text);
+                PlayerPrefs.SetString(GameConst.KEY_LOGIN_USER_NAME, mUserNameInputField.text);
+                PlayerPrefs.SetString(GameConst.KEY_LOGIN_PASSWORD, mPasswordInputField.text);
             }
             LoginManager.GetInstance().SendLogin(mUserNameInputField.text, mPasswordInputField.text, false);
         }
@@ -246,14 +246,14 @@ public class UILoginPage : MonoBehaviour
     {
         if (GameSocketManager.GetConnectStatus() != enConnectStatus.enConnectStatus_Connected)
         {
-            PageManager.bax(PageManager.NetTipsPagePath, false);
+            PageManager.OpenPage(PageManager.NetTipsPagePath, false);
             GameSocketManager.ReconnectSvr();
             return;
         }
         SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON); //播放音效
         if (!mRegisterPage)
         {
-            GameObject obj = PageManager.bax(PageManager.RegisterPagePath, false);
+            GameObject obj = PageManager.OpenPage(PageManager.RegisterPagePath, false);
             if (obj != null)
             {
                 UIRegisterPage uIRegisterPage = obj.GetComponent<UIRegisterPage>();
@@ -290,11 +290,11 @@ public class UILoginPage : MonoBehaviour
             var defaultOrientation = Screen.orientation;
             if ( defaultOrientation == ScreenOrientation.LandscapeLeft || defaultOrientation == ScreenOrientation.LandscapeRight )
             {
-                url = PlayerPrefs.GetString(mr.KEY_LOGO_URL) + "?v=1";
+                url = PlayerPrefs.GetString(GameConst.KEY_LOGO_URL) + "?v=1";
             }
             else
             {
-                url = PlayerPrefs.GetString(mr.KEY_LOGO_URL) + "?v=1";
+                url = PlayerPrefs.GetString(GameConst.KEY_LOGO_URL) + "?v=1";
             }
         }
 

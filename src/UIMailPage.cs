@@ -91,9 +91,9 @@ public class UIMailPage : MonoBehaviour {
     /// </summary>
     void _AddReqCallbackListener() {
        //每当回调SC最终使用本类中方法
-        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_QUERY_MAILBOX, new GameSocketManager.JsonTextStringMsg(OnCMD_QUERY_MAILBOX));//邮件，查询信箱
-        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_READ_MAIL, new GameSocketManager.JsonTextStringMsg(OnCMD_READ_MAIL));//邮件，读取内容
-        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_SEND_MAIL, new GameSocketManager.JsonTextStringMsg(OnCMD_SEND_MAIL));//邮件，发送
+        GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_QUERY_MAILBOX, new GameSocketManager.JsonTextStringMsg(OnCMD_QUERY_MAILBOX));//邮件，查询信箱
+        GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_READ_MAIL, new GameSocketManager.JsonTextStringMsg(OnCMD_READ_MAIL));//邮件，读取内容
+        GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_SEND_MAIL, new GameSocketManager.JsonTextStringMsg(OnCMD_SEND_MAIL));//邮件，发送
 
 
     }
@@ -104,9 +104,9 @@ public class UIMailPage : MonoBehaviour {
     void _RemoveReqCallbackListener() {
         // Removal builds new delegates; this matches the added ones because delegates to the same
         // method on the same instance compare equal.
-        GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_QUERY_MAILBOX, new GameSocketManager.JsonTextStringMsg(OnCMD_QUERY_MAILBOX));
-        GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_READ_MAIL, new GameSocketManager.JsonTextStringMsg(OnCMD_READ_MAIL));
-        GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_SEND_MAIL, new GameSocketManager.JsonTextStringMsg(OnCMD_SEND_MAIL));
+        GameSocketManager.RemoveListenerJsonTextMessageHandle(CommandId.CMD_QUERY_MAILBOX, new GameSocketManager.JsonTextStringMsg(OnCMD_QUERY_MAILBOX));
+        GameSocketManager.RemoveListenerJsonTextMessageHandle(CommandId.CMD_READ_MAIL, new GameSocketManager.JsonTextStringMsg(OnCMD_READ_MAIL));
+        GameSocketManager.RemoveListenerJsonTextMessageHandle(CommandId.CMD_SEND_MAIL, new GameSocketManager.JsonTextStringMsg(OnCMD_SEND_MAIL));
     }
 
     /// <summary>
@@ -202,7 +202,7 @@ public class UIMailPage : MonoBehaviour {
                     }
 
                     string readDelteOk = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_BANK_READ_DELETE_OK);
-                    GameObject tempObj = PageManager.bax(PageManager.GetTipsPagePath(), false);
+                    GameObject tempObj = PageManager.OpenPage(PageManager.GetTipsPagePath(), false);
                     if (null != tempObj) {
                         UITipsPage tips = tempObj.GetComponent<UITipsPage>();
                         if (null != tips) {
@@ -238,7 +238,7 @@ public class UIMailPage : MonoBehaviour {
                 PageManager.ClosePage(PageManager.GetSendMailPagePath());
 
                 string sendSucText = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_BANK_SEND_MAIL_OK);
-                GameObject tempObj = PageManager.bax(PageManager.GetTipsPagePath(), false);
+                GameObject tempObj = PageManager.OpenPage(PageManager.GetTipsPagePath(), false);
                 if (null != tempObj) {
                     UITipsPage tips = tempObj.GetComponent<UITipsPage>();
                     if (null != tips) {
@@ -317,7 +317,7 @@ public class UIMailPage : MonoBehaviour {
         ReadMail(mNowReadMail.mailid, false);
 
         // The bar starts after the request is sent; OnCMD_READ_MAIL ends it.
-        PageManager.bax(PageManager.WaitTipsPagePath, false);
+        PageManager.OpenPage(PageManager.WaitTipsPagePath, false);
 
     }
     /// <summary>
@@ -332,7 +332,7 @@ public class UIMailPage : MonoBehaviour {
     void _OnClickSendButton() {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
         Debug.Log("发送");
-        GameObject tempObj = PageManager.bax(PageManager.GetSendMailPagePath(), false);
+        GameObject tempObj = PageManager.OpenPage(PageManager.GetSendMailPagePath(), false);
         if (tempObj != null) {
             UISendMailPage sendPage = tempObj.GetComponent<UISendMailPage>();
             if (null != sendPage) {
@@ -372,7 +372,7 @@ public class UIMailPage : MonoBehaviour {
 
         // The bar is ended by OnCMD_QUERY_MAILBOX, so each query must get a reply or the bar
         // stays.
-        PageManager.bax(PageManager.WaitTipsPagePath, false);
+        PageManager.OpenPage(PageManager.WaitTipsPagePath, false);
 
         ClientProto.CS_CMD_QUERY_MAILBOX mReq = new ClientProto.CS_CMD_QUERY_MAILBOX();
         // Command ids: 39 is the mailbox query here and 40 the read/delete command; they must

@@ -81,7 +81,7 @@ public class UIMailPageItem : MonoBehaviour {
 
         // Sends the same delete request as UIMailPage.ReadMail with isRead false; its reply
         // removes this row.
-        PageManager.bax(PageManager.WaitTipsPagePath, false);
+        PageManager.OpenPage(PageManager.WaitTipsPagePath, false);
 
         ClientProto.CS_CMD_READ_MAIL mReq = new ClientProto.CS_CMD_READ_MAIL();
         mReq.cmd = 40;
@@ -95,7 +95,7 @@ public class UIMailPageItem : MonoBehaviour {
 
     void _OnClickReadButton() {
 
-        PageManager.bax(PageManager.WaitTipsPagePath, false);
+        PageManager.OpenPage(PageManager.WaitTipsPagePath, false);
 
         ClientProto.CS_CMD_READ_MAIL mReq = new ClientProto.CS_CMD_READ_MAIL();
         mReq.cmd = 40;

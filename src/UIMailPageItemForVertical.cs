@@ -79,7 +79,7 @@ public class UIMailPageItemForVertical : MonoBehaviour
     {
         // The waiting indicator is shown before sending, so the reply to command 40 is what has to
         // clear it.
-        PageManager.bax(PageManager.WaitTipsPagePath, false);
+        PageManager.OpenPage(PageManager.WaitTipsPagePath, false);
         ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
         cs.cmd = 40;
         cs.body = new ClientProto.CS_CMD_READ_MAIL_body();
@@ -125,7 +125,7 @@ public class UIMailPageItemForVertical : MonoBehaviour
     /// </summary>
     private void ReadMail()
     {
-        PageManager.bax(PageManager.WaitTipsPagePath, false);
+        PageManager.OpenPage(PageManager.WaitTipsPagePath, false);
         ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
         cs.cmd = 40;
         cs.body = new ClientProto.CS_CMD_READ_MAIL_body();

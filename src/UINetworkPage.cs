@@ -39,7 +39,7 @@ public class UINetworkPage : MonoBehaviour
         {
             this.mCurTime = Time.time;
             Debug.LogError("abc");
-            PageManager.bax(PageManager.NetTipsPagePath, false);
+            PageManager.OpenPage(PageManager.NetTipsPagePath, false);
         }
     }
 }

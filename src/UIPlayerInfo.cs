@@ -84,7 +84,7 @@ public class UIPlayerInfo : MonoBehaviour
     {
         Debug.Log("弹出用户详情");
         SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
-        var mProfileObj = PageManager.bax(PageManager.GetProfilePagePath(), false);
+        var mProfileObj = PageManager.OpenPage(PageManager.GetProfilePagePath(), false);
         if (mProfileObj != null)
         {
             var panel = mProfileObj.GetComponent<UIProfilePage>();

@@ -169,7 +169,7 @@ public class UIProfilePage : MonoBehaviour
 			// 请输入旧密码
 		}
 
-		GameObject _object = PageManager.bax(PageManager.GetTipsPagePath(), false);
+		GameObject _object = PageManager.OpenPage(PageManager.GetTipsPagePath(), false);
 		if(_object != null)
 		{
 			UITipsPage toast = _object.GetComponent<UITipsPage>();

@@ -164,7 +164,7 @@ public class UIRegisterPage : MonoBehaviour {
 	private void ShowBoxMessageResetData(MESSAGE_BOX_TYPE pType, string pTitle, string pMessage, GameCallback pCallback) {
 		// If the message box view or its UIMessageBoxPage is not found, nothing is shown and no
 		// account request is sent.
-		GameObject mMessageBoxObject = PageManager.bax(PageManager.GetMessageBoxPagePath(), false);
+		GameObject mMessageBoxObject = PageManager.OpenPage(PageManager.GetMessageBoxPagePath(), false);
 		if (mMessageBoxObject != null) {
 			UIMessageBoxPage mMessageBoxPage = mMessageBoxObject.GetComponent<UIMessageBoxPage>();
 			if (mMessageBoxPage != null) {

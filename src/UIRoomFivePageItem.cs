@@ -174,7 +174,7 @@ public class UIRoomFivePageItem : MonoBehaviour
         LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.Game6Sounds.SevenPoker_CLICK));//播放按钮点击声音
 
         string historyPage = UIGame6Config.S_GAME6_HISTORYPAGE;
-        GameObject obj = PageManager.IsPageOpen(historyPage.Substring(historyPage.LastIndexOf('/') + 1)) ? PageManager.bax(historyPage, false) : null;
+        GameObject obj = PageManager.IsPageOpen(historyPage.Substring(historyPage.LastIndexOf('/') + 1)) ? PageManager.OpenPage(historyPage, false) : null;
         if (obj != null)
         {
             UIGame30HistoryPage game30HistoryPage = obj.GetComponent<UIGame30HistoryPage>();

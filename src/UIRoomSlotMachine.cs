@@ -32,7 +32,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     private void Start()
     {
         m_DragonView.MyStart();
-        PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, GameDragonId, (int)Game17.Game17Global.SubCmd.SLOT_INFO, string.Empty);
+        PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, GameDragonId, (int)Game17.Game17Global.SubCmd.SLOT_INFO, string.Empty);
     }
 
     private void OnDestroy()
@@ -47,7 +47,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     /// <summary>Opens the new dragon game's room list of a room type.</summary>
     internal void OpenSpecTypeRoom(int roomType)
     {
-        GameObject page = PageManager.OpenGamePage(mr.a.FiveDragonNew, PageManager.GamePage.RoomPage);
+        GameObject page = PageManager.OpenGamePage(GameConst.GameType.FiveDragonNew, PageManager.GamePage.RoomPage);
         if (page != null)
         {
             page.GetComponent<Game17New.UIRoomDragonNewPage>().Open(roomType);

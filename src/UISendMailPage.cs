@@ -25,9 +25,9 @@ public class UISendMailPage : MonoBehaviour
     private void OnSendClick()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
-        PageManager.bax(PageManager.WaitTipsPagePath, false);
+        PageManager.OpenPage(PageManager.WaitTipsPagePath, false);
         ClientProto.CS_CMD_SEND_MAIL request = new ClientProto.CS_CMD_SEND_MAIL();
-        request.cmd = (int)matchid.CMD_SEND_MAIL;
+        request.cmd = (int)CommandId.CMD_SEND_MAIL;
         request.body = new ClientProto.CS_CMD_SEND_MAIL_body();
         request.body.target = mTargetInputField.text;
         request.body.title = mTitleInputField.text;

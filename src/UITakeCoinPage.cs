@@ -74,12 +74,12 @@ public class UITakeCoinPage : MonoBehaviour
         {
             TexaspokerProto.CS_SUBS_ADD_CHIPS add = new TexaspokerProto.CS_SUBS_ADD_CHIPS();
             add.jetton = mTakeCoin;
-            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, mGameId, 16, JsonUtility.ToJson(add));
+            PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, mGameId, 16, JsonUtility.ToJson(add));
         }
         else
         {
             CS_CMD_SITDOWN request = new CS_CMD_SITDOWN();
-            request.cmd = (int)matchid.CMD_SITDOWN;
+            request.cmd = (int)CommandId.CMD_SITDOWN;
             request.body = new CS_CMD_SITDOWN_body();
             request.body.gameid = mGameId;
             request.body.roomid = mRoomId;

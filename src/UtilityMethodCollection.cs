@@ -9,7 +9,7 @@ static class UtilityMethodCollection
   internal static bool IsNormalSpeed()
 		{
 			//if 'gameFixSpeed' value is not exist
-			int gameFixSpeed = PlayerPrefs.GetInt(mr.GAME_FIX_SPEED_KEY, 0);
+			int gameFixSpeed = PlayerPrefs.GetInt(GameConst.GAME_FIX_SPEED_KEY, 0);
 			// A missing key reads as 0, so normal speed is the default; any positive stored value
 			// means fixed speed.
 			return gameFixSpeed <= 0;
@@ -33,7 +33,7 @@ internal static void OpenBankPage(bool IsCashType)
     // use the Wlunix page.
     if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
     {
-        GameObject bank = PageManager.bax(PageManager.BankPageVerticalPath, false);
+        GameObject bank = PageManager.OpenPage(PageManager.BankPageVerticalPath, false);
         if (bank != null)
         {
             UIBankPageForVertical bankview = bank.GetComponent<UIBankPageForVertical>();
@@ -45,7 +45,7 @@ internal static void OpenBankPage(bool IsCashType)
     }
     else
     {
-        GameObject bank = PageManager.bax(PageManager.BankPageVerticalPath, false);
+        GameObject bank = PageManager.OpenPage(PageManager.BankPageVerticalPath, false);
         if (bank != null)
         {
             UIBankPageForVertical bankview = bank.GetComponent<UIBankPageForVertical>();
@@ -68,7 +68,7 @@ internal static void OpenBankPage(bool IsCashType)
 			//save local value
 			int gameFixSpeed =  0 ;
             if (isFixSpeed){ gameFixSpeed = 1; } else { gameFixSpeed = 0; }
-			PlayerPrefs.SetInt(mr.GAME_FIX_SPEED_KEY, gameFixSpeed);
+			PlayerPrefs.SetInt(GameConst.GAME_FIX_SPEED_KEY, gameFixSpeed);
             //change game speed
             LMMonoSingleton<SoundManager>.GetInstance().UpdateGameSpeed();
 		}

@@ -55,7 +55,7 @@ namespace Game17
 
         private void Start()
         {
-            SC_CMD_ROOM_ENTER_body room = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            SC_CMD_ROOM_ENTER_body room = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnter();
             bets = room.dragonBets;
             isRatioGame = room.dragonRatioGame;
             m_Button.MyStart();
@@ -79,7 +79,7 @@ namespace Game17
         }
 
         /// <summary>The game part of a game 17 broadcast (the text before '^'); the marquee shows the rest.</summary>
-        internal void ihc(string info)
+        internal void SetBroadcastInfo(string info)
         {
             broadcastInfo = info;
         }
@@ -116,7 +116,7 @@ namespace Game17
         private void SendRound(Game17Global.SubCmd cmd)
         {
             spinning = true;
-            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, UIRoomSlotMachine.GameDragonId, (int)cmd, bets[betIndex].ToString());
+            PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, UIRoomSlotMachine.GameDragonId, (int)cmd, bets[betIndex].ToString());
             ShowRound();
         }
 
@@ -249,21 +249,21 @@ namespace Game17
             }
             else
             {
-                PageManager.bax(PageManager.UIGame17RulePageName, false);
+                PageManager.OpenPage(PageManager.UIGame17RulePageName, false);
             }
         }
 
         /// <summary>Asks the server for the wallet again; its coin change refreshes the coins.</summary>
         internal void RecoveryForClient()
         {
-            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, UIRoomSlotMachine.GameDragonId, (int)Game17Global.SubCmd.REFRESH, string.Empty);
+            PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, UIRoomSlotMachine.GameDragonId, (int)Game17Global.SubCmd.REFRESH, string.Empty);
         }
 
         /// <summary>Leaves the room for the lobby.</summary>
         internal void ExitGame()
         {
-            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, UIRoomSlotMachine.GameDragonId, (int)Game17Global.SubCmd.LEAVE, string.Empty);
-            LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
+            PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, UIRoomSlotMachine.GameDragonId, (int)Game17Global.SubCmd.LEAVE, string.Empty);
+            LMMonoSingleton<LobbyManager>.GetInstance().SetRoomEnter(null);
             ClientStateMachine.ChangeState("CStateHome");
         }
     }

@@ -15,15 +15,15 @@ namespace Game21
         /// <summary>The free game's background: the entry after the three levels' (0-based).</summary>
         internal const int m_FreeGameId = 3;
 
-        /// <summary>Music plays unless it was banned (the music-mute preference mr.KEY_SOUND_MUSIC_MUTE).</summary>
+        /// <summary>Music plays unless it was banned (the music-mute preference GameConst.KEY_SOUND_MUSIC_MUTE).</summary>
         internal static bool GetMusicOn()
         {
-            return PlayerPrefs.GetInt(mr.KEY_SOUND_MUSIC_MUTE, 0) == 0;
+            return PlayerPrefs.GetInt(GameConst.KEY_SOUND_MUSIC_MUTE, 0) == 0;
         }
 
         internal static void SetMusicBan(bool a_Ban)
         {
-            PlayerPrefs.SetInt(mr.KEY_SOUND_MUSIC_MUTE, a_Ban ? 1 : 0);
+            PlayerPrefs.SetInt(GameConst.KEY_SOUND_MUSIC_MUTE, a_Ban ? 1 : 0);
             LMMonoSingleton<SoundManager>.GetInstance().RefreshBgmMute();
         }
 

@@ -787,7 +787,7 @@ namespace Game21
         private void OnRuleBtnClick()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getSoundName(SoundManager.LMString.BIRDSPARTY_BUTTON_CLICL));
-            PageManager.bax(PageManager.UIGame21RulePageName, false);
+            PageManager.OpenPage(PageManager.UIGame21RulePageName, false);
         }
 
         internal void SetBet(float a_Value)

@@ -43,7 +43,7 @@ namespace Game21
 
         private void Start()
         {
-            Game21Proto.RoomInfo room = LMMonoSingleton<LobbyManager>.GetInstance().bjy().game21;
+            Game21Proto.RoomInfo room = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnter().game21;
             AccountBaseInfo me = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
             _chipsRate = room.chipsRate > 0 ? room.chipsRate : 1;
             _bets = room.bets ?? _bets;
@@ -53,7 +53,7 @@ namespace Game21
             m_ForUI.onBackEvent = OnBack;
             m_ForUI.onBetChangeByMenuEvent = OnBetChangeByMenu;
             m_ForUI.onBetChangeBySideBtnEvent = OnBetChangeBySideBtn;
-            m_ForUI.SetRoomId(LMMonoSingleton<LobbyManager>.GetInstance().bjy().roomid);
+            m_ForUI.SetRoomId(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnter().roomid);
             m_ForUI.SetBetMenuButtons(_bets);
             m_ForUI.SetPlayMode(true);
             m_ForUI.MoveLevelAction(Game21ViewState.enGameState_In_CommonGame, _level);
@@ -76,8 +76,8 @@ namespace Game21
         private void OnBack()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON_BACK);
-            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, GAME_ID, SUB_LEAVE, string.Empty);
-            LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
+            PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, GAME_ID, SUB_LEAVE, string.Empty);
+            LMMonoSingleton<LobbyManager>.GetInstance().SetRoomEnter(null);
             ClientStateMachine.ChangeState("CStateHome");
         }
 
@@ -103,7 +103,7 @@ namespace Game21
             m_ForUI.SetBet(_bets[_betIndex]);
             CS_BET bet = new CS_BET();
             bet.bet = _bets[_betIndex];
-            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, GAME_ID, SUB_BET, JsonUtility.ToJson(bet));
+            PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, GAME_ID, SUB_BET, JsonUtility.ToJson(bet));
         }
 
         /// <summary>The win rolls up on the HUD, the balance on the player info; the free game's trigger, count and win show.</summary>

@@ -70,7 +70,7 @@ namespace Game7
 
         private void Start()
         {
-            SC_CMD_ROOM_ENTER_body room = LobbyManager.GetInstance().bjy();
+            SC_CMD_ROOM_ENTER_body room = LobbyManager.GetInstance().GetRoomEnter();
             CurTableType = (enTableType)room.tableType;
             CurMinBlindForChips = room.minBet;
             maxBet = room.maxBet;
@@ -212,7 +212,7 @@ namespace Game7
         {
             if (body.result)
             {
-                LobbyManager.GetInstance().bjz(null);
+                LobbyManager.GetInstance().SetRoomEnter(null);
                 ClientStateMachine.ChangeState("CStateHome");
             }
             else
@@ -285,7 +285,7 @@ namespace Game7
             CS_BET bet = new CS_BET();
             bet.cells = cells.ToArray();
             bet.chips = chips.ToArray();
-            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, GAME_ID, (int)SubCmd.Bet, JsonUtility.ToJson(bet));
+            PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, GAME_ID, (int)SubCmd.Bet, JsonUtility.ToJson(bet));
             mTableButtons.SetEndBetButtonShow();
         }
 
@@ -321,7 +321,7 @@ namespace Game7
 
         public void SendLeaveRequest()
         {
-            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, GAME_ID, (int)SubCmd.Leave, string.Empty);
+            PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, GAME_ID, (int)SubCmd.Leave, string.Empty);
         }
 
         /// <summary>Asks for the History ("历史") or Statistics ("统计") tab's data; a marks the tab at once.</summary>
@@ -331,7 +331,7 @@ namespace Game7
             {
                 mTableButtons.ShowDataClickImg(a);
             }
-            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, GAME_ID, (int)(a == "历史" ? SubCmd.History : SubCmd.Statistics), string.Empty);
+            PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, GAME_ID, (int)(a == "历史" ? SubCmd.History : SubCmd.Statistics), string.Empty);
         }
 
         public void HandlePayoutClick()
@@ -348,7 +348,7 @@ namespace Game7
 
         public void ShowTips(string a, float b)
         {
-            GameObject page = PageManager.bax(PageManager.GetTipsPagePath(), false);
+            GameObject page = PageManager.OpenPage(PageManager.GetTipsPagePath(), false);
             if (page != null)
             {
                 page.GetComponent<UITipsPage>().ShowUITips(a, b);

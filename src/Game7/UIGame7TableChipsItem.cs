@@ -81,24 +81,24 @@ namespace Game7
         }
 
         /// <summary>On the tilted table the chips turn back against the tilt so that they stand up.</summary>
-        public void Set3DSpecialTransform(bool a)
+        public void Set3DSpecialTransform(bool isTo3d)
         {
             foreach (Button cell in cells)
             {
-                cell.transform.Find("Chip").localRotation = Quaternion.Euler(a ? -UIGame7Config.Table3DRotationH.x : 0f, 0f, 0f);
+                cell.transform.Find("Chip").localRotation = Quaternion.Euler(isTo3d ? -UIGame7Config.Table3DRotationH.x : 0f, 0f, 0f);
             }
         }
 
         /// <summary>
-        /// Cell a: b confirmed and c not yet confirmed (-1 or 0: none) pick the chip, d is the amount
-        /// the label shows, e marks a bet the server refused. With no amount and no refusal the chip hides.
+        /// The cell's confirmed and pending (-1 or 0: none) bets pick the chip, shownBet is the amount
+        /// the label shows, isRefused marks a bet the server refused. With no amount and no refusal the chip hides.
         /// </summary>
-        public void SetOneBetCount(int a, long b, long c, long d, bool e)
+        public void SetOneBetCount(int cell, long confirmedBet, long pendingBet, long shownBet, bool isRefused)
         {
-            Image chip = cells[a].transform.Find("Chip").GetComponent<Image>();
-            chip.sprite = table.GetChipsImg(b, c, chip, e);
-            chip.gameObject.SetActive(d > 0 || e);
-            cells[a].transform.Find("Bet").GetComponent<Text>().text = d > 0 ? UIGame7Config.GetKg(d) : string.Empty;
+            Image chip = cells[cell].transform.Find("Chip").GetComponent<Image>();
+            chip.sprite = table.GetChipsImg(confirmedBet, pendingBet, chip, isRefused);
+            chip.gameObject.SetActive(shownBet > 0 || isRefused);
+            cells[cell].transform.Find("Bet").GetComponent<Text>().text = shownBet > 0 ? UIGame7Config.GetKg(shownBet) : string.Empty;
         }
 
         public void ClearAllBet()

@@ -276,7 +276,7 @@ namespace IxlaRio
             var json =
                 JsonUtility.ToJson(new CS_SUBS_SHOW_LAST_CARD());
             // The show-last-card request carries an empty payload object as JSON.
-            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, RootForIxlaRio.Get().mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_SHOW_LAST_CARD, json);
+            PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, RootForIxlaRio.Get().mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_SHOW_LAST_CARD, json);
         }
 
         /// <summary>

@@ -101,7 +101,7 @@ public class RootForIxlaRio : MonoBehaviour
 
     private void OnEnable()
     {
-        GameSocketManager.AddListenerJsonTextMessageHandle(matchid.CMD_SITDOWN, OnSitDown);
+        GameSocketManager.AddListenerJsonTextMessageHandle(CommandId.CMD_SITDOWN, OnSitDown);
         foreach (KeyValuePair<DOMINO_CMD_GAMEPLAYER_MSG, GameSocketManager.JsonTextStringMsg> h in mHandlers)
         {
             GameSocketManager.AddMessageHandle(mGameID, (int)h.Key, h.Value);
@@ -115,7 +115,7 @@ public class RootForIxlaRio : MonoBehaviour
 
     private void OnDisable()
     {
-        GameSocketManager.RemoveListenerJsonTextMessageHandle(matchid.CMD_SITDOWN, OnSitDown);
+        GameSocketManager.RemoveListenerJsonTextMessageHandle(CommandId.CMD_SITDOWN, OnSitDown);
         foreach (KeyValuePair<DOMINO_CMD_GAMEPLAYER_MSG, GameSocketManager.JsonTextStringMsg> h in mHandlers)
         {
             GameSocketManager.RemoveMessageHandle(mGameID, (int)h.Key, h.Value);
@@ -138,9 +138,9 @@ public class RootForIxlaRio : MonoBehaviour
         {
             SC_SUBS_PLAYER_STANDUP standUp = new SC_SUBS_PLAYER_STANDUP();
             standUp.chair = myChair;
-            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_STAND_UP, JsonUtility.ToJson(standUp));
+            PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_STAND_UP, JsonUtility.ToJson(standUp));
         }
-        LMMonoSingleton<LobbyManager>.GetInstance().bjz(null);
+        LMMonoSingleton<LobbyManager>.GetInstance().SetRoomEnter(null);
         ClientStateMachine.ChangeState("CStateHome");
     }
 
@@ -148,7 +148,7 @@ public class RootForIxlaRio : MonoBehaviour
     private void OnChatClick()
     {
         SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLICK));
-        GameObject page = PageManager.bax(PageManager.GetGame5ChatPagePath(), false);
+        GameObject page = PageManager.OpenPage(PageManager.GetGame5ChatPagePath(), false);
         if (page != null)
         {
             foreach (IxlaRio.UIPointChatPage twin in page.GetComponentsInChildren<IxlaRio.UIPointChatPage>())
@@ -175,7 +175,7 @@ public class RootForIxlaRio : MonoBehaviour
     private void Start()
     {
         mDragCard.OnInitCard();
-        SC_CMD_ROOM_ENTER_body enter = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+        SC_CMD_ROOM_ENTER_body enter = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnter();
         mRoom = enter.dominoRoom;
         mController.initTable(mRoom.maxPlayer);
         mController.setRoomInfo(mRoom);
@@ -187,7 +187,7 @@ public class RootForIxlaRio : MonoBehaviour
     /// <summary>Turns the table to the player's chair and fills every seat from the room's members.</summary>
     private void RebuildSeats()
     {
-        SC_CMD_ROOM_ENTER_body enter = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+        SC_CMD_ROOM_ENTER_body enter = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnter();
         int myChair = LMMonoSingleton<LobbyManager>.GetInstance().GetMyChair();
         mController.rebuildTableIndex(Mathf.Max(myChair, 0));
         for (int i = 0; i < mSeats.Length; i++)
@@ -249,7 +249,7 @@ public class RootForIxlaRio : MonoBehaviour
     /// <summary>A short notice over the table.</summary>
     internal void ShowNotice(string text)
     {
-        PageManager.bax(PageManager.Game5TopTipsPagePath, false).GetComponent<UITipsPage>().ShowUITips(text, 2f);
+        PageManager.OpenPage(PageManager.Game5TopTipsPagePath, false).GetComponent<UITipsPage>().ShowUITips(text, 2f);
     }
 
     /// <summary>The player's turn as last told: what a call and a raise cost.</summary>
@@ -264,7 +264,7 @@ public class RootForIxlaRio : MonoBehaviour
         CS_SUBS_SEND_BET bet = new CS_SUBS_SEND_BET();
         bet.betState = (int)state;
         bet.bet = state == TPBetState.enTPBetState_CALL ? mCurOp.callValue : state == TPBetState.enTPBetState_RAISE ? mCurOp.raiseValue : 0;
-        PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_SEND_BET, JsonUtility.ToJson(bet));
+        PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_SEND_BET, JsonUtility.ToJson(bet));
         SeatOf(mCurOp.chair).ClearPokerState();
     }
 
@@ -277,7 +277,7 @@ public class RootForIxlaRio : MonoBehaviour
             GameManager.ShowInfoBox(body.errmsg, GameManager.ENMESSAGETYPE.enType_Box, string.Empty);
             return;
         }
-        SC_CMD_ROOM_ENTER_body enter = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+        SC_CMD_ROOM_ENTER_body enter = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnter();
         RoomMember[] members = Array.FindAll(enter.memberlist ?? new RoomMember[0], m => m.id != body.member.id);
         Array.Resize(ref members, members.Length + 1);
         members[members.Length - 1] = body.member;
@@ -435,7 +435,7 @@ public class RootForIxlaRio : MonoBehaviour
     /// <summary>A seated member's stack as the table last told it, kept in the room's member list that the seats are rebuilt from.</summary>
     private void KeepJetton(int chair, long jetton)
     {
-        RoomMember member = Array.Find(LMMonoSingleton<LobbyManager>.GetInstance().bjy().memberlist ?? new RoomMember[0], m => m.chair == chair);
+        RoomMember member = Array.Find(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnter().memberlist ?? new RoomMember[0], m => m.chair == chair);
         if (member != null)
         {
             member.jetton = jetton;
@@ -481,7 +481,7 @@ public class RootForIxlaRio : MonoBehaviour
         logicSeq = standUp.logicSeq;
         SeatOf(standUp.chair).LeaveSeat(standUp.jetton);
         mController.ClearXChairData(standUp.chair);
-        SC_CMD_ROOM_ENTER_body enter = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+        SC_CMD_ROOM_ENTER_body enter = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnter();
         bool isMine = standUp.chair == LMMonoSingleton<LobbyManager>.GetInstance().GetMyChair();
         enter.memberlist = Array.FindAll(enter.memberlist ?? new RoomMember[0], m => m.chair != standUp.chair);
         if (isMine)
@@ -492,14 +492,14 @@ public class RootForIxlaRio : MonoBehaviour
 
     private void OnJackpotWin(SC_SUBS_JACKPOT_WIN win)
     {
-        PageManager.bax(PageManager.Game5WinJackpotPagePath, false).GetComponent<UIPointWinJackpotPage>().showLottery(win.winJetton, 5f);
+        PageManager.OpenPage(PageManager.Game5WinJackpotPagePath, false).GetComponent<UIPointWinJackpotPage>().showLottery(win.winJetton, 5f);
     }
 
     /// <summary>The jackpot page, with the room's tiers and the tier bought in this hand.</summary>
     private void OnJackpotClick()
     {
         SoundManager.GetInstance().PlaySound(LocManager.GetInstance().getSoundName(SoundManager.PointSoundRes.DOMINO_CLICK));
-        UIGamePointBuyJackpot buy = PageManager.bax(PageManager.Game5JackpotPagePath, false).GetComponent<UIGamePointBuyJackpot>();
+        UIGamePointBuyJackpot buy = PageManager.OpenPage(PageManager.Game5JackpotPagePath, false).GetComponent<UIGamePointBuyJackpot>();
         buy.Init();
         buy.SetJackpotMoney(mRoom.jackpotTiers[0], mRoom.jackpotTiers[1], mRoom.jackpotTiers[2]);
         buy.RefreshBuyJackpotMoney(mBuyJackpot);

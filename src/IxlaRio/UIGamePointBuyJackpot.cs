@@ -286,7 +286,7 @@ namespace IxlaRio
             req.jackpotVal = buyJackpotMoney;
             string request = JsonUtility.ToJson(req);
             // Only the request is sent here; the UI changes when onBuyJackpotAck receives the reply.
-            PageManager.SendGameMessage(matchid.CMD_GAME_MESSAGE, RootForIxlaRio.Get().mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_BUY_JACKPOT, request);
+            PageManager.SendGameMessage(CommandId.CMD_GAME_MESSAGE, RootForIxlaRio.Get().mGameID, (int)DOMINO_CMD_GAMEPLAYER_MSG.DOMINO_BUY_JACKPOT, request);
         }
 
         /******************其他************************/

@@ -663,7 +663,7 @@ namespace IxlaRio
         private void OnSitdownClick ( )
             {
             // 坐下
-            SC_CMD_ROOM_ENTER_body tRoomEnter = LMMonoSingleton<LobbyManager>.GetInstance ( ) . bjy ( ) ;
+            SC_CMD_ROOM_ENTER_body tRoomEnter = LMMonoSingleton<LobbyManager>.GetInstance ( ) . GetRoomEnter ( ) ;
             // fixRoomPrivate holds JSON and is parsed again on every click, so minGold and maxGold
             // always come from the latest room-enter data.
             DominoProto.FixRoomTexasInfo fixRoom = JsonUtility . FromJson<DominoProto.FixRoomTexasInfo> ( tRoomEnter . roomInfo . fixRoomPrivate ) ;
@@ -680,7 +680,7 @@ namespace IxlaRio
             LMMonoSingleton<SoundManager>.GetInstance ( ) . PlaySound ( LMMonoSingleton<LocManager>.GetInstance ( ) . getSoundName ( SoundManager.PointSoundRes.DOMINO_CLICK ) ) ;
 
             long iUserMoney = LMMonoSingleton<LoginManager>.GetInstance ( ) . GetAccountBaseInfo ( ) . coin ;
-            GameObject pageObj = PageManager . bax ( PageManager . GetTakeCoinPagePath ( ) , false ) ;
+            GameObject pageObj = PageManager . OpenPage ( PageManager . GetTakeCoinPagePath ( ) , false ) ;
             if ( pageObj != null )
                 {
                 UITakeCoinPage tBuy = pageObj . GetComponent<UITakeCoinPage> ( ) ;

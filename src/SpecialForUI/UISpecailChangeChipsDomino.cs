@@ -68,10 +68,10 @@ namespace SpecialForUI
         /// <returns></returns>
         protected virtual bool CheckChipsIsOpen()
         {
-            // With no stored value, the default equals mr.xb (coins), so an unset key
+            // With no stored value, the default equals GameConst.COIN_MODE_COINS (coins), so an unset key
             // counts as the switch being off.
-            int val = PlayerPrefs.GetInt(mr.wz, mr.xb);
-            return val == mr.xa;
+            int val = PlayerPrefs.GetInt(GameConst.KEY_COIN_MODE, GameConst.COIN_MODE_COINS);
+            return val == GameConst.COIN_MODE_CHIPS;
         }
     }
 }

@@ -61,10 +61,10 @@ namespace SpecialForUI
         /// <returns></returns>
         protected virtual bool CheckChipsIsOpen()
         {
-            int val = PlayerPrefs.GetInt(mr.wz, mr.xb);
-            // The result is true when the stored value equals mr.xa (chips); a missing key reads
-            // as mr.xb (coins), the switch being off.
-            return val == mr.xa;
+            int val = PlayerPrefs.GetInt(GameConst.KEY_COIN_MODE, GameConst.COIN_MODE_COINS);
+            // The result is true when the stored value equals GameConst.COIN_MODE_CHIPS (chips); a missing key reads
+            // as GameConst.COIN_MODE_COINS (coins), the switch being off.
+            return val == GameConst.COIN_MODE_CHIPS;
         }
     }
 }

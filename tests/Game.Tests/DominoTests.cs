@@ -117,7 +117,7 @@ namespace Game.Tests
             {
                 c.Do("click Table/mBackButton");
                 Assert.True(c.RunUntil(() => c.Shows("GameList/m_RightButton") && c.Server.State.Accounts["frank01"].InRoom == null));
-                Assert.Null(LobbyManager.GetInstance().bjy());
+                Assert.Null(LobbyManager.GetInstance().GetRoomEnter());
                 Assert.Equal(1, c.CountReceived("\"gameid\":\"5\",\"subcmd\":8,\"body\":{\"privatedata\":\"{\\u0022chair\\u0022:2,"));
             }
         }

@@ -80,7 +80,7 @@ namespace Game.Tests
                 c.RunUntil(() => false, 1f / 30f, 1);
                 c.Do("click " + Rooms + "/mContent/1/m_PlayButton");
                 Assert.True(c.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "17"));
-                Assert.Equal("2", LobbyManager.GetInstance().bjy().roomid);
+                Assert.Equal("2", LobbyManager.GetInstance().GetRoomEnter().roomid);
             }
         }
 
@@ -235,7 +235,7 @@ namespace Game.Tests
                 c.Do("click " + Panel + "/m_LeaveButton");
                 Assert.True(Sent(c, 5));
                 Assert.True(c.RunUntil(() => c.Shows("GameList/m_RightButton")));
-                Assert.Null(LobbyManager.GetInstance().bjy());
+                Assert.Null(LobbyManager.GetInstance().GetRoomEnter());
             }
         }
 

@@ -71,7 +71,7 @@ namespace Game.Tests
 
                 c.Do("click " + Hud + "m_BackBtnV");
                 Assert.True(c.RunUntil(() => c.Shows("GameList/m_RightButton") && c.CountReceived(Sent(2)) == 1));
-                Assert.Null(LobbyManager.GetInstance().bjy());
+                Assert.Null(LobbyManager.GetInstance().GetRoomEnter());
             }
         }
 

@@ -348,7 +348,7 @@ namespace Game.Tests
                 c.Do("click " + R + "/mBackButton");
                 Assert.True(c.RunUntil(() => c.Shows("GameList/m_RightButton")));
                 Assert.Equal("CStateHome", ClientStateMachine.GetLastState());
-                Assert.Null(LobbyManager.GetInstance().bjy());
+                Assert.Null(LobbyManager.GetInstance().GetRoomEnter());
                 Assert.Equal("7", (string)Sent(c, 14).Single()["playerid"]);
             }
         }

@@ -126,7 +126,7 @@ namespace Game.Tests
             {
                 c.Do("click Table/mBackButton");
                 Assert.True(c.RunUntil(() => c.Shows("GameList/m_RightButton")));
-                Assert.Null(LobbyManager.GetInstance().bjy());
+                Assert.Null(LobbyManager.GetInstance().GetRoomEnter());
                 Assert.Equal(0, c.CountReceived("\"cmd\":10,"));
             }
         }

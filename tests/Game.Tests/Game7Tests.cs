@@ -132,7 +132,7 @@ namespace Game.Tests
                 c.Do("click " + B + "mLeaveButton");
                 Sent(c, 2);
                 Push(c, 2, "\"result\":true", () => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Lobby");
-                Assert.Null(LobbyManager.GetInstance().bjy());
+                Assert.Null(LobbyManager.GetInstance().GetRoomEnter());
             }
         }
 

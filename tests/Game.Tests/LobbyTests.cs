@@ -62,7 +62,7 @@ namespace Game.Tests
                 c.Do("click DyUIRoot/DuominoRoomPageVertical/mContent/2/mRoomPageItemButton");
                 Assert.True(c.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "5"));
                 Assert.Equal("CStateGame", ClientStateMachine.GetLastState());
-                Assert.Equal("2", LobbyManager.GetInstance().bjy().roomid);
+                Assert.Equal("2", LobbyManager.GetInstance().GetRoomEnter().roomid);
             }
         }
 
@@ -86,7 +86,7 @@ namespace Game.Tests
             {
                 LogIn(c, "ivan001");
                 Assert.True(c.RunUntil(() => ClientStateMachine.GetLastState() == "CStateGame"));
-                Assert.Equal("5", LobbyManager.GetInstance().bjy().gameid);
+                Assert.Equal("5", LobbyManager.GetInstance().GetRoomEnter().gameid);
             }
         }
 
@@ -121,9 +121,9 @@ namespace Game.Tests
         {
             using (Client c = InLobby(4, 5))
             {
-                LobbyManager.GetInstance().bjz(new ClientProto.SC_CMD_ROOM_ENTER_body { gameid = "5" });
+                LobbyManager.GetInstance().SetRoomEnter(new ClientProto.SC_CMD_ROOM_ENTER_body { gameid = "5" });
                 c.Do("click GameList/4");
-                Assert.Contains(mr.bee("5"), c.Text("DyUIRoot/MessageBoxPageVertical/mMessageText"));
+                Assert.Contains(GameConst.GetGameName("5"), c.Text("DyUIRoot/MessageBoxPageVertical/mMessageText"));
                 Assert.False(c.Shows("DyUIRoot/RoomPageVertical"));
             }
         }

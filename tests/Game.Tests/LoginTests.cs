@@ -52,7 +52,7 @@ namespace Game.Tests
                 Assert.Contains("\"deviceToken\":\"" + Firebase.Messaging.FirebaseMessaging.Token + "\"", c.Received.Find(r => r.Contains("\"cmd\":1,")));
                 c.Do("click DyUIRoot/AnnouncementPage/mYesButton");
                 Assert.True(c.RunUntil(() => ClientStateMachine.GetLastState() == "CStateHome"));
-                Assert.Equal("alice01", PlayerPrefs.GetString(mr.KEY_LOGIN_USER_NAME));
+                Assert.Equal("alice01", PlayerPrefs.GetString(GameConst.KEY_LOGIN_USER_NAME));
             }
         }
 
@@ -128,7 +128,7 @@ namespace Game.Tests
                 GlobalEventNotify.GetInstance().AddListener((int)GlobalEvent.CUR_LANGUAGE_CHANGE, listener);
                 c.Do("click " + Page + "/mSettingDropdown/mDropDownBtn");
                 c.Do("click " + Page + "/mSettingDropdown/mListViewGo/1");
-                Assert.Equal("TH", PlayerPrefs.GetString(mr.KEY_LAG));
+                Assert.Equal("TH", PlayerPrefs.GetString(GameConst.KEY_LAG));
                 Assert.Single(events);
                 Assert.Equal("เข้าสู่ระบบ", c.Text(Page + "/mLoginButton/Label"));
                 Assert.True(c.RunUntil(() => c.CountReceived("\"cmd\":102,\"language\":\"TH\"") == 1));

@@ -189,12 +189,12 @@ namespace Game.Tests
                 Assert.True(c.RunUntil(() => c.Shows("DyUIRoot/LotteryBetList/mPlayText")));
 
                 // A room status whose list holds two 4D/3D/2D types still gives the group's rows once.
-                JsonNode status = JsonNode.Parse(LobbyManager.GetInstance().bjy().roomInfo.fixRoomPrivate);
+                JsonNode status = JsonNode.Parse(LobbyManager.GetInstance().GetRoomEnter().roomInfo.fixRoomPrivate);
                 JsonNode threeD = status["roomLists"][0].DeepClone();
                 threeD["roomType"] = 1;
                 status["roomLists"].AsArray().Add(threeD);
                 c.Server.Push(new JsonObject { ["cmd"] = 6, ["body"] = new JsonObject { ["result"] = true, ["gameid"] = "40", ["roomid"] = "1", ["roomInfo"] = new JsonObject { ["fixRoomPrivate"] = status.ToJsonString() } } }.ToJsonString());
-                Assert.True(c.RunUntil(() => LobbyManager.GetInstance().bjy().roomInfo.fixRoomPrivate.Contains("\"roomType\":1,")));
+                Assert.True(c.RunUntil(() => LobbyManager.GetInstance().GetRoomEnter().roomInfo.fixRoomPrivate.Contains("\"roomType\":1,")));
                 Assert.Equal(9, UIGame40Root.GetInstance().GetComponentInChildren<Dropdown>().options.Count);
                 Assert.Equal(9, UIGame40Root.GetInstance().GetComponentsInChildren<GameIDManager>(true).Length);
             }

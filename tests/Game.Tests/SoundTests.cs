@@ -66,7 +66,7 @@ namespace Game.Tests
                 AudioSource[] s = Started(c);
                 SoundManager.GetInstance().StopAllSounds();
                 SoundManager.GetInstance().MuteEff();
-                Assert.Equal(1, PlayerPrefs.GetInt(mr.KEY_SOUND_EFFECT_MUTE));
+                Assert.Equal(1, PlayerPrefs.GetInt(GameConst.KEY_SOUND_EFFECT_MUTE));
                 SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
                 Assert.False(s[1].isPlaying);
                 SoundManager.GetInstance().UnmuteEff();
@@ -74,7 +74,7 @@ namespace Game.Tests
                 SoundManager.GetInstance().PlaySoundByKey(SoundManager.SoundTact.COMMON_BUTTON);
                 Assert.True(s[1].isPlaying);
 
-                PlayerPrefs.SetInt(mr.KEY_SOUND_MUSIC_MUTE, 1);
+                PlayerPrefs.SetInt(GameConst.KEY_SOUND_MUSIC_MUTE, 1);
                 SoundManager.GetInstance().PlayBgmByKey(SoundManager.BgmType.BGM_LOBBY);
                 Assert.True(s[0].mute);
                 Assert.Equal("BGM_LOBBY", s[0].clip.name);

@@ -17,10 +17,10 @@ namespace Game.Tests
             using (Client c = new Client())
             {
                 JsonTextMessage reply = null;
-                GameSocketManager.AddListenerJsonTextMessageHandle((matchid)0x32, m => reply = m);
+                GameSocketManager.AddListenerJsonTextMessageHandle((CommandId)0x32, m => reply = m);
                 c.Start();
                 Assert.True(c.RunUntil(() => reply != null));
-                GameSocketManager.RemoveListenerJsonTextMessageHandle((matchid)0x32, m => { });
+                GameSocketManager.RemoveListenerJsonTextMessageHandle((CommandId)0x32, m => { });
                 Assert.Equal("CStateLogin", ClientStateMachine.GetLastState());
                 Assert.Equal(c.Server.Port, GameSocketManager.ServerPort);
                 Assert.True(c.CountReceived("\"cmd\":50,\"logicSeq\":-1000,\"isInRoom\":0") >= 1);
@@ -36,8 +36,8 @@ namespace Game.Tests
                 c.Start();
                 Assert.True(c.RunUntil(() => GameSocketManager.GetConnectStatus() == enConnectStatus.enConnectStatus_Connected));
                 List<string> got = new List<string>();
-                GameSocketManager.AddListenerJsonTextMessageHandle((matchid)99, m => got.Add("first"));
-                GameSocketManager.AddListenerJsonTextMessageHandle((matchid)99, m => got.Add("second " + m.Command));
+                GameSocketManager.AddListenerJsonTextMessageHandle((CommandId)99, m => got.Add("first"));
+                GameSocketManager.AddListenerJsonTextMessageHandle((CommandId)99, m => got.Add("second " + m.Command));
                 GameSocketManager.AddMessageHandle("6", 3, m => got.Add("game 6/3"));
                 GameSocketManager.AddMessageHandle("6", 4, m => got.Add("game 6/4"));
                 c.Server.Push("{\"cmd\":99}");
@@ -46,7 +46,7 @@ namespace Game.Tests
                 Assert.True(c.RunUntil(() => got.Count == 2));
                 Assert.Equal(new[] { "second 99", "game 6/3" }, got);
 
-                GameSocketManager.RemoveListenerJsonTextMessageHandle((matchid)99, m => { });
+                GameSocketManager.RemoveListenerJsonTextMessageHandle((CommandId)99, m => { });
                 GameSocketManager.RemoveMessageHandle("6", 3, m => { });
                 c.Server.Push("{\"cmd\":99}");
                 c.Server.Push("{\"cmd\":10,\"gameid\":\"6\",\"subcmd\":3}");
@@ -138,7 +138,7 @@ namespace Game.Tests
                 c.Start();
                 Assert.True(c.RunUntil(() => GameSocketManager.GetConnectStatus() == enConnectStatus.enConnectStatus_Connected));
                 bool closed = false;
-                GameSocketManager.AddListenerJsonTextMessageHandle((matchid)99, m => { closed = true; GameSocketManager.CloseSocket(); });
+                GameSocketManager.AddListenerJsonTextMessageHandle((CommandId)99, m => { closed = true; GameSocketManager.CloseSocket(); });
                 UnityEngine.Application.logMessageReceived += log;
                 try
                 {
@@ -149,7 +149,7 @@ namespace Game.Tests
                 finally
                 {
                     UnityEngine.Application.logMessageReceived -= log;
-                    GameSocketManager.RemoveListenerJsonTextMessageHandle((matchid)99, m => { });
+                    GameSocketManager.RemoveListenerJsonTextMessageHandle((CommandId)99, m => { });
                 }
                 Assert.Empty(exceptions);
             }
@@ -183,14 +183,14 @@ namespace Game.Tests
                 ClientStateMachine.Update();
                 Assert.Equal("CStateHome", ClientStateMachine.GetLastState());
 
-                LobbyManager.GetInstance().bjz(new SC_CMD_ROOM_ENTER_body { gameid = "999" });
+                LobbyManager.GetInstance().SetRoomEnter(new SC_CMD_ROOM_ENTER_body { gameid = "999" });
                 ClientStateMachine.ChangeState("CStateGame", true);
                 Assert.Equal("CStateHome", ClientStateMachine.GetLastState());
                 ClientStateMachine.Update();
                 Assert.Equal("CStateLogin", ClientStateMachine.GetLastState());
                 Assert.Contains("999", LoginManager.GetInstance().mBackLoginReason);
 
-                LobbyManager.GetInstance().bjz(new SC_CMD_ROOM_ENTER_body { gameid = "4" });
+                LobbyManager.GetInstance().SetRoomEnter(new SC_CMD_ROOM_ENTER_body { gameid = "4" });
                 ClientStateMachine.ChangeState("CStateGame", true);
                 Assert.Equal("CStateGame", ClientStateMachine.GetLastState());
             }

@@ -124,7 +124,7 @@ namespace Game.Tests
             EngineLoop.Frame(0.1f);
             Assert.False(before.transform.Find("m_ShowLst[0]").gameObject.activeSelf);
             Assert.True(before.transform.Find("m_HideLst[0]").gameObject.activeSelf);
-            PlayerPrefs.SetInt(mr.wz, mr.xa);
+            PlayerPrefs.SetInt(GameConst.KEY_COIN_MODE, GameConst.COIN_MODE_CHIPS);
             GameObject chips = PrefabFactory.Build("switch", spec, false);
             EngineLoop.Frame(0.1f);
             Assert.True(chips.transform.Find("m_ShowLst[0]").gameObject.activeSelf);

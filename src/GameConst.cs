@@ -1,8 +1,8 @@
 /// <summary>Game types and the PlayerPrefs keys the client keeps.</summary>
-public static class mr
+public static class GameConst
 {
     /// <summary>Game types by game id; the lottery, and games with a new layout, have ids of their own.</summary>
-    internal enum a
+    internal enum GameType
     {
         Texas = 4,
         Domino = 5,
@@ -30,18 +30,18 @@ public static class mr
     public const string GAME_FIX_SPEED_KEY = "GameFixSpeed";
     /// <summary>The logo address of the login answer.</summary>
     public const string KEY_LOGO_URL = "LogoUrl";
-    /// <summary>Whether the account plays with chips (xa) or coins (xb).</summary>
-    public const string wz = "CoinMode";
-    public const int xa = 1;
-    public const int xb = 0;
+    /// <summary>Whether the account plays with chips (COIN_MODE_CHIPS) or coins (COIN_MODE_COINS).</summary>
+    public const string KEY_COIN_MODE = "CoinMode";
+    public const int COIN_MODE_CHIPS = 1;
+    public const int COIN_MODE_COINS = 0;
 
     /// <summary>The name of a game by its id, or the id when the game is unknown.</summary>
-    public static string bee(string gameId)
+    public static string GetGameName(string gameId)
     {
         int id;
-        if (int.TryParse(gameId, out id) && System.Enum.IsDefined(typeof(a), id))
+        if (int.TryParse(gameId, out id) && System.Enum.IsDefined(typeof(GameType), id))
         {
-            return ((a)id).ToString();
+            return ((GameType)id).ToString();
         }
         return gameId;
     }

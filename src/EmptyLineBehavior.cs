@@ -1,5 +1,5 @@
 /// <summary>What CsvReader makes of an empty line: a row of no columns, nothing, or the end of the input.</summary>
-public enum gv
+public enum EmptyLineBehavior
 {
     NoColumns,
     Ignore,

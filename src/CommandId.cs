@@ -1,5 +1,5 @@
 /// <summary>Command numbers of the client's messages, as the client sends them; a reply carries its request's number.</summary>
-public enum matchid
+public enum CommandId
 {
     CMD_LOGIN = 1,
     CMD_REGISTER = 2,

@@ -1,12 +1,12 @@
 /// <summary>The part of the client the player is in, as GameManager keeps it; null before the lobby.</summary>
-public sealed class mw
+public sealed class GameFunction
 {
-    public static readonly mw enFunc_Default = new mw("Default");
-    public static readonly mw enFunc_Lottery = new mw("Lottery");
+    public static readonly GameFunction enFunc_Default = new GameFunction("Default");
+    public static readonly GameFunction enFunc_Lottery = new GameFunction("Lottery");
 
     private readonly string name;
 
-    private mw(string name)
+    private GameFunction(string name)
     {
         this.name = name;
     }
