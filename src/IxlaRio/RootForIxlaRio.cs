@@ -300,7 +300,7 @@ public class RootForIxlaRio : MonoBehaviour
         mController.flyDPos(status.button, false);
         foreach (hisMemberInfo member in status.memberList)
         {
-            SeatOf(member.iChairId).SetHistoryMember(member, member.handCards != null && member.handCards.Length > 0, false);
+            SeatOf(member.iChairId).ShowHistoryMember(member, member.handCards != null && member.handCards.Length > 0, false);
             mController.ClearXChairData(member.iChairId);
             if (member.bIsSet)
             {

@@ -25,7 +25,7 @@ namespace IxlaRio
 
         [SerializeField] private PointPlayerMode mMode;
         /// <summary>
-        /// -1 until SetPlayer or InitPlayer assigns a chair.
+        /// -1 until SetPlayer assigns a chair.
         /// </summary>
         private int mChairID = -1;
         private string mID = string.Empty;
@@ -615,51 +615,6 @@ namespace IxlaRio
                 }
             }
 
-        public void SetPosition ( int position = - 1 , int roomCount = - 1 )
-            {
-            mCurRoomCount = roomCount == - 1 ? RootForIxlaRio . Get ( ) . GetTableSize ( ) : roomCount ;
-            mCurPosition = position ;
-            switch ( mCurRoomCount )
-                {
-                case 5 :
-                    if ( playerFivePosition == null )
-                        {
-                        gameObject . SetActive ( false ) ;
-                        }
-                    else
-                        {
-                        transform . position = position == - 1 ? playerFivePosition . position : RootForIxlaRio . Get ( ) . GetFiveSeatPlayer ( position ) . transform . position ;
-                        }
-                    break ;
-                case 7 :
-                    if ( playerSevenPosition == null )
-                        {
-                        gameObject . SetActive ( false ) ;
-                        }
-                    else
-                        {
-                        transform . position = position == - 1 ? playerSevenPosition . position : RootForIxlaRio . Get ( ) . GetSevenSeatPlayer ( position ) . transform . position ;
-                        }
-                    break ;
-                default :
-                    Debug . LogError ( "error player postion count :" + mCurRoomCount ) ;
-                    break ;
-                }
-
-            if ( position == - 1 )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    mUIGame4PlayerPokerGame . SetLayout ( mCurRoomCount , mIsPlaying ) ;
-                    }
-
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    mUIGame4PlayerPokerWatch . SetLayout ( mCurRoomCount , mIsPlaying ) ;
-                    }
-                }
-            }
-
         private void OnSitdownClick ( )
             {
             // 坐下
@@ -805,101 +760,6 @@ namespace IxlaRio
                 }
             }
 
-        public void InitPlayer ( ClientProto.RoomMember member , int chair , string roomID )
-            {
-            mChairID = chair ;
-            mRoomID = roomID ;
-            ResetPlayerState ( ) ;
-            if ( member != null )
-                {
-                mID = member . id ;
-                mName = member . name ;
-                if ( mPokerRootObj != null )
-                    {
-                    mPokerRootObj . gameObject . SetActive ( true ) ;
-                    }
-
-                if ( mInviteRootObj != null )
-                    {
-                    mInviteRootObj . gameObject . SetActive ( false ) ;
-                    }
-
-                if ( mSitdownRootObj != null )
-                    {
-                    mSitdownRootObj . gameObject . SetActive ( false ) ;
-                    }
-
-                if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                    {
-                    if ( mUIGame4PlayerPokerWatch != null )
-                        {
-                        mUIGame4PlayerPokerWatch . gameObject . SetActive ( false ) ;
-                        }
-
-                    if ( mUIGame4PlayerPokerGame != null )
-                        {
-                        mUIGame4PlayerPokerGame . gameObject . SetActive ( true ) ;
-                        mUIGame4PlayerPokerGame . SetPlayer ( member ) ;
-                        IsFold = false ;
-                        }
-                    }
-                else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                    {
-                    if ( mUIGame4PlayerPokerGame != null )
-                        {
-                        mUIGame4PlayerPokerGame . gameObject . SetActive ( false ) ;
-                        }
-
-                    if ( mUIGame4PlayerPokerWatch != null )
-                        {
-                        mUIGame4PlayerPokerWatch . gameObject . SetActive ( true ) ;
-                        mUIGame4PlayerPokerWatch . SetPlayer ( member ) ;
-                        }
-                    }
-                }
-            else
-                {
-                if ( mPokerRootObj != null )
-                    {
-                    mPokerRootObj . gameObject . SetActive ( false ) ;
-                    }
-
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    mUIGame4PlayerPokerGame . gameObject . SetActive ( false ) ;
-                    }
-
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    mUIGame4PlayerPokerWatch . gameObject . SetActive ( false ) ;
-                    }
-
-                if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                    {
-                    if ( mInviteRootObj != null )
-                        {
-                        mInviteRootObj . gameObject . SetActive ( true ) ;
-                        }
-
-                    if ( mSitdownRootObj != null )
-                        {
-                        mSitdownRootObj . gameObject . SetActive ( false ) ;
-                        }
-                    }
-                else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                    {
-                    if ( mInviteRootObj != null )
-                        {
-                        mInviteRootObj . gameObject . SetActive ( false ) ;
-                        }
-
-                    if ( mSitdownRootObj != null )
-                        {
-                        ShowSitdown ( ) ;
-                        }
-                    }
-                }
-            }
         public bool IsCardDealing ( )
             {
             return false ;
@@ -1168,59 +1028,6 @@ namespace IxlaRio
                 }
             }
 
-        public void PlayerLeave ( long turnJetton )
-            {
-            mIsPlaying = false ;
-            if ( mPokerRootObj != null )
-                {
-                mPokerRootObj . gameObject . SetActive ( false ) ;
-                }
-
-            if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                {
-                if ( mInviteRootObj != null )
-                    {
-                    mInviteRootObj . gameObject . SetActive ( true ) ;
-                    }
-
-                if ( mSitdownRootObj != null )
-                    {
-                    mSitdownRootObj . gameObject . SetActive ( false ) ;
-                    }
-                }
-            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                {
-                if ( mInviteRootObj != null )
-                    {
-                    mInviteRootObj . gameObject . SetActive ( false ) ;
-                    }
-
-                if ( mSitdownRootObj != null )
-                    {
-                    ShowSitdown ( ) ;
-                    }
-                }
-
-            ClearPokerState ( ) ;
-            ResetInfo ( ) ;
-            Debug . LogError ( "iTurnJetton:" + turnJetton ) ;
-
-            if ( mUIGame4PlayerPokerWatch != null )
-                {
-                mUIGame4PlayerPokerWatch . ResetSeat ( ) ;
-                }
-
-            if ( mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mUIGame4PlayerPokerGame != null )
-                {
-                mUIGame4PlayerPokerGame . ResetSeat ( ) ;
-                }
-
-            if ( mUIGame4PlayerPokerWatch != null )
-                {
-                mUIGame4PlayerPokerWatch . gameObject . SetActive ( false ) ;
-                }
-            }
-
         public void ClearPokerState ( )
             {
             if ( mUIGame4PlayerPokerGame != null )
@@ -1288,58 +1095,6 @@ namespace IxlaRio
                 }
             }
 
-        public void SetHistoryMember ( DominoProto.hisMemberInfo info , bool isShow , bool isAnim = true )
-            {
-            if ( mUIGame4PlayerPokerWatch != null )
-                {
-                mUIGame4PlayerPokerWatch . gameObject . SetActive ( false ) ;
-                }
-
-            if ( mUIGame4PlayerPokerGame != null )
-                {
-                mUIGame4PlayerPokerGame . gameObject . SetActive ( true ) ;
-                }
-
-            if ( info . bIsSet )
-                {
-                if ( mPokerRootObj != null )
-                    {
-                    mPokerRootObj . gameObject . SetActive ( true ) ;
-                    }
-
-                if ( mInviteRootObj != null )
-                    {
-                    mInviteRootObj . gameObject . SetActive ( false ) ;
-                    }
-
-                if ( mSitdownRootObj != null )
-                    {
-                    mSitdownRootObj . gameObject . SetActive ( false ) ;
-                    }
-
-                mUIGame4PlayerPokerGame . ShowHisMember ( info , isShow , isAnim ) ;
-                }
-            else
-                {
-                if ( mPokerRootObj != null )
-                    {
-                    mPokerRootObj . gameObject . SetActive ( false ) ;
-                    }
-
-                if ( mInviteRootObj != null )
-                    {
-                    mInviteRootObj . gameObject . SetActive ( true ) ;
-                    }
-
-                if ( mSitdownRootObj != null )
-                    {
-                    mSitdownRootObj . gameObject . SetActive ( false ) ;
-                    }
-
-                mUIGame4PlayerPokerGame . ShowEmptySeat ( ) ;
-                }
-            }
-
         public UIPointSendCardAnimation GetCardAnimation ( )
             {
             if ( mMode == PointPlayerMode.enPlayerMode_Game )
@@ -1354,40 +1109,6 @@ namespace IxlaRio
                 if ( mUIGame4PlayerPokerWatch != null )
                     {
                     return mUIGame4PlayerPokerWatch . GetSendCardAnimation ( ) ;
-                    }
-                }
-
-            return null ;
-            }
-        public DG.Tweening.Tween PlayChipMove ( bool show , Transform target , bool immediately = false )
-            {
-            if ( show )
-                {
-                if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                    {
-                    if ( mUIGame4PlayerPokerGame != null )
-                        {
-                        return mUIGame4PlayerPokerGame . MoveChip ( true , target , immediately ) ;
-                        }
-                    }
-                else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                    {
-                    if ( mUIGame4PlayerPokerWatch != null )
-                        {
-                        return mUIGame4PlayerPokerWatch . MoveChip ( true , target , immediately ) ;
-                        }
-                    }
-                }
-            else
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    mUIGame4PlayerPokerGame . MoveChip ( false , null , false ) ;
-                    }
-
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    mUIGame4PlayerPokerWatch . MoveChip ( false , null , false ) ;
                     }
                 }
 
