@@ -67,7 +67,7 @@ namespace Game6
 		/// Turns card codes like "AH" into suit symbol plus rank joined by "-". Example:
 		/// {"AH","0S"} gives "♥A-♠10". Null returns empty and empty entries are skipped.
 		/// </summary>
-		public static string JointString(string[] datalist)
+		public static string GetPokerString(string[] datalist)
 		{
 			string colorString=string.Empty;
 			if (datalist == null)
@@ -170,51 +170,6 @@ namespace Game6
 				Symbol = -1;
 				color = Color.white;
 			}
-		}
-
-		/// <summary>
-		/// 卡片拼接
-		/// </summary>
-		/// <returns>The poker string.</returns>
-		/// <param name="s">S.</param>
-		public static string GetPokerString(string[] s)
-		{
-			// Same conversion as JointString.
-			string colorString = string.Empty;
-			if(s==null)
-			{
-				return string.Empty;
-			}
-			for (int i = 0; i < s.Length; i++)
-			{
-				if (string.IsNullOrEmpty(s[i]))
-				{
-					continue;
-				}
-				if(s[i].EndsWith("H"))
-				{
-					colorString = colorString + CARD_TYPE_SHOW[1] + s[i].Remove(1) + "-";
-				}
-				else if (s[i].EndsWith("C"))
-				{
-					colorString = colorString + CARD_TYPE_SHOW[2] + s[i].Remove(1) + "-";
-				}
-				else if (s[i].EndsWith("D"))
-				{
-					colorString = colorString + CARD_TYPE_SHOW[0] + s[i].Remove(1) + "-";
-				}
-				else if (s[i].EndsWith("S"))
-				{
-					colorString = colorString + CARD_TYPE_SHOW[3] + s[i].Remove(1) + "-";
-				}
-				else
-				{
-					colorString = colorString + s[i] + "-";
-				}
-			}
-			colorString = colorString.Replace("0", "10");
-			colorString = colorString.TrimEnd('-');
-			return colorString;
 		}
     }
 }

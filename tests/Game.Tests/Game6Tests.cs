@@ -334,7 +334,6 @@ namespace Game.Tests
         {
             string[] cards = { "AH", "0S", "", "KD", "2C", "X" };
             Assert.Equal("♥A-♠10-♦K-♣2-X", UIGame6Config.GetPokerString(cards));
-            Assert.Equal("♥A-♠10-♦K-♣2-X", UIGame6Config.JointString(cards));
             Assert.Equal(string.Empty, UIGame6Config.GetPokerString(null));
             int[][] balls = { new[] { 13, 13, 2 }, new[] { 17, 1, 4 }, new[] { 45, 13, 1 }, new[] { 49, 1, 3 }, new[] { 66, -1, 5 }, new[] { 14, -1, -1 } };
             foreach (int[] b in balls)
