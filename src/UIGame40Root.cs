@@ -419,30 +419,6 @@ public class UIGame40Root : MonoBehaviour
         gamePage.SetActive(true);
     }
 
-    public void OpenGame(int index)
-    {
-        if (index < 3)
-        {
-            currentItem = 1;
-            curGameId = speace4D;
-        }
-        else
-        {
-            curGameId = index;
-        }
-        for (int i = 0; i < record.Count; i++)
-        {
-            if (curGameId == record[i])
-            {
-                dropDown.value = i;
-                currentItem = i;
-                break;
-            }
-        }
-        allGame[currentItem].SetActive(true);
-        gamePage.SetActive(true);
-    }
-
     private void ProcessBackLobby(LotteryProto.SC_SUBS_ROOM_BACKLOBBY operation)
     {
         if (operation.result == false)
@@ -728,34 +704,6 @@ public class UIGame40Root : MonoBehaviour
         return money;
     }
 
-    public double OtherOdds(int post, string sl)
-    {
-        double disNum = 0;
-        for (int i = 0; i < gameStatus.roomLists.Length; i++)
-        {
-            if (curGameId == gameStatus.roomLists[i].roomType)
-            {
-                for (int j = 0; j < gameStatus.roomLists[i].specailOdds.Length; j++)
-                {
-                    if (post == gameStatus.roomLists[i].specailOdds[j].betType)
-                    {
-                        for (int y = 0; y < gameStatus.roomLists[i].specailOdds[j].detail.Length; y++)
-                        {
-                            if (sl == gameStatus.roomLists[i].specailOdds[j].detail[y].specalNum)
-                            {
-                                disNum = gameStatus.roomLists[i].specailOdds[j].detail[y].odds / 10000f;
-                                break;
-                            }
-                        }
-                        break;
-                    }
-                }
-                break;
-            }
-        }
-        return disNum;
-    }
-
     private bool ProcessNeedRevertGame(int seq)
     {
         Debug.LogError("ISEQ:" + seq + ":" + mLogicSeq);
@@ -779,7 +727,7 @@ public class UIGame40Root : MonoBehaviour
         return _instance;
     }
 
-    public double curDiscount(int coinNum, int betNum, int multiplier = 1)
+    public double calcDiscount(int coinNum, int betNum, int multiplier = 1)
     {
         if (coinNum <= 0 || betNum <= 0)
         {
@@ -811,60 +759,11 @@ public class UIGame40Root : MonoBehaviour
         return totalDissNum;
     }
 
-    public double calcDiscount(int coinNum, int betNum, int multiplier = 1)
-    {
-        if (coinNum <= 0 || betNum <= 0)
-        {
-            Debug.Log("钱数或者类型不正确");
-            return 0;
-        }
-        double totalDissNum = 0;
-
-        for (int i = 0; i < gameStatus.roomLists.Length; i++)
-        {
-            if (curGameId == gameStatus.roomLists[i].roomType)
-            {
-                if (multiplier < 0)
-                {
-                    totalDissNum = (betNum * multiplier + betNum) * (gameStatus.roomLists[i].disc.disc_normal / 10000f);
-                }
-                else
-                {
-                    totalDissNum = betNum * (gameStatus.roomLists[i].disc.disc_normal / 10000f);
-                }
-            }
-        }
-        return totalDissNum;
-    }
-
     void Awake()
     {
         // _instance is set in Awake, so GetInstance returns null before any instance wakes, and
         // after a second instance wakes it returns the newest one.
         _instance = this;
-    }
-
-    public double handleBet(int BetMon, int bwhite_stepMon, int multiplier)
-    {
-        if (BetMon <= 0)
-        {
-            return 0;
-        }
-
-        double total = 0;
-        if (bwhite_stepMon < 0)
-        {
-            // With BetMon 100, bwhite_stepMon -1 and multiplier 2, the base is 100 * -1 + 100 = 0,
-            // so the total is 0. With bwhite_stepMon 0 or higher, the total is BetMon * (1 -
-            // multiplier); for example, 100 and 2 give -100.
-            total = BetMon * bwhite_stepMon + BetMon - (BetMon * bwhite_stepMon + BetMon) * multiplier;
-        }
-        else
-        {
-            total = BetMon - BetMon * multiplier;
-        }
-
-        return total;
     }
 
     public double calcBet(int BetMon, int bwhite_stepMon, int multiplier)
@@ -877,6 +776,9 @@ public class UIGame40Root : MonoBehaviour
         double total = 0;
         if (bwhite_stepMon < 0)
         {
+            // With BetMon 100, bwhite_stepMon -1 and multiplier 2, the base is 100 * -1 + 100 = 0,
+            // so the total is 0. With bwhite_stepMon 0 or higher, the total is BetMon * (1 -
+            // multiplier); for example, 100 and 2 give -100.
             total = BetMon * bwhite_stepMon + BetMon - (BetMon * bwhite_stepMon + BetMon) * multiplier;
         }
         else
