@@ -85,24 +85,6 @@ namespace IxlaRio
                 }
             }
 
-        public void SetPokerPointValue ( int first , int second )
-            {
-            if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    mUIGame4PlayerPokerGame . SetPoints ( first , second ) ;
-                    }
-                }
-            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    mUIGame4PlayerPokerWatch . SetPoints ( first , second ) ;
-                    }
-                }
-            }
-
         /// <summary>
         /// Drops the serialized references when the seat is destroyed.
         /// </summary>
@@ -264,32 +246,6 @@ namespace IxlaRio
                 }
             }
 
-        public void SwitchSeatButton ( bool showSitdown )
-            {
-            if ( showSitdown )
-                {
-                if ( mInviteRootObj != null && mInviteRootObj . gameObject . activeSelf )
-                    {
-                    mInviteRootObj . gameObject . SetActive ( false ) ;
-                    if ( mSitdownRootObj != null )
-                        {
-                        ShowSitdown ( ) ;
-                        }
-                    }
-                }
-            else
-                {
-                if ( mSitdownRootObj != null && mSitdownRootObj . gameObject . activeSelf )
-                    {
-                    mSitdownRootObj . gameObject . SetActive ( false ) ;
-                    if ( mInviteRootObj != null )
-                        {
-                        mInviteRootObj . gameObject . SetActive ( true ) ;
-                        }
-                    }
-                }
-            }
-
         private void OnInviteClick ( )
             {
             LMMonoSingleton<SoundManager>.GetInstance ( ) . PlaySound ( LMMonoSingleton<LocManager>.GetInstance ( ) . getSoundName ( SoundManager.PointSoundRes.DOMINO_CLICK ) ) ;
@@ -437,42 +393,6 @@ namespace IxlaRio
                 }
             }
 
-        public void SetFoldState ( )
-            {
-            if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    IsFold = true ;
-                    }
-                }
-            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    IsFold = true ;
-                    }
-                }
-            }
-
-        public void ShowCompare ( DominoProto.CmpPlayer player , int [ ] points )
-            {
-            if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    mUIGame4PlayerPokerGame . ShowCompareResult ( player , points ) ;
-                    }
-                }
-            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    mUIGame4PlayerPokerWatch . ShowCompareResult ( player , points ) ;
-                    }
-                }
-            }
-
         public void KillAllMoveTweens ( )
             {
             // DOTween.Kill by id stops every tween with that id anywhere in the scene, not just
@@ -528,20 +448,6 @@ namespace IxlaRio
             if ( mTurnAllChip != 0 )
                 {
                 FlyChip ( target , true ) ;
-                }
-            }
-        internal void StartCountdown ( int time )
-            {
-            if ( mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame . gameObject . activeSelf )
-                {
-                mUIGame4PlayerPokerGame . StartTimer ( IsMyself , time ) ;
-                }
-            else
-                {
-                if ( mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch . gameObject . activeSelf )
-                    {
-                    mUIGame4PlayerPokerWatch . StartTimer ( false , time ) ;
-                    }
                 }
             }
 
@@ -842,25 +748,6 @@ namespace IxlaRio
             mTalk . ShowTalk ( show , text , faces ) ;
             }
 
-        public long GetAddChipValue ( )
-            {
-            if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    return mUIGame4PlayerPokerGame . GetAddChip ( ) ;
-                    }
-                }
-            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    return mUIGame4PlayerPokerWatch . GetAddChip ( ) ;
-                    }
-                }
-            return 0;
-            }
-
         public long GetAddChip ( )
             {
             if ( mMode == PointPlayerMode.enPlayerMode_Game )
@@ -887,24 +774,6 @@ namespace IxlaRio
             if ( mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mMode == PointPlayerMode.enPlayerMode_Game )
                 {
                 mUIGame4PlayerPokerGame . ShowTip ( text , time ) ;
-                }
-            }
-
-        public void ShowPotCompare ( DominoProto.PotCmpRes result )
-            {
-            if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    mUIGame4PlayerPokerGame . ShowPotResult ( result ) ;
-                    }
-                }
-            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    mUIGame4PlayerPokerWatch . ShowPotResult ( result ) ;
-                    }
                 }
             }
 
@@ -936,25 +805,6 @@ namespace IxlaRio
                 }
             }
 
-        public void ShowReadyState ( )
-            {
-            if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    mUIGame4PlayerPokerGame . ShowReady ( true ) ;
-                    IsFold = true ;
-                    }
-                }
-            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    mUIGame4PlayerPokerWatch . ShowReady ( true ) ;
-                    IsFold = true ;
-                    }
-                }
-            }
         public int GetBetState ( )
             {
             return mBetState ;
@@ -998,26 +848,6 @@ namespace IxlaRio
                 }
 
             return false ;
-            }
-
-        public void AddBetChip ( TPBetState state , long chip , bool isAnim = false )
-            {
-            mTurnAllChip += chip ;
-            mBetState = ( int ) state ;
-            if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    mUIGame4PlayerPokerGame . SetBet ( state , mTurnAllChip, isAnim ) ;
-                    }
-                }
-            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    mUIGame4PlayerPokerWatch . SetBet ( state , mTurnAllChip , isAnim ) ;
-                    }
-                }
             }
 
         public bool IsMySelfSeat
@@ -1095,25 +925,6 @@ namespace IxlaRio
                 }
             }
 
-        public UIPointSendCardAnimation GetCardAnimation ( )
-            {
-            if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    return mUIGame4PlayerPokerGame . GetSendCardAnimation ( ) ;
-                    }
-                }
-            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    return mUIGame4PlayerPokerWatch . GetSendCardAnimation ( ) ;
-                    }
-                }
-
-            return null ;
-            }
         public Transform GetChipTransform ( )
             {
             if ( mMode == PointPlayerMode.enPlayerMode_Game )
@@ -1214,24 +1025,6 @@ namespace IxlaRio
                 }
             }
 
-        public void ShowChipValue ( long chip )
-            {
-            if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
-                    mUIGame4PlayerPokerGame . SetChip ( chip , true ) ;
-                    }
-                }
-            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    mUIGame4PlayerPokerWatch . SetChip ( chip , true ) ;
-                    }
-                }
-            }
-
         public void UpdateChip ( long chip , bool isAnim = false )
             {
             if ( mMode == PointPlayerMode.enPlayerMode_Game )
@@ -1240,24 +1033,6 @@ namespace IxlaRio
                     {
                     // The view also gets mIsPlaying, so the same chip value may be displayed
                     // differently for a seat that is not in the hand.
-                    mUIGame4PlayerPokerGame . UpdateChip ( chip , mIsPlaying , isAnim ) ;
-                    }
-                }
-            else if ( mMode == PointPlayerMode.enPlayerMode_Watch )
-                {
-                if ( mUIGame4PlayerPokerWatch != null )
-                    {
-                    mUIGame4PlayerPokerWatch . UpdateChip ( chip , mIsPlaying , isAnim ) ;
-                    }
-                }
-            }
-
-        public void UpdateChipValue ( long chip , bool isAnim = false )
-            {
-            if ( mMode == PointPlayerMode.enPlayerMode_Game )
-                {
-                if ( mUIGame4PlayerPokerGame != null )
-                    {
                     mUIGame4PlayerPokerGame . UpdateChip ( chip , mIsPlaying , isAnim ) ;
                     }
                 }
