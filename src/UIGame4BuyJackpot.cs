@@ -56,7 +56,7 @@ public class UIGame4BuyJackpot : MonoBehaviour
     private UIGame4BuyJackpot mSyncAnotherBuyScript;
 
     /// <summary>
-    /// Zero until SetPrices or SetPricesAndRefresh runs, so a click before that sends 0.
+    /// Zero until SetPrices runs, so a click before that sends 0.
     /// </summary>
     private int mBuyJackpotMoney1;
 
@@ -219,31 +219,6 @@ public class UIGame4BuyJackpot : MonoBehaviour
             InnerSendBuyJackpotValue(mBuyJackpotMoney2);
         }
         
-    }
-
-    /// <summary>
-    /// Same effect as SetPrices. The current highlight is not re-applied against the new prices.
-    /// </summary>
-    public void SetPricesAndRefresh(int money1, int money2, int money3)
-    {
-        mBuyJackpotMoney1 = money1;
-        mBuyJackpotMoney2 = money2;
-        mBuyJackpotMoney3 = money3;
-        m500Text.text = UtilityMethodCollection.ToMoneyString((double)money1);
-        m1000Text.text = UtilityMethodCollection.ToMoneyString((double)money2);
-        m2000Text.text = UtilityMethodCollection.ToMoneyString((double)money3);
-        if (money1 <= 0)
-        {
-            this.m500Button.gameObject.SetActive(false);
-        }
-        if (money2 <= 0)
-        {
-            this.m1000Button.gameObject.SetActive(false);
-        }
-        if (money3 <= 0)
-        {
-            this.m2000Button.gameObject.SetActive(false);
-        }
     }
 
     private void InnerSendBuyJackpotValue(int buyjackpotValue)
