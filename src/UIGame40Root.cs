@@ -271,19 +271,6 @@ public class UIGame40Root : MonoBehaviour
         allGame[currentItem].GetComponent<GameIDManager>().BetHash(id);
     }
 
-    public void RandomBetHash()
-    {
-        imageMask.gameObject.SetActive(true);
-        var guidbyte = System.Guid.NewGuid().ToByteArray();
-
-        // 使用这个Guid的byte[]来产生一个随机数种子
-        int seed = BitConverter.ToInt32(guidbyte, 0);
-        System.Random r = new System.Random(seed);
-        int id;
-        id = r.Next(0, 9);
-        allGame[currentItem].GetComponent<GameIDManager>().BetHash(id);
-    }
-
     void Update()
     {
         // Dropdown changes are detected by polling each frame rather than through a change event.
@@ -555,19 +542,6 @@ public class UIGame40Root : MonoBehaviour
     }
 
     public void ShowTips(string msg)
-    {
-        GameObject tipsObj = PageManager.OpenPage(PageManager.GetTipsPagePath(), false);
-        if (tipsObj != null)
-        {
-            UITipsPage tips = tipsObj.GetComponent<UITipsPage>();
-            if (tips != null)
-            {
-                tips.ShowUITips(msg, 1f);
-            }
-        }
-    }
-
-    public void ShowTipsText(string msg)
     {
         GameObject tipsObj = PageManager.OpenPage(PageManager.GetTipsPagePath(), false);
         if (tipsObj != null)
