@@ -121,10 +121,6 @@ public class WriteAllCoinData : MonoBehaviour
         _winValue.text = UtilityMethodCollection.ToMoneyString((double)_allWinValue);
     }
 
-    public static void writeBetBigAwardValueText()
-    {
-    }
-
     /// <summary>
     /// 赔率 Text
     /// </summary>
@@ -136,20 +132,10 @@ public class WriteAllCoinData : MonoBehaviour
         _awardTxt.text = (_odds / 10000f).ToString("f3");
     }
 
-    public static void writeBetFindValue() { }
-
-    public static void writeBetFindValueText() { }
-
-    public static void writeBetWinValueText() { }
-
     public static void writeMoney(Text _moneyTxt, long _money)
     {
         _moneyTxt.text = UtilityMethodCollection.ToMoneyString((double)_money);
     }
-
-    public static void writeBetWinValue() { }
-
-    public static void writeBetWinValueBatch() { }
 
     public static string getLotteryType(int _lotteryType)
     {

@@ -14,29 +14,6 @@ namespace Game6
     public class UIGame6DialogBase : MonoBehaviour
     {
         DG.Tweening.Tween mRotateTweenBase;
-        protected void SwapView(bool isTween)
-        {
-            StopTween();
-            // Unity's overloaded null check: it is true after the object is destroyed, so a late
-            // call does nothing.
-            if (this == null)
-                return;
-
-            GameObject root = transform.Find("Root").gameObject;
-
-            // Bottom position means no rotation; any other position turns the root 90 degrees.
-            float rotation = LMMonoSingleton<UIGame6PositionChange>.GetInstance().CurPositionType == PositionType.PositionTypeBottom ? 0 : 90;
-
-            if (isTween)
-            {
-                mRotateTweenBase = root.transform.DOLocalRotate(new Vector3(0, 0, rotation), LMMonoSingleton<UIGame6PositionChange>.GetInstance().DotweenTime, RotateMode.Fast);
-            }
-            else
-            {
-                root.GetComponent<RectTransform>().localRotation = Quaternion.Euler(0, 0, rotation);
-            }
-        }
-
         void StopRotateTween()
         {
             if (mRotateTweenBase != null)
@@ -65,7 +42,7 @@ namespace Game6
 		{ 
 			// A running rotation is stopped before a new one starts so two tweens never drive the
 			// root together.
-			StopTween(); 
+			StopRotateTween(); 
 			if(this == null)
 				return; 
 			GameObject root = transform.Find("Root").gameObject; 
@@ -84,15 +61,10 @@ namespace Game6
         /// </summary>
         protected virtual void OnDestroy()
         {
-            StopTween();
+            StopRotateTween();
             UIGame6PositionChange positionChange = LMMonoSingleton<UIGame6PositionChange>.GetInstanceWithoutCreate();
             if (positionChange != null)
                 positionChange.onWhirlEvent -= CallDotween;
-        }
-
-        void StopTween()
-        {
-            StopRotateTween();
         }
     }
 }

@@ -607,12 +607,6 @@ namespace IxlaRio
             }
         }
 
-        internal void ShowPoolToSeatChips(int xChairId, long xWinValue, long xJettonValue,
-            long xCurPollValue, bool isShowAni)
-        {
-            ShowPoolToOneSeatChips(xChairId, xWinValue, xJettonValue, xCurPollValue, isShowAni);
-        }
-
         internal void newPlayerJoin(ClientProto.RoomMember @member)
         {
             if (member == null)

@@ -39,9 +39,6 @@ namespace IxlaRio
         private int mCurRoomCount = -1, mCurPosition = -1;
         private Coroutine mPlayerMoveCor = null;
         private float PLAYER_MOVE_TIME = 0.5F;
-        public void FlyChipTo ( UIPointPlayerChip.FlyTarget target , bool isTurnChip = false )
-            {
-            }
         public string GetName ( )
             {
             return mName ;
@@ -397,17 +394,6 @@ namespace IxlaRio
             {
             // DOTween.Kill by id stops every tween with that id anywhere in the scene, not just
             // the ones on this seat.
-            DOTween . Kill ( "Move1" ) ;
-            DOTween . Kill ( "Move2" ) ;
-            DOTween . Kill ( "Move3" ) ;
-            DOTween . Kill ( "Move4" ) ;
-            DOTween . Kill ( "Move5" ) ;
-            DOTween . Kill ( "Move6" ) ;
-            DOTween . Kill ( "Move0" ) ;
-            }
-
-        public void KillMoveTweens ( )
-            {
             DOTween . Kill ( "Move1" ) ;
             DOTween . Kill ( "Move2" ) ;
             DOTween . Kill ( "Move3" ) ;
@@ -848,14 +834,6 @@ namespace IxlaRio
                 }
 
             return false ;
-            }
-
-        public bool IsMySelfSeat
-            {
-            get
-                {
-                return mMode == PointPlayerMode.enPlayerMode_Game && gameObject . name == "PlayerInfo_0 (0)" ;
-                }
             }
 
         public void ClearPokerState ( )
